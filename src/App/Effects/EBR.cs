@@ -1,0 +1,2 @@
+namespace App.Effects{public enum BrainActionKind{braNull=0,braFroceStop=0x4c,braStop=0x4d,braOrgAttack=0x1,braHunter=0x2,braAttack=0x3,braMove=0x4,braItem=0x5,braSkill=0x6,braDead=0x7,braVictory=0x8,braBorn=0x9,}
+}

@@ -1,0 +1,2 @@
+namespace BattleModel{public enum RegionKind {China=0x0,  }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Equipment
+{
+    public class BattleMessage
+    {
+        public int id;
+        public string msg = string.Empty;
+        public float time;
+    }
+}

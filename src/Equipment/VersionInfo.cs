@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+namespace Equipment
+{
+    public class VersionInfo
+    {
+        public string Version;
+        public string Md5;
+    }
+}

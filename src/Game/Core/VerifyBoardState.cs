@@ -1,0 +1,52 @@
+using UnityEngine;
+using App.GameFlags;
+using App.ServerConfig;
+
+namespace Game.Core
+{
+	public class VerifyBoardState : State
+	{
+		public VerifyBoardState (string ci) : base()
+		{
+			this.stateName = ci;
+		}
+
+		public override void OnEnter ()
+		{
+			InitDatabase ();
+			base.OnEnter ();
+		}
+		public override void OnUpdate ()
+		{
+			//逻辑的更新Tick
+
+			base.OnUpdate ();
+		}
+		public void InitDatabase()
+		{
+			ServerConfig2.Ins.RequestServerList();
+		}
+		public void VerifyDatabase()
+		{
+			string url = ServerConfig2.Ins.DB_URL;
+			string callback = "firstBoardState";
+			
+			GameObject gameObj = GameObject.Find("MainGameLogic");
+			if ( gameObj != null )
+			{
+				lgVerifyDB verifyDB = gameObj.GetComponent<lgVerifyDB>();
+				if(verifyDB == null )
+				{
+					verifyDB = gameObj.AddComponent<lgVerifyDB>();
+				}
+				verifyDB.StartVerifyDB( url, callback );
+			}
+		}
+		//从该状态退出
+		public override void OnExit ()
+		{
+			PlayerManager.Ins.B();
+			base.OnExit ();
+		}
+	}
+}

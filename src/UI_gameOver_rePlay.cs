@@ -1,0 +1,9 @@
+using System.Security;
+using UnityEngine;
+
+public class UI_gameOver_rePlay : MonoBehaviour{
+    void OnClick()
+    {
+        lgByUseBattleScene.inst.OnceAgain();
+    }
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class btFighterSelClick : UnityEngine.MonoBehaviour
+{
+
+	/// <summary>
+	/// Called when the object with the specified scriptName gets clicked like Button or Toggle.
+	/// </summary>
+	public void OnClick()
+	{
+		SoundMag.Ins.Play("BUI1", false, Battle.PlayTrackKind.PT_Effect);
+		SoundMag.Ins.Play("EUI43", false, Battle.PlayTrackKind.PT_Effect);
+		App.Babies.RoleCreator.Ins.SelectRole(Attributes.JobKind.JI_fighter);
+
+	}
+
+
+
+
+    void testMsg()
+    {
+        
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class cliearPlayersetting : MonoBehaviour 
+{
+
+
+	void OnClick () 
+	{
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class do_equip_reinforce : MonoBehaviour 
+{
+    public theMeInfo thisinfo;
+    
+}

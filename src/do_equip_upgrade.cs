@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class do_equip_upgrade : MonoBehaviour 
+{
+
+}

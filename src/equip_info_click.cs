@@ -1,0 +1,6 @@
+using UnityEngine;
+using Data;
+public class equip_info_click : MonoBehaviour 
+{
+
+}

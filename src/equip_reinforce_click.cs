@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class equip_reinforce_click : MonoBehaviour 
+{
+
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class equip_upgrade_click : MonoBehaviour 
+{
+
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class uiBattleFieldDefine : MonoBehaviour
+{
+	void Start ()
+	{
+	}
+
+	void Update ()
+	{
+	
+	}
+}
