@@ -11,6 +11,7 @@ using Battle;
 using BattleModel;
 using Equipment;
 using Game.Core;
+using ChatService = App.GameFlags.ChatService;
 
 using lgT = UnityEngine.Transform;
 using lgGOB = UnityEngine.GameObject;
@@ -912,7 +913,7 @@ public class UIDUInfoMag : MonoBehaviour {
         if (!isEmployed) {
             PlayerManager.Ins.From2Menu = 2;
             if (logicgo != null) {
-                PlayerManager.Ins.mainState.B("fightState");
+                PlayerManager.Ins.mainState.TryChangeState("fightState");
                 string istr = LocalizedStrings.Instance.GetTutorialSound( BigDuId, SmallDuId);
                 if (istr != string.Empty) {
                     logicgo.SendMessage("SetTrainstr", istr, SendMessageOptions.DontRequireReceiver);
@@ -926,7 +927,7 @@ public class UIDUInfoMag : MonoBehaviour {
         } else if (isEmployed) {
             PlayerManager.Ins.From2Menu = 3;
             if (logicgo != null) {
-                PlayerManager.Ins.mainState.B("fightState");
+                PlayerManager.Ins.mainState.TryChangeState("fightState");
                 logicgo.SendMessage("SetDuType", 1, SendMessageOptions.DontRequireReceiver);
                 if (friend != null) logicgo.SendMessage("SetHelpRole", friend, SendMessageOptions.DontRequireReceiver);
                 else logicgo.SendMessage("SetHelpRoleNull", SendMessageOptions.DontRequireReceiver);
@@ -1087,7 +1088,7 @@ public class UIDUInfoMag : MonoBehaviour {
         if (mdf_Caption && hr != null) {
             TeamManager.Instance.CB_obj = this.gameObject;
             TeamManager.Instance.CB_fun = "SetCaptionUpdateUI";
-            TeamManager.Instance.SetCaptionAndSend(hr);
+            TeamManager.Instance.SetCaptainAndSend(hr);
         }
     }
 

@@ -5,6 +5,7 @@ using App.GameFlags;
 using App.Inventory;
 using Equipment;
 using Game.Core;
+using ChatService = App.GameFlags.ChatService;
 using Battle;
 
 public class UpGradeMag : MonoBehaviour {
@@ -108,55 +109,55 @@ public class UpGradeMag : MonoBehaviour {
 		List<string> tempNum = new List<string>();
 
 		int tempLife = 0;
-		tempLife = ChoseAfterBaby.prop.life - UpGradeChoseBaby.prop.life;
+		tempLife = (int)(ChoseAfterBaby.prop.life - UpGradeChoseBaby.prop.life);
 		if (tempLife!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[0] + "+" + tempLife.ToString());
 		}
 		int tempNormalAttack = 0;
-		tempNormalAttack = ChoseAfterBaby.prop.normalAttack - UpGradeChoseBaby.prop.normalAttack;
+		tempNormalAttack = (int)(ChoseAfterBaby.prop.normalAttack - UpGradeChoseBaby.prop.normalAttack);
 		if (tempNormalAttack!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[1] + "+" + tempNormalAttack.ToString());
 		}
 		int tempSkillAttack = 0;
-		tempSkillAttack = ChoseAfterBaby.prop.skillAttack - UpGradeChoseBaby.prop.skillAttack;
+		tempSkillAttack = (int)(ChoseAfterBaby.prop.skillAttack - UpGradeChoseBaby.prop.skillAttack);
 		if (tempSkillAttack!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[17] + "+" + tempSkillAttack.ToString());
 		}
 		int tempPhyDefense = 0;
-		tempPhyDefense = ChoseAfterBaby.prop.phyDefense - UpGradeChoseBaby.prop.phyDefense;
+		tempPhyDefense = (int)(ChoseAfterBaby.prop.phyDefense - UpGradeChoseBaby.prop.phyDefense);
 		if (tempPhyDefense!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[2] + "+" + tempPhyDefense.ToString());
 		}
 		int tempMagicDefense = 0;
-		tempMagicDefense = ChoseAfterBaby.prop.magicDefense - UpGradeChoseBaby.prop.magicDefense;
+		tempMagicDefense = (int)(ChoseAfterBaby.prop.magicDefense - UpGradeChoseBaby.prop.magicDefense);
 		if (tempMagicDefense!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[3] + "+" + tempMagicDefense.ToString());
 		}
 		int tempHpRec = 0;
-		tempHpRec = ChoseAfterBaby.prop.lifeRec - UpGradeChoseBaby.prop.lifeRec;
+		tempHpRec = (int)(ChoseAfterBaby.prop.lifeRec - UpGradeChoseBaby.prop.lifeRec);
 		if (tempHpRec!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[10] + "+" + tempHpRec.ToString());
 		}
 		int tempAttackSpeed = 0;
-		tempAttackSpeed = ChoseAfterBaby.prop.attackSpeed - UpGradeChoseBaby.prop.attackSpeed;
+		tempAttackSpeed = (int)(ChoseAfterBaby.prop.attackSpeed - UpGradeChoseBaby.prop.attackSpeed);
 		if (tempAttackSpeed!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[8] + "+" + tempAttackSpeed.ToString());
 		}
 		int tempMoveSpeed = 0;
-		tempMoveSpeed = ChoseAfterBaby.prop.moveSpeed - UpGradeChoseBaby.prop.moveSpeed;
+		tempMoveSpeed = (int)(ChoseAfterBaby.prop.moveSpeed - UpGradeChoseBaby.prop.moveSpeed);
 		if (tempMoveSpeed!=0) 
 		{
 			tempNum.Add(LocalizedStrings.Instance.UI_HeroInfo[9] + "+" + tempMoveSpeed.ToString());
 		}
 		int tempRange = 0;
-		tempRange = ChoseAfterBaby.prop.attackRange - UpGradeChoseBaby.prop.attackRange;
+		tempRange = (int)(ChoseAfterBaby.prop.attackRange - UpGradeChoseBaby.prop.attackRange);
 		if (tempRange!=0) 
 		{
 			tempNum.Add("攻击范围" + "+" + tempRange.ToString());
@@ -168,31 +169,31 @@ public class UpGradeMag : MonoBehaviour {
 			tempNum.Add("冷却缩减" + "+" + tempCDReduc.ToString());
 		}
 		int tempDeffenseStrike = 0;
-		tempDeffenseStrike = ChoseAfterBaby.prop.phyDefense_strike - UpGradeChoseBaby.prop.phyDefense_strike;
+		tempDeffenseStrike = (int)(ChoseAfterBaby.prop.phyDefense_strike - UpGradeChoseBaby.prop.phyDefense_strike);
 		if (tempDeffenseStrike!=0) 
 		{
 			tempNum.Add("物妨穿透"+ "+" + tempDeffenseStrike.ToString());
 		}
 		int tempMagicStrike = 0;
-		tempMagicStrike = ChoseAfterBaby.prop.magicDefense_strike - UpGradeChoseBaby.prop.magicDefense_strike;
+		tempMagicStrike = (int)(ChoseAfterBaby.prop.magicDefense_strike - UpGradeChoseBaby.prop.magicDefense_strike);
 		if (tempMagicStrike!=0) 
 		{
 			tempNum.Add("魔防穿透"+ "+" + tempMagicStrike.ToString());
 		}
 		int tempCritValue = 0;
-		tempCritValue = ChoseAfterBaby.prop.critValue - UpGradeChoseBaby.prop.critValue;
+		tempCritValue = (int)(ChoseAfterBaby.prop.critValue - UpGradeChoseBaby.prop.critValue);
 		if (tempCritValue!=0) 
 		{
 			tempNum.Add("暴击等级" + "+" + tempCritValue.ToString());
 		}
 		int tempDodgeProb = 0;
-		tempDodgeProb = ChoseAfterBaby.prop.dodgeProb - UpGradeChoseBaby.prop.dodgeProb;
+		tempDodgeProb = (int)(ChoseAfterBaby.prop.dodgeProb - UpGradeChoseBaby.prop.dodgeProb);
 		if (tempDodgeProb!=0) 
 		{
 			tempNum.Add("闪避等级"+"+" + tempDodgeProb.ToString());
 		}
 		int tempCritProb = 0;
-		tempCritProb = ChoseAfterBaby.prop.critProb - UpGradeChoseBaby.prop.critProb;
+		tempCritProb = (int)(ChoseAfterBaby.prop.critProb - UpGradeChoseBaby.prop.critProb);
 		if (tempCritProb!=0) 
 		{
 			tempNum.Add("暴击概率" + "+" + tempCritProb.ToString());

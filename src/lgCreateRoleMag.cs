@@ -186,7 +186,7 @@ public class lgCreateRoleMag : MonoBehaviour
 				}
 				c2wldPos.y = Y;
 				
-				GameObject roleAiObj = BattleData.inst.MyAiObjMag.A(created_Role.footMan.name);
+				GameObject roleAiObj = BattleData.inst.MyAiObjMag.Spawn(created_Role.footMan.name);
 				lgRoleAIMag thisRoleAi = roleAiObj.AddComponent<lgRoleAIMag>();
 				{
 					thisRoleAi.CreaterInListId = CreaterId;
@@ -435,7 +435,7 @@ public class lgCreateRoleMag : MonoBehaviour
 					Debug.Log("cerat moster pos =  "+c2wldPos);
 				}
 				c2wldPos.y = Y;
-				GameObject roleAiObj = BattleData.inst.MyAiObjMag.A(created_Role.footMan.name);
+				GameObject roleAiObj = BattleData.inst.MyAiObjMag.Spawn(created_Role.footMan.name);
 				lgRoleAIMag thisRoleAi = roleAiObj.AddComponent<lgRoleAIMag>();
 				{
 					thisRoleAi.CreaterInListId = CreaterId;

@@ -78,7 +78,7 @@ public class lgPKChooseMag : MonoBehaviour
 		{
 			PlayerManager.Ins.ComeFrom = 2;
 			PlayerManager.Ins.From2Menu = 5;
-			PlayerManager.Ins.mainState.B("fightState");
+			PlayerManager.Ins.mainState.TryChangeState("fightState");
 			BattleInfo info = BattleMapDb.Ins.A(ArenaCallbacks.Ins.mapID);
 			if (mainGameLogic)
 			{

@@ -615,7 +615,7 @@ public class lgSummonShowResultMag : MonoBehaviour {
 			ChageBgUi(3);	
 			nowShowState = -1;
             //防止新手引导召唤任务没有响应
-            if (PlayerManager.Ins.mainState.A().stateName == "mainScene")
+            if (PlayerManager.Ins.mainState.GetCurrentState().stateName == "mainScene")
             {
                 GameObject tempCBGo = UIIndexPanelLogic.Ins.CB_Trainobj;
                 string tempCBFun = UIIndexPanelLogic.Ins.CB_Trainfun;

@@ -132,7 +132,7 @@ public class uiRoleWatchMag : MonoBehaviour
 
 
         PlayerManager.Ins.ComeFrom = 9;
-        PlayerManager.Ins.mainState.B("fightState");
+        PlayerManager.Ins.mainState.TryChangeState("fightState");
 
         BattleInfo _nextInfo = BattleMapDb.Ins.A(ArenaCallbacks.Ins.FightFriendmapID);
         GameObject _foller = GameObject.Find("MainGameLogic");

@@ -10,7 +10,7 @@ public enum ControlAction{MyAvatar=0,Head_0=0x1,Head_1=0x2,Head_2=0x3,Movepos=0x
 public enum TriggerCondition{cdt_null=0,cdt_AtTime=0x1,cdt_GapTime=0x2,cdt_GapTimeNum=0x3,cdt_AtTimeAfterCreate=0x4,cdt_RoleAppear=0xb,cdt_RoleDie=0xc,cdt_RoleLive=0xd,cdt_RoleHp=0xe,cdt_RoleAtPos=0xf,cdt_RoleUseSkill=0x10,}
 // ai的音乐
 public enum MusicCue{PlayNull=0,PlayBg=0x1,PlayThisMusic=0x2,PlayEve=0x3,PlayEliteAppear=0x4,PlayBossAppear=0x5,}// ai事件类型
-public enum EventKind{EventNull=0,eve_VariableTimeCreate=0x1,eve_StationaryTimeCreate=0x2,eve_LoopListCreate=0x3,eve_NoMonsterNow=0x4,eve_GailvCreateEnemy=0x5,eve_CreateTaByTime=0x6,eve_EventCreate=0x7,}
+public enum EventKind{EventNull=0,eve_VariableTimeCreate=0x1,eve_StationaryTimeCreate=0x2,eve_LoopListCreate=0x3,eve_NoMonsterNow=0x4,eve_GailvCreateEnemy=0x5,eve_CreateTaByTime=0x6,eve_EventCreate=0x7,eve_BSEvent=0x8,}
 // 目标类型
 public enum TargetChoice{Choose_Null=0,AttackMe=0x1,InAlert=0x2,NearInAlert=0x3,InView=0x4,NearInView=0x5,AttackCaptain=0x6,CaptainAttack=0x7,InAttackView=0x8,NearInAttackView=0x9,NearInViewPlayer=0xa,NearInViewTa=0xb,NearInAlertPlayer=0xc,NearInAlertTa=0xd,In7View=0xe,InAlertAdd=0xf,}
 public enum AiActionKind{AC_Null=0,AC_Alert=0x1,AC_Attack=0x2,AC_Follow=0x3,AC_Protect=0x4,AC_HelpCaptain=0x5,AC_Defend=0x6,AC_Fight=0x7,AC_FollowNow=0x63,AC_FuckIt=0x64,AC_MoveNow=0x65,}

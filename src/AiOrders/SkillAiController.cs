@@ -490,7 +490,7 @@ namespace AiOrders
 							lgRoleAIMag targetAI=My.attackTarget.gameObject.GetComponent<lgRoleAIMag>();
 							if(targetAI==null)
 							{
-								targetAI=BattleData.inst.MyAiObjMag.a(My.attackTarget.footMan.name);
+								targetAI=BattleData.inst.MyAiObjMag.Find(My.attackTarget.footMan.name);
 								
 							}
 							if(targetAI!=null)
@@ -516,7 +516,7 @@ namespace AiOrders
                             lgRoleAIMag targetAI = My.gameObject.GetComponent<lgRoleAIMag>();
                             if (targetAI == null)
                             {
-								targetAI=BattleData.inst.MyAiObjMag.a(My.footMan.name);
+								targetAI=BattleData.inst.MyAiObjMag.Find(My.footMan.name);
 
                             }
 							if(targetAI!=null)
@@ -543,7 +543,7 @@ namespace AiOrders
 							lgRoleAIMag targetAI = My.attackTarget.gameObject.GetComponent<lgRoleAIMag>();
 							if(targetAI==null)
 							{
-								targetAI=BattleData.inst.MyAiObjMag.a(My.attackTarget.footMan.name);
+								targetAI=BattleData.inst.MyAiObjMag.Find(My.attackTarget.footMan.name);
 
 							}
 							if(targetAI!=null)
@@ -570,7 +570,7 @@ namespace AiOrders
                             lgRoleAIMag targetAI = My.gameObject.GetComponent<lgRoleAIMag>();
                             if (targetAI == null)
                             {
-								targetAI=BattleData.inst.MyAiObjMag.a(My.footMan.name);
+								targetAI=BattleData.inst.MyAiObjMag.Find(My.footMan.name);
 
                             }
 							if(targetAI!=null)
@@ -595,7 +595,7 @@ namespace AiOrders
                             lgRoleAIMag targetAI = My.attackTarget.gameObject.GetComponent<lgRoleAIMag>();
                             if (targetAI == null)
                             {
-								targetAI=BattleData.inst.MyAiObjMag.a(My.attackTarget.footMan.name);
+								targetAI=BattleData.inst.MyAiObjMag.Find(My.attackTarget.footMan.name);
                             }
 							if(targetAI!=null)
 							{

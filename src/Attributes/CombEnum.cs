@@ -17,6 +17,7 @@ JI_cike=0x4,//Assassin
 JI_huwei=0x5,//Ceremony Guard
 JI_fuzhu=0x6,//secondary
 JI_count=3,
+non=0,
 }
 public enum BabyStatus{baby_not_employ=0,//Not in use
 baby_rest=0x1,//In Rest

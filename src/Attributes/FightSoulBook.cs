@@ -128,5 +128,17 @@ namespace Attributes
 			}
 			return list;
 		}
+
+		public void AddResource(int id, int amount)
+		{
+			if (this.dic_rune.ContainsKey(id))
+			{
+				this.dic_rune[id] += amount;
+			}
+			else
+			{
+				this.dic_rune.Add(id, amount);
+			}
+		}
 	}
 }

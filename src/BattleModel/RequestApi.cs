@@ -10,6 +10,7 @@ using AiOrders;
 using Callbacks;
 using Battle;
 using Game.Core;
+using ChatService = App.GameFlags.ChatService;
 using Attributes;
 using Events;
 

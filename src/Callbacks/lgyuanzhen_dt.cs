@@ -136,7 +136,7 @@ namespace Callbacks
 			{
 				App.GameFlags.PlayerManager.Ins.ComeFrom = 2;
 				App.GameFlags.PlayerManager.Ins.From2Menu = 8;
-                App.GameFlags.PlayerManager.Ins.mainState.ChangeState("fightState");
+                App.GameFlags.PlayerManager.Ins.mainState.TryChangeState("fightState");
 				BattleModel.BattleInfo thistable= BattleModel.BattleMapDb.Ins.GetBattleInfo(Battle.ArenaCallbacks.Ins.YzmapID);
 				GameObject mgobj=GameObject.Find("MainGameLogic");
 				if(mgobj)
@@ -198,6 +198,13 @@ namespace Callbacks
 		{
 			HasIniYz=true;
 			BattleModel.RequestApi.InitExpedition();
+		}
+
+		public static YuanzhenManager Instance { get { return Ins; } }
+		// 远征结束(上报血量)的回调
+		public void A(int index,IDictionary resp,BattleModel.ServerRequest tes)
+		{
+			CB_SendHps(index,resp,tes);
 		}
 	}
 	public class SyzInfo

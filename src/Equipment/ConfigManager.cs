@@ -111,5 +111,59 @@ namespace Equipment
 			power_lvl_9.power_modify = 6.0f;
 			powerLevels.Add ( power_lvl_9 );
 		}
+
+		public static ConfigManager Ins { get { return Instance; } }
+		private List< int > randomSkillIds = new List< int > ();
+		private Dictionary< int, AiOrders.RoleAiConfig > roleAiConfigs = new Dictionary< int, AiOrders.RoleAiConfig > ();
+
+		public void a ( int skillId )
+		{
+			randomSkillIds.Add ( skillId );
+		}
+
+		public int GetRandomSkillId ()
+		{
+			return randomSkillIds [UnityEngine.Random.Range ( 0, randomSkillIds.Count )];
+		}
+
+		public void A ( AiOrders.RoleAiConfig config )
+		{
+			roleAiConfigs [config.role_id] = config;
+		}
+
+		public AiOrders.RoleAiConfig b ( int roleId )
+		{
+			return GetRoleAiConfig ( roleId );
+		}
+
+		public AiOrders.RoleAiConfig GetRoleAiConfig ( int roleId )
+		{
+			AiOrders.RoleAiConfig config;
+			roleAiConfigs.TryGetValue ( roleId, out config );
+			return config;
+		}
+
+		public List< int > GetMonsterSkillIds ( int roleId )
+		{
+			AiOrders.RoleAiConfig config = GetRoleAiConfig ( roleId );
+			if ( config == null )
+			{
+				return null;
+			}
+			return new List< int > { config.skill_id1, config.skill_id2, config.skill_id3, config.skill_id4 };
+		}
+
+		public SkillData A ( int skillId )
+		{
+			return GetSkill ( skillId );
+		}
+
+		// 技能配置表不在本代码中(protocol.md A.4), 新技能只带 id; 品质/等级由调用者 Setup
+		public SkillData GetSkill ( int skillId )
+		{
+			SkillData skill = new SkillData ();
+			skill.ID = skillId;
+			return skill;
+		}
 	}
 }

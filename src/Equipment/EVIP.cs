@@ -90,7 +90,7 @@ sw_immed=0x1,// trigger directly, to meet the trigger conditions / interval cond
 sw_lead=0x2,//The front is triggered, the general skill is released after releasing, and the skill is directly released when the ultimate skills meet the trigger conditions.
 sw_care=0x3,//Pay attention to the trigger, the general skill is released, and the trigger conditions of the ultimate skill are always judged, and they are released as long as they meet the skill release conditions.
 }
-public enum SkillTeamTarget{stt_none=0,stt_enemy=0x1,stt_ours=0x2,stt_anyone=0x3,}
+public enum SkillTeamTarget{stt_none=0,stt_enemy=0x1,stt_ours=0x2,stt_anyone=0x3,stt_null=0,}
 public enum SkillDamageKind{set_none=0,set_normal=0x1,set_phyDamage=0x2,set_magicDamage=0x3,set_realDamage=0x4,set_lifeRec=0x5,set_magicRec=0x6,}
 public enum SkillSelfEffect{sse_none=0,//none
 sse_hitBack = 0x01,// Effect action

@@ -621,5 +621,7 @@ namespace Equipment
             }
             return data;
         }
+
+        public static EquipRepository Instance { get { return Ins; } }
     }
 }

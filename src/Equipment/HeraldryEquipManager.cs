@@ -867,7 +867,7 @@ namespace Equipment
                 case 0:
                     string[] fsp = request.P.Split(',');
                     List<EquipData> ws = subWeaponUse2List(fsp[1]);
-                    BackpackManager.Instance.ConsumeFoods(ws);
+                    BackpackManager.Instance.RemoveEquips(ws);
                     string uid = fsp[0];
                     EquipData _X = BackpackManager.Instance.FindEquipByUuid(uid);
                     if (_X == null)

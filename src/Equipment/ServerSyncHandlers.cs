@@ -13,6 +13,7 @@ using Attributes;
 using App.Babies;
 using BattleModel;
 using Game.Core;
+using ChatService = App.GameFlags.ChatService;
 
 namespace Equipment
 {
@@ -174,7 +175,7 @@ namespace Equipment
             pet.lvl = config.Level;
             pet.nickName = prop.Name;
             pet.SetEquips(null);
-            RoleAiConfig aiConfig = Attributes.ConfigManager.Instance.GetRoleAiConfig(config.role_id);
+            RoleAiConfig aiConfig = ConfigManager.Instance.GetRoleAiConfig(config.role_id);
             if (aiConfig == null)
             {
                 Debug.LogError("该宝宝没技能配置 " + config.role_id);
@@ -231,7 +232,7 @@ namespace Equipment
             monster.lvl = level;
             monster.nickName = prop.Name;
             monster.SetEquips(null);
-            List<int> skillIds = Attributes.ConfigManager.Instance.GetMonsterSkillIds(roleId);
+            List<int> skillIds = ConfigManager.Instance.GetMonsterSkillIds(roleId);
             if (skillIds != null)
             {
                 monster.SetSkillIds(skillIds);
@@ -305,8 +306,8 @@ namespace Equipment
         }
         public static void AddRandomSkill(HeroData unit)
         {
-            int skillId = Attributes.ConfigManager.Instance.GetRandomSkillId();
-            SkillData template = Attributes.ConfigManager.Instance.GetSkill(skillId);
+            int skillId = ConfigManager.Instance.GetRandomSkillId();
+            SkillData template = ConfigManager.Instance.GetSkill(skillId);
             SkillData skill = CloneSkill(template, 1, 1);
             unit.list_skill.Add(skill);
         }
@@ -317,14 +318,14 @@ namespace Equipment
             {
                 return null;
             }
-            SkillData skill = Attributes.ConfigManager.Instance.GetSkill(source.ID);
+            SkillData skill = ConfigManager.Instance.GetSkill(source.ID);
             skill.Setup(quality, level);
             return skill;
         }
 
         public static SkillData CreateSkillById(int skillId, int quality, int level)
         {
-            SkillData template = Attributes.ConfigManager.Instance.GetSkill(skillId);
+            SkillData template = ConfigManager.Instance.GetSkill(skillId);
             return CloneSkill(template, quality, level);
         }
 
@@ -360,8 +361,8 @@ namespace Equipment
         {
             if (count == 2)
             {
-                int skillId = Attributes.ConfigManager.Instance.GetRandomSkillId();
-                SkillData template = Attributes.ConfigManager.Instance.GetSkill(skillId);
+                int skillId = ConfigManager.Instance.GetRandomSkillId();
+                SkillData template = ConfigManager.Instance.GetSkill(skillId);
                 SkillData skill = CloneSkill(template, unit.prop.quality, unit.lvl);
                 Debug.Log("增加怪物随机技能" + skill.name);
                 unit.list_skill.Add(skill);
@@ -369,17 +370,17 @@ namespace Equipment
             if (count == 3)
             {
                 List<int> skillIds = new List<int>();
-                int firstId = Attributes.ConfigManager.Instance.GetRandomSkillId();
+                int firstId = ConfigManager.Instance.GetRandomSkillId();
                 skillIds.Add(firstId);
                 int secondId;
-                for (secondId = firstId; secondId == firstId; secondId = Attributes.ConfigManager.Instance.GetRandomSkillId())
+                for (secondId = firstId; secondId == firstId; secondId = ConfigManager.Instance.GetRandomSkillId())
                 {
                 }
                 skillIds.Add(secondId);
                 for (int index = 0; index < skillIds.Count; index++)
                 {
                     int skillId = skillIds[index];
-                    SkillData template = Attributes.ConfigManager.Instance.GetSkill(skillId);
+                    SkillData template = ConfigManager.Instance.GetSkill(skillId);
                     SkillData skill = CloneSkill(template, unit.prop.quality, unit.lvl);
                     Debug.Log("增加怪物随机技能" + skill.name);
                     unit.list_skill.Add(skill);
@@ -414,7 +415,7 @@ namespace Equipment
                 }
                 else
                 {
-                    SkillData template = Attributes.ConfigManager.Instance.GetSkill(skillId);
+                    SkillData template = ConfigManager.Instance.GetSkill(skillId);
                     SkillData skill = CloneSkill(template, unit.prop.quality, unit.lvl);
                     Debug.Log("增加怪物随机技能" + skill.name);
                     unit.list_skill.Add(skill);
@@ -423,11 +424,11 @@ namespace Equipment
             }
             for (int i = 0; i < randomCount; i++)
             {
-                int randomId = Attributes.ConfigManager.Instance.GetRandomSkillId();
-                for (; ContainsId(randomId, ownedIds); randomId = Attributes.ConfigManager.Instance.GetRandomSkillId())
+                int randomId = ConfigManager.Instance.GetRandomSkillId();
+                for (; ContainsId(randomId, ownedIds); randomId = ConfigManager.Instance.GetRandomSkillId())
                 {
                 }
-                SkillData template = Attributes.ConfigManager.Instance.GetSkill(randomId);
+                SkillData template = ConfigManager.Instance.GetSkill(randomId);
                 SkillData skill = CloneSkill(template, unit.prop.quality, unit.lvl);
                 Debug.Log("增加怪物随机技能" + skill.name);
                 unit.list_skill.Add(skill);

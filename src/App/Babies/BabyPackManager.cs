@@ -1119,5 +1119,7 @@ namespace App.Babies
         {
             return (int)(baby.prop.life * (yz_blood_beilv / 100f));
         }
+
+        public static BabyPackManager Instance { get { return Ins; } }
     }
 }

@@ -1403,7 +1403,7 @@ namespace App.Babies
             OnLevelUp(lvl);
 
 
-            if (PlayerManager.Ins.mainState.getStateForUpdate().stateName == "mainScene")
+            if (PlayerManager.Ins.mainState.GetCurrentState().stateName == "mainScene")
             {
                 UIIndexPanelLogic.Ins.CB_PlayerLvlUp();
             }
@@ -1417,7 +1417,7 @@ namespace App.Babies
             if (accInfoMgr.Ins != null)
                 accInfoMgr.Ins.infoToUI();       //银币  体力 钻石刷新
             //商店标签显示的数量刷新
-            if (PlayerManager.Ins.mainState.getStateForUpdate().stateName == "mainScene" && UIIndexPanelLogic.Ins != null && UIIndexPanelLogic.Ins.CheckNowOpenFunIs(MenuButton.SomeShopS))
+            if (PlayerManager.Ins.mainState.GetCurrentState().stateName == "mainScene" && UIIndexPanelLogic.Ins != null && UIIndexPanelLogic.Ins.CheckNowOpenFunIs(MenuButton.SomeShopS))
             {
                 UIIndexPanelLogic.Ins.UpdataShopHasNum();
             }
@@ -1643,6 +1643,87 @@ namespace App.Babies
         public static void SaveGuideStepOnMain(int _type, IDictionary dic, ServerRequest _request)
         {
             PlayerManager.Ins.theMe.SaveGuideStep(_type, dic, _request);
+        }
+
+        public string NickName { get { return nickName; } set { nickName = value; } }
+
+        public int GetCombatValue()
+        {
+            return fightValue;
+        }
+
+        // 刷新战斗力
+        public void d()
+        {
+            RefreshFightValue();
+        }
+
+        // 品质提升成功
+        public void G()
+        {
+            RefreshRoleQuality();
+        }
+
+        public void A(List<EquipData> equips)
+        {
+            calcFightingValue(equips);
+        }
+
+        public void A(int skillId, int skillLvl)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public int B(int resType)
+        {
+            return GetResourceValue(resType);
+        }
+
+        public int GetItem(int itemId)
+        {
+            return GetResourceValue(itemId);
+        }
+
+        public int GetItemInventoryCountByID(int itemId)
+        {
+            return GetResourceValue(itemId);
+        }
+
+        // 第 n 个袖带宝宝位的开启等级
+        public int a(int count)
+        {
+            return GetSleeveBabyLimit(count);
+        }
+
+        public void c(int uuid, int count)
+        {
+            TryUseItem(uuid, count);
+        }
+
+        public EquipUpgradeInfo get_eq(QualityConfig.EquipPos pos)
+        {
+            return getEquipByType(pos);
+        }
+
+        public void UpEq(int type, int mode)
+        {
+            UpgradeEquip(type, mode);
+        }
+
+        public void addExp(int value)
+        {
+            exp += value;
+            bool up = false;
+            int need = RoleConfigStore.Instance.GetLevelExp(lvl);
+            while (need > 0 && exp >= need)
+            {
+                exp -= need;
+                lvl++;
+                up = true;
+                need = RoleConfigStore.Instance.GetLevelExp(lvl);
+            }
+            if (up)
+                lvlUp();
         }
     }
 }

@@ -9,6 +9,7 @@ using App.Effects;
 using Battle2;
 using App.ServerConfig;
 using App.UiTriggers;
+using StatusEffect = App.ServerConfig.StatusEffect;
 
 namespace App.Effects
 {

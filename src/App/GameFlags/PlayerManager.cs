@@ -1592,7 +1592,7 @@ namespace App.GameFlags
 
         public bool init_destiny()
         {
-            using (SqliteDataReader read = theDB.B(""))
+            using (SqliteDataReader read = theDB.B("destiny"))
             {
                 while (read.Read())
                 {
@@ -2164,6 +2164,47 @@ namespace App.GameFlags
                 }
             }
             return true;
+        }
+
+        public static PlayerManager Instance { get { return Ins; } }
+
+        public static string ai()
+        {
+            return GetPlayerPlatform();
+        }
+
+        public SqliteDataReader A(string sql)
+        {
+            return theDB.a(sql);
+        }
+
+        // 配置库校验完成后加载所有配置表
+        public void B()
+        {
+            initAllConfig();
+        }
+
+        public void SetLoginData(js_game_user_login_data data)
+        {
+            if (theMe == null)
+                setPlayerData(data);
+            else
+                resetReLoginSJ(data);
+        }
+
+        public void a(bool b)
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public void b()
+        {
+            throw new System.NotImplementedException();
+        }
+
+        public void f()
+        {
+            throw new System.NotImplementedException();
         }
     }
 }

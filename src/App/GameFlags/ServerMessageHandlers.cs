@@ -26,7 +26,7 @@ namespace App.GameFlags
 					PlayerManager.Ins.AccInfo.player_id = data["player_id"].ToString();
 					if (role == "0")
 					{
-						PlayerManager.Ins.mainState.ChangeState("selAvatar");
+						PlayerManager.Ins.mainState.TryChangeState("selAvatar");
 					}
 					else
 					{
@@ -41,7 +41,7 @@ namespace App.GameFlags
 				{
 					IDictionary data = (IDictionary)root["d"];
 					PlayerManager.Ins.AccInfo.player_id = data["player_id"].ToString();
-					PlayerManager.Ins.mainState.ChangeState("selAvatar");
+					PlayerManager.Ins.mainState.TryChangeState("selAvatar");
 				}
 				IDictionary config = root["config"] as IDictionary;
 				FeatureFlags.Ins.LoadConfig(config);
@@ -167,7 +167,7 @@ namespace App.GameFlags
 				me.SkipLoad(heroStatus);
 				me.LoadCaptain(data);
 				UIMgr.Ins.cur_mainScene_index = 1;
-				PlayerManager.Ins.mainState.ChangeState("newLeaderState");
+				PlayerManager.Ins.mainState.TryChangeState("newLeaderState");
 				TeamInfo team = TeamManager.Instance.GetCurrentTeam();
 				if (team != null)
 				{
@@ -242,7 +242,7 @@ namespace App.GameFlags
 				me.LoadSyncData(config);
 				me.SkipLoad(heroStatus);
 				me.LoadCaptain(data);
-				PlayerManager.Ins.mainState.ChangeState("newLeaderState");
+				PlayerManager.Ins.mainState.TryChangeState("newLeaderState");
 			}
 			else
 			{

@@ -4,6 +4,7 @@ using App.Babies;
 using Battle;
 using Equipment;
 using UnityEngine;
+using App.ServerConfig;
 
 
 namespace App.Inventory
@@ -107,6 +108,8 @@ namespace App.Inventory
                 if (typeTemp != 0) list_productin.Add(typeTemp);
             }
         }
+
+        public int id { get { return Id; } set { Id = value; } }
     }
 
     public class ItemPlaceholder

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using Game.Core;
 
 
 namespace App.Inventory

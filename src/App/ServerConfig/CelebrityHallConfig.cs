@@ -334,6 +334,8 @@ namespace App.ServerConfig
 				
 			}
 		}
+
+		public string reward;
 	}
 	
 	public class AreaRewardConfig:ConfigBase

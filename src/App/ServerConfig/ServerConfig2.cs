@@ -226,7 +226,7 @@ namespace App.ServerConfig
                 if (_type == "srvList") { this.ParseServerList(_dic); }
 
             }
-            VerifyBoardState _currentState = PlayerManager.Ins.mainState.A() as VerifyBoardState;
+            VerifyBoardState _currentState = PlayerManager.Ins.mainState.GetCurrentState() as VerifyBoardState;
             if (_currentState != null)
             {
                 _currentState.VerifyDatabase();

@@ -89,6 +89,11 @@ namespace App.ServerConfig
 			}
 			return null;
 		}
+
+		public ItemPackPage A(int i)
+		{
+			return FindPage(i);
+		}
 	}
 	
 	public class HeroPackSettings

@@ -108,6 +108,7 @@ namespace App.GameFlags
 		eti_fight_jjc = 23,
 		eti_fight_huodong = 24,
 		eti_fight_shaodang = 25,
+		eti_me_skill_1_open, eti_baoguo_1_open, eti_wenzhang_1_open, eti_shangcheng_1_open, eti_yindi_1_open, eti_zhanyi_1_open, eti_jiaoduchang_1_open, eti_zhujifenlu_1_open,
 	};
 	public enum MessageTipType : int
 	{

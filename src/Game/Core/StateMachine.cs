@@ -24,7 +24,7 @@ namespace Game.Core
 		{
 			return thisState;
 		}
-		private State GetState( string ci )
+		public State GetState( string ci )
 		{
 			foreach( State item in state_List )
 			{

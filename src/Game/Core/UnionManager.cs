@@ -372,7 +372,7 @@ namespace Game.Core{
 			if(r == 0)
 			{
 				PlayerManager.Ins.ComeFrom = 1;
-				PlayerManager.Ins.mainState.B("fightState");
+				PlayerManager.Ins.mainState.TryChangeState("fightState");
 				GameObject logic = GameObject.Find("MainGameLogic");
 				
 				BattleInfo stage = BattleMapDb.Ins.A(theUinion.Dungeon.map_id);

@@ -1,0 +1,6 @@
+namespace AiOrders
+{
+    public class PropEntry
+    {
+    }
+}

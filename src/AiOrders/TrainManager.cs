@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace AiOrders
+{
+    public class TrainManager : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace App.GameFlags
+{
+	public class ClientTestFlags
+	{
+		public static bool is_test_pc;
+	}
+}

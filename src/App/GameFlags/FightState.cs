@@ -1,0 +1,13 @@
+using Game.Core;
+
+namespace App.GameFlags
+{
+	// 战斗状态: 战斗场景由 MainGameLogic 的 loadBattleScene 载入
+	public class FightState : State
+	{
+		public FightState(string ci) : base()
+		{
+			this.stateName = ci;
+		}
+	}
+}

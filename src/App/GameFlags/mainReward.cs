@@ -1,0 +1,7 @@
+namespace App.GameFlags
+{
+	// mainline_reward
+	public class mainReward : dayReward
+	{
+	}
+}

@@ -1,0 +1,7 @@
+namespace Equipment
+{
+	// 系统信件
+	public class MailDetail : MailData
+	{
+	}
+}

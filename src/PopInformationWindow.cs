@@ -1,0 +1,43 @@
+using UnityEngine;
+using App.GameFlags;
+using Callbacks;
+
+//弹出信息窗口: 玩家信息, 公会, 竞技场日志, 阵营, 买金币
+public class PopInformationWindow : MonoBehaviour
+{
+	public static PopInformationWindow ins;
+
+	public accInfoMgr AvatarInfo;
+	public GameObject HaveUnionMsg;
+	public GameObject UnionJoinMsg;
+	public GameObject UnionFahter;
+	public lgPvPLog PvpLog;
+	public GameObject CampPanel;
+
+	void Awake()
+	{
+		ins = this;
+		re_login_game();
+	}
+
+	public void ShowInitCamp()
+	{
+		CampPanel.SetActive(true);
+	}
+
+	public void InitGoldPanel(int count, int cost, int maxTimes, int usedTimes, ActivationHandler callback)
+	{
+		NoticeMsg.Ins.CallTimesNoticeMsg(ChallengeType.none, "购买金币", count, cost, maxTimes, usedTimes, callback);
+	}
+
+	//关闭所有弹出窗口
+	public void re_login_game()
+	{
+		AvatarInfo.gameObject.SetActive(false);
+		HaveUnionMsg.SetActive(false);
+		UnionJoinMsg.SetActive(false);
+		UnionFahter.SetActive(false);
+		PvpLog.gameObject.SetActive(false);
+		CampPanel.SetActive(false);
+	}
+}

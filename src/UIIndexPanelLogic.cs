@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.Collections.Generic;
+using App.Babies;
+using Battle;
+using Interface;
+
+//主界面: 菜单功能面板的打开和关闭
+public class UIIndexPanelLogic : MonoBehaviour
+{
+	public static UIIndexPanelLogic Ins;
+
+	//各菜单功能的面板, 下标为 MenuButton
+	public List<GameObject> ActiveButtonControlObjList = new List<GameObject>();
+	public MenuButton newOpenFunc = MenuButton.ButtonNull;
+	MenuButton nowOpenFunc = MenuButton.ButtonNull;
+
+	public string LabelColor = "[FFFFFF]";
+	public GameObject NoticeNumberPreb;
+	public GameObject ComeHomeBt;
+	public Camera Camera_Summon { get; set; }
+
+	//新手引导回调
+	public GameObject CB_Trainobj { get; set; }
+	public string CB_Trainfun = string.Empty;
+
+	void Awake()
+	{
+		Ins = this;
+		NoticeNumberPreb.SetActive(false);
+		//没有连好的面板按名字找
+		for (int i = ActiveButtonControlObjList.Count; i <= (int)MenuButton.RelationShip; i++)
+		{
+			Transform panel = transform.Find(((MenuButton)i).ToString());
+			if (panel != null)
+			{
+				panel.gameObject.SetActive(false);
+			}
+			ActiveButtonControlObjList.Add(panel != null ? panel.gameObject : null);
+		}
+	}
+
+	public void IniOpenFun(int i)
+	{
+		QuitNowOpenFun();
+		nowOpenFunc = (MenuButton)i;
+		if (ActiveButtonControlObjList[i] != null)
+		{
+			ActiveButtonControlObjList[i].SetActive(true);
+		}
+	}
+
+	public void QuitNowOpenFun()
+	{
+		if (nowOpenFunc > MenuButton.ButtonBack && ActiveButtonControlObjList[(int)nowOpenFunc] != null)
+		{
+			ActiveButtonControlObjList[(int)nowOpenFunc].SetActive(false);
+		}
+		nowOpenFunc = MenuButton.ButtonNull;
+	}
+
+	public bool CheckNowOpenFunIs(MenuButton button)
+	{
+		return nowOpenFunc == button;
+	}
+
+	public void SetCurState(eSTATE state)
+	{
+		if (state == eSTATE.SHOP)
+		{
+			IniOpenFun((int)MenuButton.SomeShopS);
+		}
+	}
+
+	public void ClosePanelCallBack(UITweener tween, UITweener.TweenFinishedCallback callback)
+	{
+		tween.onFinished = callback;
+		tween.Play(false);
+		tween.Reset();
+	}
+
+	public void ShowComeHomeBt(bool show)
+	{
+		ComeHomeBt.SetActive(show);
+	}
+
+	public void OpenCome_HomeBt()
+	{
+		ShowComeHomeBt(true);
+	}
+
+	public string GetRewardItemStr(RewardBundle rwd)
+	{
+		List<string> names = new List<string>();
+		for (int i = 0; i < rwd.itemList.Count; i++)
+		{
+			names.Add(rwd.itemList[i].item_data.itemRef.name + "x" + rwd.itemList[i].count);
+		}
+		for (int i = 0; i < rwd.itemResourceList.Count; i++)
+		{
+			names.Add(rwd.itemResourceList[i].item_data.name + "x" + rwd.itemResourceList[i].count);
+		}
+		return string.Join(",", names.ToArray());
+	}
+
+	public void OpenSomeShop(MallKind kind)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void UpdataShopHasNum()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void CB_PlayerLvlUp()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void End_Showzhaohuan()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,102 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+//界面管理: 按名字加载 Resources/UI/ 下的界面预制体并激活, 同时只显示一个主界面
+public class UIMgr
+{
+	static UIMgr ins;
+	public static UIMgr Ins
+	{
+		get
+		{
+			if (ins == null)
+			{
+				ins = new UIMgr();
+			}
+			return ins;
+		}
+	}
+
+	//0是游戏从头开始 1是从大厅到战场 2是预加载小地图 (同 PlayerManager.ComeFrom)
+	public int cur_mainScene_index;
+
+	Dictionary<string, GameObject> dic_ui = new Dictionary<string, GameObject>();
+	GameObject cur_ui;
+
+	GameObject LoadUI(string name)
+	{
+		GameObject ui;
+		if (!dic_ui.TryGetValue(name, out ui) || ui == null)
+		{
+			ui = Object.Instantiate(Resources.Load("UI/" + name, typeof(GameObject))) as GameObject;
+			ui.name = name;
+			dic_ui[name] = ui;
+		}
+		ui.SetActive(true);
+		return ui;
+	}
+
+	GameObject ShowUI(string name)
+	{
+		GameObject ui = LoadUI(name);
+		if (cur_ui != null && cur_ui != ui)
+		{
+			cur_ui.SetActive(false);
+		}
+		cur_ui = ui;
+		return ui;
+	}
+
+	//常驻界面: 提示框和加载圈, 登录窗口; 选人界面和主界面先加载再隐藏
+	public void onInitSys()
+	{
+		GameObject notice = LoadUI("UI_Notice (2D)");
+		notice.GetComponent<NoticeMsg>().TrainingMag.gameObject.SetActive(false);
+		notice.GetComponent<Loading>().StopLoading();
+		LoadUI("UI_Login (2D)").GetComponent<UICollector>().SetShowLogin_Window(false);
+		GameObject selRole = LoadUI("UI_SelRole (2D)");
+		selRole.GetComponent<selRolePack>();
+		selRole.SetActive(false);
+		GameObject index = LoadUI("UI_Index (2D)");
+		index.GetComponent<UIIndexPanelLogic>();
+		index.GetComponent<PopInformationWindow>();
+		index.SetActive(false);
+	}
+
+	public void onSvrNotice()
+	{
+		ShowUI("UI_SvrNotice (2D)");
+	}
+
+	public void onLogin()
+	{
+		ShowUI("UI_Login (2D)");
+		UICollector.Ins.SetShowLogin_Window(true);
+	}
+
+	public void onPlatformLogin()
+	{
+		ShowUI("UI_Login (2D)");
+		UICollector.Ins.SetShowLogin_Window(false);
+	}
+
+	public void onSelAvatar()
+	{
+		ShowUI("UI_SelRole (2D)");
+	}
+
+	public void onIndex()
+	{
+		ShowUI("UI_Index (2D)");
+	}
+
+	//登录完成进入游戏: 关掉登录/选人界面
+	public void EnterTraining()
+	{
+		if (cur_ui != null)
+		{
+			cur_ui.SetActive(false);
+			cur_ui = null;
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+//属性提升时弹出的数字
+public class lgPopNumEffect : MonoBehaviour
+{
+	public static lgPopNumEffect Ins;
+
+	public float WordX;
+	public float WordY;
+
+	void Awake()
+	{
+		Ins = this;
+	}
+
+	void OnDestroy()
+	{
+		if (Ins == this)
+		{
+			Ins = null;
+		}
+	}
+
+	public void InitPopNums(List<string> nums, float x, float y)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+//技能面板
+public class lgSkillMag : MonoBehaviour
+{
+	public static lgSkillMag ins;
+
+	void Awake()
+	{
+		ins = this;
+	}
+
+	void OnDestroy()
+	{
+		if (ins == this)
+		{
+			ins = null;
+		}
+	}
+
+	//刷新显示的技能点 (静能)
+	public void UpdateNowJnd()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+//新手引导管理: 引导 (TrainRoot) 挂在它下面
+public class lgTrainingMag : MonoBehaviour
+{
+	public lgTrainingUIRoot lgTrainingUIRootCS;
+
+	//结束当前引导
+	public void CB_EndTrain()
+	{
+		foreach (TrainRoot train in GetComponentsInChildren<TrainRoot>())
+		{
+			train.DestroySelf();
+		}
+		lgTrainingUIRootCS.SetFullScreenBoxActive(false);
+	}
+
+	public void TipBoxOnClick(Vector3 pos)
+	{
+		throw new System.NotImplementedException();
+	}
+}

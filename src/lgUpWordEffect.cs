@@ -1,0 +1,25 @@
+using UnityEngine;
+
+//升级/升阶时的文字特效
+public class lgUpWordEffect : MonoBehaviour
+{
+	public static lgUpWordEffect Ins;
+
+	void Awake()
+	{
+		Ins = this;
+	}
+
+	void OnDestroy()
+	{
+		if (Ins == this)
+		{
+			Ins = null;
+		}
+	}
+
+	public void InitWordEffect(string effectName, float x, float y)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,80 @@
+// Stand-in for the Unity player: creates the scene's MainGameLogic object, runs frames, and reads typed lines:
+//   tap <object name or path>     sends OnClick to the object, as NGUI's UICamera does
+//   type <object name> <text>     puts text into the object's UIInput
+//   screen                        prints the active objects with their label texts
+//   quit
+using System;
+using System.Collections.Concurrent;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+public static class Player
+{
+    public const float FrameTime = 1f / 30f;
+
+    public static GameObject Boot()
+    {
+        GameObject root = new GameObject("MainGameLogic");
+        root.AddComponent<MainGameLogic>();
+        return root;
+    }
+
+    public static string Command(string line)
+    {
+        string[] parts = line.Trim().Split(' ', 3);
+        GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+        switch (parts[0])
+        {
+            case "tap":
+                if (target == null) return "no active object " + parts[1];
+                target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                return "";
+            case "type":
+                if (target == null || target.GetComponent<UIInput>() == null) return "no input " + (parts.Length > 1 ? parts[1] : "");
+                target.GetComponent<UIInput>().text = parts.Length > 2 ? parts[2] : "";
+                return "";
+            case "screen":
+                return Screen();
+            default:
+                return "commands: tap <object>, type <object> <text>, screen, quit";
+        }
+    }
+
+    public static string Screen()
+    {
+        StringBuilder sb = new StringBuilder();
+        foreach (GameObject go in PlayerLoop.AllObjects())
+            if (go.transform.parent == null) Print(sb, go.transform, 0);
+        return sb.ToString();
+    }
+
+    static void Print(StringBuilder sb, Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf) return;
+        sb.Append(new string(' ', depth * 2)).Append(t.name);
+        foreach (UILabel label in t.gameObject.GetComponents<UILabel>())
+            if (!string.IsNullOrEmpty(label.text)) sb.Append(" \"").Append(label.text).Append('"');
+        sb.AppendLine();
+        foreach (Transform c in t) Print(sb, c, depth + 1);
+    }
+
+    public static void Main()
+    {
+        BlockingCollection<string> lines = new BlockingCollection<string>();
+        new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.Add("quit"); }) { IsBackground = true }.Start();
+        Boot();
+        while (!PlayerLoop.QuitRequested)
+        {
+            PlayerLoop.RunFrame(FrameTime);
+            string line;
+            while (lines.TryTake(out line))
+            {
+                if (line.Trim() == "quit") return;
+                string answer = Command(line);
+                if (answer != "") Console.WriteLine(answer);
+            }
+            Thread.Sleep((int)(FrameTime * 1000));
+        }
+    }
+}
