@@ -74,7 +74,7 @@ namespace Battle
 		}
 
 		// 战斗力
-		public object c()
+		public int c()
 		{
 			return GetFightPower();
 		}

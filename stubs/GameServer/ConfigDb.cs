@@ -1,9 +1,11 @@
 // Stand-in for the game's config server: builds the config database zip from Assets/StreamingAssets/dota_config.sql.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json.Nodes;
 using Microsoft.Data.Sqlite;
 
 namespace GameServer
@@ -38,5 +40,23 @@ namespace GameServer
             }
             Md5 = Convert.ToHexString(MD5.HashData(Zip)).ToLowerInvariant();
         }
+
+        // the rows of a query on the built database
+        public List<object[]> Rows(string sql)
+        {
+            var rows = new List<object[]>();
+            using var con = new SqliteConnection("Data Source=" + DbPath + ";Mode=ReadOnly;Pooling=False");
+            con.Open();
+            using var cmd = con.CreateCommand();
+            cmd.CommandText = sql;
+            using var r = cmd.ExecuteReader();
+            while (r.Read()) { var row = new object[r.FieldCount]; r.GetValues(row); rows.Add(row); }
+            return rows;
+        }
+
+        public int Int(string sql) { var rows = Rows(sql); return rows.Count == 0 || rows[0][0] is DBNull ? 0 : Convert.ToInt32(rows[0][0]); }
+
+        // a mixed_config entry's JSON (e.g. 7 = shop: friendMax, packageMax, heroMax, sp)
+        public JsonNode Mixed(int id) { return JsonNode.Parse((string)Rows("SELECT config FROM mixed_config WHERE id=" + id)[0][0]); }
     }
 }

@@ -1,0 +1,44 @@
+// Stand-in for the game's account server: e-mail sign-in (the first sign-in of an e-mail opens the account) and login tokens.
+using System;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+
+namespace GameServer
+{
+    public class Account
+    {
+        public int Id;
+        public string Email, Password, Token;
+        public int LastSrv;     // server_id of the last game login, 0 = none
+    }
+
+    public class Accounts
+    {
+        readonly Dictionary<string, Account> byEmail = new Dictionary<string, Account>();
+        readonly Dictionary<int, Account> byId = new Dictionary<int, Account>();
+        int nextId = 100001;
+
+        // User/signin/: {"r":0,"d":{"lastsrv","token","id"}}; r=1 wrong password, r=2 e-mail or password missing
+        public object SignIn(string email, string password)
+        {
+            lock (this)
+            {
+                if (string.IsNullOrEmpty(email) || string.IsNullOrEmpty(password)) return new Dictionary<string, object> { ["r"] = 2 };
+                if (!byEmail.TryGetValue(email, out var a))
+                {
+                    a = new Account { Id = nextId++, Email = email, Password = password };
+                    byEmail[email] = byId[a.Id] = a;
+                }
+                else if (a.Password != password) return new Dictionary<string, object> { ["r"] = 1 };
+                a.Token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)).ToLowerInvariant();
+                return new Dictionary<string, object> { ["r"] = 0, ["d"] = new Dictionary<string, object> { ["lastsrv"] = a.LastSrv.ToString(), ["token"] = a.Token, ["id"] = a.Id.ToString() } };
+            }
+        }
+
+        // the account whose id and current token these are, else null
+        public Account Find(string userId, string token)
+        {
+            lock (this) return int.TryParse(userId, out int id) && byId.TryGetValue(id, out var a) && a.Token != null && a.Token == token ? a : null;
+        }
+    }
+}
