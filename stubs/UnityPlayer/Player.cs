@@ -63,6 +63,7 @@ public static class Player
     {
         BlockingCollection<string> lines = new BlockingCollection<string>();
         new Thread(() => { string l; while ((l = Console.ReadLine()) != null) lines.Add(l); lines.Add("quit"); }) { IsBackground = true }.Start();
+        App.GameFlags.PlayerManager.Ins.isTestMod = true;   // logs each state change
         Boot();
         while (!PlayerLoop.QuitRequested)
         {

@@ -1,4 +1,5 @@
 using App.GameFlags;
+using App.ServerConfig;
 using Attributes;
 using Game.Core;
 using UnityEngine;
@@ -17,5 +18,27 @@ public class StartTests
         Assert.NotNull(RoleConfigStore.Instance.GetRole(5014));
         Assert.NotNull(GameObject.Find("login_email"));
         Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void OutdatedClientStaysAtTheUpdateNotice()
+    {
+        if (GameRun.Isolate()) return;
+        GameRun.Server.IsValid = 0;
+        Player.Boot();
+        GameRun.Frames(() => Current is FirstBoardState);
+        for (int i = 0; i < 30; i++) PlayerLoop.RunFrame(Player.FrameTime);
+        Assert.IsType<FirstBoardState>(Current);
+        Assert.Contains("客户端需要更新", Player.Screen());
+    }
+
+    [Fact]
+    public void FailedServerListFallsBackToTheBackupList()
+    {
+        if (GameRun.Isolate()) return;
+        ServerConfig2.Ins.svr_url = ServerConfig2.Ins.svr_url.Replace("/game/", "/missing/");
+        Player.Boot();
+        GameRun.Frames(() => ServerConfig2.Ins.ask_svr_times == 2 && Player.Screen().Contains("服务端无域名配置"));
+        Assert.IsType<VerifyBoardState>(Current);
     }
 }

@@ -12,9 +12,18 @@ namespace App.GameFlags
 			this.stateName = ci;
 		}
 
+		bool mustUpdate;
+
+		public override void OnEnter()
+		{
+			base.OnEnter();
+			mustUpdate = ServerConfig2.Ins.CheckClientUpdate() == 0;
+		}
+
 		public override void OnUpdate()
 		{
 			base.OnUpdate();
+			if (mustUpdate) return;
 			if (GameConfig.Ins.is_develop || GameConfig.Ins.cur_users == ServerRole.ut_bx)
 			{
 				PlayerManager.Ins.mainState.TryChangeState("login");

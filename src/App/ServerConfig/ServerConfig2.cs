@@ -192,6 +192,10 @@ namespace App.ServerConfig
                         {
                             pomelo = tempstr[1];
                         }
+                        else if (tempstr[0] == "bak_svr_url")
+                        {
+                            bak_svr_url = tempstr[1];
+                        }
                     }
                 }
             }
