@@ -15,6 +15,11 @@ public class UIIndexPanelLogic : MonoBehaviour
 	MenuButton nowOpenFunc = MenuButton.ButtonNull;
 
 	public string LabelColor = "[FFFFFF]";
+	//主角信息: 名字, 等级, 银币, 钻石
+	public UILabel PlayerName;
+	public UILabel PlayerLvl;
+	public UILabel PlayerCoin;
+	public UILabel PlayerDiamond;
 	public GameObject NoticeNumberPreb;
 	public GameObject ComeHomeBt;
 	public Camera Camera_Summon { get; set; }
@@ -37,6 +42,25 @@ public class UIIndexPanelLogic : MonoBehaviour
 			}
 			ActiveButtonControlObjList.Add(panel != null ? panel.gameObject : null);
 		}
+	}
+
+	//主角信息随同步数据刷新
+	void Update()
+	{
+		RefreshMeInfo();
+	}
+
+	void RefreshMeInfo()
+	{
+		MainRole me = App.GameFlags.PlayerManager.Ins.theMe;
+		if (me == null)
+		{
+			return;
+		}
+		PlayerName.text = me.NickName;
+		PlayerLvl.text = "Lv." + me.lvl;
+		PlayerCoin.text = me.coin.ToString();
+		PlayerDiamond.text = me.diamond.ToString();
 	}
 
 	public void IniOpenFun(int i)
@@ -112,9 +136,10 @@ public class UIIndexPanelLogic : MonoBehaviour
 		throw new System.NotImplementedException();
 	}
 
+	//主角升级
 	public void CB_PlayerLvlUp()
 	{
-		throw new System.NotImplementedException();
+		RefreshMeInfo();
 	}
 
 	public void End_Showzhaohuan()

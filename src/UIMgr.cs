@@ -55,7 +55,18 @@ public class UIMgr
 		notice.GetComponent<Loading>().StopLoading();
 		LoadUI("UI_Login (2D)").GetComponent<UICollector>().SetShowLogin_Window(false);
 		GameObject selRole = LoadUI("UI_SelRole (2D)");
-		selRole.GetComponent<selRolePack>();
+		selRolePack pack = selRole.GetComponent<selRolePack>();
+		//选人界面的按钮: 职业, 随机名, 确认; 每个职业一个显示挂点 (下标为 JobKind)
+		pack.bt_fighter.GetComponent<btFighterSelClick>();
+		pack.bt_wizard.GetComponent<btWizardSelClick>();
+		pack.bt_shooter.GetComponent<btShooterSelClick>();
+		selRole.transform.Find("bt_random_name").GetComponent<btRandomNameClick>();
+		selRole.transform.Find("bt_commit").GetComponent<btSelRoleCommitClick>();
+		pack.active_fighter = new GameObject[4];
+		for (int job = 1; job < pack.active_fighter.Length; job++)
+		{
+			pack.active_fighter[job] = selRole.transform.Find("active_" + (Attributes.JobKind)job).gameObject;
+		}
 		selRole.SetActive(false);
 		GameObject index = LoadUI("UI_Index (2D)");
 		index.GetComponent<UIIndexPanelLogic>();
@@ -63,9 +74,11 @@ public class UIMgr
 		index.SetActive(false);
 	}
 
+	//服务器公告 (登录界面上的公告面板), 地址见 PlayerManager.SvrNoticeUrl
 	public void onSvrNotice()
 	{
-		ShowUI("UI_SvrNotice (2D)");
+		LoadUI("UI_Login (2D)");
+		UICollector.Ins.ShowNotice(App.GameFlags.PlayerManager.Ins.SvrNoticeUrl);
 	}
 
 	public void onLogin()

@@ -99,9 +99,10 @@ public class xdBaseRoleLogic : MonoBehaviour
 		throw new System.NotImplementedException();
 	}
 
+	//血量为 0 即死亡 (没有属性的角色按 0 算, 如选人界面的展示模型)
 	public bool isRoleDead()
 	{
-		throw new System.NotImplementedException();
+		return propIO == null || propIO.B(RoleProperty.rpHealth) <= 0;
 	}
 
 	public void notifyByHurt(fennoTo.xdDamageInfo di, xdBaseRoleLogic from, int i, int j)

@@ -1,10 +1,37 @@
+using System;
+using System.Collections;
 using UnityEngine;
+using App.GameFlags;
+using App.ServerConfig;
+using Events;
 
 namespace BattleModel
 {
-	// 平台 SDK (陌陌等) 的接口: 本构建没有接入 SDK, 调用只记日志
+	// 平台 SDK (陌陌等) 的接口: 本构建没有接入 SDK, 调用只记日志; 平台登录由账号服的游客登录代替
 	public class ChatSender
 	{
+		// 平台登录: POST LOGIN_IP User/guest/ (guest = 本机的游客号, 新设备为空);
+		// 回复同 User/signin/ 另加 d.guest (本机游客号, 存入 PlayerPrefs guestNo), 交给 AuthHandler.a
+		public static void Login()
+		{
+			Call("Login");
+			WWWForm form = new WWWForm();
+			form.AddField("guest", PlayerPrefs.GetString("guestNo"));
+			Loading.Ins.StartLoading();
+			HttpClient.A().A(ServerConfig2.LOGIN_IP + "User/guest/", form, new NotifyCallback(OnLogin));
+		}
+
+		static void OnLogin(string text, int status, string url)
+		{
+			IDictionary root = status == NetResult.NM_OK ? ConfigReader.Deserialize(text) as IDictionary : null;
+			if (root != null && Convert.ToString(root["r"]) == "0")
+			{
+				PlayerPrefs.SetString("guestNo", Convert.ToString(((IDictionary)root["d"])["guest"]));
+				PlayerPrefs.Save();
+			}
+			AuthHandler.a(text, status, url);
+		}
+
 		static void Call(string method, params string[] args)
 		{
 			Debug.Log("SDK " + method + "(" + string.Join(",", args) + ")");

@@ -35,6 +35,19 @@ namespace GameServer
             }
         }
 
+        // User/guest/ (the platform sign-in): the device's guest number signs in to its account, an empty or unknown one opens a new account;
+        // answered as User/signin/ with d.guest, the number the device keeps
+        public object Guest(string guest)
+        {
+            lock (this)
+            {
+                if (string.IsNullOrEmpty(guest) || !byEmail.ContainsKey("guest:" + guest)) guest = nextId.ToString();
+                var answer = (Dictionary<string, object>)SignIn("guest:" + guest, "guest");
+                ((Dictionary<string, object>)answer["d"])["guest"] = guest;
+                return answer;
+            }
+        }
+
         // the account whose id and current token these are, else null
         public Account Find(string userId, string token)
         {

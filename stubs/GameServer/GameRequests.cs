@@ -20,7 +20,8 @@ namespace GameServer
             this.players = players;
             actions = new Dictionary<string, Func<Player, string, Dictionary<string, object>, int>> {
                 ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
-                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit };
+                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
+                ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
         }
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}

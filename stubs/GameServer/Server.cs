@@ -63,6 +63,7 @@ namespace GameServer
                 else if (path == "/game/configFiles/dota_config_" + Config.Version + ".zip") body = Config.Zip;
                 else if (path == "/localdns.txt") body = Json(new Dictionary<string, object> { ["data"] = new Dictionary<string, string>() }); // backup host->ip map: the stand-in has no domain names
                 else if (path == "/game/login/User/signin/") body = Json(Accounts.SignIn(Get(form, "email"), Get(form, "password")));
+                else if (path == "/game/login/User/guest/") body = Json(Accounts.Guest(Get(form, "guest")));
                 else if (path == "/game/index.php/notice/index/") body = Encoding.UTF8.GetBytes(form.ContainsKey("ids") ? Bulletins(form["ids"]) : Notice);
                 else if (path == GamePath + "User/login/") body = Json(GameLogin(form));
                 else if (path == GamePath + "Request/unpack/") body = Json(Unpack(form));

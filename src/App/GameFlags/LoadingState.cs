@@ -1,4 +1,5 @@
 using Game.Core;
+using App.ServerConfig;
 
 namespace App.GameFlags
 {
@@ -8,6 +9,14 @@ namespace App.GameFlags
 		public LoadingState(string ci) : base()
 		{
 			this.stateName = ci;
+		}
+
+		public override void OnEnter()
+		{
+			base.OnEnter();
+			// 公告地址用设置文件的 gg_IP (NoticeState 从 PlayerPrefs svrNotice_url 读, 不用内置地址)
+			ServerConfig2 settings = ServerConfig2.Ins;		// 读设置文件
+			PlayerManager.Ins.SvrNoticeUrl = ServerConfig2.gg_IP;
 		}
 	}
 }

@@ -2197,14 +2197,16 @@ namespace App.GameFlags
             throw new System.NotImplementedException();
         }
 
+        // 平台登录 (platformLoginState)
         public void b()
         {
-            throw new System.NotImplementedException();
+            ChatSender.Login();
         }
 
+        // 新手引导状态 (登录, 建角, 战斗回来都经过) 转入主界面
         public void f()
         {
-            throw new System.NotImplementedException();
+            mainState.TryChangeState("mainScene");
         }
     }
 }

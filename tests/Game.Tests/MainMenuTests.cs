@@ -1,0 +1,26 @@
+using AiOrders;
+using App.GameFlags;
+using App.Inventory;
+using BattleModel;
+using Game.Core;
+using UnityEngine;
+using Xunit;
+
+// J6 enter the main menu and sync home data
+public class MainMenuTests
+{
+    [Fact]
+    public void MainMenuShowsTheRoleAndLoadsHomeData()
+    {
+        if (GameRun.Isolate()) return;
+        Player.Boot();
+        RoleTests.CreateRole(LoginTests.NewEmail());
+        GameRun.Frames(() => FreeTicketManager.Ins.is_init && FriendManager.Ins.is_init && BackpackManager.Instance.is_init
+            && UnionManager.Instance.is_init);
+        string screen = Player.Screen();
+        Assert.Contains("PlayerName \"" + PlayerManager.Ins.theMe.NickName + "\"", screen);
+        Assert.Contains("PlayerLvl \"Lv.1\"", screen);
+        Assert.Contains("PlayerCoin \"" + PlayerManager.Ins.theMe.coin + "\"", screen);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+}
