@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Text;
 using UnityEngine;
 using App.GameFlags;
 using Callbacks;
@@ -85,24 +84,21 @@ namespace BattleModel
 			list_send = list_wait;
 			list_wait = new List<ServerRequest>();
 
-			StringBuilder sb = new StringBuilder("[");
+			List<Dictionary<string, object>> pack = new List<Dictionary<string, object>>();
 			for (int i = 0; i < list_send.Count; i++)
 			{
 				ServerRequest req = list_send[i];
-				if (i > 0)
-				{
-					sb.Append(',');
-				}
-				sb.Append("{\"RequestId\":").Append(req.id);
-				sb.Append(",\"Module\":").Append(Quote(req.M));
-				sb.Append(",\"Action\":").Append(Quote(req.aji));
-				sb.Append(",\"Param\":").Append(Quote(req.P));
-				sb.Append(",\"Sign\":").Append(Quote(req.E)).Append('}');
+				Dictionary<string, object> item = new Dictionary<string, object>();
+				item["RequestId"] = req.id;
+				item["Module"] = req.M;
+				item["Action"] = req.aji;
+				item["Param"] = req.P;
+				item["Sign"] = req.E;
+				pack.Add(item);
 			}
-			sb.Append(']');
 
 			WWWForm form = RequestApi.CreateAuthForm();
-			form.AddField("pack", sb.ToString());
+			form.AddField("pack", LitJson.JsonMapper.ToJson(pack));
 			HttpClient.A().A(RequestApi.gameUrl, form, OnPackResponse);
 		}
 
@@ -194,36 +190,6 @@ namespace BattleModel
 				Loading.Ins.StopLoading();
 				NoticeMsg.Ins.CallNoticeMsg1Prefab(status == NetResult.NM_TIMEOUT ? "AF27" : "AF28");
 			}
-		}
-
-		static string Quote(string s)
-		{
-			StringBuilder sb = new StringBuilder("\"");
-			if (s != null)
-			{
-				foreach (char ch in s)
-				{
-					switch (ch)
-					{
-						case '"': sb.Append("\\\""); break;
-						case '\\': sb.Append("\\\\"); break;
-						case '\n': sb.Append("\\n"); break;
-						case '\r': sb.Append("\\r"); break;
-						case '\t': sb.Append("\\t"); break;
-						default:
-							if (ch < ' ')
-							{
-								sb.Append("\\u").Append(((int)ch).ToString("x4"));
-							}
-							else
-							{
-								sb.Append(ch);
-							}
-							break;
-					}
-				}
-			}
-			return sb.Append('"').ToString();
 		}
 	}
 }
