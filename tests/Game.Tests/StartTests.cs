@@ -41,4 +41,20 @@ public class StartTests
         GameRun.Frames(() => ServerConfig2.Ins.ask_svr_times == 2 && Player.Screen().Contains("服务端无域名配置"));
         Assert.IsType<VerifyBoardState>(Current);
     }
+
+    [Fact]
+    public void DatabaseFailingItsChecksumIsNotUsed()
+    {
+        if (GameRun.Isolate()) return;
+        string md5 = GameRun.Server.Config.Md5;
+        GameRun.Server.Config.Md5 = new string('0', 32);
+        try
+        {
+            Player.Boot();
+            GameRun.Frames(() => Player.Screen().Contains("配置文件下载失败"));
+            Assert.IsType<VerifyBoardState>(Current);
+            Assert.False(System.IO.File.Exists(Application.temporaryCachePath + "//" + ServerConfig2.Ins.GetConfigKey() + ".zip"));
+        }
+        finally { GameRun.Server.Config.Md5 = md5; }
+    }
 }
