@@ -52,20 +52,12 @@ public class RoleTests
     }
 
     [Fact]
-    public void TooLongNameIsRefused()
+    public void TooLongOrBannedNamesAreRefused()
     {
         if (GameRun.Isolate()) return;
         Player.Boot();
         ToRoleScreen(LoginTests.NewEmail());
         Refused("一二三四五六七", "角色名不能超过6个字");
-    }
-
-    [Fact]
-    public void BannedNameIsRefused()
-    {
-        if (GameRun.Isolate()) return;
-        Player.Boot();
-        ToRoleScreen(LoginTests.NewEmail());
         Refused("我是GM", "角色名不合法");
     }
 
