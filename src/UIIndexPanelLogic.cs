@@ -42,6 +42,24 @@ public class UIIndexPanelLogic : MonoBehaviour
 			}
 			ActiveButtonControlObjList.Add(panel != null ? panel.gameObject : null);
 		}
+		//菜单按钮: Menu 下每个 MenuButton 一个, 按钮名为 MenuButton; 回家按钮关掉当前面板
+		for (int i = (int)MenuButton.MainTeam; i <= (int)MenuButton.RelationShip; i++)
+		{
+			if (System.Enum.IsDefined(typeof(MenuButton), i))
+			{
+				UIButtonMessage bt = transform.Find("Menu/" + (MenuButton)i).gameObject.AddComponent<UIButtonMessage>();
+				bt.target = gameObject;
+				bt.functionName = "OnMenuButton";
+			}
+		}
+		UIButtonMessage home = ComeHomeBt.AddComponent<UIButtonMessage>();
+		home.target = gameObject;
+		home.functionName = "QuitNowOpenFun";
+	}
+
+	void OnMenuButton(GameObject bt)
+	{
+		IniOpenFun((int)System.Enum.Parse(typeof(MenuButton), bt.name));
 	}
 
 	//主角信息随同步数据刷新
@@ -67,9 +85,18 @@ public class UIIndexPanelLogic : MonoBehaviour
 	{
 		QuitNowOpenFun();
 		nowOpenFunc = (MenuButton)i;
-		if (ActiveButtonControlObjList[i] != null)
+		GameObject panel = ActiveButtonControlObjList[i];
+		if (panel == null)
 		{
-			ActiveButtonControlObjList[i].SetActive(true);
+			return;
+		}
+		panel.SetActive(true);
+		//面板上界面的打开方法
+		switch (nowOpenFunc)
+		{
+		case MenuButton.Dungeon:
+			panel.GetComponent<UIDungeonMag>().OpenUI();
+			break;
 		}
 	}
 

@@ -6,7 +6,8 @@ using System.Text.Json;
 
 namespace GameServer
 {
-    public class GameRequests
+    // Each part of the game adds its actions in its own file (partial Add* methods below).
+    public partial class GameRequests
     {
         const int StaMax = 120;         // the client's stamina cap (MainRole.sta_max)
         const int SendPackTime = 60;    // seconds between the client's periodic mail requests
@@ -22,7 +23,17 @@ namespace GameServer
                 ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
                 ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
                 ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
+            AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
         }
+
+        partial void AddDungeon();
+        partial void AddBattle();
+        partial void AddPvp();
+        partial void AddHeroes();
+        partial void AddGear();
+        partial void AddEconomy();
+        partial void AddSocial();
+        partial void AddMisc();
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}
         public object Unpack(Player p, string pack)
@@ -43,6 +54,7 @@ namespace GameServer
                     answers.Add(new Dictionary<string, object> { ["id"] = q.GetProperty("RequestId").GetInt32(), ["r"] = r, ["res"] = r == 0 ? res : new Dictionary<string, object>() });
                 }
                 if (JsonSerializer.Serialize(p.Values()) != before) sync.Add(new Dictionary<string, object> { ["t"] = "info", ["i"] = p.Info() });
+                lock (p.Pushes) { sync.AddRange(p.Pushes); p.Pushes.Clear(); }
             }
             return new Dictionary<string, object> { ["r"] = 0, ["d"] = answers, ["sync"] = sync };
         }

@@ -4,13 +4,16 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-    public class Player
+    public partial class Player
     {
         public int Id, AccountId;       // Id is player_id, world_id and num
         public int Role;                // the class (role.real_id); 0 = no role created yet
         public string Name = "", Guide = "0";
         public int Level = 1, Exp, Coin, Diamond, Sta, Merit, Repute, Soul, Quality, Qlevel, ExpeCoin, Vip, Sp, Star, HeroMaxBase, HeroMaxAdd, Chat;
         public long StaUpdateTime, SpUpdateTime;
+        public readonly List<object> Pushes = new List<object>();   // sync messages sent with the player's next answer
+
+        public void Push(string t, object i) { lock (Pushes) Pushes.Add(new Dictionary<string, object> { ["t"] = t, ["i"] = i }); }
 
         public static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
@@ -51,6 +54,8 @@ namespace GameServer
         }
 
         public Player Get(string playerId) { lock (this) return int.TryParse(playerId, out int id) && byId.TryGetValue(id, out var p) ? p : null; }
+
+        public List<Player> All() { lock (this) return new List<Player>(byId.Values); }
 
         public bool NameTaken(string name) { lock (this) { foreach (var p in byId.Values) if (p.Role != 0 && p.Name == name) return true; return false; } }
     }
