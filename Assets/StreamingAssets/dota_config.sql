@@ -730,3 +730,8 @@ INSERT INTO "role_create_config" VALUES
 (2,'Hero1_M_t4','','法师','远程魔法职业，技能伤害极高','擅长群体攻击，身体较脆弱'),
 (3,'Hero2_F_t4','','射手','远程物理职业，攻击速度快','擅长持续输出，灵活机动');
 
+
+-- issue 8b: stage rewards
+-- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
+-- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that
+UPDATE "map" SET reward='{"coin":'||(300*areaID*mapType)||',"resource":[{"id":5000,"qtt":'||mapType||'},{"id":5005,"qtt":'||mapType||'}]}' WHERE areaID>0;

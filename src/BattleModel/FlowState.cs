@@ -3,6 +3,7 @@ using UnityEngine;
 using App.GameFlags;
 using App.Babies;
 using Attributes;
+using Equipment;
 
 namespace BattleModel
 {
@@ -92,16 +93,42 @@ namespace BattleModel
 			}
 		}
 
-		// Map.over / map.hangingOver / map.geiwojiagongzi
+		// Map.over / map.hangingOver / map.geiwojiagongzi: {"star":该关星数,"rwd":奖励} (数值已由同步消息记入);
+		// 结算交给战斗场景的结算框, 扫荡的交给扫荡界面
 		public static void d(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			Done(r, req);
+			js_map_over over = new js_map_over();
+			over.r = r;
+			if (r == 0)
+			{
+				LevelManager.Ins.dic_star[LevelManager.Ins.fight_map.ID] = System.Convert.ToInt32(data["star"]);
+				RewardBundle reward = ServerSyncHandlers.ParseBattleResult(data["rwd"]);
+				ServerSyncHandlers.FillMapOverFromPlayer(ref over, reward, r);
+				js_map_over_role_detail me = over.data.gain.battleHeroList[0];
+				me.lvFrom = Ins.lvFrom;
+				me.thisExp = reward.exp;
+				over.data.gain.battleHeroList[0] = me;
+			}
+			if (req.aji != "over")
+			{
+				LevelManager.Ins.Obj_DungeonMag.GetComponent<UIDungeonMag>().UIDuHarvestMagCS.CB_HarvestResult(over);
+			}
+			else if (xdBattleUIMgr.Inst && r == 0)
+			{
+				xdBattleUIMgr.Inst.setVictroyDialog(over.data.gain);
+			}
+			else if (xdBattleUIMgr.Inst)
+			{
+				xdBattleUIMgr.Inst.setFaildDialog(r);
+			}
 		}
 
-		// 发送 Map.over 之前
+		// 发送 Map.over (或扫荡) 之前: 记下主角等级, 结算显示升级
+		int lvFrom;
 		public void A()
 		{
-			throw new System.NotImplementedException();
+			lvFrom = PlayerManager.Ins.theMe.lvl;
 		}
 
 		// hero.changeStatus (出战)

@@ -24,6 +24,7 @@ namespace GameServer
                 ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
                 ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
+            AddMapOver();
         }
 
         partial void AddDungeon();
@@ -34,6 +35,7 @@ namespace GameServer
         partial void AddEconomy();
         partial void AddSocial();
         partial void AddMisc();
+        partial void AddMapOver();
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}
         public object Unpack(Player p, string pack)

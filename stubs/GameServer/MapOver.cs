@@ -1,0 +1,74 @@
+// Stand-in for the game server's stage results: Map.over (a won stage's stars and rewards, the next stage opened) and
+// the sweep of a three-star stage (map.hangingOver, map.geiwojiagongzi).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+    public partial class Player
+    {
+        public readonly Dictionary<int, int> MapStars = new Dictionary<int, int>();   // map id -> best stars won
+        public readonly int[] MapLast = new int[4];     // last stage won: area_id, map_pos (normal), area_id2, map_pos2 (elite)
+    }
+
+    public partial class GameRequests
+    {
+        partial void AddMapOver()
+        {
+            actions["map.over"] = MapOver;
+            actions["map.hangingover"] = actions["map.geiwojiagongzi"] = Sweep;
+        }
+
+        // Map.over "areaID,areaPos,mapType,mapId,score,maxCombo,coin", score = the fight's seconds: 3 stars within the
+        // map's star_time, 2 within its time, else 1. A stage won past the last one opens the next (mapLastPos push).
+        int MapOver(Player p, string param, Dictionary<string, object> res)
+        {
+            string[] a = param.Split(',');
+            object[] map = Stage(a);
+            if (map == null) return 1;
+            int id = Convert.ToInt32(map[0]), score = int.Parse(a[4]), area = int.Parse(a[0]), pos = int.Parse(a[1]), k = a[2] == "2" ? 2 : 0;
+            int star = score <= Convert.ToInt32(map[4]) ? 3 : score <= Convert.ToInt32(map[3]) ? 2 : 1;
+            p.MapStars[id] = Math.Max(star, p.MapStars.GetValueOrDefault(id));
+            if (area > p.MapLast[k] || area == p.MapLast[k] && pos > p.MapLast[k + 1])
+            {
+                p.MapLast[k] = area;
+                p.MapLast[k + 1] = pos;
+                p.Push("mapLastPos", new Dictionary<string, object> { ["area_id"] = p.MapLast[0], ["map_pos"] = p.MapLast[1], ["area_id2"] = p.MapLast[2], ["map_pos2"] = p.MapLast[3] });
+            }
+            return Reward(p, map, res);
+        }
+
+        // "areaID,areaPos,mapType": 1 no such stage, 2 not won with three stars, 3 too little stamina (spent otherwise)
+        int Sweep(Player p, string param, Dictionary<string, object> res)
+        {
+            object[] map = Stage(param.Split(','));
+            if (map == null) return 1;
+            if (p.MapStars.GetValueOrDefault(Convert.ToInt32(map[0])) < 3) return 2;
+            if (p.Sta < Convert.ToInt32(map[2])) return 3;
+            p.Sta -= Convert.ToInt32(map[2]);
+            return Reward(p, map, res);
+        }
+
+        // the map row (ID, exp, stamina, time, star_time, reward) of areaID, areaPos, mapType
+        object[] Stage(string[] a)
+        {
+            var rows = config.Rows("SELECT ID, exp, stamina, time, star_time, reward FROM map WHERE areaID=" + int.Parse(a[0]) + " AND areaPos=" + int.Parse(a[1]) + " AND mapType=" + int.Parse(a[2]));
+            return rows.Count == 0 ? null : rows[0];
+        }
+
+        // {"star","rwd"}: the map row's reward bundle (coin, resource) and its exp; the level rises by role_exp
+        int Reward(Player p, object[] map, Dictionary<string, object> res)
+        {
+            JsonObject rwd = JsonNode.Parse((string)map[5]).AsObject();
+            rwd["exp"] = Convert.ToInt32(map[1]);
+            p.Coin += (int?)rwd["coin"] ?? 0;
+            p.Exp += (int)rwd["exp"];
+            for (int need; (need = config.Int("SELECT exp FROM role_exp WHERE lvl=" + p.Level)) > 0 && p.Exp >= need; p.Level++) p.Exp -= need;
+            if (rwd["resource"] != null) p.Push("resource", rwd["resource"]);
+            res["star"] = p.MapStars[Convert.ToInt32(map[0])];
+            res["rwd"] = rwd;
+            return 0;
+        }
+    }
+}
