@@ -99,7 +99,8 @@ namespace GameServer
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
             res["data"] = new Dictionary<string, object> { ["skill"] = skill, ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
-            res["map"] = new Dictionary<string, object> { ["last"] = new Dictionary<string, object> { ["area_id"] = area, ["map_pos"] = 0, ["area_id2"] = area, ["map_pos2"] = 0 }, ["star"] = new object[0], ["epic"] = new object[0] };
+            if (p.MapLast[0] == 0) p.MapLast[0] = p.MapLast[2] = area;
+            res["map"] = new Dictionary<string, object> { ["last"] = LastPos(p), ["star"] = p.MapStars.Select(s => new Dictionary<string, object> { ["id"] = s.Key, ["star"] = s.Value }).ToList(), ["epic"] = new object[0] };
             res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];

@@ -9,7 +9,7 @@ namespace GameServer
     public partial class Player
     {
         public readonly Dictionary<int, int> MapStars = new Dictionary<int, int>();   // map id -> best stars won
-        public readonly int[] MapLast = new int[4];     // last stage won: area_id, map_pos (normal), area_id2, map_pos2 (elite)
+        public readonly int[] MapLast = new int[4];     // last stage won: area_id, map_pos (normal), area_id2, map_pos2 (elite); 0 until Player.init
     }
 
     public partial class GameRequests
@@ -34,7 +34,7 @@ namespace GameServer
             {
                 p.MapLast[k] = area;
                 p.MapLast[k + 1] = pos;
-                p.Push("mapLastPos", new Dictionary<string, object> { ["area_id"] = p.MapLast[0], ["map_pos"] = p.MapLast[1], ["area_id2"] = p.MapLast[2], ["map_pos2"] = p.MapLast[3] });
+                p.Push("mapLastPos", LastPos(p));
             }
             return Reward(p, map, res);
         }
@@ -48,6 +48,12 @@ namespace GameServer
             if (p.Sta < Convert.ToInt32(map[2])) return 3;
             p.Sta -= Convert.ToInt32(map[2]);
             return Reward(p, map, res);
+        }
+
+        // the login map block's "last" and the mapLastPos push
+        static Dictionary<string, object> LastPos(Player p)
+        {
+            return new Dictionary<string, object> { ["area_id"] = p.MapLast[0], ["map_pos"] = p.MapLast[1], ["area_id2"] = p.MapLast[2], ["map_pos2"] = p.MapLast[3] };
         }
 
         // the map row (ID, exp, stamina, time, star_time, reward) of areaID, areaPos, mapType
