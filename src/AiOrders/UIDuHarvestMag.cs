@@ -14,17 +14,13 @@ namespace AiOrders
         public GameObject Btn_Close;
         BattleInfo mapInfo;
 
-        void Awake()
-        {
-            UIButtonMessage close = Btn_Close.AddComponent<UIButtonMessage>();
-            close.target = gameObject;
-            close.functionName = "OnClickClose";
-        }
-
         // 打开即扫荡一次
         public void OpenUI(BattleInfo info)
         {
             mapInfo = info;
+            UIButtonMessage close = Btn_Close.GetComponent<UIButtonMessage>();
+            close.target = gameObject;
+            close.functionName = "OnClickClose";
             foreach (Transform t in HavestGrid.transform)
             {
                 Destroy(t.gameObject);
