@@ -97,6 +97,15 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.Player_Skill:
+			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
+			break;
+		case MenuButton.Player_Heraldry:
+			panel.GetComponent<EquipMag>().UpdateItem();
+			break;
+		case MenuButton.Player_Inventory:
+			panel.GetComponent<lgInventoryMag>().OpenUI();
+			break;
 		}
 	}
 

@@ -4,6 +4,7 @@ using UnityEngine;
 public class lgSkillMag : MonoBehaviour
 {
 	public static lgSkillMag ins;
+	public UILabel NowJnd;
 
 	void Awake()
 	{
@@ -21,6 +22,6 @@ public class lgSkillMag : MonoBehaviour
 	//刷新显示的技能点 (静能)
 	public void UpdateNowJnd()
 	{
-		throw new System.NotImplementedException();
+		NowJnd.text = App.GameFlags.PlayerManager.Ins.theMe.SkillJndValue + "/" + Attributes.PlayerStats.Ins.ap_max;
 	}
 }

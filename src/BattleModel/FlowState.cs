@@ -52,10 +52,32 @@ namespace BattleModel
 			Done(r, req);
 		}
 
-		// Skill.lvlup (本地已先升级)
+		// 技能升级被拒的提示, 下标为应答码: 等级 (2 不低于主角等级, 3 金币, 4 技能点) / 品质 (3 材料, 5 已最高)
+		static readonly string[] lvlRefused = { "", "", "AC1", "HC6", "SkillNoJnd" };
+		static readonly string[] qltRefused = { "", "", "", "BF4", "", "DT1" };
+
+		// Skill.lvlup: P = 技能位置 (从 0 起), 1 等级 | 2 品质 (本地已先升级, 被拒则退回)
 		public static void a(int r, IDictionary d, ServerRequest req)
 		{
 			Done(r, req);
+			string[] p = req.P.Split(',');
+			if (r != 0)
+			{
+				SkillData skill = PlayerManager.Ins.theMe.list_skill[int.Parse(p[0])];
+				if (p[1] == "1")
+				{
+					skill.setLvl(skill.quality, skill.lvl - 1);
+				}
+				else
+				{
+					skill.setLvl(skill.quality - 1, skill.lvl);
+				}
+				NoticeMsg.Ins.CallNoticeMsg1Prefab((p[1] == "1" ? lvlRefused : qltRefused)[r]);
+			}
+			if (SkillPanel.Ins != null)
+			{
+				SkillPanel.Ins.RefreshSkillList();
+			}
 		}
 
 		// Skill.qltUp: P = 技能位置 (从 1 起)
@@ -64,6 +86,7 @@ namespace BattleModel
 			Done(r, req);
 			if (r != 0)
 			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(qltRefused[r]);
 				return;
 			}
 			MainRole me = PlayerManager.Ins.theMe;

@@ -96,9 +96,9 @@ namespace GameServer
                 if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
-            res["data"] = new Dictionary<string, object> { ["skill"] = skill, ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
+            res["data"] = new Dictionary<string, object> { ["skill"] = p.Skill ??= skill, ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
             res["map"] = new Dictionary<string, object> { ["last"] = new Dictionary<string, object> { ["area_id"] = area, ["map_pos"] = 0, ["area_id2"] = area, ["map_pos2"] = 0 }, ["star"] = new object[0], ["epic"] = new object[0] };
-            res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
+            res["hallow"] = HallowBlock(p);
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
             res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,

@@ -1190,6 +1190,7 @@ namespace App.Babies
 
         public void sellItem(int _itemID, int _count)
         {
+            BackpackManager.Instance.RequestUse(_itemID, _count);
 
         }
 
@@ -1669,9 +1670,10 @@ namespace App.Babies
             calcFightingValue(equips);
         }
 
+        // 加一个技能 (品质 1)
         public void A(int skillId, int skillLvl)
         {
-            throw new System.NotImplementedException();
+            list_skill.Add(ServerSyncHandlers.CreateSkillById(skillId, 1, skillLvl));
         }
 
         public int B(int resType)
