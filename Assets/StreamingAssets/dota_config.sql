@@ -735,3 +735,29 @@ INSERT INTO "role_create_config" VALUES
 -- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
 -- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that
 UPDATE "map" SET reward='{"coin":'||(300*areaID*mapType)||',"resource":[{"id":5000,"qtt":'||mapType||'},{"id":5005,"qtt":'||mapType||'}]}' WHERE areaID>0;
+-- issue 11: items, equipment, artifacts
+INSERT INTO "role_skill" VALUES
+(1,101,102,0,0,'0','0','0','0'),(11,101,102,0,0,'0','0','0','0'),(21,101,102,0,0,'0','0','0','0'),(31,101,102,0,0,'0','0','0','0'),
+(2,103,104,0,0,'0','0','0','0'),(12,103,104,0,0,'0','0','0','0'),(22,103,104,0,0,'0','0','0','0'),(32,103,104,0,0,'0','0','0','0'),
+(3,101,104,0,0,'0','0','0','0'),(13,101,104,0,0,'0','0','0','0'),(23,101,104,0,0,'0','0','0','0'),(33,101,104,0,0,'0','0','0','0');
+INSERT INTO "item" VALUES
+(1063,'UI_Icon_Items,UI_Icon_Items_1063','技能点药水',2,15,5,0,0,1,'使用后获得5个技能点',200,99,0,1,0,1),
+(1071,'UI_Icon_Items,UI_Icon_Items_1071','活动礼包',3,16,0,0,0,1,'打开获得活动奖励',300,99,5,1,0,0);
+INSERT INTO "item_resources" VALUES
+(5020,'UI_Icon_Essence,UI_Icon_Essence_1','白色圣器精华',100,1,6,0,0,'圣器分解所得',1,0,999,2,'0',1),
+(5021,'UI_Icon_Essence,UI_Icon_Essence_2','精良圣器精华',200,2,6,0,0,'圣器分解所得',1,0,999,2,'0',1);
+-- a new role's first stock: item, resource and artifact (hallow) ids
+CREATE TABLE "start_stock" (id INTEGER NOT NULL DEFAULT 0, qtt INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "start_stock" VALUES
+(1040,5),(1041,2),(1060,5),(1061,2),(1062,2),(1063,1),(1071,1),(5000,20),(5005,10),(3001,3),(3002,1);
+-- backpack pages 3 and 4 (cells 40-79) for sale
+UPDATE "mixed_config" SET config = json_set(config, '$.packageMax.buy', json('[{"page":1,"price":50},{"page":2,"price":100},{"page":3,"price":10},{"page":4,"price":20}]')) WHERE id = 7;
+INSERT INTO "Multiplex_Language" VALUES
+('PC2','背包格子数错误'),('PC3','背包已扩充到最大'),('PC4','钻石不足，无法扩充背包'),('PC5','道具数量不足'),('PC6','该道具不能出售'),
+('EF6','道具数量不足'),('EF7','该道具不能在这里使用'),('EF8','道具使用失败'),('EF9','道具使用失败'),
+('HC1','该位置不能装备这件圣器'),('HC2','没有这件圣器'),('HC3','这件圣器已装备在其他位置'),('HC4','圣器正在升级'),('HC5','圣器已达到满级'),
+('HC6','金币不足'),('HC7','升级材料不足'),('HC8','没有这件圣器'),('HC9','装备中的圣器不能出售'),
+('DT1','已达到最高品质'),('DT33','圣器升级成功'),('DT34','圣器升级失败'),('DT37','圣器已达到满级'),('DT38','升级材料不足'),('DT68','分解成功'),
+('DT112','装备中的圣器不能分解'),('DT56','获得{0}征服'),('DT57','获得{0}金币'),('DT58','获得{0}钻石'),('DT59','获得{0}体力'),('DT60','获得{0}经验'),
+('DT61','获得{0}荣誉'),('DT62','出售获得{0}金币'),('DT107','获得{0}技能点'),('CF6','获得{0}'),
+('BF2','强化材料不足'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');
