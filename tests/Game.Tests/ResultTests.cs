@@ -1,5 +1,6 @@
 using App.Babies;
 using App.GameFlags;
+using App.Inventory;
 using BattleModel;
 using UnityEngine;
 using Xunit;
@@ -13,6 +14,7 @@ public class ResultTests
         Player.Boot();
         RoleTests.CreateRole(LoginTests.NewEmail());
         GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).Level = level;
+        GameRun.Frames(() => BackpackManager.Instance.is_init);   // its answer brings the ore held
         return PlayerManager.Ins.theMe;
     }
 
