@@ -71,7 +71,53 @@ public class UIMgr
 		GameObject index = LoadUI("UI_Index (2D)");
 		index.GetComponent<UIIndexPanelLogic>();
 		index.GetComponent<PopInformationWindow>();
+		index.transform.Find("showRole").GetComponent<showRoleMgr>();
+		WireDungeon(index.transform.Find("Dungeon").GetComponent<UIDungeonMag>());
 		index.SetActive(false);
+	}
+
+	//副本面板: 预制体里连好的数组 (类型页签, 普通/精英按钮, 三行关卡格, 关卡星星) 和 PVP 页 (UIPVPMag)
+	void WireDungeon(UIDungeonMag du)
+	{
+		du.obj_DuType = Children<GameObject>(du, "obj_DuType", du.DuTypeNum);
+		du.DuTypeBt = Children<App.GameFlags.lgInfoItem>(du, "DuTypeBt", 2);
+		du.obj_SmallDuRoot = Children<GameObject>(du, "obj_SmallDuRoot", 3);
+		du.SmallDuRootUIGrid = Children<UIGrid>(du, "obj_SmallDuRoot", 3);
+		du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>().Stars = Children<GameObject>(du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>(), "Star", 3);
+		du.obj_PVP.GetComponent<UIPVPMag>();
+		du.MyyuanzhenMag = On(du.MyyuanzhenMag, du.obj_Yuanzhen);
+		foreach (GameObject info in new GameObject[] { du.NormalDuInfo, du.EliteDuInfo })
+		{
+			UIDUInfoMag m = info.GetComponent<UIDUInfoMag>();
+			m.StarRatings = Children<UISprite>(m, "StarRatings", 3);
+			m.HeadGob = Children<GameObject>(m, "HeadGob", 4);
+			m.HeroIconS = Children<UISprite>(m, "HeroIconS", 4);
+			m.HeroLvS = Children<UILabel>(m, "HeroLvS", 4);
+			m.HeroQualityBG = Children<UISprite>(m, "HeroQualityBG", 4);
+			m.HeroQualityFG = Children<UISprite>(m, "HeroQualityFG", 4);
+			m.CaptionIconS = Children<UISprite>(m, "CaptionIconS", 5);
+			m.HeroNameS = Children<UILabel>(m, "HeroNameS", 5);
+			m.HeroExpS = Children<UISlider>(m, "HeroExpS", 5);
+		}
+	}
+
+	//字段所指的组件在另一个物体上: 换掉占位时给它新建的
+	static T On<T>(T made, GameObject where) where T : Component
+	{
+		Object.Destroy(made.gameObject);
+		return where.GetComponent<T>();
+	}
+
+	//name0..name(n-1) 子物体 (或其上的组件)
+	static T[] Children<T>(Component c, string name, int n)
+	{
+		T[] a = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject g = c.transform.Find(name + i).gameObject;
+			a[i] = g is T ? (T)(object)g : g.GetComponent<T>();
+		}
+		return a;
 	}
 
 	//服务器公告 (登录界面上的公告面板), 地址见 PlayerManager.SvrNoticeUrl

@@ -79,10 +79,14 @@ namespace BattleModel
 			Done(r, req);
 		}
 
-		// Map.start: 结果交给 LevelManager 记下的副本界面
+		// Map.start: 结果交给 LevelManager 记下的副本界面; 被拒时提示 MS<r> (1 无此关卡, 2 体力不足, 3 等级不足, 4 今日次数已用完)
 		public static void c(int r, IDictionary d, ServerRequest req)
 		{
 			Loading.Ins.StopLoading();
+			if (r != 0)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("MS" + r);
+			}
 			js_map_start start = new js_map_start();
 			start.r = r;
 			LevelManager lm = LevelManager.Ins;

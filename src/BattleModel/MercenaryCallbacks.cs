@@ -1,9 +1,12 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
+using AiOrders;
+using Equipment;
 
 namespace BattleModel
 {
-	// 副本雇佣兵: 请求 friend.mercenaryInfo, 结果 (1 成功 / 0 失败) 发给 CB_obj.CB_Fun
+	// 副本雇佣兵: 请求 friend.mercenaryInfo {"mercenary":[WorldPlayer]}, 结果 (1 成功 / 0 失败) 发给 CB_obj.CB_Fun
 	public class MercenaryCallbacks
 	{
 		static MercenaryCallbacks ins;
@@ -21,6 +24,7 @@ namespace BattleModel
 
 		public GameObject CB_obj;
 		public string CB_Fun = string.Empty;
+		public List<EmployData> list_mercenary = new List<EmployData>();	// 可雇佣的玩家
 
 		public void A(object unused)
 		{
@@ -34,6 +38,14 @@ namespace BattleModel
 			if (r != 0)
 			{
 				Debug.LogError("friend.mercenaryInfo r: " + r);
+			}
+			else
+			{
+				Ins.list_mercenary.Clear();
+				foreach (object m in (IList)data["mercenary"])
+				{
+					Ins.list_mercenary.Add(ServerSyncHandlers.ParseWorldPlayer(m));
+				}
 			}
 			if (Ins.CB_obj != null && !string.IsNullOrEmpty(Ins.CB_Fun))
 			{

@@ -89,15 +89,10 @@ namespace GameServer
             if (p.Role == 0) return 1;
             var info = p.Values();
             info["world_time"] = Player.Now();
-            var skill = new Dictionary<string, object>();
-            int roleId = config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality);
-            var skills = config.Rows("SELECT skill_id1, skill_id2, skill_id3, skill_id4 FROM role_skill WHERE role_id=" + roleId);
-            for (int i = 0; skills.Count > 0 && i < 4; i++)
-                if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
-            res["data"] = new Dictionary<string, object> { ["skill"] = skill, ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
-            res["map"] = new Dictionary<string, object> { ["last"] = new Dictionary<string, object> { ["area_id"] = area, ["map_pos"] = 0, ["area_id2"] = area, ["map_pos2"] = 0 }, ["star"] = new object[0], ["epic"] = new object[0] };
+            res["data"] = new Dictionary<string, object> { ["skill"] = Skills(p), ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
+            res["map"] = p.MapData(area);
             res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
@@ -105,6 +100,17 @@ namespace GameServer
                 ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
             res["captain"] = "0";
             return 0;
+        }
+
+        // the role's skills {"1":{"id","level","qlt"},...} from role_skill
+        Dictionary<string, object> Skills(Player p)
+        {
+            var skill = new Dictionary<string, object>();
+            int roleId = config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality);
+            var skills = config.Rows("SELECT skill_id1, skill_id2, skill_id3, skill_id4 FROM role_skill WHERE role_id=" + roleId);
+            for (int i = 0; skills.Count > 0 && i < 4; i++)
+                if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
+            return skill;
         }
 
         // friend.init: no friends or invitations are kept yet; staMax = stamina gifts per friend a day

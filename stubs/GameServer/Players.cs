@@ -9,8 +9,9 @@ namespace GameServer
         public int Id, AccountId;       // Id is player_id, world_id and num
         public int Role;                // the class (role.real_id); 0 = no role created yet
         public string Name = "", Guide = "0";
-        public int Level = 1, Exp, Coin, Diamond, Sta, Merit, Repute, Soul, Quality, Qlevel, ExpeCoin, Vip, Sp, Star, HeroMaxBase, HeroMaxAdd, Chat;
+        public int Level = 1, Exp, Coin = 1000, Diamond = 100, Sta, Merit, Repute, Soul, Quality, Qlevel, ExpeCoin, Vip, Sp, Star, HeroMaxBase, HeroMaxAdd, Chat;
         public long StaUpdateTime, SpUpdateTime;
+        public readonly Dictionary<string, int> Today = new Dictionary<string, int>();   // today's purchase counts of the info sync (vip_buy_sta ...)
         public readonly List<object> Pushes = new List<object>();   // sync messages sent with the player's next answer
 
         public void Push(string t, object i) { lock (Pushes) Pushes.Add(new Dictionary<string, object> { ["t"] = t, ["i"] = i }); }
@@ -28,11 +29,11 @@ namespace GameServer
                 ["hero_max_base"] = HeroMaxBase, ["hero_max_add"] = HeroMaxAdd };
         }
 
-        // the "info" sync message's payload: the values plus today's counts (no served action uses the vip ones yet)
+        // the "info" sync message's payload: the values plus today's counts
         public Dictionary<string, object> Info()
         {
             var d = Values();
-            foreach (string k in new[] { "vip_map_over", "vip_buy_sta", "vip_buy_coin", "vip_sp", "vip_reborn", "vip_refresh_arena" }) d[k] = 0;
+            foreach (string k in new[] { "vip_map_over", "vip_buy_sta", "vip_buy_coin", "vip_sp", "vip_reborn", "vip_refresh_arena" }) d[k] = Today.TryGetValue(k, out int n) ? n : 0;
             d["chat"] = Chat;
             return d;
         }

@@ -98,6 +98,7 @@ namespace App.GameFlags
 
 		public static void f(int r, IDictionary d, ServerRequest l)
 		{
+			Loading.Ins.StopLoading();
 			if (r == 0)
 				Ins.butCoinTImes++;
 		}
