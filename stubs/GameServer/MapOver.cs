@@ -71,8 +71,7 @@ namespace GameServer
             p.Coin += (int?)rwd["coin"] ?? 0;
             p.Exp += (int)rwd["exp"];
             for (int need; (need = config.Int("SELECT exp FROM role_exp WHERE lvl=" + p.Level)) > 0 && p.Exp >= need; p.Level++) p.Exp -= need;
-            foreach (JsonNode r in rwd["resource"]?.AsArray() ?? new JsonArray()) Add(p, (int)r["id"], (int)r["qtt"], false);   // kept in the stock
-            if (rwd["resource"] != null) p.Push("resource", rwd["resource"]);
+            foreach (JsonNode r in rwd["resource"]?.AsArray() ?? new JsonArray()) Add(p, (int)r["id"], (int)r["qtt"]);   // kept in the stock, synced
             res["star"] = p.MapStars[Convert.ToInt32(map[0])];
             res["rwd"] = rwd;
             return 0;
