@@ -97,6 +97,22 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.HeroSummo:
+			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
+			break;
+		case MenuButton.MainTeam:
+			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
+			break;
+		case MenuButton.Camp:
+			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
+			break;
+		case MenuButton.HeroHome:
+			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
+			break;
+		case MenuButton.Player_UpGrade:
+			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
+			panel.GetComponent<UpGradeMag>().OpenUI();
+			break;
 		}
 	}
 

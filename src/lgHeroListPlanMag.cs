@@ -6,6 +6,7 @@ public class lgHeroListPlanMag : MonoBehaviour
 	public static lgHeroListPlanMag Ins;
 
 	public GameObject TeamBigBox;
+	public UILabel PackageValue;
 
 	void Awake()
 	{
@@ -23,7 +24,7 @@ public class lgHeroListPlanMag : MonoBehaviour
 	//背包中英雄数 / 英雄背包容量
 	public void SetPackageValue(int count, int total)
 	{
-		throw new System.NotImplementedException();
+		PackageValue.text = count + "/" + total;
 	}
 
 	//重新登录时关闭面板

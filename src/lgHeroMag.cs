@@ -1,4 +1,5 @@
 using UnityEngine;
+using App.Babies;
 
 //英雄信息面板
 public class lgHeroMag : MonoBehaviour
@@ -6,6 +7,7 @@ public class lgHeroMag : MonoBehaviour
 	public static lgHeroMag Ins;
 
 	public GameObject Notice;
+	public HeroInfo Info;
 
 	void Awake()
 	{
@@ -20,9 +22,12 @@ public class lgHeroMag : MonoBehaviour
 		}
 	}
 
+	//所选英雄 (无则主角) 的名字和属性
 	public void UpdateRoleInfo()
 	{
-		throw new System.NotImplementedException();
+		HeroData hero = BabyPackManager.Ins.FindBabyByRealId(lgHeroDefine.Instance.ShowHeroMsg.real_Id) ?? App.GameFlags.PlayerManager.Ins.theMe;
+		Info.SetHeroName(hero.nickName, hero.prop.quality - 1, hero.qualityLvl);
+		Info.SetRoleProp(hero);
 	}
 
 	public void ShowBotButton()

@@ -730,3 +730,14 @@ INSERT INTO "role_create_config" VALUES
 (2,'Hero1_M_t4','','法师','远程魔法职业，技能伤害极高','擅长群体攻击，身体较脆弱'),
 (3,'Hero2_F_t4','','射手','远程物理职业，攻击速度快','擅长持续输出，灵活机动');
 
+
+-- issue 10: heroes
+CREATE TABLE "Tavern" (id INTEGER NOT NULL DEFAULT 0, lvl INTEGER NOT NULL DEFAULT 0, role_id INTEGER NOT NULL DEFAULT 0, repute INTEGER NOT NULL DEFAULT 0, describe TEXT NOT NULL DEFAULT '', soul_id INTEGER NOT NULL DEFAULT 0, weight INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "Tavern" VALUES
+(1,1,5011,100,'森林游侠',6001,50),
+(2,1,5021,100,'兽人战士',6002,35),
+(3,1,5031,100,'亡灵法师',6003,15);
+INSERT INTO "role_skill" VALUES
+(5011,50111,0,0,0,'0','0','0','0'),
+(5021,50211,0,0,0,'0','0','0','0'),
+(5031,50311,0,0,0,'0','0','0','0');

@@ -23,16 +23,24 @@ namespace Attributes
 		public int sp_reflash_time;
 		public int sp_update_time;
 
-		// troop.skillUp (主角)
+		// troop.skillUp (主角): P = 0|realId,技能id,原等级,新等级; 应答 lvl 为升级后的等级
 		public static void B(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			Loading.Ins.StopLoading();
+			if (code != 0)
+			{
+				UnityEngine.Debug.LogError("技能升级失败 " + code);
+				return;
+			}
+			string[] p = req.P.Split(',');
+			SkillData skill = App.Babies.BabyPackManager.Ins.FindBabyByRealId(System.Convert.ToInt32(p[0])).GetSkill(System.Convert.ToInt32(p[1]));
+			skill.Callbackrefdata(skill.quality, System.Convert.ToInt32(data["lvl"]));
 		}
 
 		// troop.skillUp (兵团)
 		public static void b(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			B(code, data, req);
 		}
 	}
 }

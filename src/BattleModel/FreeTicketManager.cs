@@ -56,7 +56,8 @@ namespace BattleModel
 		// 按召唤类型再召唤一次
 		public void B(int calltype)
 		{
-			throw new System.NotImplementedException();
+			Loading.Ins.StartLoading();
+			RequestApi.SummonTroops(calltype, calltype == (int)Interface.SummonCallKind.call10Times ? 10 : 1);
 		}
 
 		// shop.init
@@ -74,24 +75,34 @@ namespace BattleModel
 		// shop.summonTroops
 		public static void D(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			Loading.Ins.StopLoading();
+			if (r != 0)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT19", 0);
+				GameEvents.Dispatch(GameEvents.CALL_FAIL_EVENT);
+				return;
+			}
+			Ins.CallResult = new RewardBundle();
+			Ins.CallResult.init(data["reward"]);
+			Ins.SpecialCallResult = new RewardBundle();
+			GameEvents.Dispatch(GameEvents.CALL_SUCC_EVENT);
 		}
 
 		// shop.summonTroops (默认)
 		public static void E(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			D(r, data, req);
 		}
 
 		// shop.buyTroop / buyTroops
 		public static void d(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			D(r, data, req);
 		}
 
 		void OnSummonResult(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			D(r, data, req);
 		}
 	}
 }

@@ -611,6 +611,7 @@ namespace Equipment
                 return null;
             }
             ApplySkillList(baby, skills);
+            baby.uuid = uuid;
             baby.lvl = level;
             baby.exp = exp;
             baby.bornTime = createTime;

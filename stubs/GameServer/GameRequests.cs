@@ -101,6 +101,7 @@ namespace GameServer
             res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
+            PushHeroes(p);
             res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,
                 ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
             res["captain"] = "0";

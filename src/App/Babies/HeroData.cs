@@ -65,9 +65,10 @@ namespace App.Babies
             return e();
         }
 
+        /// 上阵名(troop.setSuming, 阵容名单以;连接): 部队id
         public string A()
         {
-            throw new NotImplementedException();
+            return e().ToString();
         }
 
         /// 套用神器并重算属性
@@ -115,9 +116,10 @@ namespace App.Babies
             calcFightingValue(list_equips);
         }
 
+        /// 从服务器数据创建后重算属性
         public void j()
         {
-            throw new NotImplementedException();
+            calcFightingValue(list_equips);
         }
 
         /// 按当前等级重建配置属性

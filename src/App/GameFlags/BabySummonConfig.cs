@@ -44,9 +44,15 @@ namespace App.GameFlags
 			}
 		}
 
+		// 召唤一次的花费: 每周召唤 (mixed_config 14) 的钻石价, 十连为十倍
 		public ConfigItemBase A(int calltype)
 		{
-			throw new System.NotImplementedException();
+			SuperItemConfig weekly = (App.Babies.ConfigHub.Ins.a(14) as WeeklySummonConfig).GetSuperItemConfig();
+			ConfigItemBase cfg = new ConfigItemBase();
+			cfg.calltype = calltype;
+			cfg.needtype = weekly.needtype;
+			cfg.needcount = weekly.BaseNum * (calltype == (int)Interface.SummonCallKind.call10Times ? 10 : 1);
+			return cfg;
 		}
 
 		public BabyData a(int soul_id)
