@@ -113,6 +113,15 @@ public class UIIndexPanelLogic : MonoBehaviour
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
 			panel.GetComponent<UpGradeMag>().OpenUI();
 			break;
+		case MenuButton.Player_Skill:
+			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
+			break;
+		case MenuButton.Player_Heraldry:
+			panel.GetComponent<EquipMag>().UpdateItem();
+			break;
+		case MenuButton.Player_Inventory:
+			panel.GetComponent<lgInventoryMag>().OpenUI();
+			break;
 		}
 	}
 

@@ -24,6 +24,7 @@ namespace GameServer
                 ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
                 ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
+            AddMapOver();
         }
 
         partial void AddDungeon();
@@ -34,6 +35,7 @@ namespace GameServer
         partial void AddEconomy();
         partial void AddSocial();
         partial void AddMisc();
+        partial void AddMapOver();
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}
         public object Unpack(Player p, string pack)
@@ -96,9 +98,10 @@ namespace GameServer
                 if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
-            res["data"] = new Dictionary<string, object> { ["skill"] = skill, ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
-            res["map"] = new Dictionary<string, object> { ["last"] = new Dictionary<string, object> { ["area_id"] = area, ["map_pos"] = 0, ["area_id2"] = area, ["map_pos2"] = 0 }, ["star"] = new object[0], ["epic"] = new object[0] };
-            res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
+            res["data"] = new Dictionary<string, object> { ["skill"] = p.Skill ??= skill, ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
+            if (p.MapLast[0] == 0) p.MapLast[0] = p.MapLast[2] = area;
+            res["map"] = new Dictionary<string, object> { ["last"] = LastPos(p), ["star"] = p.MapStars.Select(s => new Dictionary<string, object> { ["id"] = s.Key, ["star"] = s.Value }).ToList(), ["epic"] = new object[0] };
+            res["hallow"] = HallowBlock(p);
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
             PushHeroes(p);

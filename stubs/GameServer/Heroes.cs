@@ -10,7 +10,6 @@ namespace GameServer
     {
         public readonly Dictionary<int, Dictionary<string, object>> Troops = new Dictionary<int, Dictionary<string, object>>();  // realId -> troop (B.5)
         public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();   // the hero pack (B.5 hero + "lock")
-        public readonly Dictionary<int, int> Bag = new Dictionary<int, int>();   // item id -> quantity
         public int FreeTickets, HeroCount;
         public Dictionary<string, object> TroopStatus = new Dictionary<string, object> { ["current"] = 0, ["table"] = new List<object>(), ["partner"] = new List<object>() };
     }
@@ -28,7 +27,7 @@ namespace GameServer
             actions["troop.starup"] = StarUp;
             actions["troop.activate"] = Activate;
             actions["troop.useexpitem"] = UseExpItem;
-            actions["troop.skillup"] = SkillUp;
+            actions["troop.skillup"] = TroopSkillUp;
             actions["hero.dismember"] = Dismember;
             actions["hero.changestatus"] = (p, a, res) => { var h = Hero(p, a.Split(',')[0]); if (h == null) return 1; h["lock"] = a.EndsWith(",2"); return 0; };
             actions["hero.extendmaxcount"] = ExtendMaxCount;
@@ -181,12 +180,13 @@ namespace GameServer
             var troop = p.Troops.GetValueOrDefault(int.Parse(a[0]));
             if (troop == null) return 1;
             int[] f = a[1].Split('_').Select(int.Parse).ToArray();
+            Start(p);
             for (int i = 0; i < f.Length; i += 2)
-                if (p.Bag.GetValueOrDefault(f[i]) < f[i + 1] || config.Int("SELECT using_type FROM item WHERE Id=" + f[i]) != 6) return 2;
+                if (Have(p, f[i]) < f[i + 1] || config.Int("SELECT using_type FROM item WHERE Id=" + f[i]) != 6) return 2;
             if (Get(troop, "level") >= p.Level && Get(troop, "exp") >= config.Int("SELECT exp FROM role_exp WHERE lvl=" + p.Level) - 1) return 3;
             for (int i = 0; i < f.Length; i += 2)
             {
-                p.Bag[f[i]] -= f[i + 1];
+                Add(p, f[i], -f[i + 1]);
                 Add(troop, "exp", config.Int("SELECT using_param FROM item WHERE Id=" + f[i]) * f[i + 1]);
             }
             for (int need; Get(troop, "level") < p.Level && Get(troop, "exp") >= (need = config.Int("SELECT exp FROM role_exp WHERE lvl=" + troop["level"])) && need > 0;)
@@ -194,7 +194,6 @@ namespace GameServer
                 Add(troop, "exp", -need);
                 Add(troop, "level", 1);
             }
-            p.Push("item", f.Where((x, i) => i % 2 == 0).Select(id => new Dictionary<string, object> { ["id"] = id, ["qtt"] = p.Bag[id] }).ToList());
             res["lvl"] = troop["level"];
             res["exp"] = troop["exp"];
             res["items"] = a[1];
@@ -203,7 +202,7 @@ namespace GameServer
 
         // troop.skillUp "realId|0,skillId,lvl,lvl+1": skill_level_up_need coin of the new level, up to the hero's level;
         // 1 no such skill or level, 2 coins, 3 above the hero's level
-        int SkillUp(Player p, string param, Dictionary<string, object> res)
+        int TroopSkillUp(Player p, string param, Dictionary<string, object> res)
         {
             int[] a = param.Split(',').Select(int.Parse).ToArray();
             var troop = p.Troops.GetValueOrDefault(a[0]);

@@ -23,7 +23,7 @@ public class HeroTests
     {
         Player.Boot();
         RoleTests.CreateRole(LoginTests.NewEmail());
-        GameRun.Frames(() => FreeTicketManager.Ins.is_init);
+        GameRun.Frames(() => FreeTicketManager.Ins.is_init && App.Inventory.BackpackManager.Instance.is_init);
         return GameRun.Server.Players.Get(PlayerManager.Ins.AccInfo.player_id);
     }
 
@@ -208,7 +208,7 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        p.Bag[1050] = 3;
+        p.Stock[1050] = 3;
         p.Push("item", new[] { new Dictionary<string, object> { ["id"] = 1050, ["qtt"] = 3 } });
         HeroData troop = Given(p, 501)[0];
         HeroUpgradeManager.Instance.BeginHeroUpgrade(troop);
@@ -216,7 +216,7 @@ public class HeroTests
         Assert.Equal(0, HeroUpgradeManager.Instance.UseExpItem());
         Answered();
         Assert.Equal(100, p.Troops[501]["exp"]);
-        Assert.Equal(2, p.Bag[1050]);
+        Assert.Equal(2, p.Stock[1050]);
         Assert.Equal(100, troop.exp);
         ((List<object>)p.Troops[501]["skill"]).Add(new Dictionary<string, object> { ["id"] = 50111, ["level"] = 1, ["qlt"] = 1 });
         p.Troops[501]["level"] = 2;
