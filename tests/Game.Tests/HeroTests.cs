@@ -162,7 +162,8 @@ public class HeroTests
         BabyPackManager.Ins.UpQuality_FunObj = r.gameObject;
         BabyPackManager.Ins.UpQuality_FunName = "Done";
         p.Troops[501]["level"] = 5;
-        BabyPackManager.Ins.StartBabyRequest(troop);     // no coins
+        p.Coin = 999;
+        BabyPackManager.Ins.StartBabyRequest(troop);     // 1000 coins needed
         Answered();
         Assert.Equal(0, r.done);
         p.Coin = 1000;
