@@ -98,6 +98,7 @@ namespace GameServer
             res["hallow"] = HallowBlock(p);
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
+            PushHeroes(p);
             res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,
                 ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
             res["captain"] = "0";
