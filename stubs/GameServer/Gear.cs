@@ -244,7 +244,6 @@ namespace GameServer
             p.Coin -= coin;
             h["level"] = Convert.ToInt32(h["level"]) + 1;
             res["lvlup_result"] = 1;
-            p.Push("hallow", new[] { h });
             return 0;
         }
 

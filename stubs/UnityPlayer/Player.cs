@@ -1,6 +1,8 @@
 // Stand-in for the Unity player: creates the scene's MainGameLogic object, runs frames, and reads typed lines:
 //   tap <object name or path>     sends OnClick to the object, as NGUI's UICamera does
 //   type <object name> <text>     puts text into the object's UIInput
+//   press <object>                presses and releases the object (OnPress true, then false), as UICamera does
+//   drag <object> <onto object>   presses the object, drops it onto the other (OnDrop) and releases it
 //   screen                        prints the active objects with their label texts
 //   quit
 using System;
@@ -34,10 +36,18 @@ public static class Player
                 if (target == null || target.GetComponent<UIInput>() == null) return "no input " + (parts.Length > 1 ? parts[1] : "");
                 target.GetComponent<UIInput>().text = parts.Length > 2 ? parts[2] : "";
                 return "";
+            case "press":
+            case "drag":
+                GameObject onto = parts[0] == "drag" && parts.Length > 2 ? GameObject.Find(parts[2]) : null;
+                if (target == null || parts[0] == "drag" && onto == null) return "no active object " + line.Substring(parts[0].Length).Trim();
+                target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+                if (onto != null) onto.SendMessage("OnDrop", target, SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+                return "";
             case "screen":
                 return Screen();
             default:
-                return "commands: tap <object>, type <object> <text>, screen, quit";
+                return "commands: tap <object>, type <object> <text>, press <object>, drag <object> <onto object>, screen, quit";
         }
     }
 

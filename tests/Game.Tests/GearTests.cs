@@ -108,4 +108,62 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Equal(50, p.Diamond);
         Assert.Equal(55, p.Cells);
     }
+
+    static void Frames(int n) { GameRun.Frames(() => n-- == 0); }
+
+    static void Do(string line) { Assert.Equal("", Player.Command(line)); }
+
+    // the artifact screen, its list entries started
+    static void OpenHeraldry()
+    {
+        GameRun.Tap("Menu/Player_Heraldry");
+        Frames(2);
+    }
+
+    [Fact]
+    public void ArtifactEquippedLevelledComposedAndMelted()
+    {
+        if (GameRun.Isolate()) return;
+        var p = NewRole();           // artifacts 1-3: 圣剑 (part 1), 4: 圣盾 (part 2)
+        Set(p, () => p.Coin = 1000);
+        OpenHeraldry();
+        Do("drag equip_1/Item0 Slot1/BT_Item0");
+        GameRun.Frames(() => p.Slots[0] == "1");
+        Assert.Single(HeraldryEquipManager.Instance.GetEquippedItems());
+        GameRun.Tap("EquipUpgradeButton");
+        Notice("圣器升级成功");
+        Assert.Equal(2, HeraldryEquipManager.Instance.GetEquipAtSlot(1).lvl);
+        Assert.Contains("Slot1 \"圣剑 +2\"", Player.Screen());
+        Assert.Equal(500, p.Coin);
+        Assert.Equal(19, p.Stock[5000]);
+        Frames(2);
+        Do("press equip_1/Item0");   // the second 圣剑, the third is its material
+        Do("press Button7");
+        GameRun.Frames(() => BackpackManager.Instance.GetAllEquips().Count == 2);
+        Frames(2);
+        Assert.Equal(3011, (int)p.Hallows.Single(h => (string)h["uuid"] == "2")["id"]);
+        Assert.Equal("精良圣剑", BackpackManager.Instance.FindEquipByUuid("2").dataRef.name);
+        Do("press equip_2/Item0");   // 圣盾
+        Do("press Button8");
+        Notice("分解成功");
+        Assert.Null(BackpackManager.Instance.FindEquipByUuid("4"));
+        Assert.InRange(p.Stock[5020], 1, 2);
+        var hallow = Login(p).GetProperty("hallow");
+        Assert.Equal("1", hallow.GetProperty("table")[0].GetProperty("row")[0].GetString());
+        Assert.Equal(2, hallow.GetProperty("items").EnumerateArray().Single(h => h.GetProperty("uuid").GetString() == "1").GetProperty("level").GetInt32());
+    }
+
+    [Fact]
+    public void ASlotTakesOnlyTheArtifactOfItsPart()
+    {
+        if (GameRun.Isolate()) return;
+        var p = NewRole();
+        OpenHeraldry();
+        Do("drag equip_4/Item0 Slot1/BT_Item0");
+        Notice("该位置不能装备这件圣器");
+        Assert.Empty(HeraldryEquipManager.Instance.GetEquippedItems());
+        var answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"equip\",\"Param\":\"1,4\"}]"));
+        Assert.Equal(1, answer.GetProperty("d")[0].GetProperty("r").GetInt32());
+        Assert.Null(p.Slots[0]);
+    }
 }
