@@ -24,6 +24,7 @@ namespace GameServer
                 ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
                 ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
+            AddMapOver();
         }
 
         partial void AddDungeon();
@@ -34,6 +35,7 @@ namespace GameServer
         partial void AddEconomy();
         partial void AddSocial();
         partial void AddMisc();
+        partial void AddMapOver();
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}
         public object Unpack(Player p, string pack)
@@ -97,7 +99,8 @@ namespace GameServer
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
             res["data"] = new Dictionary<string, object> { ["skill"] = p.Skill ??= skill, ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
-            res["map"] = new Dictionary<string, object> { ["last"] = new Dictionary<string, object> { ["area_id"] = area, ["map_pos"] = 0, ["area_id2"] = area, ["map_pos2"] = 0 }, ["star"] = new object[0], ["epic"] = new object[0] };
+            if (p.MapLast[0] == 0) p.MapLast[0] = p.MapLast[2] = area;
+            res["map"] = new Dictionary<string, object> { ["last"] = LastPos(p), ["star"] = p.MapStars.Select(s => new Dictionary<string, object> { ["id"] = s.Key, ["star"] = s.Value }).ToList(), ["epic"] = new object[0] };
             res["hallow"] = HallowBlock(p);
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
