@@ -100,6 +100,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;
+		case MenuButton.Player_UpLv:
+			StartCoroutine(OpenEquip(panel.GetComponent<lgEquipMag>()));
+			break;
 		case MenuButton.Player_Heraldry:
 			panel.GetComponent<EquipMag>().UpdateItem();
 			break;
@@ -107,6 +110,22 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<lgInventoryMag>().OpenUI();
 			break;
 		}
+	}
+
+	//装备界面: 面板上的六个装备位 Equip1..Equip6, 它的 Start 跑过之后再打开
+	System.Collections.IEnumerator OpenEquip(lgEquipMag equip)
+	{
+		if (equip.PlayerEqList.Length == 0)
+		{
+			equip.PlayerEqList = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+			{
+				equip.PlayerEqList[i] = new GameObject("Equip" + (i + 1));
+				equip.PlayerEqList[i].transform.parent = equip.transform;
+			}
+		}
+		yield return null;
+		equip.OpenUI();
 	}
 
 	public void QuitNowOpenFun()

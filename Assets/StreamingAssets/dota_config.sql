@@ -746,6 +746,29 @@ INSERT INTO "item" VALUES
 INSERT INTO "item_resources" VALUES
 (5020,'UI_Icon_Essence,UI_Icon_Essence_1','白色圣器精华',100,1,6,0,0,'圣器分解所得',1,0,999,2,'0',1),
 (5021,'UI_Icon_Essence,UI_Icon_Essence_2','精良圣器精华',200,2,6,0,0,'圣器分解所得',1,0,999,2,'0',1);
+-- the player's own equipment: one piece per slot (pos 1-6) at quality 1, quality 2 after an upgrade
+CREATE TABLE "equip" (id INTEGER NOT NULL DEFAULT 0, name TEXT NOT NULL DEFAULT '', quality INTEGER NOT NULL DEFAULT 0, pos INTEGER NOT NULL DEFAULT 0, slot1 INTEGER NOT NULL DEFAULT 0, slot2 INTEGER NOT NULL DEFAULT 0, fbxName TEXT NOT NULL DEFAULT '', icon TEXT NOT NULL DEFAULT '', stamina TEXT NOT NULL DEFAULT '', strength TEXT NOT NULL DEFAULT '', agile TEXT NOT NULL DEFAULT '', wit TEXT NOT NULL DEFAULT '', prop_type1 INTEGER NOT NULL DEFAULT 0, prop1 TEXT NOT NULL DEFAULT '', prop_type2 INTEGER NOT NULL DEFAULT 0, prop2 TEXT NOT NULL DEFAULT '', lvl_coin INTEGER NOT NULL DEFAULT 0, q_up_item1 TEXT NOT NULL DEFAULT '', q_up_item2 TEXT NOT NULL DEFAULT '', q_up_item3 TEXT NOT NULL DEFAULT '', equip_type INTEGER NOT NULL DEFAULT 0, quality_up_to_id INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "equip" VALUES
+(101,'剑',1,1,0,0,'','UI_Icon_Equip,UI_Icon_Equip_101','0','2,1,1','0','0',11,'20,10,2',0,'0',1,'0','0','0',0,102),
+(102,'精良剑',2,1,0,0,'','UI_Icon_Equip,UI_Icon_Equip_102','0','2,1,1','0','0',11,'20,10,2',0,'0',1,'0','0','0',0,0),
+(201,'头盔',1,2,0,0,'','UI_Icon_Equip,UI_Icon_Equip_201','0','0','0','0',16,'10,5,1',0,'0',1,'0','0','0',0,202),
+(202,'精良头盔',2,2,0,0,'','UI_Icon_Equip,UI_Icon_Equip_202','0','0','0','0',16,'10,5,1',0,'0',1,'0','0','0',0,0),
+(301,'铠甲',1,3,0,0,'','UI_Icon_Equip,UI_Icon_Equip_301','0','0','0','0',16,'15,8,2',0,'0',1,'0','0','0',0,302),
+(302,'精良铠甲',2,3,0,0,'','UI_Icon_Equip,UI_Icon_Equip_302','0','0','0','0',16,'15,8,2',0,'0',1,'0','0','0',0,0),
+(401,'项链',1,4,0,0,'','UI_Icon_Equip,UI_Icon_Equip_401','0','0','0','0',1,'50,25,5',0,'0',1,'0','0','0',0,402),
+(402,'精良项链',2,4,0,0,'','UI_Icon_Equip,UI_Icon_Equip_402','0','0','0','0',1,'50,25,5',0,'0',1,'0','0','0',0,0),
+(501,'戒指',1,5,0,0,'','UI_Icon_Equip,UI_Icon_Equip_501','0','2,1,1','0','0',11,'10,5,1',0,'0',1,'0','0','0',0,502),
+(502,'精良戒指',2,5,0,0,'','UI_Icon_Equip,UI_Icon_Equip_502','0','2,1,1','0','0',11,'10,5,1',0,'0',1,'0','0','0',0,0),
+(601,'战靴',1,6,0,0,'','UI_Icon_Equip,UI_Icon_Equip_601','0','0','0','0',1,'30,15,3',0,'0',1,'0','0','0',0,602),
+(602,'精良战靴',2,6,0,0,'','UI_Icon_Equip,UI_Icon_Equip_602','0','0','0','0',1,'30,15,3',0,'0',1,'0','0','0',0,0);
+CREATE TABLE "equip_level_up_need" (lvl INTEGER NOT NULL DEFAULT 0, coin INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "equip_level_up_need" WITH RECURSIVE n(l) AS (SELECT 1 UNION ALL SELECT l + 1 FROM n WHERE l < 60) SELECT l, 50 FROM n;
+CREATE TABLE "equip_weight" (type TEXT NOT NULL DEFAULT '', quality TEXT NOT NULL DEFAULT '');
+INSERT INTO "equip_weight" VALUES ('1,1,1.2,1,1,1','1,1.5,2,3,4,5');
+-- quality-up materials by slot (1-6) and quality (1-5): ore of that quality and coin
+CREATE TABLE "equip_quality_up_need" (cur_quality INTEGER NOT NULL DEFAULT 0, qua_lvl INTEGER NOT NULL DEFAULT 0, need1 TEXT NOT NULL DEFAULT '', need2 TEXT NOT NULL DEFAULT '', need3 TEXT NOT NULL DEFAULT '', need4 TEXT NOT NULL DEFAULT '', need5 TEXT NOT NULL DEFAULT '');
+INSERT INTO "equip_quality_up_need" WITH RECURSIVE n(i) AS (SELECT 0 UNION ALL SELECT i + 1 FROM n WHERE i < 29)
+SELECT i / 5 + 1, i % 5 + 1, (5000 + i % 5) || ',' || ((i % 5 + 1) * 5), '1,' || ((i % 5 + 1) * 1000), '0', '0', '0' FROM n;
 -- a new role's first stock: item, resource and artifact (hallow) ids
 CREATE TABLE "start_stock" (id INTEGER NOT NULL DEFAULT 0, qtt INTEGER NOT NULL DEFAULT 0);
 INSERT INTO "start_stock" VALUES
@@ -760,4 +783,4 @@ INSERT INTO "Multiplex_Language" VALUES
 ('DT1','已达到最高品质'),('DT33','圣器升级成功'),('DT34','圣器升级失败'),('DT37','圣器已达到满级'),('DT38','升级材料不足'),('DT68','分解成功'),
 ('DT112','装备中的圣器不能分解'),('DT56','获得{0}征服'),('DT57','获得{0}金币'),('DT58','获得{0}钻石'),('DT59','获得{0}体力'),('DT60','获得{0}经验'),
 ('DT61','获得{0}荣誉'),('DT62','出售获得{0}金币'),('DT107','获得{0}技能点'),('CF6','获得{0}'),
-('BF2','强化材料不足'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');
+('BF2','强化材料不足'),('EQ1','装备升级失败'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');

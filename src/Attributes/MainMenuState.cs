@@ -92,6 +92,11 @@ namespace Attributes
 				NetworkManager.Ins.a( request );
 			}
 			
+			if( !PlayerManager.Ins.theMe.isNetEquipInit )
+			{
+				RequestApi.RequestEquipInfo( string.Empty, 0 );
+			}
+
 			if( DataLoader.Ins.is_init )
 			{
 				DataPreloader.Ins.B();

@@ -47,10 +47,14 @@ namespace BattleModel
 			}
 		}
 
-		// Equip.lvlUp / qltUp (本地已先升级)
+		// Equip.lvlUp / qltUp (本地已先升级): 1 不低于主角等级, 2 金币, 3 材料, 4 已最高品质
 		public static void A(int r, IDictionary d, ServerRequest req)
 		{
 			Done(r, req);
+			if (r != 0)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(r == 1 ? "BF3" : r == 4 ? "DT1" : req.aji == "lvlUp" ? "BF2" : "BF4");
+			}
 		}
 
 		// 技能升级被拒的提示, 下标为应答码: 等级 (2 不低于主角等级, 3 金币, 4 技能点) / 品质 (3 材料, 5 已最高)

@@ -12,6 +12,7 @@ namespace GameServer
         public Dictionary<int, int> Stock;             // items and resources (ore, scroll, essence) held, by id
         public readonly List<Dictionary<string, object>> Hallows = new List<Dictionary<string, object>>();   // {uuid, id, level, create_time}
         public readonly string[] Slots = new string[6];    // the artifact uuid in each slot of the current heraldry page
+        public Dictionary<int, int[]> Equips;          // the player's own equipment: slot (pos 1-6) -> {equip id, level}
         public int Cells, NextUuid = 1;
     }
 
@@ -28,6 +29,8 @@ namespace GameServer
             actions["package.extend"] = Extend;
             actions["package.sellitem"] = (p, a, res) => Sell(p, a, "item WHERE Id=", "can_sale");
             actions["package.sellresource"] = (p, a, res) => Sell(p, a, "item_resources WHERE id=", "can_sale");
+            actions["equip.lvlup"] = (p, a, res) => EquipUp(p, int.Parse(a), false);
+            actions["equip.qltup"] = (p, a, res) => EquipUp(p, int.Parse(a), true);
             actions["hallow.equip"] = (p, a, res) => HallowEquip(p, a.Split(','));
             actions["hallow.unequip"] = (p, a, res) => { var q = a.Split(','); int i = int.Parse(q[0]) - 1;
                 if (i < 0 || i > 5 || p.Slots[i] != q[1]) return 1; p.Slots[i] = null; return 0; };
@@ -210,6 +213,41 @@ namespace GameServer
             }
             if (p.Diamond < cost) return 3;
             p.Diamond -= cost; p.Cells = to;
+            return 0;
+        }
+
+        // Equip/info/ (HTTP): {"r":"0","d":[{id, quality, level}]}; a new role has each slot's quality 1 piece at level 1
+        public object EquipInfo(Player p)
+        {
+            lock (players)
+            {
+                p.Equips ??= config.Rows("SELECT pos, MIN(id) FROM equip WHERE quality=1 GROUP BY pos").ToDictionary(r => Convert.ToInt32(r[0]), r => new[] { Convert.ToInt32(r[1]), 1 });
+                return new Dictionary<string, object> { ["r"] = "0", ["d"] = p.Equips.Values.Select(e => new Dictionary<string, object> {
+                    ["id"] = e[0], ["quality"] = config.Int("SELECT quality FROM equip WHERE id=" + e[0]), ["level"] = e[1] }).ToList() };
+            }
+        }
+
+        // Equip.lvlUp "pos": coin = equip_level_up_need x the slot's and quality's equip_weight x level (as EquipUpgradeInfo.GetUpgradeCosts);
+        // Equip.qltUp "pos": equip_quality_up_need's materials, to quality_up_to_id. Codes 1 not below the player's level, 2 coin, 3 materials, 4 no higher quality
+        int EquipUp(Player p, int pos, bool quality)
+        {
+            if (p.Equips == null || !p.Equips.TryGetValue(pos, out int[] e)) return 3;
+            var row = config.Rows("SELECT quality, quality_up_to_id FROM equip WHERE id=" + e[0])[0];
+            int q = Convert.ToInt32(row[0]);
+            if (quality)
+            {
+                if (Convert.ToInt32(row[1]) == 0) return 4;
+                var need = config.Rows("SELECT need1, need2, need3, need4, need5 FROM equip_quality_up_need WHERE cur_quality=" + pos + " AND qua_lvl=" + q);
+                if (!Spend(p, string.Join(";", need[0]))) return 3;
+                e[0] = Convert.ToInt32(row[1]);
+                return 0;
+            }
+            if (e[1] >= p.Level) return 1;
+            var w = config.Rows("SELECT type, quality FROM equip_weight").Last().Select(c => c.ToString().Split(',').Select(double.Parse).ToArray()).ToArray();
+            int coin = (int)(config.Int("SELECT coin FROM equip_level_up_need WHERE lvl=" + e[1]) * w[0][pos - 1] * w[1][q - 1]) * e[1];
+            if (p.Coin < coin) return 2;
+            p.Coin -= coin;
+            e[1]++;
             return 0;
         }
 

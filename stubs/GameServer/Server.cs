@@ -67,6 +67,7 @@ namespace GameServer
                 else if (path == "/game/index.php/notice/index/") body = Encoding.UTF8.GetBytes(form.ContainsKey("ids") ? Bulletins(form["ids"]) : Notice);
                 else if (path == GamePath + "User/login/") body = Json(GameLogin(form));
                 else if (path == GamePath + "Request/unpack/") body = Json(Unpack(form));
+                else if (path == GamePath + "Equip/info/") body = Json(Players.Get(Get(form, "player_id")) is Player p && Accounts.Find(p.AccountId.ToString(), Get(form, "token")) != null ? Requests.EquipInfo(p) : new Dictionary<string, object> { ["r"] = "1" });
                 else { code = 404; body = Encoding.UTF8.GetBytes("not found"); }
             }
             catch (Exception e) { Console.WriteLine("game server: " + path + ": " + e); code = 500; body = Encoding.UTF8.GetBytes("error"); }

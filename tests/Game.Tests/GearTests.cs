@@ -166,4 +166,54 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Equal(1, answer.GetProperty("d")[0].GetProperty("r").GetInt32());
         Assert.Null(p.Slots[0]);
     }
+
+    // the equipment screen with the role's own pieces (Equip/info) shown
+    static void OpenEquipment()
+    {
+        GameRun.Frames(() => PlayerManager.Ins.theMe.isNetEquipInit);
+        GameRun.Tap("Menu/Player_UpLv");
+        GameRun.Frames(() => Player.Screen().Contains("EqInfo_Level \"Lv.1\""));
+    }
+
+    [Fact]
+    public void EquipmentReinforcedAndUpgraded()
+    {
+        if (GameRun.Isolate()) return;
+        var p = NewRole();
+        Set(p, () => { p.Level = 3; p.Coin = 3000; });
+        OpenEquipment();
+        GameRun.Tap("Equip2");                  // the helmet: 50 coin a level
+        Assert.Contains("EqInfo_Name \"[F1F1F1]头盔\"", Player.Screen());
+        GameRun.Tap("ReinforceMsg");
+        Notice("强化成功");
+        Assert.Contains("EqInfo_Level \"Lv.2\"", Player.Screen());
+        Assert.Contains("\"物防\"", Player.Screen());   // the helmet's stat row
+        GameRun.Frames(() => p.Equips[2][1] == 2);
+        Assert.Equal(2950, p.Coin);
+        GameRun.Tap("ShowUpgradeUIMsg");
+        GameRun.Tap("UpgradeMsg");              // quality 2 for 5 white ore and 1000 coin
+        Notice("进阶成功");
+        Assert.Contains("精良头盔", Player.Screen());
+        GameRun.Frames(() => p.Equips[2][0] == 202);
+        Assert.Equal(1950, p.Coin);
+        Assert.Equal(15, p.Stock[5000]);
+        var helmet = JsonSerializer.SerializeToElement(GameRun.Server.Requests.EquipInfo(p)).GetProperty("d")[1];
+        Assert.Equal(202, helmet.GetProperty("id").GetInt32());
+        Assert.Equal(2, helmet.GetProperty("level").GetInt32());
+    }
+
+    [Fact]
+    public void EquipmentLevelStaysAtMostThePlayersLevel()
+    {
+        if (GameRun.Isolate()) return;
+        var p = NewRole();
+        Set(p, () => p.Coin = 3000);
+        OpenEquipment();
+        GameRun.Tap("ReinforceMsg");
+        Notice("装备等级不能超过主角等级");
+        var answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"Equip\",\"Action\":\"lvlUp\",\"Param\":\"1\"}]"));
+        Assert.Equal(1, answer.GetProperty("d")[0].GetProperty("r").GetInt32());
+        Assert.Equal(1, p.Equips[1][1]);
+        Assert.Equal(3000, p.Coin);
+    }
 }

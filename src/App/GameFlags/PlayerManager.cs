@@ -256,6 +256,10 @@ namespace App.GameFlags
             Ins.init_skillWightInfo();
             Ins.init_skillLvlUp();
             Ins.init_skillQuaUp();
+            Ins.init_equip();
+            Ins.init_equipLvlUp();
+            Ins.init_equipWightInfo();
+            Ins.init_equipQualityUp();
             Ins.init_reserved_4();
             Ins.init_taven_shop();
             Ins.init_random_skill();
