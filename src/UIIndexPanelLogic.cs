@@ -107,6 +107,7 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<EquipMag>().UpdateItem();
 			break;
 		case MenuButton.Player_Inventory:
+			panel.GetComponent<UIInventoryMag>();
 			panel.GetComponent<lgInventoryMag>().OpenUI();
 			break;
 		}

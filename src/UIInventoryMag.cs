@@ -8,6 +8,15 @@ public class UIInventoryMag : MonoBehaviour
 	void Awake()
 	{
 		Ins = this;
+		string[] buttons = { "CloseBag", "ExtendBag" };
+		for (int i = 0; i < buttons.Length; i++)
+		{
+			GameObject go = new GameObject(buttons[i]);
+			go.transform.parent = transform;
+			btInventoryEvent bt = go.AddComponent<btInventoryEvent>();
+			bt.nClickId = i;
+			bt.InventoryLogic = this;
+		}
 	}
 
 	void OnDestroy()
@@ -15,14 +24,24 @@ public class UIInventoryMag : MonoBehaviour
 		Ins = null;
 	}
 
+	//按钮: 0 关闭, 1 扩充一页背包格子
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		if (i == 0)
+		{
+			gameObject.SetActive(false);
+		}
+		else
+		{
+			App.Inventory.BackpackManager.Instance.ExpandPackCells(App.Inventory.BackpackManager.Instance.onePageCellCount);
+		}
 	}
 
+	//背包数据更新: 重新显示背包
 	public void OnNetOK()
 	{
-		throw new System.NotImplementedException();
+		Loading.Ins.StopLoading();
+		GetComponent<lgInventoryMag>().OpenUI();
 	}
 
 	public void re_login_game()

@@ -79,17 +79,22 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         if (GameRun.Isolate()) return;
         var p = NewRole();
         GameRun.Tap("Menu/Player_Inventory");
-        Assert.Contains("\"小经验卡\"", Player.Screen());
-        GameRun.Tap("ItemButton");        // the first item: a small experience card, 100 exp
+        Assert.Contains("\"金币袋\"", Player.Screen());
+        GameRun.Tap("ItemButton");        // the first item, the coin bag: 1000 coin, then the small experience card
+        Notice("获得1000金币");
+        GameRun.Tap("ItemButton");
         Notice("获得100经验");
-        GameRun.Frames(() => PlayerManager.Ins.theMe.lvl == 2);
-        Assert.Equal(4, BackpackManager.Instance.GetCountByUuid(1040));
+        GameRun.Frames(() => PlayerManager.Ins.theMe.lvl == 2 && PlayerManager.Ins.theMe.coin == 1000);
+        Assert.Null(BackpackManager.Instance.FindItemByUuid(1040));
+        Assert.DoesNotContain("\"小经验卡\"", Player.Screen());
+        int chosen = UIInventoryMag.Ins.GetComponent<lgInventoryMag>().NowChooseIvtId, held = p.Stock[chosen];
+        int price = ItemCatalog.Instance.GetItem(chosen).price;
         GameRun.Tap("SellIvt");            // sells one of the chosen item for its price
-        Notice("出售获得100金币");
-        Assert.Equal(3, p.Stock[1040]);
-        Assert.Equal(100, p.Coin);
+        Notice("出售获得" + price + "金币");
+        Assert.Equal(held - 1, p.Stock[chosen]);
+        Assert.Equal(1000 + price, p.Coin);
         Assert.Contains(Login(p).GetProperty("data").GetProperty("item").EnumerateArray(),
-            i => i.GetProperty("id").GetInt32() == 1040 && i.GetProperty("quantity").GetInt32() == 3);
+            i => i.GetProperty("id").GetInt32() == chosen && i.GetProperty("quantity").GetInt32() == held - 1);
     }
 
     [Fact]
@@ -100,13 +105,14 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         PlayerManager.Ins.theMe.sellItem(1041, 3);
         Notice("道具数量不足");
         Assert.Equal(2, p.Stock[1041]);
-        BackpackManager.Instance.ExpandPackCells(5);
+        GameRun.Tap("Menu/Player_Inventory");
+        GameRun.Tap("ExtendBag");          // a page of 20 cells: 10 cells of page 3 at 10 diamonds, 10 of page 4 at 20
         Notice("钻石不足，无法扩充背包");
-        Set(p, () => p.Diamond = 100);
-        BackpackManager.Instance.ExpandPackCells(5);
-        GameRun.Frames(() => BackpackManager.Instance.curCellCount == 55);
-        Assert.Equal(50, p.Diamond);
-        Assert.Equal(55, p.Cells);
+        Set(p, () => p.Diamond = 400);
+        GameRun.Tap("ExtendBag");
+        GameRun.Frames(() => BackpackManager.Instance.curCellCount == 70);
+        Assert.Equal(100, p.Diamond);
+        Assert.Equal(70, p.Cells);
     }
 
     static void Frames(int n) { GameRun.Frames(() => n-- == 0); }

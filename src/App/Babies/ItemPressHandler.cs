@@ -23,7 +23,16 @@ namespace App.Babies
         // item: RuneConfig / ItemTemplate / HeroData / EquipData
         public void A(GameObject father, object item, bool show)
         {
-            throw new System.NotImplementedException();
+            A();
+            if (!show)
+            {
+                return;
+            }
+            HeroData hero = item as HeroData;
+            App.Inventory.ItemTemplate data = item is App.Inventory.ItemEntry ? ((App.Inventory.ItemEntry)item).itemRef : item as App.Inventory.ItemTemplate;
+            curPanel = new GameObject("ItemPressInfo");
+            curPanel.transform.parent = father.transform;
+            curPanel.AddComponent<UILabel>().text = hero != null ? hero.prop.Name : data.name + "\n" + data.describe;
         }
 
         public void A()
