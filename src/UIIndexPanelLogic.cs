@@ -97,6 +97,16 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.SomeShopS:
+			panel.GetComponent<xdShopMgr>().showShop(true);
+			break;
+		case MenuButton.OpenMail:
+			panel.GetComponent<App.GameFlags.lgMailMag>().OpenUI();
+			break;
+		case MenuButton.DailyQuest:
+			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
+			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
+			break;
 		}
 	}
 
@@ -155,12 +165,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 
 	public void OpenSomeShop(MallKind kind)
 	{
-		throw new System.NotImplementedException();
+		ActiveButtonControlObjList[(int)MenuButton.SomeShopS].GetComponent<xdShopMgr>().kind = kind;
+		IniOpenFun((int)MenuButton.SomeShopS);
 	}
 
 	public void UpdataShopHasNum()
 	{
-		throw new System.NotImplementedException();
+		xdShopMgr.inst.UpdataziyuanLb();
 	}
 
 	//主角升级

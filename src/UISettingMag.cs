@@ -3,6 +3,7 @@ using SocketIO;
 using App.GameFlags;
 using App.Babies;
 using Battle;
+using BattleModel;
 
 public class UISettingMag : MonoBehaviour
 {
@@ -17,6 +18,9 @@ public class UISettingMag : MonoBehaviour
 	public GameObject ActiveCodeButton;
 	public GameObject AvatarInfoButton;
 	public GameObject MomoLogOutButton;
+	public UIInput jihuma;				//激活码输入框
+	public UIInput NewName;				//改名输入框
+	public GameObject ChangeNameButton;
 	
 	// Use this for initialization
 	void Start ()
@@ -33,6 +37,8 @@ public class UISettingMag : MonoBehaviour
 			btAddButtonEvent sendCmd = AvatarInfoButton.AddComponent<btAddButtonEvent> ();
 			sendCmd.nClickId = 3;
 			sendCmd.accInfoMgrLogic = accInfoMgr.Ins;
+			Button(ActiveCodeButton, "OnActiveCode");
+			Button(ChangeNameButton, "OnChangeName");
 		}
 		if (SoundMag.Ins.GetBGInfo ()) {//背景音效打開顯示的按鈕
 			SoundBGCloseButton.SetActive (false);
@@ -127,6 +133,23 @@ public class UISettingMag : MonoBehaviour
 	}
 	public void CloseUI ()
 	{
+	}
+
+	void Button (GameObject bt, string fun)
+	{
+		UIButtonMessage msg = bt.AddComponent<UIButtonMessage> ();
+		msg.target = gameObject;
+		msg.functionName = fun;
+	}
+
+	void OnActiveCode (GameObject bt)
+	{
+		RequestApi.RedeemCoupon (jihuma.text);
+	}
+
+	void OnChangeName (GameObject bt)
+	{
+		RequestApi.ChangePlayerName (NewName.text);
 	}
 
 	// Update is called once per frame

@@ -2,7 +2,10 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using BattleModel;
+using App.GameFlags;
 using Equipment;
+using Interface;
+using UnityEngine;
 
 namespace Attributes
 {
@@ -68,11 +71,48 @@ namespace Attributes
 		public void AddMails(List<MailData> mails)
 		{
 			Merge(list_mail, mails);
+			Refresh();
 		}
 
 		public void AddRewardMails(List<MailData> mails)
 		{
 			Merge(list_rewardMail, mails);
+			Refresh();
+		}
+
+		GameObject notice;
+
+		lgMailMag Mag()
+		{
+			return UIIndexPanelLogic.Ins.ActiveButtonControlObjList[(int)MenuButton.OpenMail].GetComponent<lgMailMag>();
+		}
+
+		// 邮件面板开着时重列信件, 并刷新新邮件数
+		void Refresh()
+		{
+			if (UIIndexPanelLogic.Ins == null)
+			{
+				return;
+			}
+			if (Mag().gameObject.activeInHierarchy)
+			{
+				Mag().ShowMails();
+			}
+			ShowNewCount();
+		}
+
+		// 主界面邮件按钮上的新邮件数: 未领取的奖励信件和上次打开邮件面板后到达的信件
+		public void ShowNewCount()
+		{
+			if (notice == null)
+			{
+				notice = (GameObject)UnityEngine.Object.Instantiate(UIIndexPanelLogic.Ins.NoticeNumberPreb);
+				notice.GetComponent<NoticeNumber>().SetNoticePos(UIIndexPanelLogic.Ins.transform.Find("Menu/OpenMail").gameObject, 15);
+			}
+			int read_time = Mag().read_time;
+			int n = list_mail.FindAll(m => m.bornTime > read_time).Count + list_rewardMail.FindAll(m => m.bornTime > read_time || !((MailWithReward)m).is_open).Count;
+			notice.SetActive(n > 0);
+			notice.GetComponent<NoticeNumber>().SetNoticeCount(n);
 		}
 
 		private static void Merge(List<MailData> list, List<MailData> mails)
@@ -109,6 +149,7 @@ namespace Attributes
 					mail.is_open = true;
 				}
 			}
+			Ins.Refresh();
 		}
 
 		// mail.sendMail

@@ -20,9 +20,8 @@ namespace GameServer
             this.config = config;
             this.players = players;
             actions = new Dictionary<string, Func<Player, string, Dictionary<string, object>, int>> {
-                ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
-                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
-                ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
+                ["player.create"] = Create, ["player.init"] = Init,
+                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit };
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
         }
 

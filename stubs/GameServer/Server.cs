@@ -95,7 +95,7 @@ namespace GameServer
             a.LastSrv = 1;
             Player p = Players.ForAccount(a.Id);
             return new Dictionary<string, object> { ["r"] = "0", ["d"] = p.Values(), ["config"] = new Dictionary<string, object> {
-                ["world_time"] = Player.Now(), ["is_open_coupon"] = 0, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = 0 } };
+                ["world_time"] = Player.Now(), ["is_open_coupon"] = 1, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = 0 } };
         }
 
         // Request/unpack/ (token, player_id, pack): r 1 = not this player's login

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using App.GameFlags;
 using BattleModel;
 using UnityEngine;
 
@@ -37,11 +38,13 @@ namespace App.Babies
         public void ApplyMainline(object data)
         {
             list_mainline = data as IList;
+            GameEvents.Dispatch(GameEvents.REWARD_UPDATE);
         }
 
         public void ApplyDaily(object data)
         {
             list_daily = data as IList;
+            GameEvents.Dispatch(GameEvents.REWARD_UPDATE);
         }
 
         public void ApplyLogin(object data)
@@ -91,12 +94,13 @@ namespace App.Babies
             return n;
         }
 
-        static void OnReceive(int r, IDictionary data, ServerRequest req)
+        // 失败时提示 RW<code> (1 任务未完成, 2 奖励已领取, 3 钻石不足); 任务与奖励随推送到达
+        public static void OnReceive(int r, IDictionary data, ServerRequest req)
         {
             Loading.Ins.StopLoading();
             if (r != 0)
             {
-                Debug.LogError("reward.receiveMainline r: " + r + " P: " + req.P);
+                NoticeMsg.Ins.CallNoticeMsg1Prefab("RW" + r);
             }
         }
 

@@ -104,20 +104,66 @@ namespace App.GameFlags
 
 		public static void h(int r, IDictionary d, ServerRequest l)
 		{
+			ShopAnswer(r);
 			if (r == 0)
 				Ins.buyJndTimes++;
 		}
 
-		public static void i(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void H(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void I(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void K(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void L(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void M(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void G(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
+		// 商店应答: 失败时提示 SC<code> (1 没有该商品, 2 等级不足, 3 货币不足, 4 超出次数, 5 激活码无效, 6 激活码已使用);
+		// 结果随推送 (info, store, item, resource) 到达
+		static void ShopAnswer(int r)
+		{
+			Loading.Ins.StopLoading();
+			if (r != 0)
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("SC" + r);
+		}
 
-		public void ApplyMonthCard(object data) { throw new System.NotImplementedException(); }
-		public void ApplyStore(object data) { throw new System.NotImplementedException(); }
-		public void ApplyRechargeItem(object data) { throw new System.NotImplementedException(); }
+		// shop.changeName: 错误码同创建角色 (EF1 失败, EF3 名字已被使用, EF4 非法字符, EF5 超过6个字); 新名字随 info 推送
+		public static void i(int r, IDictionary d, ServerRequest l)
+		{
+			Loading.Ins.StopLoading();
+			if (r != 0)
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("EF" + r);
+		}
+
+		public static void H(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.buyGoods
+		public static void I(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.coupon
+		public static void K(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.refreshStore
+		public static void L(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.init
+		public static void M(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.buyStoreGoods
+
+		// shop.revive: 今日复活次数加一 (复活价格随次数上涨)
+		public static void G(int r, IDictionary d, ServerRequest l)
+		{
+			ShopAnswer(r);
+			if (r == 0)
+				FeatureFlags.Ins.revive++;
+		}
+
+		public IDictionary store;			// 商店: {"类型":{"times":今日刷新次数,"goods":[{"id":商品,"left":可买次数}]}}
+		public int yk_days;					// 月卡剩余天数
+		public IList list_rechargeItem;
+
+		// yk 推送: {"id":月卡充值项,"days":剩余天数}
+		public void ApplyMonthCard(object data)
+		{
+			IDictionary dict = (IDictionary)data;
+			yk_id = System.Convert.ToInt32(dict["id"]);
+			yk_days = System.Convert.ToInt32(dict["days"]);
+			if (xdShopMgr.Inst != null && xdShopMgr.inst.NowOpen)
+				xdShopMgr.inst.UpdataziyuanLb();
+		}
+
+		public void ApplyStore(object data)
+		{
+			store = (IDictionary)data;
+			if (xdShopMgr.Inst != null && xdShopMgr.inst.NowOpen)
+				xdShopMgr.inst.ShowGoods();
+		}
+
+		public void ApplyRechargeItem(object data)
+		{
+			list_rechargeItem = data as IList;
+		}
 	}
 }

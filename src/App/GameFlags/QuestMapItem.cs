@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BattleModel;
 using App.Inventory;
 
@@ -19,10 +20,15 @@ namespace App.GameFlags
 		public int time;
 		public int reward_id;
 		public string strMonsterID;
+		public List<int> list_monsterID = new List<int>();
 
+		// strMonsterID 为 "怪物id,怪物id,..."
 		public void A()
 		{
-			throw new System.NotImplementedException();
+			foreach (string id in strMonsterID.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries))
+			{
+				list_monsterID.Add(int.Parse(id));
+			}
 		}
 	}
 }

@@ -1,11 +1,16 @@
+using System.Collections.Generic;
 using UnityEngine;
+using App.Babies;
+using App.Inventory;
+using BattleModel;
 
 namespace App.GameFlags
 {
-	// 日常/主线奖励面板
+	// 主线奖励面板: 主线任务一行一个 (名字, 进度, 状态), 点击可领取的领奖
 	public class UIAwardMag : MonoBehaviour
 	{
 		public static UIAwardMag Ins;
+		List<GameObject> list_item = new List<GameObject>();
 
 		void Awake()
 		{
@@ -28,12 +33,20 @@ namespace App.GameFlags
 
 		public void ClearItem()
 		{
-			throw new System.NotImplementedException();
+			UITaskMag.ClearItem(list_item);
 		}
 
 		public void UpdateItems()
 		{
-			throw new System.NotImplementedException();
+			UITaskMag.UpdateItems(this, "Award", MainlineCallbacks.Ins.list_mainline, id => RewardDatabase.Ins.dic_mainline[id], list_item);
+		}
+
+		void OnTask(int[] id)
+		{
+			if (id[1] == 1)
+			{
+				RequestApi.ReceiveMainlineReward(id[0], RewardDatabase.Ins.dic_mainline[id[0]].type, MainlineCallbacks.d);
+			}
 		}
 	}
 }

@@ -1,0 +1,168 @@
+using System.Linq;
+using App.Babies;
+using App.GameFlags;
+using BattleModel;
+using Equipment;
+using Game.Core;
+using UnityEngine;
+using Xunit;
+
+// J30 shops, coupon code, rename; J31 VIP and recharge; J32 mail; J16 daily and mainline rewards
+public class EconomyTests
+{
+    // a new role at the main menu, and its player on the server stand-in with the given diamonds
+    static GameServer.Player Start(int diamonds)
+    {
+        Player.Boot();
+        RoleTests.CreateRole(LoginTests.NewEmail());
+        GameServer.Player me = GameRun.Server.Players.All().First(p => p.Name == PlayerManager.Ins.theMe.NickName);
+        lock (GameRun.Server.Players) me.Diamond = diamonds;
+        return me;
+    }
+
+    static void OpenShop()
+    {
+        GameRun.Tap("SomeShopS");
+        GameRun.Frames(() => GameObject.Find("Goods0") != null);
+    }
+
+    static void Notice(string text) { GameRun.Frames(() => Player.Screen().Contains(text)); }
+
+    // the settings screen (its panel is joined to the menu by another part) with text in one of its inputs
+    static void Settings(string input, string text)
+    {
+        UIIndexPanelLogic.Ins.transform.Find("Setting").GetComponent<UISettingMag>();
+        PlayerLoop.RunFrame(Player.FrameTime);
+        Assert.Equal("", Player.Command("type " + input + " " + text));
+    }
+
+    // pays the last order placed by the game; the rc sync comes with the answer to the game's next poll
+    static void Pay()
+    {
+        GameRun.Frames(() => PayOrderManager.Ins.list_order.Count > 0);
+        GameRun.Server.Requests.MarkPaid(PayOrderManager.Ins.list_order[0]);
+        GameRun.Frames(() => PayOrderManager.Ins.list_order.Count == 0);
+    }
+
+    [Fact]
+    public void GoodsAreBoughtWithTheShopsCurrencyAndTheRoleIsRenamed()
+    {
+        if (GameRun.Isolate()) return;
+        Start(100);
+        OpenShop();
+        GameRun.Tap("Goods0");      // 体力药水 x1 for 20 diamonds
+        GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 80);
+        Assert.Contains("钻石80", Player.Screen());
+        string name = "新" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
+        Settings("NewName", name);
+        GameRun.Tap("ChangeNameButton");
+        GameRun.Frames(() => PlayerManager.Ins.theMe.NickName == name);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void ShopRefusesTooLittleCurrencyAndAPurchasePastItsLimit()
+    {
+        if (GameRun.Isolate()) return;
+        Start(20);
+        OpenShop();
+        GameRun.Tap("Goods1");      // 5000 coins
+        Notice("货币不足");
+        GameRun.Tap("Goods0");
+        GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 0);
+        GameRun.Tap("Goods0");      // once until the store is refreshed
+        Notice("已超出购买次数");
+        GameRun.Tap("ReputeMall");
+        Assert.Contains("荣誉0", Player.Screen());
+    }
+
+    [Fact]
+    public void UnknownCouponAndATakenNameAreRefused()
+    {
+        if (GameRun.Isolate()) return;
+        var other = GameRun.Server.Players.ForAccount(-2);
+        other.Role = 1;
+        other.Name = "名" + System.Guid.NewGuid().ToString("N").Substring(0, 5);
+        Start(0);
+        Settings("jihuma", "GIFT2026");
+        GameRun.Tap("ActiveCodeButton");
+        Notice("激活码无效");
+        Settings("NewName", other.Name);
+        GameRun.Tap("ChangeNameButton");
+        Notice("角色名已被使用");
+    }
+
+    [Fact]
+    public void PaidOrderGivesDiamondsAndRaisesTheVipLevel()
+    {
+        if (GameRun.Isolate()) return;
+        Start(0);
+        OpenShop();
+        GameRun.Tap("Recharge2");   // 300 diamonds
+        Pay();
+        GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 300);
+        Assert.Equal(2, VipService.Instance.VipLevel);
+        Notice("充值成功，获得300钻石");
+    }
+
+    [Fact]
+    public void UnpaidOrderGivesNothing()
+    {
+        if (GameRun.Isolate()) return;
+        Start(0);
+        OpenShop();
+        GameRun.Tap("Recharge1");
+        GameRun.Frames(() => PayOrderManager.Ins.list_order.Count > 0);
+        float until = Time.realtimeSinceStartup + 6;    // past the next poll of the billing service
+        GameRun.Frames(() => Time.realtimeSinceStartup > until);
+        Assert.Single(PayOrderManager.Ins.list_order);
+        Assert.Equal(0, PlayerManager.Ins.theMe.diamond);
+        Assert.Equal(0, VipService.Instance.VipLevel);
+    }
+
+    [Fact]
+    public void MailIsSentBetweenAccountsAndAMailRewardIsTaken()
+    {
+        if (GameRun.Isolate()) return;
+        var other = GameRun.Server.Players.ForAccount(-3);
+        other.Role = 1;
+        other.Name = "友" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
+        var me = Start(0);
+        GameRun.Server.Requests.Unpack(other, "[{\"RequestId\":1,\"Module\":\"mail\",\"Action\":\"sendMail\",\"Param\":\"" + me.Id + ",你好,朋友\"}]");
+        GameRun.Tap("OpenMail");
+        GameRun.Frames(() => Player.Screen().Contains("\"你好,朋友\""));
+        Assert.Equal("", Player.Command("type MailTo " + other.Id));
+        Assert.Equal("", Player.Command("type MailText 收到了"));
+        GameRun.Tap("SendBt");
+        GameRun.Frames(() => other.Mails.Any(m => (string)m["describe"] == "收到了"));
+        // the month card's diamonds of the day come by mail
+        OpenShop();
+        GameRun.Tap("Recharge4");
+        Pay();
+        GameRun.Frames(() => DataLoader().list_rewardMail.Count == 1);
+        GameRun.Tap("OpenMail");
+        GameRun.Tap("Mail" + DataLoader().list_rewardMail[0].id);
+        GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 400);
+        Assert.Contains("\"已领取\"", Player.Screen());
+    }
+
+    static Attributes.DataLoader DataLoader() { return Attributes.DataLoader.Ins; }
+
+    [Fact]
+    public void DailyTaskFinishedIsRewardedOnce()
+    {
+        if (GameRun.Isolate()) return;
+        Start(15);
+        GameRun.Tap("DailyQuest");
+        GameRun.Frames(() => Player.Screen().Contains("\"立即完成15\""));
+        GameRun.Tap("Task2");       // 竞技场: finished at once for 15 diamonds
+        GameRun.Frames(() => Player.Screen().Contains("\"领取\""));
+        int coin = PlayerManager.Ins.theMe.coin;
+        GameRun.Tap("Task2");
+        GameRun.Frames(() => PlayerManager.Ins.theMe.coin == coin + 500);
+        Assert.Contains("\"已领取\"", Player.Screen());
+        RequestApi.ReceiveDailyReward(2, 2, MainlineCallbacks.d);
+        Notice("奖励已领取");
+        Assert.Equal(coin + 500, PlayerManager.Ins.theMe.coin);
+    }
+}
