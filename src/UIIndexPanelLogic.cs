@@ -107,6 +107,15 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
 			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
 			break;
+		case MenuButton.Player_Skill:
+			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
+			break;
+		case MenuButton.Player_Heraldry:
+			panel.GetComponent<EquipMag>().UpdateItem();
+			break;
+		case MenuButton.Player_Inventory:
+			panel.GetComponent<lgInventoryMag>().OpenUI();
+			break;
 		}
 	}
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using App.GameFlags;
 using App.Babies;
 using Attributes;
+using Equipment;
 
 namespace BattleModel
 {
@@ -52,10 +53,32 @@ namespace BattleModel
 			Done(r, req);
 		}
 
-		// Skill.lvlup (本地已先升级)
+		// 技能升级被拒的提示, 下标为应答码: 等级 (2 不低于主角等级, 3 金币, 4 技能点) / 品质 (3 材料, 5 已最高)
+		static readonly string[] lvlRefused = { "", "", "AC1", "HC6", "SkillNoJnd" };
+		static readonly string[] qltRefused = { "", "", "", "BF4", "", "DT1" };
+
+		// Skill.lvlup: P = 技能位置 (从 0 起), 1 等级 | 2 品质 (本地已先升级, 被拒则退回)
 		public static void a(int r, IDictionary d, ServerRequest req)
 		{
 			Done(r, req);
+			string[] p = req.P.Split(',');
+			if (r != 0)
+			{
+				SkillData skill = PlayerManager.Ins.theMe.list_skill[int.Parse(p[0])];
+				if (p[1] == "1")
+				{
+					skill.setLvl(skill.quality, skill.lvl - 1);
+				}
+				else
+				{
+					skill.setLvl(skill.quality - 1, skill.lvl);
+				}
+				NoticeMsg.Ins.CallNoticeMsg1Prefab((p[1] == "1" ? lvlRefused : qltRefused)[r]);
+			}
+			if (SkillPanel.Ins != null)
+			{
+				SkillPanel.Ins.RefreshSkillList();
+			}
 		}
 
 		// Skill.qltUp: P = 技能位置 (从 1 起)
@@ -64,6 +87,7 @@ namespace BattleModel
 			Done(r, req);
 			if (r != 0)
 			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(qltRefused[r]);
 				return;
 			}
 			MainRole me = PlayerManager.Ins.theMe;
@@ -92,16 +116,42 @@ namespace BattleModel
 			}
 		}
 
-		// Map.over / map.hangingOver / map.geiwojiagongzi
+		// Map.over / map.hangingOver / map.geiwojiagongzi: {"star":该关星数,"rwd":奖励} (数值已由同步消息记入);
+		// 结算交给战斗场景的结算框, 扫荡的交给扫荡界面
 		public static void d(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			Done(r, req);
+			js_map_over over = new js_map_over();
+			over.r = r;
+			if (r == 0)
+			{
+				LevelManager.Ins.dic_star[LevelManager.Ins.fight_map.ID] = System.Convert.ToInt32(data["star"]);
+				RewardBundle reward = ServerSyncHandlers.ParseBattleResult(data["rwd"]);
+				ServerSyncHandlers.FillMapOverFromPlayer(ref over, reward, r);
+				js_map_over_role_detail me = over.data.gain.battleHeroList[0];
+				me.lvFrom = Ins.lvFrom;
+				me.thisExp = reward.exp;
+				over.data.gain.battleHeroList[0] = me;
+			}
+			if (req.aji != "over")
+			{
+				LevelManager.Ins.Obj_DungeonMag.GetComponent<UIDungeonMag>().UIDuHarvestMagCS.CB_HarvestResult(over);
+			}
+			else if (xdBattleUIMgr.Inst && r == 0)
+			{
+				xdBattleUIMgr.Inst.setVictroyDialog(over.data.gain);
+			}
+			else if (xdBattleUIMgr.Inst)
+			{
+				xdBattleUIMgr.Inst.setFaildDialog(r);
+			}
 		}
 
-		// 发送 Map.over 之前
+		// 发送 Map.over (或扫荡) 之前: 记下主角等级, 结算显示升级
+		int lvFrom;
 		public void A()
 		{
-			throw new System.NotImplementedException();
+			lvFrom = PlayerManager.Ins.theMe.lvl;
 		}
 
 		// hero.changeStatus (出战)

@@ -14,7 +14,6 @@ namespace GameServer
         public long CardUntil, Day;                                                  // month card paid until (day number); the day of Daily
         public readonly Dictionary<string, int> Daily = new Dictionary<string, int>(); // today's counts: purchases, refreshes, task progress, rewards taken
         public readonly HashSet<string> Once = new HashSet<string>();              // rewards that are taken once: mainline tasks, coupons
-        public readonly HashSet<int> Cleared = new HashSet<int>();                 // map ids of stages won
         public readonly List<Dictionary<string, object>> Mails = new List<Dictionary<string, object>>();
     }
 
@@ -31,8 +30,8 @@ namespace GameServer
                 var init = actions[key];
                 actions[key] = (p, a, res) => { int r = init(p, a, res); if (r == 0) Login(p); return r; };
             }
-            Count("map.over", 1, a => a.Split(',')[3]);
-            Count("arena.over", 2, a => "0");
+            Count("map.over", 1);
+            Count("arena.over", 2);
             actions["shop.init"] = (p, a, res) => { Store(p); return 0; };
             actions["shop.buygoods"] = (p, a, res) => { var g = Goods(int.Parse(a.Split(',')[1])).FirstOrDefault(r => Convert.ToInt32(r[0]) == int.Parse(a.Split(',')[0])); return g == null ? 1 : Buy(p, g); };
             actions["shop.buystoregoods"] = BuyStore;
@@ -62,10 +61,10 @@ namespace GameServer
         }
 
         // a won stage (Map.over) or an arena fight (arena.over) counts for the daily tasks of that type
-        void Count(string key, int type, Func<string, string> map)
+        void Count(string key, int type)
         {
             if (!actions.TryGetValue(key, out var over)) return;
-            actions[key] = (p, a, res) => { int r = over(p, a, res); if (r == 0) { Today(p); Add(p, "task" + type, 1); p.Cleared.Add(int.Parse(map(a))); Tasks(p); } return r; };
+            actions[key] = (p, a, res) => { int r = over(p, a, res); if (r == 0) { Today(p); Add(p, "task" + type, 1); Tasks(p); } return r; };
         }
 
         // with the login answer: the tasks, the store, the month card and its diamonds of the day by mail
@@ -159,7 +158,7 @@ namespace GameServer
             int N(string k) { return r.TryGetProperty(k, out var v) ? v.GetInt32() : 0; }
             p.Coin += N("coin"); p.Diamond += N("diamond"); p.Exp += N("exp"); p.Merit += N("merit"); p.Repute += N("repute"); p.Soul += N("soul"); p.ExpeCoin += N("yzCoin");
             foreach (string k in new[] { "item", "resource" })
-                if (r.TryGetProperty(k, out var list)) p.Push(k, JsonSerializer.Deserialize<object>(list.GetRawText()));
+                if (r.TryGetProperty(k, out var list)) foreach (var e in list.EnumerateArray()) Add(p, e.GetProperty("id").GetInt32(), e.GetProperty("qtt").GetInt32());
             return 0;
         }
 
@@ -208,7 +207,7 @@ namespace GameServer
         {
             int type = Convert.ToInt32(t[4]);
             if (table == "daily") return p.Daily.GetValueOrDefault("task" + type);
-            return type == 1 ? (p.Cleared.Contains(int.Parse((string)t[6])) ? 1 : 0) : p.Level;
+            return type == 1 ? (p.MapStars.ContainsKey(int.Parse((string)t[6])) ? 1 : 0) : p.Level;
         }
 
         bool Taken(Player p, string table, int id) { return table == "daily" ? p.Daily.ContainsKey("daily" + id) : p.Once.Contains("mainline" + id); }

@@ -149,19 +149,20 @@ public class EconomyTests
     static Attributes.DataLoader DataLoader() { return Attributes.DataLoader.Ins; }
 
     [Fact]
-    public void DailyTaskFinishedIsRewardedOnce()
+    public void DailyTaskFinishedByWinningAStageIsRewardedOnce()
     {
         if (GameRun.Isolate()) return;
-        Start(15);
+        Start(0);
+        BattleInfo map = BattleMapDb.Ins.A(101);
+        RequestApi.StartMap(map, "0", 0);
+        RequestApi.FinishMapFight(map, map.ID, 60, 5, 0);   // the stage won, as the battle scene ends it
         GameRun.Tap("DailyQuest");
-        GameRun.Frames(() => Player.Screen().Contains("\"立即完成15\""));
-        GameRun.Tap("Task2");       // 竞技场: finished at once for 15 diamonds
-        GameRun.Frames(() => Player.Screen().Contains("\"领取\""));
+        GameRun.Frames(() => Player.Screen().Contains("Task3") && Player.Screen().Contains("\"领取\""));
         int coin = PlayerManager.Ins.theMe.coin;
-        GameRun.Tap("Task2");
+        GameRun.Tap("Task3");       // 初战告捷: one stage won
         GameRun.Frames(() => PlayerManager.Ins.theMe.coin == coin + 500);
         Assert.Contains("\"已领取\"", Player.Screen());
-        RequestApi.ReceiveDailyReward(2, 2, MainlineCallbacks.d);
+        RequestApi.ReceiveDailyReward(3, 1, MainlineCallbacks.d);
         Notice("奖励已领取");
         Assert.Equal(coin + 500, PlayerManager.Ins.theMe.coin);
     }
