@@ -733,7 +733,9 @@ INSERT INTO "role_create_config" VALUES
 
 -- issue 12: shops, recharge, rewards
 INSERT INTO "daily_reward" VALUES
-(3,'初战告捷','赢得1次副本','UI_Icon_Task,UI_Icon_Task_Dungeon',1,1,'0',4,0);
+(3,'初战告捷','赢得1次副本','UI_Icon_Task,UI_Icon_Task_Dungeon',1,1,'0',4,0),
+(4,'招募','召唤1次英雄','UI_Icon_Task,UI_Icon_Task_Summon',3,1,'0',4,0),
+(5,'采购','在商店购买1次','UI_Icon_Task,UI_Icon_Task_Shop',4,1,'0',4,0);
 INSERT INTO "shop" VALUES
 (6,4,30,1,2,1041,1,'',''),
 (7,8,100,1,5,1060,1,'',''),

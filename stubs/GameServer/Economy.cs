@@ -32,6 +32,8 @@ namespace GameServer
             }
             Count("map.over", 1);
             Count("arena.over", 2);
+            Count("shop.summon", 3);
+            Count("shop.summontroops", 3);
             actions["shop.init"] = (p, a, res) => { Store(p); return 0; };
             actions["shop.buygoods"] = (p, a, res) => { var g = Goods(int.Parse(a.Split(',')[1])).FirstOrDefault(r => Convert.ToInt32(r[0]) == int.Parse(a.Split(',')[0])); return g == null ? 1 : Buy(p, g); };
             actions["shop.buystoregoods"] = BuyStore;
@@ -60,7 +62,8 @@ namespace GameServer
                 Add(p, "refreshTasks", 1); Tasks(p); });
         }
 
-        // a won stage (Map.over) or an arena fight (arena.over) counts for the daily tasks of that type
+        // what the player does counts for the daily tasks of its type: 1 a stage won (Map.over), 2 an arena fight,
+        // 3 a summon, 4 a shop purchase
         void Count(string key, int type)
         {
             if (!actions.TryGetValue(key, out var over)) return;
@@ -122,9 +125,8 @@ namespace GameServer
         {
             if (p.Level < Convert.ToInt32(g[3])) return 2;
             int id = Convert.ToInt32(g[5]), n = Convert.ToInt32(g[6]);
-            bool item = config.Int("SELECT COUNT(*) FROM item WHERE Id=" + id) > 0;
-            return Spend(p, Convert.ToInt32(g[1]), Convert.ToInt32(g[2]), () => Give(p, JsonSerializer.Serialize(new Dictionary<string, object> {
-                [item ? "item" : "resource"] = new[] { new Dictionary<string, object> { ["id"] = id, ["qtt"] = n } } })));
+            return Spend(p, Convert.ToInt32(g[1]), Convert.ToInt32(g[2]), () => { Give(p, JsonSerializer.Serialize(new Dictionary<string, object> {
+                [IsItem(id) ? "item" : "resource"] = new[] { new Dictionary<string, object> { ["id"] = id, ["qtt"] = n } } })); Add(p, "task4", 1); Tasks(p); });
         }
 
         // pays with a currency (item_resources id), 3 when there is too little of it
