@@ -113,6 +113,16 @@ public class UIIndexPanelLogic : MonoBehaviour
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
 			panel.GetComponent<UpGradeMag>().OpenUI();
 			break;
+		case MenuButton.SomeShopS:
+			panel.GetComponent<xdShopMgr>().showShop(true);
+			break;
+		case MenuButton.OpenMail:
+			panel.GetComponent<App.GameFlags.lgMailMag>().OpenUI();
+			break;
+		case MenuButton.DailyQuest:
+			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
+			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
+			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;
@@ -200,12 +210,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 
 	public void OpenSomeShop(MallKind kind)
 	{
-		throw new System.NotImplementedException();
+		ActiveButtonControlObjList[(int)MenuButton.SomeShopS].GetComponent<xdShopMgr>().kind = kind;
+		IniOpenFun((int)MenuButton.SomeShopS);
 	}
 
 	public void UpdataShopHasNum()
 	{
-		throw new System.NotImplementedException();
+		xdShopMgr.inst.UpdataziyuanLb();
 	}
 
 	//主角升级

@@ -741,6 +741,27 @@ INSERT INTO "role_skill" VALUES
 (5011,50111,0,0,0,'0','0','0','0'),
 (5021,50211,0,0,0,'0','0','0','0'),
 (5031,50311,0,0,0,'0','0','0','0');
+-- issue 12: shops, recharge, rewards
+INSERT INTO "daily_reward" VALUES
+(3,'初战告捷','赢得1次副本','UI_Icon_Task,UI_Icon_Task_Dungeon',1,1,'0',4,0),
+(4,'招募','召唤1次英雄','UI_Icon_Task,UI_Icon_Task_Summon',3,1,'0',4,0),
+(5,'采购','在商店购买1次','UI_Icon_Task,UI_Icon_Task_Shop',4,1,'0',4,0);
+INSERT INTO "shop" VALUES
+(6,4,30,1,2,1041,1,'',''),
+(7,8,100,1,5,1060,1,'',''),
+(8,9,100,1,6,1061,1,'','');
+INSERT INTO "Multiplex_Language" VALUES
+('SC1','没有该商品'),
+('SC2','等级不足'),
+('SC3','货币不足'),
+('SC4','已超出购买次数'),
+('SC5','激活码无效'),
+('SC6','激活码已使用'),
+('RW1','任务尚未完成'),
+('RW2','奖励已领取'),
+('RW3','钻石不足'),
+('DT81','充值成功，获得{0}钻石'),
+('DT130','月卡购买成功');
 -- issue 8b: stage rewards
 -- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
 -- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that
