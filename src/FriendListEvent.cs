@@ -21,6 +21,12 @@ public class FriendListEvent : MonoBehaviour
 	int worldUUID;
 	int buttonState = -1;
 
+	void Start()
+	{
+		PullStaButton.AddComponent<btFriendListEvent>().FriendListLogic = this;
+		SendStaButton.AddComponent<btFriendListEvent>().FriendListLogic = this;
+	}
+
 	public void SetUIFriendMag(UIFriendMag mag)
 	{
 		friendMag = mag;

@@ -97,6 +97,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.RelationShip:
+			panel.GetComponent<UIFriendMag>().OpenUI();
+			break;
+		case MenuButton.Camp:
+			PopInformationWindow.ins.UnionFahter.SetActive(true);
+			PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
+			break;
 		}
 	}
 

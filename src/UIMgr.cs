@@ -53,6 +53,18 @@ public class UIMgr
 		GameObject notice = LoadUI("UI_Notice (2D)");
 		notice.GetComponent<NoticeMsg>().TrainingMag.gameObject.SetActive(false);
 		notice.GetComponent<Loading>().StopLoading();
+		notice.GetComponent<NewNoticeMsg>();
+		//小喇叭: 滚动显示挂在 MainGameLogic 上, 输入框和系统公告在提示界面上
+		Transform share = notice.transform.Find("Camera_UI/Anchor/Panel_Share");
+		xiaoLaBaInput labaInput = share.Find("xiaoLaBaInput").GetComponent<xiaoLaBaInput>();
+		labaInput.okBtn = labaInput.transform.Find("Panel/okBtn").gameObject;
+		labaInput.okBtn.GetComponent<xiaoLaBaInputOk>();
+		labaInput.transform.Find("Panel/cancelBtn").GetComponent<xiaoLaBaInputCancel>();
+		labaInput.editInput.GetComponent<UIInput>();
+		xiaoLaBaShowMgr laba = GameObject.Find("MainGameLogic").AddComponent<xiaoLaBaShowMgr>();
+		laba.msgInputBoard = labaInput;
+		laba.CurMsgLabel = share.Find("Panel_Trumpet/Panel_Label/Label1").GetComponent<UILabel>();
+		share.Find("Panel_System").GetComponent<xiaoLaBaSysShow>();
 		LoadUI("UI_Login (2D)").GetComponent<UICollector>().SetShowLogin_Window(false);
 		GameObject selRole = LoadUI("UI_SelRole (2D)");
 		selRolePack pack = selRole.GetComponent<selRolePack>();
@@ -71,6 +83,15 @@ public class UIMgr
 		GameObject index = LoadUI("UI_Index (2D)");
 		index.GetComponent<UIIndexPanelLogic>();
 		index.GetComponent<PopInformationWindow>();
+		//聊天, 陌陌面板, 小喇叭按钮; 公会面板的输入框显示在各自的文字上
+		UIChatMag chat = index.transform.Find("Chat").GetComponent<UIChatMag>();
+		chat.editInputText.label = chat.editInput;
+		index.transform.Find("MOMO").GetComponent<UIMOMOMag>();
+		index.transform.Find("xiaoLaBaInner").GetComponent<xiaoLaBaInner>();
+		lgUnionMsg union = PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>();
+		union.NameInputText.label = union.UnionName;
+		union.WordInputText.label = union.UnionWord;
+		union.UnionSearchId.label = union.UnionId;
 		index.SetActive(false);
 	}
 

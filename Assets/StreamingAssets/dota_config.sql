@@ -730,3 +730,12 @@ INSERT INTO "role_create_config" VALUES
 (2,'Hero1_M_t4','','法师','远程魔法职业，技能伤害极高','擅长群体攻击，身体较脆弱'),
 (3,'Hero2_F_t4','','射手','远程物理职业，攻击速度快','擅长持续输出，灵活机动');
 
+
+-- issue 13: social
+-- a player's trumpet message (xiaoLaBaInput's template 99001, shown by xiaoLaBaShowMgr at level 4): name, then the text; 20 diamonds
+INSERT INTO "broadcast" VALUES
+(99001,'',0,4,10,1,'',20,'fill_1_1,：,fill_8_2,[ffffff]','');
+-- the union notices whose texts lgUnionMsg gives in its comments
+INSERT INTO "Multiplex_Language" VALUES
+('DT154','屏蔽字或者特殊符号'),
+('DT157','没有这个公会哦');

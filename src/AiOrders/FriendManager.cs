@@ -338,7 +338,11 @@ namespace AiOrders
         // friend.fight
         public static void E(int r, IDictionary data, ServerRequest req)
         {
-            throw new NotImplementedException();
+            Loading.Ins.StopLoading();
+            if (r != 0)
+            {
+                Fail("fight", r);
+            }
         }
     }
 }

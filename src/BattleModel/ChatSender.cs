@@ -54,14 +54,35 @@ namespace BattleModel
 			Call("SubmitRoleInfo", serverId, roleName, lvl, worldId, p1, p2);
 		}
 
+		// 客服消息和截图分享交给平台 (本构建由账号服代替: LOGIN_IP Platform/message/, 回复 {"r":0})
 		public static void SendChatMessage(string text)
 		{
 			Call("SendChatMessage", text);
+			Send(text, string.Empty);
 		}
 
 		public static void SendPictureMessage(string text, string p1, string fileName, string p2)
 		{
 			Call("SendPictureMessage", text, p1, fileName, p2);
+			Send(text, fileName);
+		}
+
+		static void Send(string text, string fileName)
+		{
+			WWWForm form = new WWWForm();
+			form.AddField("world_id", PlayerManager.Ins.theMe.world_id.ToString());
+			form.AddField("text", text);
+			form.AddField("file", fileName);
+			HttpClient.A().A(ServerConfig2.LOGIN_IP + "Platform/message/", form, new NotifyCallback(OnSent));
+		}
+
+		static void OnSent(string text, int status, string url)
+		{
+			IDictionary root = status == NetResult.NM_OK ? ConfigReader.Deserialize(text) as IDictionary : null;
+			if (root == null || Convert.ToString(root["r"]) != "0")
+			{
+				Debug.LogError("SDK message not sent: " + text);
+			}
 		}
 
 		// 打开陌陌吧

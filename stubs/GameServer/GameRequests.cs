@@ -21,7 +21,7 @@ namespace GameServer
             this.players = players;
             actions = new Dictionary<string, Func<Player, string, Dictionary<string, object>, int>> {
                 ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
-                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
+                ["package.init"] = PackageInit,
                 ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
         }
@@ -107,27 +107,10 @@ namespace GameServer
             return 0;
         }
 
-        // friend.init: no friends or invitations are kept yet; staMax = stamina gifts per friend a day
-        int FriendInit(Player p, string param, Dictionary<string, object> res)
-        {
-            res["friends"] = new object[0];
-            res["invites"] = new object[0];
-            res["maxCount"] = (int)config.Mixed(7)["friendMax"]["general"]["init"];
-            res["extendTimes"] = 0;
-            res["staMax"] = 1;
-            return 0;
-        }
-
         int PackageInit(Player p, string param, Dictionary<string, object> res)
         {
             var g = config.Mixed(7)["packageMax"]["general"];
             res["packageCount"] = (int)g["init"] + (int)g["giveaway"];
-            return 0;
-        }
-
-        int UnionInit(Player p, string param, Dictionary<string, object> res)
-        {
-            res["is_join"] = 0;
             return 0;
         }
     }

@@ -23,6 +23,8 @@ namespace GameServer
         HttpListener listener;
         const string GamePath = "/dota/3/game/index.php/";   // the game server's url in the list, as RequestApi extends it
         const string Notice = "欢迎来到本地测试服务器。";
+        const int ChatSeconds = 10;            // seconds between a player's chat lines, and between trumpet messages
+        public readonly List<string> PlatformMessages = new List<string>();   // the MOMO platform's customer service and shares: "world_id,text,file"
 
         public Server(string assetsDir, int port)
         {
@@ -63,6 +65,7 @@ namespace GameServer
                 else if (path == "/game/configFiles/dota_config_" + Config.Version + ".zip") body = Config.Zip;
                 else if (path == "/localdns.txt") body = Json(new Dictionary<string, object> { ["data"] = new Dictionary<string, string>() }); // backup host->ip map: the stand-in has no domain names
                 else if (path == "/game/login/User/signin/") body = Json(Accounts.SignIn(Get(form, "email"), Get(form, "password")));
+                else if (path == "/game/login/Platform/message/") { lock (PlatformMessages) PlatformMessages.Add(Get(form, "world_id") + "," + Get(form, "text") + "," + Get(form, "file")); body = Json(new Dictionary<string, object> { ["r"] = 0 }); }
                 else if (path == "/game/login/User/guest/") body = Json(Accounts.Guest(Get(form, "guest")));
                 else if (path == "/game/index.php/notice/index/") body = Encoding.UTF8.GetBytes(form.ContainsKey("ids") ? Bulletins(form["ids"]) : Notice);
                 else if (path == GamePath + "User/login/") body = Json(GameLogin(form));
@@ -95,7 +98,8 @@ namespace GameServer
             a.LastSrv = 1;
             Player p = Players.ForAccount(a.Id);
             return new Dictionary<string, object> { ["r"] = "0", ["d"] = p.Values(), ["config"] = new Dictionary<string, object> {
-                ["world_time"] = Player.Now(), ["is_open_coupon"] = 0, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = 0 } };
+                ["world_time"] = Player.Now(), ["is_open_coupon"] = 0, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = p.Union == null ? 0 : 1,
+                ["ChatTime"] = ChatSeconds, ["XiaolabaTime"] = ChatSeconds } };
         }
 
         // Request/unpack/ (token, player_id, pack): r 1 = not this player's login

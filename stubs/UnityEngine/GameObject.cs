@@ -60,14 +60,16 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-        public Component AddComponent(Type type)
+        public Component AddComponent(Type type) { return AddComponent(type, false); }
+        // fill: a component that came with a missing prefab (GetComponent on a placeholder), not one that code adds
+        Component AddComponent(Type type, bool fill)
         {
             if (type == typeof(Transform)) return m_transform;
             if (type.IsAbstract) { Debug.LogError("AddComponent: cannot add abstract type " + type.Name); return null; }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.m_go = this;
             m_comps.Add(c);
-            if (m_placeholder) Placeholders.Fill(c);
+            if (fill) Placeholders.Fill(c);
             MonoBehaviour b = c as MonoBehaviour;
             if (b != null && m_inScene)
             {
@@ -83,14 +85,14 @@ namespace UnityEngine
             foreach (Component c in m_comps) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
             if (!m_placeholder) return null;
             Type k = Placeholders.Concrete(type);
-            return k == null ? null : AddComponent(k);
+            return k == null ? null : AddComponent(k, true);
         }
         public Component GetComponent(string type)
         {
             foreach (Component c in m_comps) if (!c.m_destroyed && c.GetType().Name == type) return c;
             if (!m_placeholder) return null;
             Type k = Placeholders.TypeByName(type);
-            return k == null ? null : AddComponent(k);
+            return k == null ? null : AddComponent(k, true);
         }
         public T[] GetComponents<T>()
         {

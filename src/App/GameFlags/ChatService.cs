@@ -84,10 +84,17 @@ namespace App.GameFlags
 				myJYMap_BuyTimes_UICB(r);
 		}
 
-		// 小喇叭: 1 用道具, 2 用钻石
+		// 小喇叭: 1 用道具, 2 用钻石; 服务器把消息作为 br 广播给所有玩家
 		public int A(int type, string msg)
 		{
-			throw new System.NotImplementedException();
+			ServerRequest req = new ServerRequest();
+			req.id = NetworkManager.Ins.a();
+			req.M = "chat";
+			req.aji = "trumpet";
+			req.P = type.ToString() + "," + msg;
+			req.A((r, d, l) => { if (r != 0) NoticeMsg.Ins.CallNoticeMsg1Prefab(type == 1 ? "DT172" : "DT21", 0); });
+			NetworkManager.Ins.A(req);
+			return 0;
 		}
 
 		public static void F(int r, IDictionary d, ServerRequest l)
