@@ -104,6 +104,15 @@ public class UIIndexPanelLogic : MonoBehaviour
 			PopInformationWindow.ins.UnionFahter.SetActive(true);
 			PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
 			break;
+		case MenuButton.Player_Skill:
+			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
+			break;
+		case MenuButton.Player_Heraldry:
+			panel.GetComponent<EquipMag>().UpdateItem();
+			break;
+		case MenuButton.Player_Inventory:
+			panel.GetComponent<lgInventoryMag>().OpenUI();
+			break;
 		}
 	}
 

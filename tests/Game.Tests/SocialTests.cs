@@ -103,7 +103,7 @@ public class SocialTests
             GameRun.Tap("ButtonAddFriend");
             Assert.Equal("", Player.Command("type NoticeInput " + id[0]));
             GameRun.Tap("ConfirmButton");
-            Notice(id[1]);
+            Notice(LanguageManager.Ins.A(id[1]));
         }
         var other = Other(5, out _);
         for (int i = 0; i < FriendManager.Ins.GetMaxFriendCount(); i++) other.Friends.Add(-1 - i);
@@ -161,7 +161,7 @@ public class SocialTests
         GameRun.Tap("xiaoLaBaInner");
         Assert.Equal("", Player.Command("type xiaoLaBaInput/editInput 大家好"));
         GameRun.Tap("Panel/okBtn");
-        GameRun.Frames(() => xiaoLaBaShowMgr.inst.CurMsgLabel.text.Contains("大家好"));
+        GameRun.Frames(() => xiaoLaBaShowMgr.inst.CurMsgLabel.text.Contains("大家好"), 40);
         Assert.Contains(PlayerManager.Ins.theMe.NickName, xiaoLaBaShowMgr.inst.CurMsgLabel.text);
         Assert.Equal(80, Me.Diamond);
         Assert.Contains("大家好", JsonSerializer.Serialize(other.Pushes, GameServer.Server.JsonOptions));
