@@ -123,6 +123,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
 			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
 			break;
+		case MenuButton.RelationShip:
+			panel.GetComponent<UIFriendMag>().OpenUI();
+			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;

@@ -762,6 +762,14 @@ INSERT INTO "Multiplex_Language" VALUES
 ('RW3','钻石不足'),
 ('DT81','充值成功，获得{0}钻石'),
 ('DT130','月卡购买成功');
+-- issue 13: social
+-- a player's trumpet message (xiaoLaBaInput's template 99001, shown by xiaoLaBaShowMgr at level 4): name, then the text; 20 diamonds
+INSERT INTO "broadcast" VALUES
+(99001,'',0,4,10,1,'',20,'fill_1_1,：,fill_8_2,[ffffff]','');
+-- the union notices whose texts lgUnionMsg gives in its comments
+INSERT INTO "Multiplex_Language" VALUES
+('DT154','屏蔽字或者特殊符号'),
+('DT157','没有这个公会哦');
 -- issue 8b: stage rewards
 -- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
 -- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that

@@ -209,7 +209,7 @@ namespace GameServer
         {
             int type = Convert.ToInt32(t[4]);
             if (table == "daily") return p.Daily.GetValueOrDefault("task" + type);
-            return type == 1 ? (p.MapStars.ContainsKey(int.Parse((string)t[6])) ? 1 : 0) : p.Level;
+            return type == 1 ? (p.Stars.ContainsKey(int.Parse((string)t[6])) ? 1 : 0) : p.Level;
         }
 
         bool Taken(Player p, string table, int id) { return table == "daily" ? p.Daily.ContainsKey("daily" + id) : p.Once.Contains("mainline" + id); }
