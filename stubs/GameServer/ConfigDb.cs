@@ -21,7 +21,7 @@ namespace GameServer
         {
             string sql = File.ReadAllText(sqlPath);
             Version = Convert.ToHexString(MD5.HashData(Encoding.UTF8.GetBytes(sql))).Substring(0, 8).ToLowerInvariant();
-            string dir = Path.Combine(Path.GetTempPath(), "gameserver-" + Version);
+            string dir = Path.Combine(Path.GetTempPath(), "gameserver-" + Version + "-" + Environment.ProcessId);   // one a process: servers run side by side
             Directory.CreateDirectory(dir);
             DbPath = Path.Combine(dir, "dota_config_" + Version + ".db");
             if (File.Exists(DbPath)) File.Delete(DbPath);
