@@ -31,6 +31,34 @@ public class MainGameLogic : MonoBehaviour
     void SetTrainstr(string str) { trainstr = str; }
     void SetBossLav(int lvl) { bossLav = lvl; }
 
-    // the stage to fight: a BattleInfo, or the id of the stage (a helper's fight)
-    void loadBattleScene(object info) { battleInfo = info; }
+    // the stage to fight: a BattleInfo, or the id of the stage (a helper's fight); the loading scene's
+    // callback starts the fight once it is loaded
+    void loadBattleScene(object info)
+    {
+        battleInfo = info;
+        gameObject.AddComponent<xdBattleSceneLeader>();
+        gameObject.AddComponent<lgLoadingCB>();
+        Application.loadedLevelName = "loadingScene";
+        SendMessage("OnLevelWasLoaded", (object)0);
+    }
+
+    // leaves the battle scene: its objects, components and data go, back to the main menu
+    void QuitBattleSceneLogic()
+    {
+        foreach (AiOrders.lgRoleAIMag ai in AiOrders.BattleData.inst.MyAiObjMag.AiObjList.ConvertAll(o => o.GetComponent<AiOrders.lgRoleAIMag>()))
+            if (ai && ai.MyLogic) Destroy(ai.MyLogic.gameObject);
+        AiOrders.BattleData.Clear();
+        AiOrders.MessageDispatcher.Instance.Shutdown();
+        lgTimerMag.Instance.StopTimer();
+        lgBattleSceneDataAnalyze.Instance.Exit();
+        lgCreateRoleMag.Instance.Exit();
+        xdBattleUIMgr.inst.destroySelf();
+        Destroy(GameObject.Find("mainMap"));
+        Destroy(GameObject.Find("roleInfoGui"));
+        Destroy(GameObject.Find("GUI"));
+        Destroy(GameObject.Find("AiObjRoot"));
+        foreach (System.Type t in new[] { typeof(lgByUseBattleScene), typeof(xdBattleSceneLeader), typeof(lgLoadingCB), typeof(lgTimerMag), typeof(lgBattleSceneDataAnalyze), typeof(lgCreateRoleMag) })
+            Destroy(GetComponent(t));
+        PlayerManager.Ins.mainState.TryChangeState("mainScene");
+    }
 }

@@ -3,6 +3,9 @@ using UnityEngine;
 using BattleModel;
 using Battle2;
 using AiOrders;
+using App.Babies;
+using App.GameFlags;
+using Game.Core;
 
 //战斗场景逻辑: 当前地图, 副本类型, 胜负条件和场景事件
 public class lgByUseBattleScene : MonoBehaviour
@@ -14,6 +17,162 @@ public class lgByUseBattleScene : MonoBehaviour
 	public int TimeEnd;
 
 	MapEventManager mapEveMag = new MapEventManager();
+	public bool paused;			//暂停 (结算后也停)
+	public bool playerDefend;	//玩家防守: 只打攻击距离内的敌人
+	bool over;
+	bool enemyAllDownSent;
+	bool rebornAsked;
+
+	//开始战斗: 胜负条件, 限时, 场景数据和出怪
+	public void StartBattle()
+	{
+		MessageDispatcher.Instance.Init();
+		lgTimerMag.Instance.TimerGo(true);
+		EnemyAllDownCondition.Instance.Activate(OutcomeKind.WinCondition, 1);
+		if (thisMapInfo.KillThisNum > 0)
+		{
+			KillCountCondition.Instance.Activate(OutcomeKind.WinCondition, 2, thisMapInfo.KillThisId, thisMapInfo.KillThisNum);
+		}
+		FriendAllDownCondition.Instance.Activate(OutcomeKind.LoseCondition, 3);
+		TimeLimitCondition.Instance.Activate(OutcomeKind.LoseCondition, 4);
+		TimerData_ limit = new TimerData_();
+		limit.GoToThisTime = thisMapInfo.time;
+		limit.ToTimeSendThisMsg = GameMessageKind.msg_SceneLimTimeOut;
+		lgTimerMag.Instance.AddOneTimer(limit);
+		xdBattleUIMgr.inst.setBattleStageName(thisMapInfo.Name, thisMapInfo.ID);
+		lgBattleSceneDataAnalyze.Instance.GetSceneDataAndAnalyze(thisMapInfo.monsterInfo);
+		lgBattleSceneDataAnalyze.Instance.CreateBatchAll();
+	}
+
+	//每帧: 到时的出怪消息, 死亡的角色, 全灭判断, 再派发消息给胜负条件
+	void Update()
+	{
+		if (paused)
+		{
+			return;
+		}
+		foreach (MessageData_ m in MessageDispatcher.Instance.ReceiveMessageList.ToArray())
+		{
+			CreateWave(m);
+		}
+		CampListData_ roles = BattleData.inst.RoleListInBattleScene;
+		for (int i = roles.LiveRoleLogicList.Count - 1; i >= 0; i--)
+		{
+			if (roles.LiveRoleLogicList[i].MyLogic.isRoleDead())
+			{
+				roles.DeathRoleLogicList.Add(roles.LiveRoleLogicList[i]);
+				roles.LiveRoleLogicList.RemoveAt(i);
+			}
+		}
+		int enemyDown = roles.DeathRoleLogicList.FindAll(ai => ai.thisRoleCampState != RelationKind.alliance).Count;
+		if (!roles.LiveRoleLogicList.Exists(ai => ai.thisRoleCampState == RelationKind.alliance) && !rebornAsked)
+		{
+			rebornAsked = true;
+			if (NowDUType == BattleModeKind.Normal)
+			{
+				PauseBattleSceneLogic(true);
+				xdBattleUIMgr.inst.setRebornDialog(CB_Reborn);
+			}
+			else
+			{
+				CB_Reborn(0);
+			}
+		}
+		else if (BattleData.inst.i_MonsterNum > 0 && enemyDown >= BattleData.inst.i_MonsterNum && lgTimerMag.Instance.BatchInTimer == 0 && !enemyAllDownSent)
+		{
+			if (lgBattleSceneDataAnalyze.Instance.HasBatch())
+			{
+				lgBattleSceneDataAnalyze.Instance.thisCreaterBySameTime.ForEach(c => c.CreateNextWave());
+				lgBattleSceneDataAnalyze.Instance.thisCreaterByLoopList.ForEach(c => c.CreateNextWave());
+				lgBattleSceneDataAnalyze.Instance.thisCreaterByNoMonster.ForEach(c => c.CreateNextWave());
+			}
+			else
+			{
+				enemyAllDownSent = true;
+				Send(GameMessageKind.msg_EnemyAllDown);
+			}
+		}
+		xdBattleUIMgr.inst.setBattleTimeValue(thisMapInfo.time - (int)lgTimerMag.Instance.GetTimerBaseTime());
+		MessageDispatcher.Instance.DispatchQueuedMessages();
+	}
+
+	void Send(GameMessageKind kind)
+	{
+		MessageData_ msg = new MessageData_();
+		msg.ThisMessage = kind;
+		MessageDispatcher.Instance.QueueMessage(msg);
+	}
+
+	//到时的出怪消息: 创建一波怪物或塔, 倒计时到了提前出下一波
+	void CreateWave(MessageData_ m)
+	{
+		int gid = (int)m.f_data;
+		switch (m.ThisMessage)
+		{
+			case GameMessageKind.msg_CreateEnemyVariableTime:
+			case GameMessageKind.msg_CreateEnemySameTime:
+			case GameMessageKind.msg_CreateEnemyLoopList:
+				lgTimerMag.Instance.BatchInTimer--;
+				lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid);
+				break;
+			case GameMessageKind.msg_CreateEnemyNoMonsterNow:
+				lgTimerMag.Instance.BatchInTimer--;
+				lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid, EventKind.eve_NoMonsterNow);
+				break;
+			case GameMessageKind.msg_CreateEnemyNoMonsterNowLimitTime:
+				lgBattleSceneDataAnalyze.Instance.CreatOneBatchTimerEve(EventKind.eve_NoMonsterNow, gid);
+				break;
+			case GameMessageKind.msg_GailvCreateEnemy:
+				if (Random.Range(0, 100) < m.f_data2)
+				{
+					lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid);
+				}
+				break;
+			case GameMessageKind.msg_CreatTaByTime:
+				if (m.str_data.StartsWith("{"))
+				{
+					lgCreateRoleMag.Instance.CreatNewWaveTa(m.str_data, gid);
+				}
+				else
+				{
+					lgBattleSceneDataAnalyze.Instance.CreatOneBatchTimerEve(EventKind.eve_CreateTaByTime, gid);
+				}
+				break;
+		}
+	}
+
+	//我方全灭后的复活框: 1 花钻石复活, 否则失败
+	void CB_Reborn(int result)
+	{
+		if (result == 1)
+		{
+			RequestApi.ReviveTroop();
+			return;
+		}
+		PauseBattleSceneLogic(false);
+		Send(GameMessageKind.msg_FriendAllDown);
+	}
+
+	//复活的回应: 成功则我方角色满血回到场上, 否则失败
+	public void Revive(int r)
+	{
+		if (r != 0)
+		{
+			CB_Reborn(0);
+			return;
+		}
+		CampListData_ roles = BattleData.inst.RoleListInBattleScene;
+		foreach (lgRoleAIMag ai in roles.DeathRoleLogicList.FindAll(ai => ai.thisRoleCampState == RelationKind.alliance))
+		{
+			ai.MyLogic.propIO.a(RoleProperty.rpHealth, ai.MyLogic.propIO.A(RoleProperty.rpHealth));
+			ai.MyLogic.activeSelfDirect();
+			roles.DeathRoleLogicList.Remove(ai);
+			roles.LiveRoleLogicList.Add(ai);
+		}
+		xdBattleUIMgr.inst.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
+		rebornAsked = false;
+		PauseBattleSceneLogic(false);
+	}
 
 	void Awake()
 	{
@@ -30,27 +189,46 @@ public class lgByUseBattleScene : MonoBehaviour
 
 	public void ConditionFinishCallBack(OutcomeKind outcome, int conditionId)
 	{
-		throw new System.NotImplementedException();
+		if (over)
+		{
+			return;
+		}
+		over = true;
+		PauseBattleSceneLogic(true);
+		if (outcome != OutcomeKind.WinCondition)
+		{
+			xdBattleUIMgr.inst.setFaildDialog(-1);
+		}
+		else if (NowDUType == BattleModeKind.Normal)
+		{
+			RequestApi.FinishMapFight(thisMapInfo, thisMapInfo.ID, (int)lgTimerMag.Instance.GetTimerBaseTime(), 0, 0);
+		}
+		else
+		{
+			js_map_gain gain = new js_map_gain();
+			gain.Init();
+			xdBattleUIMgr.inst.setVictroyDialog(gain);
+		}
 	}
 
 	public void ZhuchengDie()
 	{
-		throw new System.NotImplementedException();
+		ConditionFinishCallBack(OutcomeKind.LoseCondition, 5);
 	}
 
 	public void MosterZhuchengDie()
 	{
-		throw new System.NotImplementedException();
+		ConditionFinishCallBack(OutcomeKind.WinCondition, 5);
 	}
 
 	public void CB_CreateOneZhuChen(int id)
 	{
-		throw new System.NotImplementedException();
+		LordDeathCondition.Instance.Activate(OutcomeKind.LoseCondition, id);
 	}
 
 	public void CB_CreateOneMosterZhuChen(int id)
 	{
-		throw new System.NotImplementedException();
+		LordDeathCondition.Instance.Activate(OutcomeKind.WinCondition, id);
 	}
 
 	public xdBaseRoleLogic CreatRoleBySkill(xdBaseRoleLogic owner, int roleId, int skillLvl, int level, float sustainTime, bool b1, bool b2)
@@ -72,31 +250,33 @@ public class lgByUseBattleScene : MonoBehaviour
 
 	public void PauseBattleSceneLogic(bool pause)
 	{
-		throw new System.NotImplementedException();
+		paused = pause;
+		lgTimerMag.Instance.PauseTimer(pause);
 	}
 
 	public void NextBarriersComeOn()
 	{
-		throw new System.NotImplementedException();
+		GameObject.Find("MainGameLogic").SendMessage("QuitBattleSceneLogic");
 	}
 
 	public void OnceAgain()
 	{
-		throw new System.NotImplementedException();
+		GameObject.Find("MainGameLogic").SendMessage("QuitBattleSceneLogic");
+		RequestApi.StartMap(thisMapInfo, "0", 0);
 	}
 
 	public void CB_TrainTipSomeReady()
 	{
-		throw new System.NotImplementedException();
+		PauseBattleSceneLogic(false);
 	}
 
 	public void SetPlayerAutoAttack()
 	{
-		throw new System.NotImplementedException();
+		playerDefend = false;
 	}
 
 	public void SetPlayerDefend()
 	{
-		throw new System.NotImplementedException();
+		playerDefend = true;
 	}
 }

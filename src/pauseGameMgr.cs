@@ -10,6 +10,6 @@ public static class pauseGameMgr
 
 	public static void pauseGameLogic(bool pause)
 	{
-		throw new System.NotImplementedException();
+		lgByUseBattleScene.inst.PauseBattleSceneLogic(pause);
 	}
 }

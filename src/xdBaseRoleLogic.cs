@@ -2,6 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using App.Effects;
 using Game.Core;
+using App.Babies;
+using Battle2;
+using AiOrders;
+using Attributes;
 
 //战斗中角色的逻辑
 public class xdBaseRoleLogic : MonoBehaviour
@@ -41,6 +45,94 @@ public class xdBaseRoleLogic : MonoBehaviour
 	public bool mRecycleFlag;
 	public bool newCreateFlag;
 
+	//战斗数据: 配置, 阵营, 伤害计算, 普攻冷却, 待放的技能
+	public HeroData roleData;
+	public CampRelations camp;
+	public RoleCombat mCombat = new RoleCombat();
+	public float mAttackAge;
+	public int mActionSkill = -1;
+	public bool forbidSelect;
+	public bool bodyReserve;
+
+	//配置属性 -> 战斗属性, intensity 为强度倍数
+	public void setRoleProp(HeroData data, float intensity)
+	{
+		roleData = data;
+		BabyProp p = data.prop;
+		PropertySet s = new PropertySet();
+		s.propList[(int)RoleProperty.rpHealth] = p.life * intensity;
+		s.propList[(int)RoleProperty.rpHealthRecv] = p.lifeRec;
+		s.propList[(int)RoleProperty.rpWalkSpeed] = p.moveSpeed;
+		s.propList[(int)RoleProperty.rpAttack] = (p.attack_type == AttackType.at_magic ? p.skillAttack : p.normalAttack) * intensity;
+		s.propList[(int)RoleProperty.rpMagicAttack] = p.skillAttack * intensity;
+		s.propList[(int)RoleProperty.rpAttackCDTime] = p.attackSpeed;
+		s.propList[(int)RoleProperty.rpAttackDblHitPre] = p.critProb;
+		s.propList[(int)RoleProperty.rpAttackDblPre] = p.critValue;
+		s.propList[(int)RoleProperty.rpDefense] = p.phyDefense;
+		s.propList[(int)RoleProperty.rpMagicDefense] = p.magicDefense;
+		s.propList[(int)RoleProperty.rpDodgePre] = p.dodgeProb;
+		s.propList[(int)RoleProperty.rpDefenseSpPre] = p.phyDefense_strike;
+		s.propList[(int)RoleProperty.rpMagicDefenseSpPre] = p.magicDefense_strike;
+		s.propList[(int)RoleProperty.rpRealDefensePre] = p.realDefense;
+		s.propList[(int)RoleProperty.rpHealthStealPre] = p.lifeGet;
+		s.propList[(int)RoleProperty.rpSkillCDReducePre] = p.CDReduce;
+		s.propList[(int)RoleProperty.rpAttackView] = p.attackRange;
+		s.propList[(int)RoleProperty.rpAiView] = p.seeRange;
+		s.propList[(int)RoleProperty.rpDamageSort] = (int)p.attack_type - 1;
+		s.propList[(int)RoleProperty.rpLevel] = data.lvl;
+		propIO = new AttrSet();
+		propIO.propName = p.Name;
+		propIO.maxProp = s;
+		propIO.curProp.propList = new List<float>(s.propList);
+		mCombat.SetRoleLogic(this);
+	}
+
+	//走向目标, 进入攻击距离后普攻或放技能; chase 为 false 时只打攻击距离内的
+	public void fightUpdate(float dt, bool chase)
+	{
+		mAttackAge -= dt;
+		for (int i = 0; i < mSkillList.Count; i++) mSkillList[i].mCoolDownAge -= dt;
+		if (attackTarget == null || attackTarget.isRoleDead() || !attackTarget.gameObject.activeInHierarchy)
+		{
+			attackTarget = null;
+			float best = chase ? float.MaxValue : propIO.A(RoleProperty.rpAttackView) * propIO.A(RoleProperty.rpAttackView);
+			foreach (lgRoleAIMag ai in BattleData.inst.RoleListInBattleScene.LiveRoleLogicList)
+			{
+				xdBaseRoleLogic r = ai.MyLogic;
+				float d = (r.footMan.transform.position - footMan.transform.position).sqrMagnitude;
+				if (!r.isRoleDead() && !r.forbidSelect && checkTargetRelative(r) == RelationKind.against && d <= best)
+				{
+					best = d;
+					attackTarget = r;
+				}
+			}
+		}
+		if (attackTarget == null) return;
+		Vector3 dir = attackTarget.footMan.transform.position - footMan.transform.position;
+		dir.y = 0;
+		if (dir.magnitude > propIO.A(RoleProperty.rpAttackView))
+		{
+			if (chase) footMan.transform.position += dir.normalized * Mathf.Min(dir.magnitude, propIO.A(RoleProperty.rpWalkSpeed) * dt);
+			return;
+		}
+		setRoleFaceNow(dir);
+		if (mActionSkill >= 0 && mActionSkill < mSkillList.Count)
+		{
+			xdSkillBase sk = mSkillList[mActionSkill];
+			mActionSkill = -1;
+			sk.mSkillTargetLg = attackTarget;
+			sk.mCoolDownAge = sk.skillCoolDownTime;
+			sk.startSkill();
+			sk.skillShoot();
+			for (int i = 0; i < nXzFuncByUseSkillList.Count; i++) nXzFuncByUseSkillList[i](this, sk);
+		}
+		else if (mAttackAge <= 0)
+		{
+			mAttackAge = propIO.A(RoleProperty.rpAttackCDTime);
+			attackTarget.notifyHitMe(mCombat.ComputeDamage(attackTarget, null), this, false, 0, null);
+		}
+	}
+
 	public xdSkillBase getModuleNameInAllSkill(string className)
 	{
 		for (int i = 0; i < mSkillTolList.Count; i++)
@@ -71,22 +163,27 @@ public class xdBaseRoleLogic : MonoBehaviour
 
 	public RelationKind checkTargetRelative(xdBaseRoleLogic target)
 	{
-		throw new System.NotImplementedException();
+		if (target.camp == camp) return RelationKind.alliance;
+		foreach (CampState cs in camp.relativeList)
+		{
+			if (cs.campId == target.camp.campId) return cs.state;
+		}
+		return RelationKind.normal;
 	}
 
 	public void chooseTarget(GameObject target)
 	{
-		throw new System.NotImplementedException();
+		attackTarget = target.GetComponent<xdBaseRoleLogic>();
 	}
 
 	public void clearRoleChooseSelf()
 	{
-		throw new System.NotImplementedException();
+		attackTarget = null;
 	}
 
 	public void endSkill(bool b)
 	{
-		throw new System.NotImplementedException();
+		mActionSkill = -1;
 	}
 
 	public void getCursorSelect(Vector3 screenPos, out Vector3 worldPos, bool b)
@@ -107,42 +204,55 @@ public class xdBaseRoleLogic : MonoBehaviour
 
 	public void notifyByHurt(fennoTo.xdDamageInfo di, xdBaseRoleLogic from, int i, int j)
 	{
-		throw new System.NotImplementedException();
+		if (isRoleDead()) return;
+		float hp = propIO.B(RoleProperty.rpHealth);
+		hp = di.type == DamageType.recovery ? Mathf.Min(hp + di.damage, propIO.A(RoleProperty.rpHealth)) : Mathf.Max(hp - di.damage, 0);
+		propIO.a(RoleProperty.rpHealth, hp);
+		if (this == mainPlayer) xdBattleUIMgr.inst.setMeHealthValue(propIO);
+		if (hp > 0) return;
+		for (int k = 0; k < nXzFuncByDeadList.Count; k++) nXzFuncByDeadList[k](this, true);
+		MessageData_ msg = new MessageData_();
+		msg.ThisMessage = GameMessageKind.msg_SomeOneBeKilled;
+		msg.f_data = roleData.prop.ID;
+		MessageDispatcher.Instance.QueueMessage(msg);
+		if (!bodyReserve) gameObject.SetActive(false);
 	}
 
 	public bool notifyHitMe(fennoTo.xdDamageInfo di, xdBaseRoleLogic from, bool b, int hurtSort, DamageProfile profile)
 	{
-		throw new System.NotImplementedException();
+		notifyByHurt(di, from, hurtSort, 0);
+		return true;
 	}
 
 	public void putRoleInMap(Vector3 pos)
 	{
-		throw new System.NotImplementedException();
+		footMan.transform.position = pos;
 	}
 
 	public void setActionSkill(int i)
 	{
-		throw new System.NotImplementedException();
+		mActionSkill = i;
 	}
 
 	public void setActionStop()
 	{
-		throw new System.NotImplementedException();
+		attackTarget = null;
+		mActionSkill = -1;
 	}
 
 	public void setBodyReserve(bool b)
 	{
-		throw new System.NotImplementedException();
+		bodyReserve = b;
 	}
 
 	public void setRoleFaceNow(Vector3 dir)
 	{
-		throw new System.NotImplementedException();
+		if (dir.sqrMagnitude > 0) footMan.transform.forward = dir;
 	}
 
 	public void setRoleForbidSelect(bool b)
 	{
-		throw new System.NotImplementedException();
+		forbidSelect = b;
 	}
 
 	public EffectPlayer setHitFx(xdBaseRoleLogic target, string fxName, int bindType = 0)

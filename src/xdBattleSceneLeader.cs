@@ -2,6 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using App.Babies;
 using Game.Core;
+using AiOrders;
+using BattleModel;
+using App.GameFlags;
+using Attributes;
+using Equipment;
+using Battle2;
 
 //战斗场景的总控: 场景加载, 创建角色
 public class xdBattleSceneLeader : MonoBehaviour
@@ -28,18 +34,90 @@ public class xdBattleSceneLeader : MonoBehaviour
 		}
 	}
 
+	//载入完成: 场景 (平地寻路格子), 战斗界面, 我方阵营和出战角色, 然后开始战斗
 	public void CB_LoadingFinish()
 	{
-		throw new System.NotImplementedException();
+		MainGameLogic logic = GetComponent<MainGameLogic>();
+		GameObject map = new GameObject("mainMap");
+		map.transform.position = new Vector3(-20, 0, -20);
+		map.AddComponent<Terrain>().terrainData.size = new Vector3(40, 0, 40);
+		map.AddComponent<sceneZoneManager>().terrain = map.GetComponent<Terrain>();
+		map.AddComponent<xdAIGridPathFind>();
+		guiGroup = (GameObject)Instantiate(Resources.Load("UI/GUI"));
+		guiGroup.name = "GUI";
+		GameObject gui = (GameObject)Instantiate(Resources.Load("UI/roleInfoGui"));
+		gui.name = "roleInfoGui";
+		foreach (string n in "WaveRewards,Panel_LeftWave,BT_Skill0,BT_Skill1,BT_Skill2,BT_Skill3,Panel_GameResult,Panel_Reborn_New/1BT_RebornY,Panel_Reborn_New/2BT_Cancel,Panel_Reborn_New/LeftTime,Panel_CountTime,Panel_ATMT/Panel_0,HPLine_wanglaoshi,Label_AmountHP,Label_CurrentHP,IMG_AvatarPic,IMG_Disable,Label_Dungeon,1Panel_Status,ExamNpc,Panel_Block,UI_Com_empty,PHero0,PHero1,PHero2,PHero3,PHero4".Split(','))
+		{
+			gui.transform.Find(n);
+		}
+		gui.transform.Find("Panel_ATMT/Panel_0").GetComponent<UI_ATMTEvt>();
+		UISprite white = gui.transform.Find("WaveRewards/BG_white_panel/BG_white").GetComponent<UISprite>();
+		white.atlas = white.GetComponent<UIAtlas>();
+		white.atlas.spriteMaterial = new Material();
+		gui.transform.Find("Panel_GameResult/BT_Next").GetComponent<UI_gameOver_chooseNext>();
+		gui.transform.Find("Panel_GameResult/BT_Again").GetComponent<UI_gameOver_rePlay>();
+		xdBattleUIMgr ui = xdBattleUIMgr.inst;
+
+		lgByUseBattleScene scene = gameObject.AddComponent<lgByUseBattleScene>();
+		scene.thisMapInfo = logic.battleInfo as BattleInfo ?? BattleMapDb.Ins.dic_map[(int)logic.battleInfo];
+		scene.NowDUType = (BattleModeKind)logic.duType;
+		Boss_Lav = logic.bossLav > 0 ? logic.bossLav : -1;
+		BattleData.inst.xdCampList.Add(new CampRelations());
+		HeroData me = PlayerManager.Ins.theMe;
+		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putFriend(me, new Vector3(0, 0, 0));
+		ui.setMeHeadPic(xdBaseRoleLogic.mainPlayer, me.prop);
+		ui.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
+		List<HeroData> friends = new List<HeroData>(BabyPackManager.Instance.list_fightBabys);
+		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
+		for (int i = 0; i < friends.Count; i++)
+		{
+			if (friends[i] != null) ui.addSetHeroHeadPic(putFriend(friends[i], new Vector3(2 * i - 3, 0, -1)), friends[i]);
+		}
+		scene.StartBattle();
 	}
 
+	//我方角色放进场景, AI 开始工作
+	xdBaseRoleLogic putFriend(HeroData data, Vector3 pos)
+	{
+		xdBaseRoleLogic role = createRole(1, (int)data.prop.ID, data.lvl, 1, BattleData.inst.xdCampList[0], 0, false, ref data, null);
+		role.putRoleInMap(pos);
+		lgRoleAIMag ai = BattleData.inst.MyAiObjMag.Spawn(role.footMan.name).AddComponent<lgRoleAIMag>();
+		ai.MyLogic = role;
+		ai.thisRoleData = data;
+		ai.thisRoleCampState = RelationKind.alliance;
+		ai.f_ThinkOnceCD = BattleData.inst.A(data.prop.ai_level);
+		ai.IniAi(string.Empty, false);
+		ai.b_PutInBattleScene = true;
+		BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Add(ai);
+		ai.CB_PutInBattleScene();
+		ai.b_AIWork = true;
+		return role;
+	}
+
+	//创建角色: 没有配置的 (怪物) 按 role 表和等级算属性
 	public xdBaseRoleLogic createRole(int kind, int roleId, int level, float intensity, CampRelations camp, int monsterType, bool b, ref HeroData roleData, List<int> skillIds)
 	{
-		throw new System.NotImplementedException();
+		if (roleData.prop == null)
+		{
+			roleData.prop = RoleConfigStore.Instance.GetRole(roleId);
+			roleData.lvl = level;
+			ServerSyncHandlers.RefreshUnitStats(ref roleData.prop, roleData.qualityLvl, level);
+		}
+		GameObject go = new GameObject(roleData.prop.Name);
+		xdBaseRoleLogic role = go.AddComponent<xdBaseRoleLogic>();
+		role.footMan = go;
+		role.camp = camp;
+		role.setRoleProp(roleData, intensity);
+		return role;
 	}
 
+	//复制一个角色 (技能召唤的分身), 和 owner 同阵营
 	public xdBaseRoleLogic copyCreateRole(xdBaseRoleLogic src, xdBaseRoleLogic owner)
 	{
-		throw new System.NotImplementedException();
+		HeroData data = src.roleData;
+		xdBaseRoleLogic role = createRole(0, (int)data.prop.ID, data.lvl, 1, owner.camp, 0, false, ref data, null);
+		role.putRoleInMap(src.footMan.transform.position);
+		return role;
 	}
 }

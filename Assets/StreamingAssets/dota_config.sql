@@ -761,3 +761,7 @@ INSERT INTO "Multiplex_Language" VALUES
 ('DT112','装备中的圣器不能分解'),('DT56','获得{0}征服'),('DT57','获得{0}金币'),('DT58','获得{0}钻石'),('DT59','获得{0}体力'),('DT60','获得{0}经验'),
 ('DT61','获得{0}荣誉'),('DT62','出售获得{0}金币'),('DT107','获得{0}技能点'),('CF6','获得{0}'),
 ('BF2','强化材料不足'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');
+
+-- issue 8: battle scene
+-- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
+UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);

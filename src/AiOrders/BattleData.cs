@@ -38,13 +38,32 @@ namespace AiOrders
         // AI等级对应的思考间隔
         public float A(int aiLevel)
         {
-            throw new System.NotImplementedException();
+            App.GameFlags.AiLvlItem item;
+            return App.GameFlags.aiLibMag.Ins.dic_ai_lvl.TryGetValue(aiLevel, out item) ? item.thinkTime : 1f;
         }
 
         // 同阵营的其他角色
         public List<xdBaseRoleLogic> B(xdBaseRoleLogic role)
         {
-            throw new System.NotImplementedException();
+            List<xdBaseRoleLogic> list = new List<xdBaseRoleLogic>();
+            foreach (lgRoleAIMag ai in RoleListInBattleScene.LiveRoleLogicList)
+            {
+                if (ai.MyLogic != role && !ai.MyLogic.isRoleDead() && role.checkTargetRelative(ai.MyLogic) == RelationKind.alliance)
+                {
+                    list.Add(ai.MyLogic);
+                }
+            }
+            return list;
+        }
+
+        // 战斗结束: 清掉这场战斗的数据
+        public static void Clear()
+        {
+            if (_inst != null)
+            {
+                _inst.MyAiObjMag.ClearAll();
+            }
+            _inst = null;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace AiOrders
         // 玩家操控的角色的AI
         public lgRoleAIMag a()
         {
-            throw new System.NotImplementedException();
+            return BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Find(ai => ai.MyLogic == xdBaseRoleLogic.mainPlayer);
         }
     }
 }

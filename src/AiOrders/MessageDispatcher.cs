@@ -95,7 +95,7 @@ namespace AiOrders
                 if (listIndex >= 0)
                 {
                     conditionIndex = 0;
-                    while (conditionIndex < MessageDispatcherList[listIndex].ThisConditionLogic.Count)
+                    while (listIndex < MessageDispatcherList.Count && conditionIndex < MessageDispatcherList[listIndex].ThisConditionLogic.Count)
                     {
                         MessageDispatcherList[listIndex].ThisConditionLogic[conditionIndex].a(ReceiveMessageList[messageIndex]);
                         conditionIndex++;

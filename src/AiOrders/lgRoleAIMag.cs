@@ -29,19 +29,55 @@ namespace AiOrders
         public float f_WaitPutInTime;
         public Vector3 CreateMePos;
 
+        SkillAiController mSkillAi = new SkillAiController();
+
+        // AI 由技能AI和角色的走打组成
         public void IniAi(string aiStr, bool b)
         {
-            throw new System.NotImplementedException();
+            mSkillAi.AiManager = this;
         }
 
         public void IniAi(int type, int param, bool b)
         {
-            throw new System.NotImplementedException();
+            mSkillAi.AiManager = this;
         }
 
+        // 进入战斗场景
         public void CB_PutInBattleScene()
         {
-            throw new System.NotImplementedException();
+            b_PutInBattleScene = true;
+            mSkillAi.ThinkSkillCD = f_ThinkOnceCD;
+            b_SkillAiWork = mSkillAi.Initialize() && b_SkillAiWork;
+        }
+
+        // 等到出场时间放进场景; 活着时放技能, 走向目标攻击 (玩家防守时不追)
+        void Update()
+        {
+            if (thisRoleData == null || !lgByUseBattleScene.inst || lgByUseBattleScene.inst.paused)
+            {
+                return;
+            }
+            if (!b_PutInBattleScene)
+            {
+                f_WaitPutInTime -= Time.deltaTime;
+                if (f_WaitPutInTime > 0)
+                {
+                    return;
+                }
+                BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Add(this);
+                MyLogic.setFootManModuleActive(true);
+                CB_PutInBattleScene();
+                b_AIWork = true;
+            }
+            if (!b_AIWork || MyLogic.isRoleDead())
+            {
+                return;
+            }
+            if (b_SkillAiWork && UseRoleSkillAI)
+            {
+                mSkillAi.ExecuteAiSkill();
+            }
+            MyLogic.fightUpdate(Time.deltaTime, MyLogic != xdBaseRoleLogic.mainPlayer || !lgByUseBattleScene.inst.playerDefend);
         }
     }
 }

@@ -114,7 +114,7 @@ namespace App.GameFlags
 		public static void K(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
 		public static void L(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
 		public static void M(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
-		public static void G(int r, IDictionary d, ServerRequest l) { throw new System.NotImplementedException(); }
+		public static void G(int r, IDictionary d, ServerRequest l) { lgByUseBattleScene.inst.Revive(r); }
 
 		public void ApplyMonthCard(object data) { throw new System.NotImplementedException(); }
 		public void ApplyStore(object data) { throw new System.NotImplementedException(); }
