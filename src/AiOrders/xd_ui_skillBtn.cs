@@ -13,9 +13,13 @@ namespace AiOrders
         public int skillIdx = -1;
         public xdSkillBase curSkill;
 
+        // 按钮上的技能 (主角的第 skillIdx 个, 或光环/自动技能本身): 冷却时间, 按下时主角放这个技能
         public void initSkillBtn()
         {
-            throw new System.NotImplementedException();
+            xdBaseRoleLogic player = xdBaseRoleLogic.mainPlayer;
+            skill = skillIdx >= 0 ? player.mSkillList[skillIdx] : curSkill;
+            coolDownTime = skill.skillCoolDownTime;
+            funcOnStart = () => player.setActionSkill(player.mSkillList.IndexOf(skill));
         }
 
         public xdSkillBase getInBtnSkill()

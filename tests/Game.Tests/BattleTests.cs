@@ -1,6 +1,7 @@
 using App.Babies;
 using App.GameFlags;
 using AiOrders;
+using Game.Core;
 using BattleModel;
 using UnityEngine;
 using Xunit;
@@ -43,5 +44,81 @@ public class BattleTests
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
         Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // the stage's time runs out: lost, nothing sent to the server
+    [Fact]
+    public void TimeOutLosesAndGivesNothing()
+    {
+        if (GameRun.Isolate()) return;
+        MainRole me = Start(101);
+        int coin = me.coin;
+        GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
+        lgTimerMag.Instance.UpdataTimerList(180);
+        GameRun.Frames(() => Result() != null);
+        Assert.Equal("失败: 时间到", Result());
+        GameRun.Frames(() => true);
+        Assert.Equal(coin, me.coin);
+        Assert.Equal(0, LevelManager.Ins.B(101));
+    }
+
+    // the player's side all down: the revive costs diamonds the new role lacks, so it is refused and the fight lost
+    [Fact]
+    public void PlayersSideDownReviveRefusedWithoutDiamondsLoses()
+    {
+        if (GameRun.Isolate()) return;
+        MainRole me = Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        Assert.Equal(0, me.diamond);
+        fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
+        xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
+        GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
+        Assert.False(GameObject.Find("Panel_Reborn_New/1BT_RebornY").GetComponent<BoxCollider>().enabled);
+        GameRun.Tap("1BT_RebornY");
+        GameRun.Frames(() => Result() != null);
+        Assert.Equal("失败", Result());
+        Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());
+    }
+
+    // a hit takes from the health what the armour formula leaves: defence and the level scale the attack down
+    [Fact]
+    public void DamageIsScaledByDefenceAndResistance()
+    {
+        if (GameRun.Isolate()) return;
+        Assert.Equal(100f * 114.5f / 164.5f, Battle2.RoleCombat.CalcDamage(100, 50, 0, 1), 3);
+        Assert.Equal(100f * 164.5f / 114.5f, Battle2.RoleCombat.CalcDamage(100, 0, 50, 1), 3);
+        Assert.Equal(50f, Battle2.RoleCombat.ScaleByResistance(100, 500), 3);
+        Assert.Equal(1f, Battle2.RoleCombat.CalcDamage(1, 1000, 0, 1));
+        Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        xdBaseRoleLogic me = xdBaseRoleLogic.mainPlayer;
+        float hp = me.propIO.B(RoleProperty.rpHealth);
+        me.notifyHitMe(new fennoTo.xdDamageInfo(40, DamageType.normal, DamageCategory.physical), null, false, 0, null);
+        Assert.Equal(hp - 40, me.propIO.B(RoleProperty.rpHealth));
+    }
+
+    // a skill button starts its skill and cools down; pressed again while cooling it is refused
+    [Fact]
+    public void SkillRefusedWhileCoolingDown()
+    {
+        if (GameRun.Isolate()) return;
+        Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        xdBaseRoleLogic me = xdBaseRoleLogic.mainPlayer;
+        xdSkillBase sk = me.gameObject.AddComponent<xdSkillBase>();
+        sk.skillCoolDownTime = 5;
+        me.mSkillList.Add(sk);
+        GameObject btnObj = GameObject.Find("roleInfoGui").transform.Find("BT_Skill0").gameObject;
+        btnObj.SetActive(true);
+        xd_ui_skillBtn btn = xd_ui_skillBtn.getLogic(btnObj);
+        btn.skillIdx = 0;
+        btn.initSkillBtn();
+        btn.OnPress(true);
+        btn.OnPress(false);
+        Assert.Equal(0, me.mActionSkill);
+        Assert.Equal(5f, sk.mCoolDownAge);
+        me.setActionStop();
+        btn.OnPress(true);
+        Assert.Equal(-1, me.mActionSkill);
     }
 }
