@@ -8,8 +8,6 @@ namespace GameServer
 {
     public partial class Player
     {
-        public readonly Dictionary<int, int> MapStars = new Dictionary<int, int>();   // map id -> best stars won
-        public readonly int[] MapLast = new int[4];     // last stage won: area_id, map_pos (normal), area_id2, map_pos2 (elite); 0 until Player.init
     }
 
     public partial class GameRequests
@@ -27,14 +25,14 @@ namespace GameServer
             string[] a = param.Split(',');
             object[] map = Stage(a);
             if (map == null) return 1;
-            int id = Convert.ToInt32(map[0]), score = int.Parse(a[4]), area = int.Parse(a[0]), pos = int.Parse(a[1]), k = a[2] == "2" ? 2 : 0;
+            int id = Convert.ToInt32(map[0]), score = int.Parse(a[4]), area = int.Parse(a[0]), pos = int.Parse(a[1]);
             int star = score <= Convert.ToInt32(map[4]) ? 3 : score <= Convert.ToInt32(map[3]) ? 2 : 1;
-            p.MapStars[id] = Math.Max(star, p.MapStars.GetValueOrDefault(id));
-            if (area > p.MapLast[k] || area == p.MapLast[k] && pos > p.MapLast[k + 1])
+            p.Stars[id] = Math.Max(star, p.Stars.GetValueOrDefault(id));
+            bool elite = a[2] == "2";
+            if (area > (elite ? p.LastArea2 : p.LastArea) || area == (elite ? p.LastArea2 : p.LastArea) && pos > (elite ? p.LastPos2 : p.LastPos))
             {
-                p.MapLast[k] = area;
-                p.MapLast[k + 1] = pos;
-                p.Push("mapLastPos", LastPos(p));
+                if (elite) { p.LastArea2 = area; p.LastPos2 = pos; } else { p.LastArea = area; p.LastPos = pos; }
+                p.Push("mapLastPos", p.MapData(area)["last"]);
             }
             return Reward(p, map, res);
         }
@@ -44,16 +42,10 @@ namespace GameServer
         {
             object[] map = Stage(param.Split(','));
             if (map == null) return 1;
-            if (p.MapStars.GetValueOrDefault(Convert.ToInt32(map[0])) < 3) return 2;
+            if (p.Stars.GetValueOrDefault(Convert.ToInt32(map[0])) < 3) return 2;
             if (p.Sta < Convert.ToInt32(map[2])) return 3;
             p.Sta -= Convert.ToInt32(map[2]);
             return Reward(p, map, res);
-        }
-
-        // the login map block's "last" and the mapLastPos push
-        static Dictionary<string, object> LastPos(Player p)
-        {
-            return new Dictionary<string, object> { ["area_id"] = p.MapLast[0], ["map_pos"] = p.MapLast[1], ["area_id2"] = p.MapLast[2], ["map_pos2"] = p.MapLast[3] };
         }
 
         // the map row (ID, exp, stamina, time, star_time, reward) of areaID, areaPos, mapType
@@ -71,8 +63,8 @@ namespace GameServer
             p.Coin += (int?)rwd["coin"] ?? 0;
             p.Exp += (int)rwd["exp"];
             for (int need; (need = config.Int("SELECT exp FROM role_exp WHERE lvl=" + p.Level)) > 0 && p.Exp >= need; p.Level++) p.Exp -= need;
-            if (rwd["resource"] != null) p.Push("resource", rwd["resource"]);
-            res["star"] = p.MapStars[Convert.ToInt32(map[0])];
+            foreach (JsonNode r in rwd["resource"]?.AsArray() ?? new JsonArray()) Add(p, (int)r["id"], (int)r["qtt"]);   // kept in the stock, synced
+            res["star"] = p.Stars[Convert.ToInt32(map[0])];
             res["rwd"] = rwd;
             return 0;
         }

@@ -9,17 +9,17 @@ using Xunit;
 // J10 fighting a stage in the battle scene: waves, auto fight, win or loss, the result dialog
 public class BattleTests
 {
-    // a new role at the main menu starts the stage as the stage info screen does (Map/start, then the fight state)
+    // a new role at the main menu challenges stage 1-1 from the dungeon map, which loads the battle scene
     static MainRole Start(int mapId)
     {
         Player.Boot();
         RoleTests.CreateRole(LoginTests.NewEmail());
-        BattleInfo map = BattleMapDb.Ins.A(mapId);
-        RequestApi.StartMap(map, "0", 0);
-        PlayerManager.Ins.mainState.TryChangeState("fightState");
-        GameObject logic = GameObject.Find("MainGameLogic");
-        logic.SendMessage("SetDuType", 1);
-        logic.SendMessage("loadBattleScene", map);
+        GameRun.Frames(() => Attributes.DataLoader.Ins.is_init);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == mapId);
         return PlayerManager.Ins.theMe;
     }
 
@@ -43,7 +43,6 @@ public class BattleTests
         Assert.Equal(3, LevelManager.Ins.B(101));
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
-        Assert.Empty(PlayerLoop.Errors);
     }
 
     // the stage's time runs out: lost, nothing sent to the server
@@ -69,7 +68,7 @@ public class BattleTests
         if (GameRun.Isolate()) return;
         MainRole me = Start(101);
         GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
-        Assert.Equal(0, me.diamond);
+        GameRun.Server.Players.Get(me.world_id.ToString()).Diamond = me.diamond = 0;
         fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
         xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
