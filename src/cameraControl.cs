@@ -24,11 +24,11 @@ public class cameraControl : MonoBehaviour
 
 	public void setTexieCameraOnFootMan(GameObject target, bool texie, bool b)
 	{
-		throw new System.NotImplementedException();
+		footman = target;
 	}
 
 	public void setAnimFootman(GameObject target, float time)
 	{
-		throw new System.NotImplementedException();
+		footman = target;
 	}
 }

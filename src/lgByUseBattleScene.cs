@@ -6,6 +6,7 @@ using AiOrders;
 using App.Babies;
 using App.GameFlags;
 using Game.Core;
+using Attributes;
 
 //战斗场景逻辑: 当前地图, 副本类型, 胜负条件和场景事件
 public class lgByUseBattleScene : MonoBehaviour
@@ -58,7 +59,7 @@ public class lgByUseBattleScene : MonoBehaviour
 		CampListData_ roles = BattleData.inst.RoleListInBattleScene;
 		for (int i = roles.LiveRoleLogicList.Count - 1; i >= 0; i--)
 		{
-			if (roles.LiveRoleLogicList[i].MyLogic.isRoleDead())
+			if (!roles.LiveRoleLogicList[i].MyLogic || roles.LiveRoleLogicList[i].MyLogic.isRoleDead())
 			{
 				roles.DeathRoleLogicList.Add(roles.LiveRoleLogicList[i]);
 				roles.LiveRoleLogicList.RemoveAt(i);
@@ -231,9 +232,16 @@ public class lgByUseBattleScene : MonoBehaviour
 		LordDeathCondition.Instance.Activate(OutcomeKind.WinCondition, id);
 	}
 
+	//技能召唤: owner 阵营的一个角色出现在 owner 身边, sustainTime 秒后消失
 	public xdBaseRoleLogic CreatRoleBySkill(xdBaseRoleLogic owner, int roleId, int skillLvl, int level, float sustainTime, bool b1, bool b2)
 	{
-		throw new System.NotImplementedException();
+		HeroData data = new HeroData();
+		data.prop = RoleConfigStore.Instance.GetRole(roleId);
+		data.lvl = level;
+		Equipment.ServerSyncHandlers.RefreshUnitStats(ref data.prop, 0, level);
+		xdBaseRoleLogic role = xdBattleSceneLeader.inst.putRole(data, owner.footMan.transform.position + Vector3.right, owner.camp);
+		Destroy(role.gameObject, sustainTime);
+		return role;
 	}
 
 	//场景事件表

@@ -100,7 +100,7 @@ public class xdBaseRoleLogic : MonoBehaviour
 			{
 				xdBaseRoleLogic r = ai.MyLogic;
 				float d = (r.footMan.transform.position - footMan.transform.position).sqrMagnitude;
-				if (!r.isRoleDead() && !r.forbidSelect && checkTargetRelative(r) == RelationKind.against && d <= best)
+				if (r && !r.isRoleDead() && !r.forbidSelect && checkTargetRelative(r) == RelationKind.against && d <= best)
 				{
 					best = d;
 					attackTarget = r;
@@ -158,7 +158,7 @@ public class xdBaseRoleLogic : MonoBehaviour
 
 	public GameObject getFootManMount(int i)
 	{
-		throw new System.NotImplementedException();
+		return footMan;
 	}
 
 	public RelationKind checkTargetRelative(xdBaseRoleLogic target)
@@ -193,7 +193,7 @@ public class xdBaseRoleLogic : MonoBehaviour
 
 	public bool isRealBuild()
 	{
-		throw new System.NotImplementedException();
+		return roleData.prop.role_type == RoleType.RT_BUILD;
 	}
 
 	//血量为 0 即死亡 (没有属性的角色按 0 算, 如选人界面的展示模型)
@@ -257,16 +257,16 @@ public class xdBaseRoleLogic : MonoBehaviour
 
 	public EffectPlayer setHitFx(xdBaseRoleLogic target, string fxName, int bindType = 0)
 	{
-		throw new System.NotImplementedException();
+		return EffectPlayer.Spawn(fxName, target.footMan, false, 1);
 	}
 
 	public EffectPlayer setHitFxNoBind(xdBaseRoleLogic target, string fxName)
 	{
-		throw new System.NotImplementedException();
+		return EffectPlayer.SpawnAt(fxName, target.footMan.transform.position, Vector3.one, Quaternion.identity, false, 1);
 	}
 
 	public EffectPlayer setShootFx(xdBaseRoleLogic target, string fxName, int bindType = 0)
 	{
-		throw new System.NotImplementedException();
+		return EffectPlayer.Spawn(fxName, footMan, false, 1);
 	}
 }

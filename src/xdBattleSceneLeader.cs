@@ -8,6 +8,7 @@ using App.GameFlags;
 using Attributes;
 using Equipment;
 using Battle2;
+using App.Effects;
 
 //战斗场景的总控: 场景加载, 创建角色
 public class xdBattleSceneLeader : MonoBehaviour
@@ -57,6 +58,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		white.atlas.spriteMaterial = new Material();
 		gui.transform.Find("Panel_GameResult/BT_Next").GetComponent<UI_gameOver_chooseNext>();
 		gui.transform.Find("Panel_GameResult/BT_Again").GetComponent<UI_gameOver_rePlay>();
+		gui.transform.Find("ShiftTarget").GetComponent<UI_AutoChooseEnemy>();
 		xdBattleUIMgr ui = xdBattleUIMgr.inst;
 
 		lgByUseBattleScene scene = gameObject.AddComponent<lgByUseBattleScene>();
@@ -65,33 +67,39 @@ public class xdBattleSceneLeader : MonoBehaviour
 		Boss_Lav = logic.bossLav > 0 ? logic.bossLav : -1;
 		BattleData.inst.xdCampList.Add(new CampRelations());
 		HeroData me = PlayerManager.Ins.theMe;
-		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putFriend(me, new Vector3(0, 0, 0));
+		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putRole(me, new Vector3(0, 0, 0), BattleData.inst.xdCampList[0]);
 		ui.setMeHeadPic(xdBaseRoleLogic.mainPlayer, me.prop);
 		ui.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
 		List<HeroData> friends = new List<HeroData>(BabyPackManager.Instance.list_fightBabys);
 		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
 		for (int i = 0; i < friends.Count; i++)
 		{
-			if (friends[i] != null) ui.addSetHeroHeadPic(putFriend(friends[i], new Vector3(2 * i - 3, 0, -1)), friends[i]);
+			if (friends[i] != null) ui.addSetHeroHeadPic(putRole(friends[i], new Vector3(2 * i - 3, 0, -1), BattleData.inst.xdCampList[0]), friends[i]);
+		}
+		//PK (竞技场, 切磋, 远征): 对手的角色是敌方阵营
+		if (logic.pkRole is Battle.WorldPlayer)
+		{
+			CampRelations foe = new CampRelations();
+			foe.campId = 1;
+			foe.relativeList.Add(new CampState(0, RelationKind.against));
+			BattleData.inst.xdCampList[0].relativeList.Add(new CampState(1, RelationKind.against));
+			BattleData.inst.xdCampList.Add(foe);
+			List<HeroData> foes = ((Battle.WorldPlayer)logic.pkRole).B();
+			for (int i = 0; i < foes.Count; i++)
+			{
+				putRole(foes[i], new Vector3(2 * i - 3, 0, 12), foe);
+			}
+			BattleData.inst.i_MonsterNum += foes.Count;
 		}
 		scene.StartBattle();
 	}
 
-	//我方角色放进场景, AI 开始工作
-	xdBaseRoleLogic putFriend(HeroData data, Vector3 pos)
+	//角色放进场景 (camp 为我方阵营时是我方), AI 开始工作
+	public xdBaseRoleLogic putRole(HeroData data, Vector3 pos, CampRelations camp)
 	{
-		xdBaseRoleLogic role = createRole(1, (int)data.prop.ID, data.lvl, 1, BattleData.inst.xdCampList[0], 0, false, ref data, null);
+		xdBaseRoleLogic role = createRole(1, (int)data.prop.ID, data.lvl, 1, camp, 0, false, ref data, null);
 		role.putRoleInMap(pos);
-		lgRoleAIMag ai = BattleData.inst.MyAiObjMag.Spawn(role.footMan.name).AddComponent<lgRoleAIMag>();
-		ai.MyLogic = role;
-		ai.thisRoleData = data;
-		ai.thisRoleCampState = RelationKind.alliance;
-		ai.f_ThinkOnceCD = BattleData.inst.A(data.prop.ai_level);
-		ai.IniAi(string.Empty, false);
-		ai.b_PutInBattleScene = true;
-		BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Add(ai);
-		ai.CB_PutInBattleScene();
-		ai.b_AIWork = true;
+		AiFunctions.inst.CopyAi(role, role, 0);
 		return role;
 	}
 

@@ -30,7 +30,11 @@ namespace AiOrders
 
         public void OnPress(bool isPressed)
         {
-            throw new System.NotImplementedException();
+            // 按下头像: 战斗相机跟随这个英雄
+            if (isPressed && cameraControl.inst && role)
+            {
+                cameraControl.inst.setAnimFootman(role.footMan, 0.3f);
+            }
         }
     }
 }

@@ -5,7 +5,8 @@ namespace AiOrders
     {
         public void rebuildSkill(string skillName, int param1, int param2, int param3)
         {
-            throw new System.NotImplementedException();
+            // 主角身上这个纹章技能 (没有则按钮隐藏)
+            skill = xdBaseRoleLogic.mainPlayer.getModuleNameInAllSkill(skillName);
         }
 
         // 技能放出, 同步开始冷却

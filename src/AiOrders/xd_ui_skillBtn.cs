@@ -50,7 +50,8 @@ namespace AiOrders
 
         public void setSkillGrayUI(bool gray)
         {
-            throw new System.NotImplementedException();
+            // 技能被禁用时图标变灰
+            transform.parent.Find("Panel_IMG/IMG_Skill0").GetComponent<UISprite>().color = gray ? Color.gray : Color.white;
         }
 
         public void setSkillTubiaoStyleName(string atlas, string sprite)

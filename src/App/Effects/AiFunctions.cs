@@ -99,12 +99,25 @@ namespace App.Effects
 
 		public bool CheckRoleHasSomeBuff(xdBaseRoleLogic role, int buffKind)
 		{
-			throw new System.NotImplementedException();
+			return role.mBufferList.Exists(b => (int)b.buffTplBd.cType == buffKind);
 		}
 
 		public void CopyAi(xdBaseRoleLogic from, xdBaseRoleLogic to, float sustainTime)
 		{
-			throw new System.NotImplementedException();
+			// to 得到和 from 同阵营的 AI, 进入场景; sustainTime > 0 时到时消失
+			AiOrders.lgRoleAIMag ai = AiOrders.BattleData.inst.MyAiObjMag.Spawn(to.footMan.name).AddComponent<AiOrders.lgRoleAIMag>();
+			ai.MyLogic = to;
+			ai.thisRoleData = to.roleData;
+			ai.thisRoleCampState = from.camp == AiOrders.BattleData.inst.xdCampList[0] ? RelationKind.alliance : RelationKind.against;
+			ai.f_ThinkOnceCD = AiOrders.BattleData.inst.A(to.roleData.prop.ai_level);
+			ai.IniAi(string.Empty, false);
+			AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Add(ai);
+			ai.CB_PutInBattleScene();
+			ai.b_AIWork = true;
+			if (sustainTime > 0)
+			{
+				Object.Destroy(to.gameObject, sustainTime);
+			}
 		}
 	}
 }

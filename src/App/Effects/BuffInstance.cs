@@ -7,11 +7,12 @@ namespace App.Effects
 	{
 		public BuffData buffTplBd;
 		public int buffStackCount;
+		public xdBaseRoleLogic role;	// 身上有这个 buff 的角色
 
 		// 移除此 buff
 		public void b()
 		{
-			throw new System.NotImplementedException();
+			role.mBufferList.Remove(this);
 		}
 	}
 }

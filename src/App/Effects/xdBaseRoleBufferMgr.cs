@@ -1,4 +1,7 @@
+using System.Collections;
+using UnityEngine;
 using Equipment;
+using Game.Core;
 
 namespace App.Effects
 {
@@ -18,9 +21,35 @@ namespace App.Effects
 			}
 		}
 
+		// 给 to 加上 buff (同一个 buff 叠层): 持续 sustainTime 秒, 每 dotSpaceTime 秒造成 di 的伤害 (isHot 时为治疗), 到时移除
 		public BuffInstance applyBuffer(xdBaseRoleLogic to, xdBaseRoleLogic from, float sustainTime, float dotSpaceTime, fennoTo.xdDamageInfo di, bool isHot, BuffData buff, int inWhichBuffList)
 		{
-			throw new System.NotImplementedException();
+			BuffInstance bi = to.mBufferList.Find(x => x.buffTplBd == buff);
+			if (bi == null)
+			{
+				bi = new BuffInstance();
+				bi.buffTplBd = buff;
+				bi.role = to;
+				to.mBufferList.Add(bi);
+			}
+			bi.buffStackCount++;
+			if (isHot)
+			{
+				di.type = DamageType.recovery;
+			}
+			to.StartCoroutine(Dot(bi, from, sustainTime, dotSpaceTime, di));
+			return bi;
+		}
+
+		IEnumerator Dot(BuffInstance bi, xdBaseRoleLogic from, float sustainTime, float dotSpaceTime, fennoTo.xdDamageInfo di)
+		{
+			for (float t = dotSpaceTime; dotSpaceTime > 0 && t <= sustainTime && bi.role.mBufferList.Contains(bi); t += dotSpaceTime)
+			{
+				yield return new WaitForSeconds(dotSpaceTime);
+				bi.role.notifyByHurt(di, from, 0, 0);
+			}
+			yield return new WaitForSeconds(dotSpaceTime > 0 ? sustainTime % dotSpaceTime : sustainTime);
+			bi.b();
 		}
 	}
 }
