@@ -146,6 +146,7 @@ namespace App.GameFlags
 			ShopAnswer(r);
 			if (r == 0)
 				FeatureFlags.Ins.revive++;
+			lgByUseBattleScene.inst.Revive(r);
 		}
 
 		public IDictionary store;			// 商店: {"类型":{"times":今日刷新次数,"goods":[{"id":商品,"left":可买次数}]}}
