@@ -90,17 +90,17 @@ namespace App.GameFlags
 			throw new System.NotImplementedException();
 		}
 
+		// player.recoverStaWithDiamond / addCoinWithDiamond: 体力、金币、钻石和今日购买次数 (vip_buy_sta / vip_buy_coin) 随 info 同步
 		public static void F(int r, IDictionary d, ServerRequest l)
 		{
-			if (r == 0)
-				Ins.buyStaTimes++;
+			Loading.Ins.StopLoading();
+			if (r != 0)
+				UnityEngine.Debug.LogError(l.M + "." + l.aji + " r: " + r);
 		}
 
 		public static void f(int r, IDictionary d, ServerRequest l)
 		{
-			Loading.Ins.StopLoading();
-			if (r == 0)
-				Ins.butCoinTImes++;
+			F(r, d, l);
 		}
 
 		public static void h(int r, IDictionary d, ServerRequest l)
