@@ -97,7 +97,65 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.HeroSummo:
+			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
+			break;
+		case MenuButton.MainTeam:
+			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
+			break;
+		case MenuButton.Camp:
+			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
+			break;
+		case MenuButton.HeroHome:
+			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
+			break;
+		case MenuButton.Player_UpGrade:
+			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
+			panel.GetComponent<UpGradeMag>().OpenUI();
+			break;
+		case MenuButton.SomeShopS:
+			panel.GetComponent<xdShopMgr>().showShop(true);
+			break;
+		case MenuButton.OpenMail:
+			panel.GetComponent<App.GameFlags.lgMailMag>().OpenUI();
+			break;
+		case MenuButton.DailyQuest:
+			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
+			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
+			break;
+		case MenuButton.RelationShip:
+			panel.GetComponent<UIFriendMag>().OpenUI();
+			break;
+		case MenuButton.Player_Skill:
+			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
+			break;
+		case MenuButton.Player_UpLv:
+			StartCoroutine(OpenEquip(panel.GetComponent<lgEquipMag>()));
+			break;
+		case MenuButton.Player_Heraldry:
+			panel.GetComponent<EquipMag>().UpdateItem();
+			break;
+		case MenuButton.Player_Inventory:
+			panel.GetComponent<UIInventoryMag>();
+			panel.GetComponent<lgInventoryMag>().OpenUI();
+			break;
 		}
+	}
+
+	//装备界面: 面板上的六个装备位 Equip1..Equip6, 它的 Start 跑过之后再打开
+	System.Collections.IEnumerator OpenEquip(lgEquipMag equip)
+	{
+		if (equip.PlayerEqList.Length == 0)
+		{
+			equip.PlayerEqList = new GameObject[6];
+			for (int i = 0; i < 6; i++)
+			{
+				equip.PlayerEqList[i] = new GameObject("Equip" + (i + 1));
+				equip.PlayerEqList[i].transform.parent = equip.transform;
+			}
+		}
+		yield return null;
+		equip.OpenUI();
 	}
 
 	public void QuitNowOpenFun()
@@ -155,12 +213,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 
 	public void OpenSomeShop(MallKind kind)
 	{
-		throw new System.NotImplementedException();
+		ActiveButtonControlObjList[(int)MenuButton.SomeShopS].GetComponent<xdShopMgr>().kind = kind;
+		IniOpenFun((int)MenuButton.SomeShopS);
 	}
 
 	public void UpdataShopHasNum()
 	{
-		throw new System.NotImplementedException();
+		xdShopMgr.inst.UpdataziyuanLb();
 	}
 
 	//主角升级

@@ -730,6 +730,99 @@ INSERT INTO "role_create_config" VALUES
 (2,'Hero1_M_t4','','法师','远程魔法职业，技能伤害极高','擅长群体攻击，身体较脆弱'),
 (3,'Hero2_F_t4','','射手','远程物理职业，攻击速度快','擅长持续输出，灵活机动');
 
+
+-- issue 10: heroes
+CREATE TABLE "Tavern" (id INTEGER NOT NULL DEFAULT 0, lvl INTEGER NOT NULL DEFAULT 0, role_id INTEGER NOT NULL DEFAULT 0, repute INTEGER NOT NULL DEFAULT 0, describe TEXT NOT NULL DEFAULT '', soul_id INTEGER NOT NULL DEFAULT 0, weight INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "Tavern" VALUES
+(1,1,5011,100,'森林游侠',6001,50),
+(2,1,5021,100,'兽人战士',6002,35),
+(3,1,5031,100,'亡灵法师',6003,15);
+INSERT INTO "role_skill" VALUES
+(5011,50111,0,0,0,'0','0','0','0'),
+(5021,50211,0,0,0,'0','0','0','0'),
+(5031,50311,0,0,0,'0','0','0','0');
+-- issue 12: shops, recharge, rewards
+INSERT INTO "daily_reward" VALUES
+(3,'初战告捷','赢得1次副本','UI_Icon_Task,UI_Icon_Task_Dungeon',1,1,'0',4,0),
+(4,'招募','召唤1次英雄','UI_Icon_Task,UI_Icon_Task_Summon',3,1,'0',4,0),
+(5,'采购','在商店购买1次','UI_Icon_Task,UI_Icon_Task_Shop',4,1,'0',4,0);
+INSERT INTO "shop" VALUES
+(6,4,30,1,2,1041,1,'',''),
+(7,8,100,1,5,1060,1,'',''),
+(8,9,100,1,6,1061,1,'','');
+INSERT INTO "Multiplex_Language" VALUES
+('SC1','没有该商品'),
+('SC2','等级不足'),
+('SC3','货币不足'),
+('SC4','已超出购买次数'),
+('SC5','激活码无效'),
+('SC6','激活码已使用'),
+('RW1','任务尚未完成'),
+('RW2','奖励已领取'),
+('RW3','钻石不足'),
+('DT81','充值成功，获得{0}钻石'),
+('DT130','月卡购买成功');
+-- issue 13: social
+-- a player's trumpet message (xiaoLaBaInput's template 99001, shown by xiaoLaBaShowMgr at level 4): name, then the text; 20 diamonds
+INSERT INTO "broadcast" VALUES
+(99001,'',0,4,10,1,'',20,'fill_1_1,：,fill_8_2,[ffffff]','');
+-- the union notices whose texts lgUnionMsg gives in its comments
+INSERT INTO "Multiplex_Language" VALUES
+('DT154','屏蔽字或者特殊符号'),
+('DT157','没有这个公会哦');
+-- issue 8b: stage rewards
+-- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
+-- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that
+UPDATE "map" SET reward='{"coin":'||(300*areaID*mapType)||',"resource":[{"id":5000,"qtt":'||mapType||'},{"id":5005,"qtt":'||mapType||'}]}' WHERE areaID>0;
+-- issue 11: items, equipment, artifacts
+INSERT INTO "role_skill" VALUES
+(1,101,102,0,0,'0','0','0','0'),(11,101,102,0,0,'0','0','0','0'),(21,101,102,0,0,'0','0','0','0'),(31,101,102,0,0,'0','0','0','0'),
+(2,103,104,0,0,'0','0','0','0'),(12,103,104,0,0,'0','0','0','0'),(22,103,104,0,0,'0','0','0','0'),(32,103,104,0,0,'0','0','0','0'),
+(3,101,104,0,0,'0','0','0','0'),(13,101,104,0,0,'0','0','0','0'),(23,101,104,0,0,'0','0','0','0'),(33,101,104,0,0,'0','0','0','0');
+INSERT INTO "item" VALUES
+(1063,'UI_Icon_Items,UI_Icon_Items_1063','技能点药水',2,15,5,0,0,1,'使用后获得5个技能点',200,99,0,1,0,1),
+(1071,'UI_Icon_Items,UI_Icon_Items_1071','活动礼包',3,16,0,0,0,1,'打开获得活动奖励',300,99,5,1,0,0);
+INSERT INTO "item_resources" VALUES
+(5020,'UI_Icon_Essence,UI_Icon_Essence_1','白色圣器精华',100,1,6,0,0,'圣器分解所得',1,0,999,2,'0',1),
+(5021,'UI_Icon_Essence,UI_Icon_Essence_2','精良圣器精华',200,2,6,0,0,'圣器分解所得',1,0,999,2,'0',1);
+-- the player's own equipment: one piece per slot (pos 1-6) at quality 1, quality 2 after an upgrade
+CREATE TABLE "equip" (id INTEGER NOT NULL DEFAULT 0, name TEXT NOT NULL DEFAULT '', quality INTEGER NOT NULL DEFAULT 0, pos INTEGER NOT NULL DEFAULT 0, slot1 INTEGER NOT NULL DEFAULT 0, slot2 INTEGER NOT NULL DEFAULT 0, fbxName TEXT NOT NULL DEFAULT '', icon TEXT NOT NULL DEFAULT '', stamina TEXT NOT NULL DEFAULT '', strength TEXT NOT NULL DEFAULT '', agile TEXT NOT NULL DEFAULT '', wit TEXT NOT NULL DEFAULT '', prop_type1 INTEGER NOT NULL DEFAULT 0, prop1 TEXT NOT NULL DEFAULT '', prop_type2 INTEGER NOT NULL DEFAULT 0, prop2 TEXT NOT NULL DEFAULT '', lvl_coin INTEGER NOT NULL DEFAULT 0, q_up_item1 TEXT NOT NULL DEFAULT '', q_up_item2 TEXT NOT NULL DEFAULT '', q_up_item3 TEXT NOT NULL DEFAULT '', equip_type INTEGER NOT NULL DEFAULT 0, quality_up_to_id INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "equip" VALUES
+(101,'剑',1,1,0,0,'','UI_Icon_Equip,UI_Icon_Equip_101','0','2,1,1','0','0',11,'20,10,2',0,'0',1,'0','0','0',0,102),
+(102,'精良剑',2,1,0,0,'','UI_Icon_Equip,UI_Icon_Equip_102','0','2,1,1','0','0',11,'20,10,2',0,'0',1,'0','0','0',0,0),
+(201,'头盔',1,2,0,0,'','UI_Icon_Equip,UI_Icon_Equip_201','0','0','0','0',16,'10,5,1',0,'0',1,'0','0','0',0,202),
+(202,'精良头盔',2,2,0,0,'','UI_Icon_Equip,UI_Icon_Equip_202','0','0','0','0',16,'10,5,1',0,'0',1,'0','0','0',0,0),
+(301,'铠甲',1,3,0,0,'','UI_Icon_Equip,UI_Icon_Equip_301','0','0','0','0',16,'15,8,2',0,'0',1,'0','0','0',0,302),
+(302,'精良铠甲',2,3,0,0,'','UI_Icon_Equip,UI_Icon_Equip_302','0','0','0','0',16,'15,8,2',0,'0',1,'0','0','0',0,0),
+(401,'项链',1,4,0,0,'','UI_Icon_Equip,UI_Icon_Equip_401','0','0','0','0',1,'50,25,5',0,'0',1,'0','0','0',0,402),
+(402,'精良项链',2,4,0,0,'','UI_Icon_Equip,UI_Icon_Equip_402','0','0','0','0',1,'50,25,5',0,'0',1,'0','0','0',0,0),
+(501,'戒指',1,5,0,0,'','UI_Icon_Equip,UI_Icon_Equip_501','0','2,1,1','0','0',11,'10,5,1',0,'0',1,'0','0','0',0,502),
+(502,'精良戒指',2,5,0,0,'','UI_Icon_Equip,UI_Icon_Equip_502','0','2,1,1','0','0',11,'10,5,1',0,'0',1,'0','0','0',0,0),
+(601,'战靴',1,6,0,0,'','UI_Icon_Equip,UI_Icon_Equip_601','0','0','0','0',1,'30,15,3',0,'0',1,'0','0','0',0,602),
+(602,'精良战靴',2,6,0,0,'','UI_Icon_Equip,UI_Icon_Equip_602','0','0','0','0',1,'30,15,3',0,'0',1,'0','0','0',0,0);
+CREATE TABLE "equip_level_up_need" (lvl INTEGER NOT NULL DEFAULT 0, coin INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "equip_level_up_need" WITH RECURSIVE n(l) AS (SELECT 1 UNION ALL SELECT l + 1 FROM n WHERE l < 60) SELECT l, 50 FROM n;
+CREATE TABLE "equip_weight" (type TEXT NOT NULL DEFAULT '', quality TEXT NOT NULL DEFAULT '');
+INSERT INTO "equip_weight" VALUES ('1,1,1.2,1,1,1','1,1.5,2,3,4,5');
+-- quality-up materials by slot (1-6) and quality (1-5): ore of that quality and coin
+CREATE TABLE "equip_quality_up_need" (cur_quality INTEGER NOT NULL DEFAULT 0, qua_lvl INTEGER NOT NULL DEFAULT 0, need1 TEXT NOT NULL DEFAULT '', need2 TEXT NOT NULL DEFAULT '', need3 TEXT NOT NULL DEFAULT '', need4 TEXT NOT NULL DEFAULT '', need5 TEXT NOT NULL DEFAULT '');
+INSERT INTO "equip_quality_up_need" WITH RECURSIVE n(i) AS (SELECT 0 UNION ALL SELECT i + 1 FROM n WHERE i < 29)
+SELECT i / 5 + 1, i % 5 + 1, (5000 + i % 5) || ',' || ((i % 5 + 1) * 5), '1,' || ((i % 5 + 1) * 1000), '0', '0', '0' FROM n;
+-- a new role's first stock: item, resource and artifact (hallow) ids
+CREATE TABLE "start_stock" (id INTEGER NOT NULL DEFAULT 0, qtt INTEGER NOT NULL DEFAULT 0);
+INSERT INTO "start_stock" VALUES
+(1060,1),(1040,1),(1041,2),(1061,2),(1062,2),(1063,1),(1071,1),(5000,20),(5005,10),(3001,3),(3002,1);
+-- backpack pages 3 and 4 (cells 40-79) for sale
+UPDATE "mixed_config" SET config = json_set(config, '$.packageMax.buy', json('[{"page":1,"price":50},{"page":2,"price":100},{"page":3,"price":10},{"page":4,"price":20}]')) WHERE id = 7;
+INSERT INTO "Multiplex_Language" VALUES
+('PC2','背包格子数错误'),('PC3','背包已扩充到最大'),('PC4','钻石不足，无法扩充背包'),('PC5','道具数量不足'),('PC6','该道具不能出售'),
+('EF6','道具数量不足'),('EF7','该道具不能在这里使用'),('EF8','道具使用失败'),('EF9','道具使用失败'),
+('HC1','该位置不能装备这件圣器'),('HC2','没有这件圣器'),('HC3','这件圣器已装备在其他位置'),('HC4','圣器正在升级'),('HC5','圣器已达到满级'),
+('HC6','金币不足'),('HC7','升级材料不足'),('HC8','没有这件圣器'),('HC9','装备中的圣器不能出售'),
+('DT1','已达到最高品质'),('DT33','圣器升级成功'),('DT34','圣器升级失败'),('DT37','圣器已达到满级'),('DT38','升级材料不足'),('DT68','分解成功'),
+('DT112','装备中的圣器不能分解'),('DT56','获得{0}征服'),('DT57','获得{0}金币'),('DT58','获得{0}钻石'),('DT59','获得{0}体力'),('DT60','获得{0}经验'),
+('DT61','获得{0}荣誉'),('DT62','出售获得{0}金币'),('DT107','获得{0}技能点'),('CF6','获得{0}'),
+('BF2','强化材料不足'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');
 -- issue 7: dungeon notices (locked tabs, Map.start refused) and the stamina purchase question
 INSERT INTO "Multiplex_Language" VALUES
 ('DT44','竞技场{0}级开放'),
@@ -740,3 +833,4 @@ INSERT INTO "Multiplex_Language" VALUES
 ('MS3','等级不足'),
 ('MS4','今日挑战次数已用完'),
 ('购买体力','是否花费{1}钻石购买{0}点体力?');
+('BF2','强化材料不足'),('EQ1','装备升级失败'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');

@@ -20,9 +20,8 @@ namespace GameServer
             this.config = config;
             this.players = players;
             actions = new Dictionary<string, Func<Player, string, Dictionary<string, object>, int>> {
-                ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
-                ["friend.init"] = FriendInit, ["package.init"] = PackageInit, ["union.init"] = UnionInit,
-                ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
+                ["player.create"] = Create, ["player.init"] = Init, ["package.init"] = PackageInit };
+            AddMapOver();
             AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
         }
 
@@ -34,6 +33,7 @@ namespace GameServer
         partial void AddEconomy();
         partial void AddSocial();
         partial void AddMisc();
+        partial void AddMapOver();
 
         // pack = [{"RequestId","Module","Action","Param","Sign"}] -> {"r":0,"d":[{"id","r","res"}],"sync":[{"t","i"}]}
         public object Unpack(Player p, string pack)
@@ -91,11 +91,12 @@ namespace GameServer
             info["world_time"] = Player.Now();
             int area = config.Int("SELECT MIN(id) FROM area");
             res["info"] = info;
-            res["data"] = new Dictionary<string, object> { ["skill"] = Skills(p), ["item"] = new object[0], ["soul"] = new Dictionary<string, object>() };
+            res["data"] = new Dictionary<string, object> { ["skill"] = Skills(p), ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
             res["map"] = p.MapData(area);
-            res["hallow"] = new Dictionary<string, object> { ["items"] = new object[0], ["current"] = 0, ["table"] = new object[0] };
+            res["hallow"] = HallowBlock(p);
             res["hero"] = new object[0];
             res["heroStatus"] = new object[0];
+            PushHeroes(p);
             res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,
                 ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
             res["captain"] = "0";
@@ -105,35 +106,19 @@ namespace GameServer
         // the role's skills {"1":{"id","level","qlt"},...} from role_skill
         Dictionary<string, object> Skills(Player p)
         {
+            if (p.Skill != null) return p.Skill;   // kept once raised
             var skill = new Dictionary<string, object>();
             int roleId = config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality);
             var skills = config.Rows("SELECT skill_id1, skill_id2, skill_id3, skill_id4 FROM role_skill WHERE role_id=" + roleId);
             for (int i = 0; skills.Count > 0 && i < 4; i++)
                 if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
-            return skill;
-        }
-
-        // friend.init: no friends or invitations are kept yet; staMax = stamina gifts per friend a day
-        int FriendInit(Player p, string param, Dictionary<string, object> res)
-        {
-            res["friends"] = new object[0];
-            res["invites"] = new object[0];
-            res["maxCount"] = (int)config.Mixed(7)["friendMax"]["general"]["init"];
-            res["extendTimes"] = 0;
-            res["staMax"] = 1;
-            return 0;
+            return p.Skill = skill;
         }
 
         int PackageInit(Player p, string param, Dictionary<string, object> res)
         {
             var g = config.Mixed(7)["packageMax"]["general"];
             res["packageCount"] = (int)g["init"] + (int)g["giveaway"];
-            return 0;
-        }
-
-        int UnionInit(Player p, string param, Dictionary<string, object> res)
-        {
-            res["is_join"] = 0;
             return 0;
         }
     }
