@@ -1,5 +1,5 @@
-// Stand-in for the game server's dungeon part: Map.start, the helpers (friend.mercenaryInfo), the team (troop.setTeam) and
-// the purchases with diamonds (stamina, coins, elite attempts), priced and limited by the vip and vip_price tables.
+// Stand-in for the game server's dungeon part: Map.start, the helpers (friend.mercenaryInfo) and the purchases with
+// diamonds (stamina, coins, elite attempts), priced and limited by the vip and vip_price tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +10,6 @@ namespace GameServer
     {
         public int LastArea, LastPos, LastArea2, LastPos2;   // the last stage cleared, normal and elite (area 0 = none yet)
         public int StartedMap;                               // the map id of the last Map.start
-        public string Team = "";                             // troop.setTeam's team string
         public readonly Dictionary<int, int> Stars = new Dictionary<int, int>(), EpicTimes = new Dictionary<int, int>();   // map id -> stars, elite attempts today
 
         // the map block of Player.init: {"last":{...},"star":[{id,star}],"epic":[{id,times,refresh}]}
@@ -36,7 +35,6 @@ namespace GameServer
         {
             actions["map.start"] = MapStart;
             actions["friend.mercenaryinfo"] = (p, a, res) => { res["mercenary"] = players.All().Where(o => o != p && o.Role != 0).Select(WorldInfo).ToList(); return 0; };
-            actions["troop.setteam"] = (p, a, res) => { p.Team = a; return 0; };
             actions["player.recoverstawithdiamond"] = (p, a, res) => Buy(p, "vip_buy_sta", "sta_times", "sta_price", () => p.Sta += (int)config.Mixed(7)["diamondToSta"]["amount"]);
             actions["player.addcoinwithdiamond"] = (p, a, res) => Buy(p, "vip_buy_coin", "coin_times", "coin_price",
                 () => p.Coin += config.Int("SELECT coin_amount FROM vip_price WHERE NowTime=" + (p.Today.GetValueOrDefault("vip_buy_coin") + 1)));

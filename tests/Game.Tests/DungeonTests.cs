@@ -107,14 +107,13 @@ public class DungeonTests
     public void TheCaptainIsSetAndSent()
     {
         if (GameRun.Isolate()) return;
-        GameServer.Player p = NewRole(q => q.Push("troopStatus", new System.Collections.Generic.Dictionary<string, object> {
-            ["current"] = 0, ["table"] = new object[0], ["partner"] = new object[0] }));   // the default team: the role alone
+        GameServer.Player p = NewRole();
         GameRun.Tap("Dungeon");
         GameRun.Tap("SetCaptionBt");
         Assert.Contains("Name \"" + PlayerManager.Ins.theMe.NickName + "\"", Player.Screen());
         GameRun.Tap("Caption0");
         GameRun.Frames(() => GameObject.Find("SetCaptionUIObj") == null);
-        Assert.Equal(TeamManager.Instance.SerializeTeams(), p.Team);
+        GameRun.Frames(() => (int)p.TroopStatus["current"] != 0);   // troop.setTeam keeps the team with its captain (0: the role)
     }
 
     [Fact]
