@@ -62,6 +62,8 @@ public class DungeonTests
         Assert.Contains("NeedAPLabel \"6\"", screen);
         Assert.Contains("NeedLv \"" + App.Inventory.LocalizedStrings.Instance.UI_RedColor + "Lv.3", screen);   // above the role's level
         Assert.Contains("MapType \"限时清怪~\"", screen);
+        GameRun.Tap("obj_Close");
+        GameRun.Frames(() => GameObject.Find("NormalDuInfo") == null);
     }
 
     [Fact]
