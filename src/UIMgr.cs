@@ -104,7 +104,8 @@ public class UIMgr
 		du.DuTypeBt = Children<App.GameFlags.lgInfoItem>(du, "DuTypeBt", 2);
 		du.obj_SmallDuRoot = Children<GameObject>(du, "obj_SmallDuRoot", 3);
 		du.SmallDuRootUIGrid = Children<UIGrid>(du, "obj_SmallDuRoot", 3);
-		du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>().Stars = Children<GameObject>(du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>(), "Star", 3);
+		AiOrders.UISmallDuButtonMag cell = du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>();
+		cell.Stars = Children<GameObject>(cell, "Star", 3);
 		du.obj_PVP.GetComponent<UIPVPMag>();
 		du.MyyuanzhenMag = On(du.MyyuanzhenMag, du.obj_Yuanzhen);
 		foreach (GameObject info in new GameObject[] { du.NormalDuInfo, du.EliteDuInfo })
