@@ -6,10 +6,6 @@ using System.Text.Json.Nodes;
 
 namespace GameServer
 {
-    public partial class Player
-    {
-    }
-
     public partial class GameRequests
     {
         partial void AddMapOver()
@@ -18,13 +14,15 @@ namespace GameServer
             actions["map.hangingover"] = actions["map.geiwojiagongzi"] = Sweep;
         }
 
-        // Map.over "areaID,areaPos,mapType,mapId,score,maxCombo,coin", score = the fight's seconds: 3 stars within the
-        // map's star_time, 2 within its time, else 1. A stage won past the last one opens the next (mapLastPos push).
+        // Map.over "areaID,areaPos,mapType,mapId,score,maxCombo,coin", once for the stage Map.start started (else 1);
+        // score = the fight's seconds: 3 stars within the map's star_time, 2 within its time, else 1.
+        // A stage won past the last one opens the next (mapLastPos push).
         int MapOver(Player p, string param, Dictionary<string, object> res)
         {
             string[] a = param.Split(',');
             object[] map = Stage(a);
-            if (map == null) return 1;
+            if (map == null || p.StartedMap != Convert.ToInt32(map[0])) return 1;
+            p.StartedMap = 0;
             int id = Convert.ToInt32(map[0]), score = int.Parse(a[4]), area = int.Parse(a[0]), pos = int.Parse(a[1]);
             int star = score <= Convert.ToInt32(map[4]) ? 3 : score <= Convert.ToInt32(map[3]) ? 2 : 1;
             p.Stars[id] = Math.Max(star, p.Stars.GetValueOrDefault(id));
@@ -32,7 +30,7 @@ namespace GameServer
             if (area > (elite ? p.LastArea2 : p.LastArea) || area == (elite ? p.LastArea2 : p.LastArea) && pos > (elite ? p.LastPos2 : p.LastPos))
             {
                 if (elite) { p.LastArea2 = area; p.LastPos2 = pos; } else { p.LastArea = area; p.LastPos = pos; }
-                p.Push("mapLastPos", p.MapData(area)["last"]);
+                p.Push("mapLastPos", p.MapData(config.Int("SELECT MIN(id) FROM area"))["last"]);
             }
             return Reward(p, map, res);
         }
