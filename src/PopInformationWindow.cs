@@ -18,6 +18,16 @@ public class PopInformationWindow : MonoBehaviour
 	{
 		ins = this;
 		re_login_game();
+		UIButtonMessage fight = CampPanel.transform.Find("CampFight").gameObject.AddComponent<UIButtonMessage>();
+		fight.target = gameObject;
+		fight.functionName = "CampFight";
+	}
+
+	//布阵界面的出战按钮
+	void CampFight()
+	{
+		CampPanel.SetActive(false);
+		Battle.CampGrid.Ins.StartFight();
 	}
 
 	public void ShowInitCamp()

@@ -97,6 +97,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.PVP:
+			panel.GetComponent<UIPVPMag>().OpenUI();
+			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;

@@ -69,9 +69,55 @@ public class UIMgr
 		}
 		selRole.SetActive(false);
 		GameObject index = LoadUI("UI_Index (2D)");
+		WirePvp(index);
 		index.GetComponent<UIIndexPanelLogic>();
 		index.GetComponent<PopInformationWindow>();
 		index.SetActive(false);
+	}
+
+	//竞技场 (菜单的 PVP 面板, 也是副本的 PVP 页), 查看玩家, 战场奖励: 面板关掉前先醒来; 预制体里连好的数组
+	void WirePvp(GameObject index)
+	{
+		UIPVPMag pvp = index.transform.Find("PVP").GetComponent<UIPVPMag>();
+		Object.DestroyImmediate(pvp.thismag.gameObject);	//所属的副本界面, 不是另一个
+		pvp.thismag = index.transform.Find("Dungeon").GetComponent<UIDungeonMag>();
+		pvp.thismag.obj_PVP = pvp.gameObject;
+		pvp.Rankprefb.GetComponent<PVPRankListItem>().CrownSprite = new string[] { "UI_JM_Index_IMG_PVP_Rank1", "UI_JM_Index_IMG_PVP_Rank2", "UI_JM_Index_IMG_PVP_Rank3" };
+		pvp.ChallengeCount = Children<UILabel>(pvp, "ChallengeCount", 5);
+		pvp.ColdTime = Children<UILabel>(pvp, "ColdTime", 8);
+		pvp.LeftTimes = Children<UILabel>(pvp, "LeftTimes", 6);
+		lgPKChooseMag choose = pvp.ChooseMag.GetComponent<lgPKChooseMag>();
+		choose.objrolelist = Children<GameObject>(choose, "Role", 5);
+		choose.PKRoleName = new UILabel[5];
+		choose.PKRoleRank = new UILabel[5];
+		choose.PKRoleLv = new UILabel[5];
+		choose.objFightBT = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			Transform row = choose.objrolelist[i].transform;
+			choose.PKRoleName[i] = row.Find("Name").GetComponent<UILabel>();
+			choose.PKRoleRank[i] = row.Find("Rank").GetComponent<UILabel>();
+			choose.PKRoleLv[i] = row.Find("Lv").GetComponent<UILabel>();
+			choose.objFightBT[i] = row.Find("Fight" + i).gameObject;
+		}
+		uiRoleWatchMag watch = index.transform.Find("RoleWatch").GetComponent<uiRoleWatchMag>();
+		watch.roleModuleDir = Children<GameObject>(watch, "roleModuleDir", 5);
+		watch.roleModuleStaticFx = Children<ParticleSystem>(watch, "roleModuleStaticFx", 5);
+		watch.roleModuleEmptyFx = Children<ParticleSystem>(watch, "roleModuleEmptyFx", 5);
+		watch.roleInfoList = Children<App.GameFlags.lgInfoItem>(watch, "roleInfo", 5);
+		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
+	}
+
+	//name0..name(n-1) 子物体 (或其上的组件)
+	static T[] Children<T>(Component c, string name, int n)
+	{
+		T[] a = new T[n];
+		for (int i = 0; i < n; i++)
+		{
+			GameObject g = c.transform.Find(name + i).gameObject;
+			a[i] = g is T ? (T)(object)g : g.GetComponent<T>();
+		}
+		return a;
 	}
 
 	//服务器公告 (登录界面上的公告面板), 地址见 PlayerManager.SvrNoticeUrl

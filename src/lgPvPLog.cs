@@ -9,8 +9,16 @@ public class lgPvPLog : MonoBehaviour
 		ShowLog();
 	}
 
+	public UILabel LogLabel;
+
+	//每场一行: 对手, 胜负
 	public void ShowLog()
 	{
-		throw new System.NotImplementedException();
+		System.Text.StringBuilder text = new System.Text.StringBuilder();
+		foreach (Battle.FightRecord log in Battle.ArenaCallbacks.Ins.list_log)
+		{
+			text.AppendLine(log.Name + " " + (log.fightResult == 1 ? "胜" : "负"));
+		}
+		LogLabel.text = text.ToString();
 	}
 }

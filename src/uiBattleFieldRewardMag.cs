@@ -6,6 +6,7 @@ using Battle;
 public class uiBattleFieldRewardMag : MonoBehaviour
 {
 	public static uiBattleFieldRewardMag inst;
+	public UILabel RewardLabel;
 
 	void Awake()
 	{
@@ -23,6 +24,13 @@ public class uiBattleFieldRewardMag : MonoBehaviour
 	//type: 0 战场, 1 竞技场
 	public void openBattleFieldReward(RewardEntry reward, List<RewardEntry> rewardList, int type)
 	{
-		throw new System.NotImplementedException();
+		gameObject.SetActive(true);
+		List<string> names = new List<string>();
+		names.Add(reward.name);
+		for (int i = 0; rewardList != null && i < rewardList.Count; i++)
+		{
+			names.Add(rewardList[i].name + (rewardList[i].times > 0 ? " x" + rewardList[i].times : string.Empty));
+		}
+		RewardLabel.text = string.Join("\n", names.ToArray());
 	}
 }

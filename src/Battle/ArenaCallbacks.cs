@@ -4,6 +4,7 @@ using UnityEngine;
 using BattleModel;
 using Callbacks;
 using App.GameFlags;
+using Equipment;
 
 namespace Battle
 {
@@ -41,6 +42,8 @@ namespace Battle
 		public int YzmapID;
 		public List<PvpRankEntry> list_playerRank = new List<PvpRankEntry>();
 		public List<WorldPlayer> list_pkPlayer = new List<WorldPlayer>();
+		public List<FightRecord> list_log = new List<FightRecord>();
+		public PvpResultInfo lastResult;
 		public GameObject QS_PK_OBJ;
 		public string QS_Fun = string.Empty;
 
@@ -80,25 +83,87 @@ namespace Battle
 			RequestApi.ResetArenaCooldown();
 		}
 
+		// 冷却结束且次数用完: 重新取竞技场数据
 		public void c()
 		{
-			throw new System.NotImplementedException();
+			RequestApi.InitArena();
 		}
 
+		// 推送 myArenaRank: 被别人打败后的名次
 		public void ApplyMyArenaRank(object data)
 		{
-			throw new System.NotImplementedException();
+			IDictionary d = data as IDictionary;
+			curRank = System.Convert.ToInt32(d["rank"]);
+			topRank = System.Convert.ToInt32(d["topRank"]);
 		}
 
 		// 远征: 挑战某进度的对手
 		public void ChallengeYuanzhen(int progress, int worldUuid)
 		{
-			throw new System.NotImplementedException();
+			RequestApi.StartExpedition(worldUuid, 0);
 		}
 
+		// 远征战斗结束: 上报双方剩余血量, 对手全灭为胜
 		public void SendBattleHps(int progress, List<PkTroopUnit> myHps, List<PkTroopUnit> pkHps, int powerOne, int powerTwo)
 		{
-			throw new System.NotImplementedException();
+			int rate = pkHps.Exists(u => u.Hp > 0) ? 0 : 1;
+			RequestApi.FinishExpedition(YuanzhenManager.Ins.GetPkOpponent(progress).thispkPlayer.world_uuid, myHps, pkHps, rate, progress);
+		}
+
+		// arena.init / arena.over 的竞技场数据
+		static void ReadArena(IDictionary data)
+		{
+			Ins.curRank = System.Convert.ToInt32(data["rank"]);
+			Ins.topRank = System.Convert.ToInt32(data["topRank"]);
+			Ins.continueWinTimes = System.Convert.ToInt32(data["win"]);
+			Ins.curFightTimes = System.Convert.ToInt32(data["times"]);
+			Ins.fightTimesMax = System.Convert.ToInt32(data["maxTimes"]);
+			Ins.curReflashTimes = System.Convert.ToInt32(data["buyTimes"]);
+			Ins.reflashNeedDiamand = System.Convert.ToInt32(data["price"]);
+			Ins.NextOpenTime = System.Convert.ToInt32(data["nextOpen"]);
+			PlayerManager.Ins.nColdTime = System.Convert.ToInt32(data["cd"]);
+			Ins.list_playerRank.Clear();
+			foreach (IDictionary row in (List<object>)data["list"])
+			{
+				PvpRankEntry e = new PvpRankEntry();
+				e.rank = System.Convert.ToInt32(row["rank"]);
+				e.playerName = System.Convert.ToString(row["name"]);
+				e.quality = System.Convert.ToInt32(row["quality"]);
+				e.lvl = System.Convert.ToInt32(row["level"]);
+				e.world_id = System.Convert.ToInt32(row["world_id"]);
+				Ins.list_playerRank.Add(e);
+			}
+			Ins.list_log.Clear();
+			foreach (IDictionary row in (List<object>)data["log"])
+			{
+				FightRecord f = new FightRecord();
+				f.Name = System.Convert.ToString(row["name"]);
+				f.fighttarget = System.Convert.ToInt32(row["world_id"]);
+				f.fightResult = System.Convert.ToInt32(row["result"]);
+				Ins.list_log.Add(f);
+			}
+			Ins.is_init_net = true;
+			PlayerManager.Ins.setJJCReflashTime();
+			GameEvents.Dispatch(GameEvents.ARENA_INIT);
+		}
+
+		// arena.start / revenge 的回复: 可以开打就进入战斗 (lgPKChooseMag.CB_PKAllow)
+		static void AllowFight(int code)
+		{
+			Loading.Ins.StopLoading();
+			if (code == 2)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT138", 0);
+			}
+			else if (code == 3)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT140", 0);
+			}
+			if (CampGrid.Ins.PKChooseMagObj != null)
+			{
+				CampGrid.Ins.PKChooseMagObj.CB_PKAllow(code);
+				CampGrid.Ins.PKChooseMagObj = null;
+			}
 		}
 
 		// 远征: 领取进度奖励, 回复交给 YuanzhenManager.NotifyCallback
@@ -110,25 +175,41 @@ namespace Battle
 		// arena.init
 		public static void a(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			Loading.Ins.StopLoading();
+			if (code == 0)
+			{
+				ReadArena(data);
+			}
 		}
 
 		// arena.getOpponents
 		public static void B(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			if (code != 0)
+			{
+				return;
+			}
+			Ins.list_pkPlayer.Clear();
+			foreach (IDictionary row in (List<object>)data["list"])
+			{
+				WorldPlayer w = ServerSyncHandlers.ParseWorldPlayer(row);
+				w.A((List<object>)row["hero"]);
+				w.fightRank = System.Convert.ToInt32(row["rank"]);
+				Ins.list_pkPlayer.Add(w);
+			}
+			GameEvents.Dispatch(GameEvents.PK_LIST_UPDATE);
 		}
 
 		// arena.start
 		public static void b(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			AllowFight(code);
 		}
 
 		// arena.revenge
 		public static void C(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			AllowFight(code);
 		}
 
 		// arena.resetBattleCount: 次数补满
@@ -157,7 +238,18 @@ namespace Battle
 		// arena.over
 		public static void d(int code, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			if (code != 0)
+			{
+				return;
+			}
+			Ins.lastResult = new PvpResultInfo();
+			Ins.lastResult.reward = ServerSyncHandlers.ParseBattleResult(data["reward"]);
+			ReadArena(data);
+			Ins.lastResult.thisRank = Ins.curRank;
+			if (Ins.QS_PK_OBJ != null && Ins.QS_Fun != string.Empty)
+			{
+				Ins.QS_PK_OBJ.SendMessage(Ins.QS_Fun, Ins.lastResult, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using Attributes;
+using BattleModel;
 
 namespace Battle
 {
@@ -23,9 +24,26 @@ namespace Battle
 		public uiBattleFieldPipeiMag mainMag;
 		public int yzProgress;
 
+		// 布阵确认: 竞技场向选中的对手发起挑战, 远征挑战当前进度; 战场只是布阵
+		public void StartFight()
+		{
+			if (PKChooseMagObj != null)
+			{
+				Loading.Ins.StartLoading();
+				RequestApi.StartArenaBattle(PKChooseMagObj.GetRole().world_uuid);
+			}
+			else if (mainMag == null)
+			{
+				Callbacks.YuanzhenManager.Ins.tiaozhan(yzProgress);
+			}
+			mainMag = null;
+		}
+
 		public void OpenYZCamp(int progress)
 		{
 			yzProgress = progress;
+			PKChooseMagObj = null;
+			mainMag = null;
 			if (TeamManager.Instance.GetYZTeam() == null)
 			{
 				TeamManager.Instance.CreateYZTeam();

@@ -23,7 +23,7 @@ namespace Battle
 
 		public bD A()
 		{
-			throw new System.NotImplementedException();
+			return new bD();
 		}
 	}
 }

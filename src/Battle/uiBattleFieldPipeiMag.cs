@@ -1,5 +1,6 @@
 using UnityEngine;
 using App.GameFlags;
+using BattleModel;
 
 namespace Battle
 {
@@ -7,7 +8,14 @@ namespace Battle
 	public class uiBattleFieldPipeiMag : MonoBehaviour
 	{
 		public uiBattleFieldMag fieldMag;
+		public UILabel FoeName;
+		public UILabel FoeLevel;
+		public UILabel WinCount;
+		public GameObject RewardButton;
+		public GameObject ComboButton;
 		private bool is_event_set;
+		// 按钮 (uiBattleFieldPipeiEvt.sort): 返回, 匹配, 布阵, 战斗, 领奖励, 领连胜奖励
+		static readonly string[] buttons = { "bt_back", "bt_match", "bt_formation", "bt_fight", "RewardButton", "ComboButton" };
 
 		public void setEventCenter()
 		{
@@ -17,6 +25,12 @@ namespace Battle
 			}
 			is_event_set = true;
 			EventDispatcher<int>.Subscribe(GameEvents.BATTLE_SO_NEXT_2, openPipeiUIData);
+			for (int i = 0; i < buttons.Length; i++)
+			{
+				uiBattleFieldPipeiEvt evt = transform.Find(buttons[i]).gameObject.AddComponent<uiBattleFieldPipeiEvt>();
+				evt.sort = i;
+				evt.mainMag = this;
+			}
 		}
 
 		void OnDestroy()
@@ -36,7 +50,17 @@ namespace Battle
 		// 显示匹配到的对手 (BattleManager.pipeiBattleInfo)
 		public void openPipeiUIData(int code)
 		{
-			throw new System.NotImplementedException();
+			if (code != 0)
+			{
+				return;
+			}
+			FightResult info = BattleManager.Instance.pipeiBattleInfo;
+			FoeName.text = info.thisFightPlayer.player.nickName;
+			FoeLevel.text = "Lv." + info.thisFightPlayer.player.lvl;
+			WinCount.text = info.zhanci.ToString();
+			FoeName.gameObject.GetComponent<lgShowPlayerInfoEve>().SetRoleInfo(info.thisFightPlayer);
+			RewardButton.SetActive(BattleManager.Instance.fightResult.curReward != null);
+			ComboButton.SetActive(BattleManager.Instance.fightResult.reward != null);
 		}
 
 		// 回到战场主界面
@@ -62,19 +86,44 @@ namespace Battle
 			BattleManager.Instance.RequestNextBattle();
 		}
 
+		// 挑战匹配到的对手 (battlefield.battleStart, type 1 全力以赴), 可以开打就进入战斗
 		public void goinBattle(int type)
 		{
-			throw new System.NotImplementedException();
+			EventDispatcher<int>.Subscribe(GameEvents.BATTLE_START, enterBattle);
+			BattleManager.Instance.RequestChallenge(BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid, type);
 		}
 
+		void enterBattle(int code)
+		{
+			EventDispatcher<int>.Unsubscribe(GameEvents.BATTLE_START, enterBattle);
+			if (code != 0)
+			{
+				return;
+			}
+			BattleManager.Instance.battleRs = 1;
+			PlayerManager.Ins.ComeFrom = 2;
+			PlayerManager.Ins.From2Menu = (int)App.Inventory.DungeonCategory.BattleField;
+			PlayerManager.Ins.mainState.TryChangeState("fightState");
+			GameObject logic = GameObject.Find("MainGameLogic");
+			if (logic)
+			{
+				logic.SendMessage("SetDuType", (int)Battle2.BattleModeKind.PK, SendMessageOptions.DontRequireReceiver);
+				logic.SendMessage("SetPKRole", BattleManager.Instance.pipeiBattleInfo.thisFightPlayer, SendMessageOptions.DontRequireReceiver);
+				logic.SendMessage("loadBattleScene", BattleManager.Instance.GetBattleField(), SendMessageOptions.DontRequireReceiver);
+			}
+		}
+
+		// 本场奖励已由服务器发放: 领取后收起
 		public void lingqujiangli()
 		{
-			throw new System.NotImplementedException();
+			BattleManager.Instance.fightResult.curReward = null;
+			openPipeiUIData(0);
 		}
 
 		public void lingquliansheng()
 		{
-			throw new System.NotImplementedException();
+			BattleManager.Instance.ClearReward();
+			openPipeiUIData(0);
 		}
 	}
 }

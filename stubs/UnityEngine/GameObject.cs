@@ -208,6 +208,13 @@ namespace UnityEngine
             return g.transform;
         }
 
+        static Component Above(Transform t, Type ft)
+        {
+            for (; t != null; t = t.m_parent)
+                foreach (Component k in t.m_go.m_comps) if (!k.m_destroyed && ft.IsInstanceOfType(k)) return k;
+            return null;
+        }
+
         // what a prefab would have wired: public object fields, strings, arrays and lists of the game's own components
         public static void Fill(Component c)
         {
@@ -222,6 +229,7 @@ namespace UnityEngine
                 else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) || ft == typeof(AnimationCurve)
                     || ft.IsClass && ft.IsDefined(typeof(SerializableAttribute), false) && ft.Assembly == a && !typeof(Object).IsAssignableFrom(ft) && ft.GetConstructor(Type.EmptyTypes) != null)
                     f.SetValue(c, Activator.CreateInstance(ft));
+                else if (ft.Assembly == a && Above(c.transform.parent, ft) != null) f.SetValue(c, Above(c.transform.parent, ft));   // the screen above it
                 else if (depth < 3 && (ft == typeof(GameObject) || Concrete(ft) != null || ft == typeof(Transform)))
                 {
                     Transform t = Child(c.transform, f.Name, depth + 1);

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using App.ServerConfig;
 using BattleModel;
+using App.GameFlags;
+using Equipment;
 
 namespace App.Inventory
 {
@@ -31,6 +33,9 @@ namespace App.Inventory
 		public GameObject CB_Obj;
 		public string CB_Fun = string.Empty;
 		public int worldTime;
+		public Dictionary<int, int> dic_times = new Dictionary<int, int>();
+		public TrialArea curArea;
+		public App.Babies.RewardBundle reward;
 
 		public void A(TrialArea area)
 		{
@@ -63,34 +68,79 @@ namespace App.Inventory
 			}
 		}
 
+		// 推送 trial: 各区域今日已用次数
 		public void ApplyTrial(object data)
 		{
-			throw new System.NotImplementedException();
+			dic_times.Clear();
+			foreach (IDictionary row in (List<object>)((IDictionary)data)["list"])
+			{
+				dic_times[System.Convert.ToInt32(row["areaId"])] = System.Convert.ToInt32(row["times"]);
+			}
 		}
 
+		// 今日剩余次数
+		public int LeftTimes(TrialArea area)
+		{
+			int used;
+			dic_times.TryGetValue(area.nZYType, out used);
+			return area.allTimes - used;
+		}
+
+		// 开始试炼: 回复后按区域的第一个关卡进入战斗
+		public void Start(TrialArea area)
+		{
+			curArea = area;
+			RequestApi.StartTrial(area.nZYType);
+		}
+
+		// trial.start / startSB: 结算奖励的波次, 进入战斗
 		public static void d(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			if (r != 0)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(r == 2 ? "AC1" : "DT138", 0);
+				return;
+			}
+			Ins.list_batch_award.Clear();
+			foreach (object wave in (List<object>)data["batch"])
+			{
+				Ins.list_batch_award.Add(System.Convert.ToInt32(wave));
+			}
+			Ins.reward = null;
+			PlayerManager.Ins.ComeFrom = 2;
+			PlayerManager.Ins.From2Menu = (int)DungeonCategory.Exam;
+			PlayerManager.Ins.mainState.TryChangeState("fightState");
+			GameObject logic = GameObject.Find("MainGameLogic");
+			if (logic)
+			{
+				logic.SendMessage("SetDuType", (int)Battle2.BattleModeKind.Shilian, SendMessageOptions.DontRequireReceiver);
+				logic.SendMessage("loadBattleScene", BattleMapDb.Ins.A(Ins.curArea.list_map[0].mapID), SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
+		// trial.waveOver: 一批波次的奖励
 		public static void E(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			if (r == 0)
+			{
+				Ins.reward = ServerSyncHandlers.ParseBattleResult(data["reward"]);
+			}
 		}
 
+		// trial.over: 结束时的奖励
 		public static void e(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			E(r, data, req);
 		}
 
 		public static void F(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			d(r, data, req);
 		}
 
 		public static void f(int r, IDictionary data, ServerRequest req)
 		{
-			throw new System.NotImplementedException();
+			E(r, data, req);
 		}
 	}
 }
