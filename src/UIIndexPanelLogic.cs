@@ -101,17 +101,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
 			break;
 		case MenuButton.MainTeam:
-			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
+			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(BabyPackManager.Ins.list_rest_babys.Count, BabyPackManager.Ins.GetTotalBabyCount());
 			break;
 		case MenuButton.Camp:
 			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
 			break;
 		case MenuButton.HeroHome:
 			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
-			break;
-		case MenuButton.Player_UpGrade:
-			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
-			panel.GetComponent<UpGradeMag>().OpenUI();
 			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
