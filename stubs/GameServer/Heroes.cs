@@ -11,6 +11,7 @@ namespace GameServer
         public readonly Dictionary<int, Dictionary<string, object>> Troops = new Dictionary<int, Dictionary<string, object>>();  // realId -> troop (B.5)
         public readonly List<Dictionary<string, object>> Heroes = new List<Dictionary<string, object>>();   // the hero pack (B.5 hero + "lock")
         public int FreeTickets, HeroCount;
+        public long TicketDay;
         public Dictionary<string, object> TroopStatus = new Dictionary<string, object> { ["current"] = 0, ["table"] = new List<object>(), ["partner"] = new List<object>() };
     }
 
@@ -33,9 +34,11 @@ namespace GameServer
             actions["hero.extendmaxcount"] = ExtendMaxCount;
         }
 
-        // at login: the troops, the hero pack and the teams
+        // at login: the troops, the hero pack, the teams and the day's free summon
         void PushHeroes(Player p)
         {
+            if (p.TicketDay != Player.Now() / 86400) { p.TicketDay = Player.Now() / 86400; p.FreeTickets = 1; }
+            p.Push("freeTicket", p.FreeTickets);
             p.Push("troop", p.Troops.Values.ToList());
             p.Push("hero", p.Heroes);
             p.Push("troopStatus", p.TroopStatus);

@@ -23,16 +23,15 @@ public class HeroTests
     {
         Player.Boot();
         RoleTests.CreateRole(LoginTests.NewEmail());
-        GameRun.Frames(() => FreeTicketManager.Ins.is_init && App.Inventory.BackpackManager.Instance.is_init);
+        GameRun.Frames(() => FreeTicketManager.Ins.is_init && App.Inventory.BackpackManager.Instance.is_init, 60);
         return GameRun.Server.Players.Get(PlayerManager.Ins.AccInfo.player_id);
     }
 
-    // a summon from the menu with the diamonds it costs: its troop
+    // a summon from the menu (the day's free one, then diamonds): its troop
     static HeroData Summon(GameServer.Player p)
     {
         int n = BabyPackManager.Ins.list_rest_babys.Count;
-        p.Diamond += 300;
-        GameRun.Tap("HeroSummo");
+        GameRun.Tap("Menu/HeroSummo");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count > n);
         return BabyPackManager.Ins.FindBabyByRealId(BabyPackManager.Ins.list_rest_babys[n].prop.real_id);
     }
@@ -58,11 +57,15 @@ public class HeroTests
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
         HeroData troop = Summon(p);
-        Assert.Equal(0, p.Diamond);
+        Assert.Equal(0, p.FreeTickets);
         Assert.Equal(10, troop.soul);
         Assert.False(troop.is_call);
         Assert.Equal(troop.prop.real_id, BabyPackManager.Ins.list_rest_babys[0].prop.real_id);
         Assert.Equal(troop.prop.real_id, FreeTicketManager.Ins.CallResult.thisBaby.prop.real_id);
+        p.Diamond = 300;
+        Summon(p);
+        Assert.Equal(0, p.Diamond);
+        Assert.Equal(2, BabyPackManager.Ins.list_rest_babys.Count);
     }
 
     [Fact]
@@ -70,7 +73,8 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        GameRun.Tap("HeroSummo");
+        p.FreeTickets = 0;
+        GameRun.Tap("Menu/HeroSummo");
         GameRun.Frames(() => Player.Screen().Contains("DT19"));
         Assert.Empty(BabyPackManager.Ins.list_rest_babys);
         Assert.Empty(p.Heroes);
@@ -105,8 +109,9 @@ public class HeroTests
 
     static void Sent(GameServer.Player p, System.Func<bool> until)
     {
+        p.FreeTickets = 0;
         p.Push("troop", p.Troops.Values.ToList());
-        GameRun.Tap("HeroSummo");
+        GameRun.Tap("Menu/HeroSummo");
         GameRun.Frames(until);
     }
 
@@ -196,7 +201,7 @@ public class HeroTests
         BabyPackManager.Ins.StartBabyTransfer(troop);
         GameRun.Frames(() => troop.star == 2);
         Assert.Equal(0, troop.soul);
-        GameRun.Tap("MainTeam");
+        GameRun.Tap("Menu/MainTeam");
         p.Diamond = 60;
         int bought = BabyPackManager.Ins.thisBuyTimes;
         BabyPackManager.Ins.RequestBabyReset(0);
