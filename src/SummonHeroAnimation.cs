@@ -27,9 +27,10 @@ public class SummonHeroAnimation : MonoBehaviour
 		Ins = null;
 	}
 
+	//展示面板上的按钮: 关闭
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		CloseUI();
 	}
 
 	public void SetSummonHeroCloseCallback(System.Action callback)

@@ -16,9 +16,13 @@ public class HeroInfo : MonoBehaviour
 	public HeroInfoModuleEvent.ModuleDragHandler dragHandler;
 	public System.Action<bool> buttonCallBack;
 
+	//按钮 0 关闭: 交给 SetButtonCallBack 设的回调
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		if (buttonCallBack != null)
+		{
+			buttonCallBack(i == 0);
+		}
 	}
 
 	public void CallSkillFunc(int i)
