@@ -24,8 +24,8 @@ namespace GameServer
             actions["skill.qltup"] = (p, a, res) => SkillQuality(p, a);
             actions["player.useitem"] = UseItem;
             actions["player.useactivityitem"] = UseItem;
-            actions["package.init"] = (p, a, res) => { PackageInit(p, a, res); Start(p); p.Cells = Math.Max(p.Cells, Convert.ToInt32(res["packageCount"]));
-                res["packageCount"] = p.Cells; Sync(p, 5000); Sync(p, 5005); return 0; };
+            actions["package.init"] = (p, a, res) => { PackageInit(p, a, res); p.Cells = Math.Max(p.Cells, Convert.ToInt32(res["packageCount"]));
+                res["packageCount"] = p.Cells; return 0; };
             actions["package.extend"] = Extend;
             actions["package.sellitem"] = (p, a, res) => Sell(p, a, "item WHERE Id=", "can_sale");
             actions["package.sellresource"] = (p, a, res) => Sell(p, a, "item_resources WHERE id=", "can_sale");
@@ -56,10 +56,11 @@ namespace GameServer
             }
         }
 
-        // Player.init's data.item and hallow block
+        // Player.init's data.item and hallow block; the resources held (ore, scrolls, essence) come as the resource sync message
         List<object> Items(Player p)
         {
             Start(p);
+            p.Push("resource", p.Stock.Where(s => !IsItem(s.Key)).Select(s => new Dictionary<string, object> { ["id"] = s.Key, ["qtt"] = s.Value }).ToList());
             return p.Stock.Where(s => s.Value > 0 && IsItem(s.Key)).Select(s => (object)new Dictionary<string, object> { ["id"] = s.Key, ["quantity"] = s.Value }).ToList();
         }
 
