@@ -97,6 +97,35 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Dungeon:
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
+		case MenuButton.HeroSummo:
+			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
+			break;
+		case MenuButton.MainTeam:
+			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
+			break;
+		case MenuButton.Camp:
+			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
+			break;
+		case MenuButton.HeroHome:
+			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
+			break;
+		case MenuButton.Player_UpGrade:
+			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
+			panel.GetComponent<UpGradeMag>().OpenUI();
+			break;
+		case MenuButton.SomeShopS:
+			panel.GetComponent<xdShopMgr>().showShop(true);
+			break;
+		case MenuButton.OpenMail:
+			panel.GetComponent<App.GameFlags.lgMailMag>().OpenUI();
+			break;
+		case MenuButton.DailyQuest:
+			panel.GetComponent<App.GameFlags.UITaskMag>().UpdateItems();
+			panel.GetComponent<App.GameFlags.UIAwardMag>().UpdateItems();
+			break;
+		case MenuButton.RelationShip:
+			panel.GetComponent<UIFriendMag>().OpenUI();
+			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;
@@ -184,12 +213,13 @@ public class UIIndexPanelLogic : MonoBehaviour
 
 	public void OpenSomeShop(MallKind kind)
 	{
-		throw new System.NotImplementedException();
+		ActiveButtonControlObjList[(int)MenuButton.SomeShopS].GetComponent<xdShopMgr>().kind = kind;
+		IniOpenFun((int)MenuButton.SomeShopS);
 	}
 
 	public void UpdataShopHasNum()
 	{
-		throw new System.NotImplementedException();
+		xdShopMgr.inst.UpdataziyuanLb();
 	}
 
 	//主角升级
