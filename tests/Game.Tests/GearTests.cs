@@ -62,7 +62,7 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         GameRun.Tap("Menu/Player_Skill");
         GameRun.Tap("ReinforceButton");
         Notice("等级不足");
-        Set(p, () => p.Level = 5);
+        Set(p, () => { p.Level = 5; p.Coin = 0; });
         GameRun.Tap("ReinforceButton");
         Notice("金币不足");
         Set(p, () => { p.Coin = 1000; p.Sp = 0; p.SpUpdateTime = GameServer.Player.Now(); });
@@ -78,6 +78,7 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
     {
         if (GameRun.Isolate()) return;
         var p = NewRole();
+        Set(p, () => p.Coin = 0);
         GameRun.Tap("Menu/Player_Inventory");
         Assert.Contains("\"金币袋\"", Player.Screen());
         GameRun.Tap("ItemButton");        // the first item, the coin bag: 1000 coin, then the small experience card
@@ -102,6 +103,7 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
     {
         if (GameRun.Isolate()) return;
         var p = NewRole();
+        Set(p, () => p.Diamond = 0);
         PlayerManager.Ins.theMe.sellItem(1041, 3);
         Notice("道具数量不足");
         Assert.Equal(2, p.Stock[1041]);
