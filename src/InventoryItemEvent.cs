@@ -13,9 +13,10 @@ public class InventoryItemEvent : MonoBehaviour
 	//特效挂点: 0 品质特效, 1 闪光特效
 	public List<GameObject> AeObjs = new List<GameObject>();
 
+	//格子的按钮 (btItemsEvent), 同 RunesItemEvent.CallFunc 只记下点击
 	public void CallFunc(bool i, int j)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("Button Click ID" + j);
 	}
 
 	public void SetEqupItem(string atlas, string spriteName)

@@ -2,8 +2,9 @@ using UnityEngine;
 
 public class UIRunesMag : MonoBehaviour
 {
+	//符文页的按钮 (界面缺失), 同 RunesItemEvent.CallFunc 只记下点击
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		Debug.Log("Button Click ID" + i);
 	}
 }
