@@ -41,7 +41,7 @@ public class EconomyTests
     {
         GameRun.Frames(() => PayOrderManager.Ins.list_order.Count > 0);
         GameRun.Server.Requests.MarkPaid(PayOrderManager.Ins.list_order[0]);
-        GameRun.Frames(() => PayOrderManager.Ins.list_order.Count == 0);
+        GameRun.Frames(() => PayOrderManager.Ins.list_order.Count == 0, 40);
     }
 
     [Fact]
@@ -111,12 +111,13 @@ public class EconomyTests
         if (GameRun.Isolate()) return;
         Start(0);
         OpenShop();
+        int diamond = PlayerManager.Ins.theMe.diamond;
         GameRun.Tap("Recharge1");
         GameRun.Frames(() => PayOrderManager.Ins.list_order.Count > 0);
         float until = Time.realtimeSinceStartup + 6;    // past the next poll of the billing service
         GameRun.Frames(() => Time.realtimeSinceStartup > until);
         Assert.Single(PayOrderManager.Ins.list_order);
-        Assert.Equal(0, PlayerManager.Ins.theMe.diamond);
+        Assert.Equal(diamond, PlayerManager.Ins.theMe.diamond);
         Assert.Equal(0, VipService.Instance.VipLevel);
     }
 

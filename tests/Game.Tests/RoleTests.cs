@@ -21,7 +21,8 @@ public class RoleTests
     {
         ToRoleScreen(email);
         GameRun.Tap("bt_wizard");
-        GameRun.Tap("bt_random_name");
+        do GameRun.Tap("bt_random_name");   // drawn again while taken by a role of another test on the shared server
+        while (GameRun.Server.Players.NameTaken(selRolePack.Ins.avatar_name.text));
         GameRun.Tap("bt_commit");
         GameRun.Frames(() => LoginTests.Current is MainMenuState);
     }
