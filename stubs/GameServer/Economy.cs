@@ -11,8 +11,7 @@ namespace GameServer
     public partial class Player
     {
         public int Recharged;                                                        // diamonds recharged in all (VIP level)
-        public long CardUntil, Day;                                                  // month card paid until (day number); the day of Daily
-        public readonly Dictionary<string, int> Daily = new Dictionary<string, int>(); // today's counts: purchases, refreshes, task progress, rewards taken
+        public long CardUntil, Day;                                                  // month card paid until (day number); the day of Today's counts
         public readonly HashSet<string> Once = new HashSet<string>();              // rewards that are taken once: mainline tasks, coupons
         public readonly List<Dictionary<string, object>> Mails = new List<Dictionary<string, object>>();
     }
@@ -37,13 +36,13 @@ namespace GameServer
             actions["shop.init"] = (p, a, res) => { Store(p); return 0; };
             actions["shop.buygoods"] = (p, a, res) => { var g = Goods(int.Parse(a.Split(',')[1])).FirstOrDefault(r => Convert.ToInt32(r[0]) == int.Parse(a.Split(',')[0])); return g == null ? 1 : Buy(p, g); };
             actions["shop.buystoregoods"] = BuyStore;
-            actions["shop.refreshstore"] = (p, a, res) => Spend(p, 4, Price("refreshDaily", p.Daily.GetValueOrDefault("refresh" + a)), () => {
-                foreach (var k in p.Daily.Keys.Where(k => k.StartsWith("bought" + a + "_")).ToList()) p.Daily.Remove(k);
+            actions["shop.refreshstore"] = (p, a, res) => Spend(p, 4, Price("refreshDaily", p.Today.GetValueOrDefault("refresh" + a)), () => {
+                foreach (var k in p.Today.Keys.Where(k => k.StartsWith("bought" + a + "_")).ToList()) p.Today.Remove(k);
                 Add(p, "refresh" + a, 1); Store(p); });
-            actions["shop.buysp"] = (p, a, res) => { var sp = config.Mixed(7)["sp"]["buy"]; int n = p.Daily.GetValueOrDefault("sp");
-                return Spend(p, 4, (int)sp["price"]["base"] + (int)sp["price"]["delta"] * Math.Min(n, (int)sp["price"]["increaseLimit"]), () => { p.Sp += (int)sp["recover_num"]; Add(p, "sp", 1); }); };
-            actions["shop.revive"] = (p, a, res) => { var rp = config.Mixed(7)["revivePrice"]; int n = p.Daily.GetValueOrDefault("revive");
-                return n >= (int)rp["maxTime"] ? 4 : Spend(p, 4, (int)rp["base"] + (int)rp["delta"] * Math.Min(n, (int)rp["increaseLimit"]), () => Add(p, "revive", 1)); };
+            actions["shop.buysp"] = (p, a, res) => { var sp = config.Mixed(7)["sp"]["buy"]; int n = p.Today.GetValueOrDefault("vip_sp");
+                return Spend(p, 4, (int)sp["price"]["base"] + (int)sp["price"]["delta"] * Math.Min(n, (int)sp["price"]["increaseLimit"]), () => { p.Sp += (int)sp["recover_num"]; Add(p, "vip_sp", 1); }); };
+            actions["shop.revive"] = (p, a, res) => { var rp = config.Mixed(7)["revivePrice"]; int n = p.Today.GetValueOrDefault("vip_reborn");
+                return n >= (int)rp["maxTime"] ? 4 : Spend(p, 4, (int)rp["base"] + (int)rp["delta"] * Math.Min(n, (int)rp["increaseLimit"]), () => Add(p, "vip_reborn", 1)); };
             actions["shop.coupon"] = (p, a, res) => !Coupons.TryGetValue(a, out int rw) ? 5 : !p.Once.Add("coupon" + a) ? 6 : Give(p, rw);
             actions["shop.changename"] = ChangeName;
             actions["pay.order"] = (p, a, res) => { if (config.Int("SELECT COUNT(*) FROM recharge WHERE id=" + int.Parse(a)) == 0) return 1;
@@ -57,8 +56,8 @@ namespace GameServer
             actions["reward.receivemainline"] = (p, a, res) => Receive(p, "mainline", int.Parse(a.Split(',')[0]));
             actions["reward.finishimmediately"] = (p, a, res) => { var t = Task(p, "daily", int.Parse(a.Split(',')[0]));
                 return t == null ? 1 : Spend(p, 4, Convert.ToInt32(t[8]), () => { Add(p, "task" + t[4], Convert.ToInt32(t[5])); Tasks(p); }); };
-            actions["reward.refreshdailyreward"] = (p, a, res) => Spend(p, 4, Price("refreshDaily", p.Daily.GetValueOrDefault("refreshTasks")), () => {
-                foreach (var k in p.Daily.Keys.Where(k => k.StartsWith("task") || k.StartsWith("daily")).ToList()) p.Daily.Remove(k);
+            actions["reward.refreshdailyreward"] = (p, a, res) => Spend(p, 4, Price("refreshDaily", p.Today.GetValueOrDefault("refreshTasks")), () => {
+                foreach (var k in p.Today.Keys.Where(k => k.StartsWith("task") || k.StartsWith("daily")).ToList()) p.Today.Remove(k);
                 Add(p, "refreshTasks", 1); Tasks(p); });
         }
 
@@ -67,28 +66,28 @@ namespace GameServer
         void Count(string key, int type)
         {
             if (!actions.TryGetValue(key, out var over)) return;
-            actions[key] = (p, a, res) => { int r = over(p, a, res); if (r == 0) { Today(p); Add(p, "task" + type, 1); Tasks(p); } return r; };
+            actions[key] = (p, a, res) => { int r = over(p, a, res); if (r == 0) { NewDay(p); Add(p, "task" + type, 1); Tasks(p); } return r; };
         }
 
         // with the login answer: the tasks, the store, the month card and its diamonds of the day by mail
         void Login(Player p)
         {
-            Today(p);
+            NewDay(p);
             Tasks(p);
             Store(p);
             long day = Player.Now() / 86400;
             p.Push("yk", new Dictionary<string, object> { ["id"] = config.Int("SELECT id FROM recharge WHERE backUp='yk'"), ["days"] = Math.Max(0, p.CardUntil - day) });
-            if (p.CardUntil > day && p.Daily.TryAdd("card", 1))
+            if (p.CardUntil > day && p.Today.TryAdd("card", 1))
                 Mail(p, "月卡", "月卡每日钻石", "系统", JsonSerializer.Serialize(new { diamond = 100 }));
         }
 
-        void Today(Player p)
+        void NewDay(Player p)
         {
             long day = Player.Now() / 86400;
-            if (p.Day != day) { p.Daily.Clear(); p.Day = day; }
+            if (p.Day != day) { p.Today.Clear(); p.Day = day; }
         }
 
-        static void Add(Player p, string key, int n) { p.Daily[key] = p.Daily.GetValueOrDefault(key) + n; }
+        static void Add(Player p, string key, int n) { p.Today[key] = p.Today.GetValueOrDefault(key) + n; }
 
         int Price(string key, int times) { var c = config.Mixed(7)[key]; return (int)c["base"] + (int)c["delta"] * times; }
 
@@ -98,11 +97,11 @@ namespace GameServer
         // store sync: {"<type>":{"times":refreshes today,"goods":[{"id":shop id,"left":0|1}]}}
         void Store(Player p)
         {
-            Today(p);
+            NewDay(p);
             var store = new Dictionary<string, object>();
             foreach (int t in config.Rows("SELECT DISTINCT type FROM shop").Select(r => Convert.ToInt32(r[0])))
-                store[t.ToString()] = new Dictionary<string, object> { ["times"] = p.Daily.GetValueOrDefault("refresh" + t),
-                    ["goods"] = Goods(t).Select((g, i) => new Dictionary<string, object> { ["id"] = g[0], ["left"] = p.Daily.ContainsKey("bought" + t + "_" + i) ? 0 : 1 }).ToList() };
+                store[t.ToString()] = new Dictionary<string, object> { ["times"] = p.Today.GetValueOrDefault("refresh" + t),
+                    ["goods"] = Goods(t).Select((g, i) => new Dictionary<string, object> { ["id"] = g[0], ["left"] = p.Today.ContainsKey("bought" + t + "_" + i) ? 0 : 1 }).ToList() };
             p.Push("store", store);
         }
 
@@ -112,11 +111,11 @@ namespace GameServer
             string[] a = param.Split(',');
             var goods = Goods(int.Parse(a[0]));
             int pos = int.Parse(a[1]);
-            Today(p);
+            NewDay(p);
             if (pos < 0 || pos >= goods.Count) return 1;
-            if (p.Daily.ContainsKey("bought" + a[0] + "_" + pos)) return 4;
+            if (p.Today.ContainsKey("bought" + a[0] + "_" + pos)) return 4;
             int r = Buy(p, goods[pos]);
-            if (r == 0) { p.Daily["bought" + a[0] + "_" + pos] = 1; Store(p); }
+            if (r == 0) { p.Today["bought" + a[0] + "_" + pos] = 1; Store(p); }
             return r;
         }
 
@@ -132,7 +131,7 @@ namespace GameServer
         // pays with a currency (item_resources id), 3 when there is too little of it
         int Spend(Player p, int currency, int price, Action then)
         {
-            Today(p);
+            NewDay(p);
             if (Purse(p, currency) < price) return 3;
             Purse(p, currency) -= price;
             then();
@@ -208,11 +207,11 @@ namespace GameServer
         int Progress(Player p, string table, object[] t)
         {
             int type = Convert.ToInt32(t[4]);
-            if (table == "daily") return p.Daily.GetValueOrDefault("task" + type);
+            if (table == "daily") return p.Today.GetValueOrDefault("task" + type);
             return type == 1 ? (p.Stars.ContainsKey(int.Parse((string)t[6])) ? 1 : 0) : p.Level;
         }
 
-        bool Taken(Player p, string table, int id) { return table == "daily" ? p.Daily.ContainsKey("daily" + id) : p.Once.Contains("mainline" + id); }
+        bool Taken(Player p, string table, int id) { return table == "daily" ? p.Today.ContainsKey("daily" + id) : p.Once.Contains("mainline" + id); }
 
         // the daily and mainline syncs: [{"id","progress","status"}], status 0 going, 1 can be taken, 2 taken
         void Tasks(Player p)
@@ -226,11 +225,11 @@ namespace GameServer
         // reward.receiveDaily / receiveMainline "id,type": 1 not finished (or no such task), 2 taken already
         int Receive(Player p, string table, int id)
         {
-            Today(p);
+            NewDay(p);
             var t = Task(p, table, id);
             if (t == null || Progress(p, table, t) < Convert.ToInt32(t[5])) return 1;
             if (Taken(p, table, id)) return 2;
-            if (table == "daily") p.Daily["daily" + id] = 1; else p.Once.Add("mainline" + id);
+            if (table == "daily") p.Today["daily" + id] = 1; else p.Once.Add("mainline" + id);
             Give(p, Convert.ToInt32(t[7]));
             Tasks(p);
             return 0;
