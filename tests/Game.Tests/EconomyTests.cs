@@ -141,6 +141,7 @@ public class EconomyTests
         GameRun.Tap("Recharge4");
         Pay();
         GameRun.Frames(() => DataLoader().list_rewardMail.Count == 1);
+        Assert.Contains("NumberLabel \"1\"", Player.Screen());     // the menu's count of new mail
         GameRun.Tap("OpenMail");
         GameRun.Tap("Mail" + DataLoader().list_rewardMail[0].id);
         GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 400);
