@@ -1,0 +1,123 @@
+using App.Babies;
+using App.GameFlags;
+using AiOrders;
+using Game.Core;
+using BattleModel;
+using UnityEngine;
+using Xunit;
+
+// J10 fighting a stage in the battle scene: waves, auto fight, win or loss, the result dialog
+public class BattleTests
+{
+    // a new role at the main menu challenges stage 1-1 from the dungeon map, which loads the battle scene
+    static MainRole Start(int mapId)
+    {
+        Player.Boot();
+        RoleTests.CreateRole(LoginTests.NewEmail());
+        GameRun.Frames(() => Attributes.DataLoader.Ins.is_init);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == mapId);
+        return PlayerManager.Ins.theMe;
+    }
+
+    static string Result()
+    {
+        GameObject result = GameObject.Find("roleInfoGui/Panel_GameResult");
+        return result == null ? null : result.GetComponent<xd_ui_newGameWin>().labTitle.text;
+    }
+
+    [Fact]
+    public void AutoFightClearsTheWavesWinsAndShowsTheRewards()
+    {
+        if (GameRun.Isolate()) return;
+        MainRole me = Start(101);
+        int coin = me.coin;
+        GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
+        GameRun.Frames(() => Result() != null, 120);
+        Assert.Equal("胜利", Result());
+        Assert.Equal(3, BattleData.inst.RoleListInBattleScene.DeathRoleLogicList.Count);
+        Assert.Equal(coin + 300, me.coin);
+        Assert.Equal(3, LevelManager.Ins.B(101));
+        GameRun.Tap("BT_Next");
+        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
+    }
+
+    // the stage's time runs out: lost, nothing sent to the server
+    [Fact]
+    public void TimeOutLosesAndGivesNothing()
+    {
+        if (GameRun.Isolate()) return;
+        MainRole me = Start(101);
+        int coin = me.coin;
+        GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
+        lgTimerMag.Instance.UpdataTimerList(180);
+        GameRun.Frames(() => Result() != null);
+        Assert.Equal("失败: 时间到", Result());
+        GameRun.Frames(() => true);
+        Assert.Equal(coin, me.coin);
+        Assert.Equal(0, LevelManager.Ins.B(101));
+    }
+
+    // the player's side all down: the revive costs diamonds the new role lacks, so it is refused and the fight lost
+    [Fact]
+    public void PlayersSideDownReviveRefusedWithoutDiamondsLoses()
+    {
+        if (GameRun.Isolate()) return;
+        MainRole me = Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        GameRun.Server.Players.Get(me.world_id.ToString()).Diamond = me.diamond = 0;
+        fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
+        xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
+        GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
+        Assert.False(GameObject.Find("Panel_Reborn_New/1BT_RebornY").GetComponent<BoxCollider>().enabled);
+        GameRun.Tap("1BT_RebornY");
+        GameRun.Frames(() => Result() != null);
+        Assert.Equal("失败", Result());
+        Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());
+    }
+
+    // a hit takes from the health what the armour formula leaves: defence and the level scale the attack down
+    [Fact]
+    public void DamageIsScaledByDefenceAndResistance()
+    {
+        if (GameRun.Isolate()) return;
+        Assert.Equal(100f * 114.5f / 164.5f, Battle2.RoleCombat.CalcDamage(100, 50, 0, 1), 3);
+        Assert.Equal(100f * 164.5f / 114.5f, Battle2.RoleCombat.CalcDamage(100, 0, 50, 1), 3);
+        Assert.Equal(50f, Battle2.RoleCombat.ScaleByResistance(100, 500), 3);
+        Assert.Equal(1f, Battle2.RoleCombat.CalcDamage(1, 1000, 0, 1));
+        Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        xdBaseRoleLogic me = xdBaseRoleLogic.mainPlayer;
+        float hp = me.propIO.B(RoleProperty.rpHealth);
+        me.notifyHitMe(new fennoTo.xdDamageInfo(40, DamageType.normal, DamageCategory.physical), null, false, 0, null);
+        Assert.Equal(hp - 40, me.propIO.B(RoleProperty.rpHealth));
+    }
+
+    // a skill button starts its skill and cools down; pressed again while cooling it is refused
+    [Fact]
+    public void SkillRefusedWhileCoolingDown()
+    {
+        if (GameRun.Isolate()) return;
+        Start(101);
+        GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
+        xdBaseRoleLogic me = xdBaseRoleLogic.mainPlayer;
+        xdSkillBase sk = me.gameObject.AddComponent<xdSkillBase>();
+        sk.skillCoolDownTime = 5;
+        me.mSkillList.Add(sk);
+        GameObject btnObj = GameObject.Find("roleInfoGui").transform.Find("BT_Skill0").gameObject;
+        btnObj.SetActive(true);
+        xd_ui_skillBtn btn = xd_ui_skillBtn.getLogic(btnObj);
+        btn.skillIdx = 0;
+        btn.initSkillBtn();
+        btn.OnPress(true);
+        btn.OnPress(false);
+        Assert.Equal(0, me.mActionSkill);
+        Assert.Equal(5f, sk.mCoolDownAge);
+        me.setActionStop();
+        btn.OnPress(true);
+        Assert.Equal(-1, me.mActionSkill);
+    }
+}
