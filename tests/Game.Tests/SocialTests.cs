@@ -237,5 +237,10 @@ public class SocialTests
         GameRun.Tap("CustomServerConfirmButton");
         string sent = Me.Id + ",你好,";
         GameRun.Frames(() => { lock (GameRun.Server.PlatformMessages) return GameRun.Server.PlatformMessages.Contains(sent); });
+        GameRun.Tap("ShareButton");                 // the screenshot, then its share
+        GameRun.Frames(() => GameObject.Find("SharePicPanel") != null);
+        Assert.Equal("", Player.Command("type SharePicInput 看"));
+        GameRun.Tap("SharePicButton");
+        GameRun.Frames(() => { lock (GameRun.Server.PlatformMessages) return GameRun.Server.PlatformMessages.Any(m => m.StartsWith(Me.Id + ",看,") && m.EndsWith("_th2d.png")); });
     }
 }
