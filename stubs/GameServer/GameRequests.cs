@@ -20,11 +20,9 @@ namespace GameServer
             this.config = config;
             this.players = players;
             actions = new Dictionary<string, Func<Player, string, Dictionary<string, object>, int>> {
-                ["player.create"] = Create, ["player.init"] = Init, ["shop.init"] = (p, a, res) => 0,
-                ["package.init"] = PackageInit,
-                ["mail.mailbox"] = (p, a, res) => 0 };   // the stand-in sends no mail, so no mail/mailRwd push follows
-            AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
+                ["player.create"] = Create, ["player.init"] = Init, ["package.init"] = PackageInit };
             AddMapOver();
+            AddDungeon(); AddBattle(); AddPvp(); AddHeroes(); AddGear(); AddEconomy(); AddSocial(); AddMisc();
         }
 
         partial void AddDungeon();
@@ -91,23 +89,30 @@ namespace GameServer
             if (p.Role == 0) return 1;
             var info = p.Values();
             info["world_time"] = Player.Now();
+            int area = config.Int("SELECT MIN(id) FROM area");
+            res["info"] = info;
+            res["data"] = new Dictionary<string, object> { ["skill"] = Skills(p), ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
+            res["map"] = p.MapData(area);
+            res["hallow"] = HallowBlock(p);
+            res["hero"] = new object[0];
+            res["heroStatus"] = new object[0];
+            PushHeroes(p);
+            res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,
+                ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
+            res["captain"] = "0";
+            return 0;
+        }
+
+        // the role's skills {"1":{"id","level","qlt"},...} from role_skill
+        Dictionary<string, object> Skills(Player p)
+        {
+            if (p.Skill != null) return p.Skill;   // kept once raised
             var skill = new Dictionary<string, object>();
             int roleId = config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality);
             var skills = config.Rows("SELECT skill_id1, skill_id2, skill_id3, skill_id4 FROM role_skill WHERE role_id=" + roleId);
             for (int i = 0; skills.Count > 0 && i < 4; i++)
                 if (Convert.ToInt32(skills[0][i]) != 0) skill[(i + 1).ToString()] = new Dictionary<string, object> { ["id"] = skills[0][i], ["level"] = p.Level, ["qlt"] = 1 };
-            int area = config.Int("SELECT MIN(id) FROM area");
-            res["info"] = info;
-            res["data"] = new Dictionary<string, object> { ["skill"] = p.Skill ??= skill, ["item"] = Items(p), ["soul"] = new Dictionary<string, object>() };
-            if (p.MapLast[0] == 0) p.MapLast[0] = p.MapLast[2] = area;
-            res["map"] = new Dictionary<string, object> { ["last"] = LastPos(p), ["star"] = p.MapStars.Select(s => new Dictionary<string, object> { ["id"] = s.Key, ["star"] = s.Value }).ToList(), ["epic"] = new object[0] };
-            res["hallow"] = HallowBlock(p);
-            res["hero"] = new object[0];
-            res["heroStatus"] = new object[0];
-            res["config"] = new Dictionary<string, object> { ["SendPackTime"] = SendPackTime,
-                ["tavern"] = config.Rows("SELECT soul_id FROM TavernShop ORDER BY shopId").Select(r => new Dictionary<string, object> { ["soul_id"] = r[0] }).ToList() };
-            res["captain"] = "0";
-            return 0;
+            return p.Skill = skill;
         }
 
         int PackageInit(Player p, string param, Dictionary<string, object> res)

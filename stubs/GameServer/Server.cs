@@ -70,6 +70,7 @@ namespace GameServer
                 else if (path == "/game/index.php/notice/index/") body = Encoding.UTF8.GetBytes(form.ContainsKey("ids") ? Bulletins(form["ids"]) : Notice);
                 else if (path == GamePath + "User/login/") body = Json(GameLogin(form));
                 else if (path == GamePath + "Request/unpack/") body = Json(Unpack(form));
+                else if (path == GamePath + "Equip/info/") body = Json(Players.Get(Get(form, "player_id")) is Player p && Accounts.Find(p.AccountId.ToString(), Get(form, "token")) != null ? Requests.EquipInfo(p) : new Dictionary<string, object> { ["r"] = "1" });
                 else { code = 404; body = Encoding.UTF8.GetBytes("not found"); }
             }
             catch (Exception e) { Console.WriteLine("game server: " + path + ": " + e); code = 500; body = Encoding.UTF8.GetBytes("error"); }
@@ -98,7 +99,7 @@ namespace GameServer
             a.LastSrv = 1;
             Player p = Players.ForAccount(a.Id);
             return new Dictionary<string, object> { ["r"] = "0", ["d"] = p.Values(), ["config"] = new Dictionary<string, object> {
-                ["world_time"] = Player.Now(), ["is_open_coupon"] = 0, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = p.Union == null ? 0 : 1,
+                ["world_time"] = Player.Now(), ["is_open_coupon"] = 1, ["is_open_link"] = 0, ["today_speak_times"] = p.Chat, ["is_join_union"] = p.Union == null ? 0 : 1,
                 ["ChatTime"] = ChatSeconds, ["XiaolabaTime"] = ChatSeconds } };
         }
 
