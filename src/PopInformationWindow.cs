@@ -25,6 +25,13 @@ public class PopInformationWindow : MonoBehaviour
 		CampPanel.SetActive(true);
 	}
 
+	//公会: 未加入时是加入/创建/搜索界面, 已加入时是公会界面 (主界面的 Union 按钮)
+	public void ShowUnion()
+	{
+		UnionFahter.SetActive(true);
+		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
+	}
+
 	public void InitGoldPanel(int count, int cost, int maxTimes, int usedTimes, ActivationHandler callback)
 	{
 		NoticeMsg.Ins.CallTimesNoticeMsg(ChallengeType.none, "购买金币", count, cost, maxTimes, usedTimes, callback);

@@ -90,6 +90,9 @@ public class UIMgr
 		chat.editInputText.label = chat.editInput;
 		index.transform.Find("MOMO").GetComponent<UIMOMOMag>();
 		index.transform.Find("xiaoLaBaInner").GetComponent<xiaoLaBaInner>();
+		UIButtonMessage unionButton = index.transform.Find("Union").GetComponent<UIButtonMessage>();
+		unionButton.target = index;
+		unionButton.functionName = "ShowUnion";
 		lgUnionMsg union = PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>();
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;

@@ -173,7 +173,7 @@ public class SocialTests
         if (GameRun.Isolate()) return;
         Start();
         Grow(20, 600);
-        GameRun.Tap("Menu/Camp");
+        GameRun.Tap("Union");
         GameRun.Frames(() => lgUnionMsg.Ins != null);
         GameRun.Tap("CreateUnionButton");
         string name = "会" + Me.Id;
@@ -201,7 +201,7 @@ public class SocialTests
         var other = Other(20, out _);
         other.Diamond = 500;
         Assert.Equal(0, Ask(other, "union", "create", "旧" + other.Id + ",1,1,15,"));
-        GameRun.Tap("Menu/Camp");
+        GameRun.Tap("Union");
         GameRun.Frames(() => lgUnionMsg.Ins != null);
         GameRun.Tap("CreateUnionButton");
         Assert.Equal("", Player.Command("type NameInputText 我是GM"));
