@@ -30,7 +30,7 @@ namespace GameServer
         const int StaGift = 1, StaGiftsADay = 1;        // stamina a friend's gift gives; gifts to each friend a day
         const int WorshipSta = 1, WorshipCoin = 10;     // a worship gives the worshipper stamina and the worshipped coin
         const int UnionBossCoin = 10;                   // union coin for a won boss fight, times the boss level
-        const int TrumpetTemplate = 99001;              // the broadcast row of a player's trumpet message
+        const int TrumpetTemplate = 99001, TrumpetItem = 1092;   // the broadcast row of a player's trumpet message; the trumpet item
         readonly List<Union> unions = new List<Union>();
         int nextUnionId = 1, lastBroadcast;
 
@@ -203,9 +203,9 @@ namespace GameServer
             // type,text (1 a trumpet item, 2 diamonds): the message goes to every player as the br broadcast
             actions["chat.trumpet"] = (p, a, res) => {
                 string[] v = a.Split(',', 2);
-                int price = config.Int("SELECT required FROM broadcast WHERE id=" + TrumpetTemplate);
-                if (v[0] != "2" || p.Diamond < price) return 1;   // the stand-in keeps no items, so no trumpet item either
-                p.Diamond -= price;
+                int id = v[0] == "1" ? TrumpetItem : 4, price = v[0] == "1" ? 1 : config.Int("SELECT required FROM broadcast WHERE id=" + TrumpetTemplate);
+                if (Have(p, id) < price) return 1;
+                Add(p, id, -price);
                 var br = new Dictionary<string, object> { ["last"] = ++lastBroadcast, ["v"] = new[] { new Dictionary<string, object> {
                     ["id"] = TrumpetTemplate, ["1"] = p.Name + ";" + p.Quality, ["2"] = v[1], ["3"] = "-1" } } };
                 foreach (Player o in players.All()) o.Push("br", br);

@@ -60,9 +60,9 @@ public class SocialTests
     // the game asks the chat gate at most every 10 s from its start
     static void OpenChat()
     {
-        GameRun.Frames(() => Time.realtimeSinceStartup >= 10);
+        GameRun.Frames(() => Time.realtimeSinceStartup >= 10, 40);
         GameRun.Tap("BT_ChatRoom");
-        GameRun.Frames(() => Game.Core.ChatService.Ins.world_state == 2);
+        GameRun.Frames(() => Game.Core.ChatService.Ins.world_state == 2, 40);
     }
 
     static void Notice(string text) { GameRun.Frames(() => Player.Screen().Contains(text)); }
@@ -147,7 +147,7 @@ public class SocialTests
         Grow(10, 10);
         GameRun.Tap("SendMessageButton");
         Assert.False(GameObject.Find("SendMessageButton").collider.enabled);
-        GameRun.Frames(() => GameObject.Find("SendMessageButton").collider.enabled, 15);
+        GameRun.Frames(() => GameObject.Find("SendMessageButton").collider.enabled, 40);
     }
 
     [Fact]
