@@ -42,7 +42,7 @@ namespace GameServer
             actions["arena.start"] = actions["arena.revenge"] = ArenaStart;
             actions["arena.over"] = ArenaOver;
             actions["arena.resetbattlecount"] = (p, a, res) => {   // 1 too few diamonds, 2 no purchase left today (vip refresh_JJC)
-                NewDay(p);
+                PvpNewDay(p);
                 int price = ArenaCdPrice * (p.ArenaBuys + 1);
                 if (p.ArenaBuys >= config.Int("SELECT refresh_JJC FROM vip WHERE Vip_Level=" + p.Vip)) return 2;
                 if (p.Diamond < price) return 1;
@@ -54,7 +54,7 @@ namespace GameServer
                 return 0; };
             actions["battlefield.init"] = (p, a, res) => { BfBlock(p, res); return 0; };
             actions["battlefield.match"] = (p, a, res) => {      // a run begins with a ticket: 1 level too low, 2 no ticket left
-                NewDay(p);
+                PvpNewDay(p);
                 if (p.Level < BfLevel) return 1;
                 if (p.BfInRun == 0 && p.BfTickets >= BfTicketMax) return 2;
                 if (p.BfInRun == 0) { p.BfTickets++; p.BfInRun = 1; }
@@ -81,7 +81,7 @@ namespace GameServer
                 var combo = BfResult(p, true, res);
                 res["combo"] = new Dictionary<string, object> { ["times"] = combo.Count > 0 ? new object[] { p.BfWin } : new object[0], ["reward"] = new Dictionary<string, object> { ["comboReward"] = combo } };
                 return 0; };
-            actions["trial.init"] = (p, a, res) => { NewDay(p); p.Push("trial", TrialTimes(p)); return 0; };
+            actions["trial.init"] = (p, a, res) => { PvpNewDay(p); p.Push("trial", TrialTimes(p)); return 0; };
             actions["trial.start"] = actions["trial.startsb"] = TrialStart;
             actions["trial.waveover"] = (p, a, res) => {            // "areaId,wave": a batch wave not yet paid pays coin for the waves up to it
                 string[] v = a.Split(',');
@@ -99,7 +99,7 @@ namespace GameServer
                 return 0; };
             actions["expedition.init"] = (p, a, res) => { YzPush(p); return 0; };
             actions["expedition.refresh"] = (p, a, res) => {        // start over from the first stage: 1 no refresh left today
-                NewDay(p);
+                PvpNewDay(p);
                 if (p.YzRefreshes >= 1) return 1;
                 p.YzRefreshes++; p.YzProg = 1;
                 p.YzFoes.Clear(); p.YzHp.Clear(); p.YzRewarded.Clear();
@@ -133,7 +133,7 @@ namespace GameServer
         }
 
         // a new day clears the day's counts; yesterday's best streak is kept
-        static void NewDay(Player p)
+        static void PvpNewDay(Player p)
         {
             int day = (int)(Player.Now() / 86400);
             if (p.PvpDay == day) return;
@@ -153,7 +153,7 @@ namespace GameServer
         // arena.init: own place, best place, streak, attempts, cooldown, the first ten places and the fight log
         void ArenaBlock(Player p, Dictionary<string, object> res)
         {
-            NewDay(p);
+            PvpNewDay(p);
             res["rank"] = Rank(p); res["topRank"] = p.ArenaTop; res["win"] = p.ArenaWin;
             res["times"] = ArenaTimes - p.ArenaFights; res["maxTimes"] = ArenaTimes; res["buyTimes"] = p.ArenaBuys; res["price"] = ArenaCdPrice * (p.ArenaBuys + 1);
             res["cd"] = Math.Max(0, p.ArenaCd - Player.Now()); res["nextOpen"] = 0;
@@ -166,7 +166,7 @@ namespace GameServer
         int ArenaStart(Player p, string a, Dictionary<string, object> res)
         {
             Player o = players.Get(a);
-            NewDay(p);
+            PvpNewDay(p);
             if (o == null || o == p || o.Role == 0) return 1;
             if (p.ArenaFights >= ArenaTimes) return 2;
             if (p.ArenaCd > Player.Now()) return 3;
@@ -202,7 +202,7 @@ namespace GameServer
         // the battle block of battlefield.init/match/battleOver: streaks, tickets, the rank boards by level bracket, the opponent
         void BfBlock(Player p, Dictionary<string, object> res)
         {
-            NewDay(p);
+            PvpNewDay(p);
             var brackets = config.Rows("SELECT id, startLv, endLv FROM battlefield ORDER BY id");
             Func<Player, object[]> bracket = x => brackets.FirstOrDefault(b => x.Level >= Convert.ToInt32(b[1]) && x.Level <= Convert.ToInt32(b[2]));
             var mine = players.All().Where(o => o.Role != 0 && bracket(o) == bracket(p)).OrderByDescending(o => o.BfToday).ToList();
@@ -239,7 +239,7 @@ namespace GameServer
         int TrialStart(Player p, string a, Dictionary<string, object> res)
         {
             int id = int.Parse(a.Split(',')[0]);
-            NewDay(p);
+            PvpNewDay(p);
             var area = ((System.Text.Json.Nodes.JsonArray)config.Mixed(1)["trialSB"]).FirstOrDefault(t => (int)t["areaId"] == id);
             if (area == null) return 1;
             if (p.Level < (int)area["mapList"][0]["minLv"]) return 2;
@@ -279,7 +279,7 @@ namespace GameServer
         // expeditionInfo, expeditionProg (every stage up to the current one) and expeditionSelf; hp -1 = unhurt
         void YzPush(Player p)
         {
-            NewDay(p);
+            PvpNewDay(p);
             p.Push("expeditionInfo", new Dictionary<string, object> { ["total_prog"] = YzStages(), ["cur_prog"] = p.YzProg, ["can_refresh_times"] = 1 - p.YzRefreshes, ["opp_blood_add"] = 100 });
             p.Push("expeditionProg", new Dictionary<string, object> { ["list"] = Enumerable.Range(1, p.YzProg).Select(k => {
                 Player o = players.Get(YzFoe(p, k).ToString());
