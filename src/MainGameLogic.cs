@@ -15,6 +15,7 @@ public class MainGameLogic : MonoBehaviour
         autoCloseUI autoClose = gameObject.AddComponent<autoCloseUI>();
         autoClose.startAutoClose = new GameObject[0];
         PlayerManager.Ins.autoCloseUICS = autoClose;
+        gameObject.AddComponent<lgPushNotice>();
         PlayerManager.Ins.OnStart();
     }
 

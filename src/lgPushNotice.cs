@@ -41,6 +41,7 @@ public class lgPushNotice : MonoBehaviour
 
     public void StartPushNotice(List<PushNoticeData_> list)
     {
+        foreach (PushNoticeData_ data in list) AddOneNotice(data);
     }
 
     public void UpdataOncePushNotice()
@@ -51,7 +52,8 @@ public class lgPushNotice : MonoBehaviour
 
     public void CleanNotification()
     {
-
+        NotificationServices.CancelAllLocalNotifications();
+        HasPushNotice = false;
     }
     public void AddOneNotice(PushNoticeData_ data)
     {
@@ -72,8 +74,8 @@ public class lgPushNotice : MonoBehaviour
 
     void PushNowNoticeList()
     {
-        
-        
+        foreach (PushNoticeData_ data in NoticeList) NotificationMessage(data.NoticeMsg, GetTime(data.NoticeTime.ToString()), data.isRepeatDay);
+        HasPushNotice = true;
     }
 
     public void NotificationMessage(string message, int hour, bool isRepeatDay)
@@ -88,6 +90,11 @@ public class lgPushNotice : MonoBehaviour
 
     public void NotificationMessage(string message,DateTime date, bool isRepeatDay)
     {
+        LocalNotification notice = new LocalNotification();
+        notice.fireDate = date;
+        notice.alertBody = message;
+        notice.repeatInterval = isRepeatDay ? CalendarUnit.Day : CalendarUnit.None;
+        NotificationServices.ScheduleLocalNotification(notice);
     }
 
 

@@ -20,6 +20,12 @@ namespace UnityEngine
         // every live object, for the player stand-in's screen print
         public static GameObject[] AllObjects() { return objects.ToArray(); }
 
+        // an application message to every behaviour (OnApplicationPause, OnApplicationQuit), as the player sends it
+        public static void SendToAll(string name, object arg)
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray()) if (!b.m_destroyed) Message(b, name, arg != null, arg);
+        }
+
         public static void RunFrame(float deltaTime)
         {
             Time.Advance(deltaTime);

@@ -4,6 +4,7 @@
 //   press <object>                presses and releases the object (OnPress true, then false), as UICamera does
 //   drag <object> <onto object>   presses the object, drops it onto the other (OnDrop) and releases it
 //   screen                        prints the active objects with their label texts
+//   pause, resume                 the application goes to the background and back (OnApplicationPause)
 //   quit
 using System;
 using System.Collections.Concurrent;
@@ -46,6 +47,10 @@ public static class Player
                 return "";
             case "screen":
                 return Screen();
+            case "pause":
+            case "resume":
+                PlayerLoop.SendToAll("OnApplicationPause", parts[0] == "pause");
+                return "";
             default:
                 return "commands: tap <object>, type <object> <text>, press <object>, drag <object> <onto object>, screen, quit";
         }
@@ -81,7 +86,7 @@ public static class Player
             string line;
             while (lines.TryTake(out line))
             {
-                if (line.Trim() == "quit") return;
+                if (line.Trim() == "quit") { PlayerLoop.SendToAll("OnApplicationQuit", null); return; }
                 string answer = Command(line);
                 if (answer != "") Console.WriteLine(answer);
             }
