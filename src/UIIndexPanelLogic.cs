@@ -134,6 +134,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Player_Heraldry:
 			panel.GetComponent<EquipMag>().UpdateItem();
 			break;
+		case MenuButton.MyAvatar:
+			panel.GetComponent<theMeInfo>().SetShowPlayerInfo();
+			break;
 		case MenuButton.Player_Inventory:
 			panel.GetComponent<UIInventoryMag>();
 			panel.GetComponent<lgInventoryMag>().OpenUI();

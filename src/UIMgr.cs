@@ -98,6 +98,14 @@ public class UIMgr
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;
 		union.UnionSearchId.label = union.UnionId;
+		//顶部账号信息栏; 设置按钮打开设置面板
+		index.transform.Find("accInfo").GetComponent<accInfoMgr>();
+		index.transform.Find("PlayerPicture").GetComponent<lgPlayerPictureMag>();
+		theMeInfo meInfo = index.transform.Find("MyAvatar").GetComponent<theMeInfo>();
+		meInfo.Stars = Children<GameObject>(meInfo, "Stars", 5);
+		UIButtonMessage settingButton = index.transform.Find("Setting").GetComponent<UIButtonMessage>();
+		settingButton.target = index.transform.Find("SettingPanel").GetComponent<UISettingMag>().gameObject;
+		settingButton.functionName = "OpenUI";
 		index.SetActive(false);
 	}
 

@@ -38,8 +38,12 @@ public class accInfoMgr : MonoBehaviour
         if (Diamond != null) Diamond.text = me.diamond.ToString();
     }
 
+    //设置界面的按钮: 3 账号信息 (注销, 回到登录)
     public void CallFunc(int i)
     {
-        throw new System.NotImplementedException();
+        if (i == 3)
+        {
+            PlayerManager.Ins.reInitGame(true);
+        }
     }
 }

@@ -147,6 +147,7 @@ public class theMeInfo : MonoBehaviour
     public void SetShowPlayerInfo()
     {
         ShowType = Interface.RoleSide.RolePlayer;
+        ShowInfoBase = App.GameFlags.PlayerManager.Ins.theMe;
         isInited = true;
         updateInfo();
     }

@@ -1,9 +1,18 @@
+using App.GameFlags;
 using UnityEngine;
 using Xunit;
 
 // J40 timers and push notices
 public class MiscTests
 {
+    // a new role at the main menu; its player on the server stand-in
+    static GameServer.Player NewRole()
+    {
+        Player.Boot();
+        RoleTests.CreateRole(LoginTests.NewEmail());
+        return System.Linq.Enumerable.Single(GameRun.Server.Players.All(), x => x.Name == PlayerManager.Ins.theMe.NickName);
+    }
+
     [Fact]
     public void APauseSchedulesTheStaminaNoticesAndAResumeCancelsThem()
     {
@@ -18,4 +27,58 @@ public class MiscTests
         Assert.Empty(NotificationServices.scheduledLocalNotifications);
         Assert.Empty(PlayerLoop.Errors);
     }
+
+    // the server's stamina grows by one every 300 s since sta_update_time, reaching the client with the next answer's info
+    [Fact]
+    public void StaminaRegainedOverTimeUpToItsCap()
+    {
+        if (GameRun.Isolate()) return;
+        var p = NewRole();
+        p.Sta = 100; p.StaUpdateTime = GameServer.Player.Now() - 3 * 300 - 10;
+        App.Inventory.BackpackManager.Instance.OpenPack();
+        GameRun.Frames(() => PlayerManager.Ins.theMe.sta == 103);
+        p.Sta = 119; p.StaUpdateTime = GameServer.Player.Now() - 10 * 300;
+        App.Inventory.BackpackManager.Instance.OpenPack();
+        GameRun.Frames(() => PlayerManager.Ins.theMe.sta == 120);
+        Assert.True(p.StaUpdateTime >= GameServer.Player.Now() - 1);
+    }
+
+    // J38: music off from the settings kept in the saved settings; the coupon button shown as the server's is_open_coupon; account info logs out
+    [Fact]
+    public void SoundTurnedOffIsKeptAndAccountInfoLogsOut()
+    {
+        if (GameRun.Isolate()) return;
+        NewRole();
+        GameRun.Tap("Setting");
+        GameRun.Frames(() => GameObject.Find("SoundBGCloseButton") == null);
+        Assert.True(GameObject.Find("ActiveCodeButton").activeSelf);
+        Assert.Null(GameObject.Find("BBSButton"));
+        GameRun.Tap("SoundBGButton");
+        Assert.False(SoundMag.Ins.GetBGInfo());
+        Assert.Contains("SoundBGOff\t1", System.IO.File.ReadAllText(Application.persistentDataPath + "/PlayerPrefs.txt"));
+        Assert.NotNull(GameObject.Find("SoundBGCloseButton"));
+        GameRun.Tap("AvatarInfoButton");
+        GameRun.Frames(() => LoginTests.Current is LoginState || LoginTests.Current is Attributes.PlatformLoginState);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // J39: the player info panel shows the role's values, its detail panel opens
+    [Fact]
+    public void PlayerInfoShowsTheRolesValues()
+    {
+        if (GameRun.Isolate()) return;
+        NewRole();
+        GameRun.Tap("Menu/MyAvatar");
+        var me = PlayerManager.Ins.theMe;
+        string screen = Player.Screen();
+        Assert.Contains("\"Lv." + me.lvl + "\"", screen);
+        Assert.Contains("\"" + (int)me.prop.life + "\"", screen);
+        Assert.Contains(me.nickName, screen);
+        Assert.Contains("\"" + LocalizedStringsLv() + me.lvl + "\"", screen);
+        GameRun.Tap("DetialButton");
+        Assert.True(GameObject.Find("DetialPanel").activeSelf);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    static string LocalizedStringsLv() { return App.Inventory.LocalizedStrings.Instance.UI_DU_NeedLv; }
 }

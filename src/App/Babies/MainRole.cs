@@ -268,6 +268,7 @@ namespace App.Babies
             world_id = _world_id;
 
             qualityLvl = _qlevel;
+            star = Convert.ToInt32(_data["star"]);
             VipLevel = _vip;
             VipService.Instance.VipLevel = _vip;
             thisJob = (JobKind)_job;

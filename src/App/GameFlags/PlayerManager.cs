@@ -2196,9 +2196,10 @@ namespace App.GameFlags
                 resetReLoginSJ(data);
         }
 
+        // 资源缺失时 (小地图贴图) 打开调试
         public void a(bool b)
         {
-            throw new System.NotImplementedException();
+            is_debug = b;
         }
 
         // 平台登录 (platformLoginState)
