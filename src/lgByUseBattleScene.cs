@@ -196,6 +196,15 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		over = true;
 		PauseBattleSceneLogic(true);
+		if (NowDUType == BattleModeKind.GuildDu)
+		{
+			//公会副本: 打出的伤害报给服务器, 奖励回来后显示 (CB_UnionOver)
+			BattleData data = BattleData.inst;
+			UnionManager.Instance.CB_EndObj = gameObject;
+			UnionManager.Instance.CB_EndFun = "CB_UnionOver";
+			UnionManager.Instance.RequestBossBattle(0, data.BossAI ? (int)(data.BossIniHeath - data.BossAI.propIO.B(RoleProperty.rpHealth)) : 0, 0);
+			return;
+		}
 		if (outcome != OutcomeKind.WinCondition)
 		{
 			xdBattleUIMgr.inst.setFaildDialog(-1);
@@ -210,6 +219,11 @@ public class lgByUseBattleScene : MonoBehaviour
 			gain.Init();
 			xdBattleUIMgr.inst.setVictroyDialog(gain);
 		}
+	}
+
+	void CB_UnionOver(js_map_over over)
+	{
+		xdBattleUIMgr.inst.setFaildDialogDKP(over.data.gain);
 	}
 
 	public void ZhuchengDie()

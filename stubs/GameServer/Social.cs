@@ -8,7 +8,7 @@ namespace GameServer
 {
     public class Union
     {
-        public int Id, Icon, Type, MinLv, BattleLevel = 1;
+        public int Id, Icon, Type, MinLv;
         public string Name, Notice;             // Notice: base64 UTF-8, as the client sends and reads it
         public bool CountAdded;                 // a member has bought the members an extra boss fight
         public readonly List<Player> Members = new List<Player>();
@@ -29,7 +29,7 @@ namespace GameServer
     {
         const int StaGift = 1, StaGiftsADay = 1;        // stamina a friend's gift gives; gifts to each friend a day
         const int WorshipSta = 1, WorshipCoin = 10;     // a worship gives the worshipper stamina and the worshipped coin
-        const int UnionBossCoin = 10;                   // union coin for a won boss fight, times the boss level
+        const int UnionBossDamage = 100;                // damage to the union boss for one union coin
         const int TrumpetTemplate = 99001, TrumpetItem = 1092;   // the broadcast row of a player's trumpet message; the trumpet item
         readonly List<Union> unions = new List<Union>();
         int nextUnionId = 1, lastBroadcast;
@@ -191,13 +191,13 @@ namespace GameServer
                 p.BattleCount--;
                 p.Push("playerUnion", PlayerUnion(p));
                 return 0; };
-            // uuid,result (1 won): a won fight raises the union's boss a level
+            // uuid,result (the damage done to the boss): union coin for the damage
             actions["union.battleover"] = (p, a, res) => {
                 if (p.Union == null) return 1;
-                int coin = 0;
-                if (a.Split(',').Last() == "1") { coin = UnionBossCoin * p.Union.BattleLevel++; p.UnionCoin += coin; }
+                int coin = Math.Max(0, int.Parse(a.Split(',').Last())) / UnionBossDamage;
+                p.UnionCoin += coin;
                 res["rwd"] = new Dictionary<string, object> { ["unionCoin"] = coin };
-                foreach (Player m in p.Union.Members) m.Push("playerUnion", PlayerUnion(m));
+                p.Push("playerUnion", PlayerUnion(p));
                 return 0; };
 
             // type,text (1 a trumpet item, 2 diamonds): the message goes to every player as the br broadcast
@@ -254,7 +254,7 @@ namespace GameServer
 
         Dictionary<string, object> PlayerUnion(Player p)
         {
-            return new Dictionary<string, object> { ["battle_level"] = p.Union?.BattleLevel ?? 1, ["battle_count"] = p.BattleCount,
+            return new Dictionary<string, object> { ["battle_level"] = 1, ["battle_count"] = p.BattleCount,
                 ["worship_coin"] = p.WorshipCoin, ["worship_count"] = p.Worshipped, ["union_coin"] = p.UnionCoin };
         }
 

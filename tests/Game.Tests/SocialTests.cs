@@ -187,9 +187,12 @@ public class SocialTests
         Assert.Equal(0, Ask(other, "union", "join", Me.Union.Id));
         Sync();
         Assert.Equal(2, UnionManager.Instance.theUinion.list_member.Count);
-        GameRun.Tap("BossButton");
-        GameRun.Frames(() => GameObject.Find("MainGameLogic").GetComponent<MainGameLogic>().duType == 8);
+        GameRun.Tap("BossButton");              // the union boss in the battle scene, until its time runs out
+        GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == UnionManager.Instance.FunbeBossId, 40);
         Assert.Equal(1, Me.BattleCount);
+        lgTimerMag.Instance.UpdataTimerList(180);
+        GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 40);
+        Assert.Equal("挑战结束", GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>().labTitle.text);
     }
 
     [Fact]
