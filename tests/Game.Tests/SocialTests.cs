@@ -187,6 +187,12 @@ public class SocialTests
         Assert.Equal(0, Ask(other, "union", "join", Me.Union.Id));
         Sync();
         Assert.Equal(2, UnionManager.Instance.theUinion.list_member.Count);
+        foreach (Transform row in GameObject.Find("MembersGrid").transform)   // the other's member row chosen, worshipped, kicked
+            if (row.GetComponent<lgunionItem>().UnionName.text == other.Name) row.gameObject.SendMessage("OnClick");
+        GameRun.Tap("WorshipButton");
+        GameRun.Frames(() => other.WorshipCoin > 0);
+        GameRun.Tap("KickButton");
+        GameRun.Frames(() => other.Union == null && UnionManager.Instance.theUinion.list_member.Count == 1);
         GameRun.Tap("BossButton");              // the union boss in the battle scene, until its time runs out
         GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == UnionManager.Instance.FunbeBossId, 40);
         Assert.Equal(1, Me.BattleCount);
