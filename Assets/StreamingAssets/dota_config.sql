@@ -837,3 +837,4 @@ INSERT INTO "Multiplex_Language" VALUES
 -- issue 8: battle scene
 -- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
 UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);
+
