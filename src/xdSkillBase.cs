@@ -78,28 +78,55 @@ public class xdSkillBase : MonoBehaviour
 		return d.sqrMagnitude <= range * range;
 	}
 
+	//光环技能打开时, 效果作用在自己身上
 	public void openAura(bool open)
 	{
-		throw new System.NotImplementedException();
+		if (open)
+		{
+			goSkillEff(mRole, null, null);
+		}
 	}
 
+	//第一阶段的效果能否作用于目标
 	public bool goSkillConfirmEffectRelative(xdBaseRoleLogic target)
 	{
-		throw new System.NotImplementedException();
+		return spell1EffList.Exists(e => e.CanApplyTo(target));
 	}
 
+	//第一阶段的效果 (召唤或作用于目标), 生效时放击中特效; 返回是否生效
 	public bool goSkillEff(xdBaseRoleLogic target, GameObject hitFx, GameObject hitFx2)
 	{
-		throw new System.NotImplementedException();
+		return applyEff(spell1EffList, target, hitFx);
 	}
 
+	//第二阶段的效果
 	public void goSkillEff2(xdBaseRoleLogic target, GameObject hitFx, GameObject hitFx2)
 	{
-		throw new System.NotImplementedException();
+		applyEff(spell2EffList, target, hitFx);
 	}
 
+	//第一阶段的效果, 打断目标
 	public bool goSkillEffBringBreak(xdBaseRoleLogic target, GameObject hitFx, GameObject hitFx2)
 	{
-		throw new System.NotImplementedException();
+		bool hit = goSkillEff(target, hitFx, hitFx2);
+		if (hit)
+		{
+			target.setActionStop();
+		}
+		return hit;
+	}
+
+	bool applyEff(List<SkillEffectHandler> effs, xdBaseRoleLogic target, GameObject hitFx)
+	{
+		bool hit = false;
+		foreach (SkillEffectHandler e in effs)
+		{
+			hit |= e.TrySummon() || e.ApplyEffect(target, e.hurtSort);
+		}
+		if (hit && hitFx)
+		{
+			mRole.setHitFx(target, hitFx.name);
+		}
+		return hit;
 	}
 }

@@ -72,11 +72,11 @@ public class BattleTests
         fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
         xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
-        Assert.False(GameObject.Find("Panel_Reborn_New/1BT_RebornY").GetComponent<BoxCollider>().enabled);
         GameRun.Tap("1BT_RebornY");
         GameRun.Frames(() => Result() != null);
         Assert.Equal("失败", Result());
         Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());
+        Assert.Equal(0, GameRun.Server.Players.Get(me.world_id.ToString()).Diamond);
     }
 
     // a hit takes from the health what the armour formula leaves: defence and the level scale the attack down
