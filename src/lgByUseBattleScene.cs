@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using BattleModel;
 using Battle2;
@@ -23,6 +24,8 @@ public class lgByUseBattleScene : MonoBehaviour
 	bool over;
 	bool enemyAllDownSent;
 	bool rebornAsked;
+	int waveOrder;
+	int waveTotal;
 
 	//开始战斗: 胜负条件, 限时, 场景数据和出怪
 	public void StartBattle()
@@ -42,7 +45,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		lgTimerMag.Instance.AddOneTimer(limit);
 		xdBattleUIMgr.inst.setBattleStageName(thisMapInfo.Name, thisMapInfo.ID);
 		lgBattleSceneDataAnalyze.Instance.GetSceneDataAndAnalyze(thisMapInfo.monsterInfo);
-		lgBattleSceneDataAnalyze.Instance.CreateBatchAll();
+		lgBattleSceneDataAnalyze data = lgBattleSceneDataAnalyze.Instance;
+		waveTotal = data.thisCreaterByTimeS.Sum(c => c.TimeAddWaveList.Count) + data.thisCreaterBySameTime.Sum(c => c.WaveList.Count)
+			+ data.thisCreaterByLoopList.Sum(c => c.WaveList.Count) + data.thisCreaterByNoMonster.Sum(c => c.WaveList.Count);
+		data.CreateBatchAll();
 	}
 
 	//每帧: 到时的出怪消息, 死亡的角色, 全灭判断, 再派发消息给胜负条件
@@ -108,6 +114,10 @@ public class lgByUseBattleScene : MonoBehaviour
 	void CreateWave(MessageData_ m)
 	{
 		int gid = (int)m.f_data;
+		if (m.ThisMessage >= GameMessageKind.msg_CreateEnemyVariableTime && m.ThisMessage <= GameMessageKind.msg_CreateEnemyNoMonsterNow)
+		{
+			xdBattleUIMgr.inst.showWaveCount(true, ++waveOrder, waveTotal);
+		}
 		switch (m.ThisMessage)
 		{
 			case GameMessageKind.msg_CreateEnemyVariableTime:

@@ -36,6 +36,7 @@ public class BattleTests
         MainRole me = Start(101);
         int coin = me.coin;
         GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
+        Assert.Contains("Label \"1/1\"", Player.Screen());
         GameRun.Frames(() => Result() != null, 120);
         Assert.Equal("胜利", Result());
         Assert.Equal(3, BattleData.inst.RoleListInBattleScene.DeathRoleLogicList.Count);
