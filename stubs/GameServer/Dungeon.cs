@@ -43,11 +43,11 @@ namespace GameServer
                 () => { p.EpicTimes[Convert.ToInt32(m[0])] = 0; p.Push("refreshEpic", p.Epic()); }) : 3;
         }
 
-        // the stage of "areaID,areaPos,mapType,...": ID, stamina, lvl_need, dayTimes
+        // the stage of "areaID,areaPos,mapType,...": ID, stamina, lvl_need, dayTimes, exp, time, star_time, reward
         object[] Stage(string param)
         {
             string[] a = param.Split(',');
-            var rows = config.Rows("SELECT ID, stamina, lvl_need, dayTimes FROM map WHERE areaID=" + int.Parse(a[0]) + " AND areaPos=" + int.Parse(a[1]) + " AND mapType=" + int.Parse(a[2]));
+            var rows = config.Rows("SELECT ID, stamina, lvl_need, dayTimes, exp, time, star_time, reward FROM map WHERE areaID=" + int.Parse(a[0]) + " AND areaPos=" + int.Parse(a[1]) + " AND mapType=" + int.Parse(a[2]));
             return rows.Count == 0 ? null : rows[0];
         }
 

@@ -20,11 +20,11 @@ namespace GameServer
         int MapOver(Player p, string param, Dictionary<string, object> res)
         {
             string[] a = param.Split(',');
-            object[] map = Stage(a);
+            object[] map = Stage(param);
             if (map == null || p.StartedMap != Convert.ToInt32(map[0])) return 1;
             p.StartedMap = 0;
             int id = Convert.ToInt32(map[0]), score = int.Parse(a[4]), area = int.Parse(a[0]), pos = int.Parse(a[1]);
-            int star = score <= Convert.ToInt32(map[4]) ? 3 : score <= Convert.ToInt32(map[3]) ? 2 : 1;
+            int star = score <= Convert.ToInt32(map[6]) ? 3 : score <= Convert.ToInt32(map[5]) ? 2 : 1;
             p.Stars[id] = Math.Max(star, p.Stars.GetValueOrDefault(id));
             bool elite = a[2] == "2";
             if (area > (elite ? p.LastArea2 : p.LastArea) || area == (elite ? p.LastArea2 : p.LastArea) && pos > (elite ? p.LastPos2 : p.LastPos))
@@ -38,26 +38,19 @@ namespace GameServer
         // "areaID,areaPos,mapType": 1 no such stage, 2 not won with three stars, 3 too little stamina (spent otherwise)
         int Sweep(Player p, string param, Dictionary<string, object> res)
         {
-            object[] map = Stage(param.Split(','));
+            object[] map = Stage(param);
             if (map == null) return 1;
             if (p.Stars.GetValueOrDefault(Convert.ToInt32(map[0])) < 3) return 2;
-            if (p.Sta < Convert.ToInt32(map[2])) return 3;
-            p.Sta -= Convert.ToInt32(map[2]);
+            if (p.Sta < Convert.ToInt32(map[1])) return 3;
+            p.Sta -= Convert.ToInt32(map[1]);
             return Reward(p, map, res);
-        }
-
-        // the map row (ID, exp, stamina, time, star_time, reward) of areaID, areaPos, mapType
-        object[] Stage(string[] a)
-        {
-            var rows = config.Rows("SELECT ID, exp, stamina, time, star_time, reward FROM map WHERE areaID=" + int.Parse(a[0]) + " AND areaPos=" + int.Parse(a[1]) + " AND mapType=" + int.Parse(a[2]));
-            return rows.Count == 0 ? null : rows[0];
         }
 
         // {"star","rwd"}: the map row's reward bundle (coin, resource) and its exp; the level rises by role_exp
         int Reward(Player p, object[] map, Dictionary<string, object> res)
         {
-            JsonObject rwd = JsonNode.Parse((string)map[5]).AsObject();
-            rwd["exp"] = Convert.ToInt32(map[1]);
+            JsonObject rwd = JsonNode.Parse((string)map[7]).AsObject();
+            rwd["exp"] = Convert.ToInt32(map[4]);
             p.Coin += (int?)rwd["coin"] ?? 0;
             p.Exp += (int)rwd["exp"];
             for (int need; (need = config.Int("SELECT exp FROM role_exp WHERE lvl=" + p.Level)) > 0 && p.Exp >= need; p.Level++) p.Exp -= need;
