@@ -37,9 +37,10 @@ namespace Battle
 		public int curReflashTimes;
 		public int reflashNeedDiamand;
 		public int NextOpenTime;
-		public int mapID;
-		public int FightFriendmapID;
-		public int YzmapID;
+		// 竞技场 / 切磋 / 远征 的战斗地图 (map 表)
+		public int mapID = 10001;
+		public int FightFriendmapID = 10003;
+		public int YzmapID = 10005;
 		public List<PvpRankEntry> list_playerRank = new List<PvpRankEntry>();
 		public List<WorldPlayer> list_pkPlayer = new List<WorldPlayer>();
 		public List<FightRecord> list_log = new List<FightRecord>();
@@ -118,7 +119,6 @@ namespace Battle
 			Ins.continueWinTimes = System.Convert.ToInt32(data["win"]);
 			Ins.curFightTimes = System.Convert.ToInt32(data["times"]);
 			Ins.fightTimesMax = System.Convert.ToInt32(data["maxTimes"]);
-			Ins.curReflashTimes = System.Convert.ToInt32(data["buyTimes"]);
 			Ins.reflashNeedDiamand = System.Convert.ToInt32(data["price"]);
 			Ins.NextOpenTime = System.Convert.ToInt32(data["nextOpen"]);
 			PlayerManager.Ins.nColdTime = System.Convert.ToInt32(data["cd"]);
@@ -153,11 +153,11 @@ namespace Battle
 			Loading.Ins.StopLoading();
 			if (code == 2)
 			{
-				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT138", 0);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("MS4", 0);
 			}
 			else if (code == 3)
 			{
-				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT140", 0);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("JJC1", 0);
 			}
 			if (CampGrid.Ins.PKChooseMagObj != null)
 			{
@@ -212,7 +212,7 @@ namespace Battle
 			AllowFight(code);
 		}
 
-		// arena.resetBattleCount: 次数补满
+		// arena.resetBattleCount: 次数补满 (已买次数随 info 同步)
 		public static void c(int code, IDictionary data, ServerRequest req)
 		{
 			Loading.Ins.StopLoading();
@@ -221,7 +221,6 @@ namespace Battle
 				return;
 			}
 			Ins.curFightTimes = Ins.fightTimesMax;
-			Ins.curReflashTimes++;
 			GameEvents.Dispatch(GameEvents.ARENA_INIT);
 		}
 
