@@ -172,6 +172,9 @@ public class PvpTests
         GameRun.Tap("FightFriendBtn");
         GameRun.Frames(() => Scene.duType == 7);
         Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
+        GameRun.Tap("deleteFriendBtn");                         // and the friend removed on both sides
+        GameRun.Tap("ConfirmButton");
+        GameRun.Frames(() => !rival.Friends.Contains(me.Id));
     }
 
     [Fact]
