@@ -91,11 +91,47 @@ public class UIMgr
 		chat.editInputText.label = chat.editInput;
 		index.transform.Find("MOMO").GetComponent<UIMOMOMag>();
 		index.transform.Find("xiaoLaBaInner").GetComponent<xiaoLaBaInner>();
+		UIButtonMessage unionButton = index.transform.Find("Union").GetComponent<UIButtonMessage>();
+		unionButton.target = index;
+		unionButton.functionName = "ShowUnion";
 		lgUnionMsg union = PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>();
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;
 		union.UnionSearchId.label = union.UnionId;
 		index.SetActive(false);
+	}
+
+	//副本面板: 预制体里连好的数组 (类型页签, 普通/精英按钮, 三行关卡格, 关卡星星) 和 PVP 页 (UIPVPMag)
+	void WireDungeon(UIDungeonMag du)
+	{
+		du.obj_DuType = Children<GameObject>(du, "obj_DuType", du.DuTypeNum);
+		du.DuTypeBt = Children<App.GameFlags.lgInfoItem>(du, "DuTypeBt", 2);
+		du.obj_SmallDuRoot = Children<GameObject>(du, "obj_SmallDuRoot", 3);
+		du.SmallDuRootUIGrid = Children<UIGrid>(du, "obj_SmallDuRoot", 3);
+		AiOrders.UISmallDuButtonMag cell = du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>();
+		cell.Stars = Children<GameObject>(cell, "Star", 3);
+		du.obj_PVP.GetComponent<UIPVPMag>();
+		du.MyyuanzhenMag = On(du.MyyuanzhenMag, du.obj_Yuanzhen);
+		foreach (GameObject info in new GameObject[] { du.NormalDuInfo, du.EliteDuInfo })
+		{
+			UIDUInfoMag m = info.GetComponent<UIDUInfoMag>();
+			m.StarRatings = Children<UISprite>(m, "StarRatings", 3);
+			m.HeadGob = Children<GameObject>(m, "HeadGob", 4);
+			m.HeroIconS = Children<UISprite>(m, "HeroIconS", 4);
+			m.HeroLvS = Children<UILabel>(m, "HeroLvS", 4);
+			m.HeroQualityBG = Children<UISprite>(m, "HeroQualityBG", 4);
+			m.HeroQualityFG = Children<UISprite>(m, "HeroQualityFG", 4);
+			m.CaptionIconS = Children<UISprite>(m, "CaptionIconS", 5);
+			m.HeroNameS = Children<UILabel>(m, "HeroNameS", 5);
+			m.HeroExpS = Children<UISlider>(m, "HeroExpS", 5);
+		}
+	}
+
+	//字段所指的组件在另一个物体上: 换掉占位时给它新建的
+	static T On<T>(T made, GameObject where) where T : Component
+	{
+		Object.Destroy(made.gameObject);
+		return where.GetComponent<T>();
 	}
 
 	//竞技场 (菜单的 PVP 面板, 也是副本的 PVP 页), 查看玩家, 战场奖励: 面板关掉前先醒来; 预制体里连好的数组
@@ -133,38 +169,6 @@ public class UIMgr
 		Button(watch.applyFriendBtn, watch.gameObject, "applyAddFriend");
 		Button(watch.deleteFriendBtn, watch.gameObject, "applyDeleteFriend");
 		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
-	}
-
-	//副本面板: 预制体里连好的数组 (类型页签, 普通/精英按钮, 三行关卡格, 关卡星星) 和 PVP 页 (UIPVPMag)
-	void WireDungeon(UIDungeonMag du)
-	{
-		du.obj_DuType = Children<GameObject>(du, "obj_DuType", du.DuTypeNum);
-		du.DuTypeBt = Children<App.GameFlags.lgInfoItem>(du, "DuTypeBt", 2);
-		du.obj_SmallDuRoot = Children<GameObject>(du, "obj_SmallDuRoot", 3);
-		du.SmallDuRootUIGrid = Children<UIGrid>(du, "obj_SmallDuRoot", 3);
-		du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>().Stars = Children<GameObject>(du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>(), "Star", 3);
-		du.obj_PVP.GetComponent<UIPVPMag>();
-		du.MyyuanzhenMag = On(du.MyyuanzhenMag, du.obj_Yuanzhen);
-		foreach (GameObject info in new GameObject[] { du.NormalDuInfo, du.EliteDuInfo })
-		{
-			UIDUInfoMag m = info.GetComponent<UIDUInfoMag>();
-			m.StarRatings = Children<UISprite>(m, "StarRatings", 3);
-			m.HeadGob = Children<GameObject>(m, "HeadGob", 4);
-			m.HeroIconS = Children<UISprite>(m, "HeroIconS", 4);
-			m.HeroLvS = Children<UILabel>(m, "HeroLvS", 4);
-			m.HeroQualityBG = Children<UISprite>(m, "HeroQualityBG", 4);
-			m.HeroQualityFG = Children<UISprite>(m, "HeroQualityFG", 4);
-			m.CaptionIconS = Children<UISprite>(m, "CaptionIconS", 5);
-			m.HeroNameS = Children<UILabel>(m, "HeroNameS", 5);
-			m.HeroExpS = Children<UISlider>(m, "HeroExpS", 5);
-		}
-	}
-
-	//字段所指的组件在另一个物体上: 换掉占位时给它新建的
-	static T On<T>(T made, GameObject where) where T : Component
-	{
-		Object.Destroy(made.gameObject);
-		return where.GetComponent<T>();
 	}
 
 	static void Button(GameObject bt, GameObject target, string function)

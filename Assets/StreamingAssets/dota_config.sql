@@ -833,6 +833,10 @@ INSERT INTO "Multiplex_Language" VALUES
 ('MS3','等级不足'),
 ('MS4','今日挑战次数已用完'),
 ('购买体力','是否花费{1}钻石购买{0}点体力?');
+
+-- issue 8: battle scene
+-- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
+UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);
 -- issue 9: pvp
 -- notices of the arena (buying attempts without diamonds, cooldown), the battlefield's refused starts (BattleManager.OnBattleStart)
 -- and adding a friend from another player's view (uiRoleWatchMag.applyAddFriend)

@@ -9,7 +9,7 @@ namespace GameServer
 {
     public partial class Player
     {
-        public int ArenaRank, ArenaTop, ArenaWin, ArenaFoe;   // today's counts are in Daily: arenaFights, bfTickets, bfToday, yzRefresh, trial<area>
+        public int ArenaRank, ArenaTop, ArenaWin, ArenaFoe;   // today's counts are in Today: arenaFights, bfTickets, bfToday, yzRefresh, trial<area>
         public long ArenaCd;                            // the time the arena's cooldown ends
         public readonly List<object> ArenaLog = new List<object>();
         public int BfWin, BfHist, BfYesterday, BfFoe, BfStarted, BfInRun;
@@ -43,7 +43,7 @@ namespace GameServer
                 int buys = p.Today.GetValueOrDefault("vip_refresh_arena"), price = ArenaCdPrice * (buys + 1);
                 if (buys >= config.Int("SELECT refresh_JJC FROM vip WHERE Vip_Level=" + p.Vip)) return 2;
                 if (p.Diamond < price) return 1;
-                p.Diamond -= price; p.Today["vip_refresh_arena"] = buys + 1; p.Daily["arenaFights"] = 0;
+                p.Diamond -= price; p.Today["vip_refresh_arena"] = buys + 1; p.Today["arenaFights"] = 0;
                 return 0; };
             actions["arena.resetcd"] = (p, a, res) => {
                 if (p.Diamond < ArenaCdPrice) return 1;
@@ -53,7 +53,7 @@ namespace GameServer
             actions["battlefield.match"] = (p, a, res) => {      // a run begins with a ticket: 1 level too low, 2 no ticket left
                 PvpDay(p);
                 if (p.Level < BfLevel) return 1;
-                if (p.BfInRun == 0 && p.Daily.GetValueOrDefault("bfTickets") >= BfTicketMax) return 2;
+                if (p.BfInRun == 0 && p.Today.GetValueOrDefault("bfTickets") >= BfTicketMax) return 2;
                 if (p.BfInRun == 0) { Add(p, "bfTickets", 1); p.BfInRun = 1; }
                 BfBlock(p, res);
                 return 0; };
@@ -78,7 +78,7 @@ namespace GameServer
                 var combo = BfResult(p, true, res);
                 res["combo"] = new Dictionary<string, object> { ["times"] = combo.Count > 0 ? new object[] { p.BfWin } : new object[0], ["reward"] = new Dictionary<string, object> { ["comboReward"] = combo } };
                 return 0; };
-            actions["trial.init"] = (p, a, res) => { Today(p); p.Push("trial", TrialTimes(p)); return 0; };
+            actions["trial.init"] = (p, a, res) => { NewDay(p); p.Push("trial", TrialTimes(p)); return 0; };
             actions["trial.start"] = actions["trial.startsb"] = TrialStart;
             actions["trial.waveover"] = (p, a, res) => {            // "areaId,wave": a batch wave not yet paid pays coin for the waves up to it
                 string[] v = a.Split(',');
@@ -96,8 +96,8 @@ namespace GameServer
                 return 0; };
             actions["expedition.init"] = (p, a, res) => { YzPush(p); return 0; };
             actions["expedition.refresh"] = (p, a, res) => {        // start over from the first stage: 1 no refresh left today
-                Today(p);
-                if (p.Daily.GetValueOrDefault("yzRefresh") >= 1) return 1;
+                NewDay(p);
+                if (p.Today.GetValueOrDefault("yzRefresh") >= 1) return 1;
                 Add(p, "yzRefresh", 1); p.YzProg = 1;
                 p.YzFoes.Clear(); p.YzHp.Clear(); p.YzRewarded.Clear();
                 YzPush(p);
@@ -129,12 +129,12 @@ namespace GameServer
             return d;
         }
 
-        // a new day clears the day's counts (Today); yesterday's best battlefield streak is kept
+        // a new day clears the day's counts (NewDay); yesterday's best battlefield streak is kept
         void PvpDay(Player p)
         {
             long day = Player.Now() / 86400;
-            if (p.Day != day) p.BfYesterday = p.Day == day - 1 ? p.Daily.GetValueOrDefault("bfToday") : 0;
-            Today(p);
+            if (p.Day != day) p.BfYesterday = p.Day == day - 1 ? p.Today.GetValueOrDefault("bfToday") : 0;
+            NewDay(p);
         }
 
         // arena places are handed out in the order players first come to the arena (or are met there)
@@ -147,9 +147,9 @@ namespace GameServer
         // arena.init: own place, best place, streak, attempts, cooldown, the first ten places and the fight log
         void ArenaBlock(Player p, Dictionary<string, object> res)
         {
-            Today(p);
+            NewDay(p);
             res["rank"] = Rank(p); res["topRank"] = p.ArenaTop; res["win"] = p.ArenaWin;
-            res["times"] = ArenaTimes - p.Daily.GetValueOrDefault("arenaFights"); res["maxTimes"] = ArenaTimes; res["price"] = ArenaCdPrice * (p.Today.GetValueOrDefault("vip_refresh_arena") + 1);
+            res["times"] = ArenaTimes - p.Today.GetValueOrDefault("arenaFights"); res["maxTimes"] = ArenaTimes; res["price"] = ArenaCdPrice * (p.Today.GetValueOrDefault("vip_refresh_arena") + 1);
             res["cd"] = Math.Max(0, p.ArenaCd - Player.Now()); res["nextOpen"] = 0;
             res["list"] = players.All().Where(o => o.ArenaRank > 0).OrderBy(o => o.ArenaRank).Take(10).Select(o => new Dictionary<string, object> {
                 ["rank"] = o.ArenaRank, ["name"] = o.Name, ["quality"] = o.Quality, ["level"] = o.Level, ["world_id"] = o.Id }).ToList();
@@ -160,9 +160,9 @@ namespace GameServer
         int ArenaStart(Player p, string a, Dictionary<string, object> res)
         {
             Player o = players.Get(a);
-            Today(p);
+            NewDay(p);
             if (o == null || o == p || o.Role == 0) return 1;
-            if (p.Daily.GetValueOrDefault("arenaFights") >= ArenaTimes) return 2;
+            if (p.Today.GetValueOrDefault("arenaFights") >= ArenaTimes) return 2;
             if (p.ArenaCd > Player.Now()) return 3;
             p.ArenaFoe = o.Id;
             return 0;
@@ -199,15 +199,15 @@ namespace GameServer
             PvpDay(p);
             var brackets = config.Rows("SELECT id, startLv, endLv FROM battlefield ORDER BY id");
             Func<Player, object[]> bracket = x => brackets.FirstOrDefault(b => x.Level >= Convert.ToInt32(b[1]) && x.Level <= Convert.ToInt32(b[2]));
-            var mine = players.All().Where(o => o.Role != 0 && bracket(o) == bracket(p)).OrderByDescending(o => o.Daily.GetValueOrDefault("bfToday")).ToList();
+            var mine = players.All().Where(o => o.Role != 0 && bracket(o) == bracket(p)).OrderByDescending(o => o.Today.GetValueOrDefault("bfToday")).ToList();
             Player foe = players.Get(p.BfFoe.ToString()) ?? mine.FirstOrDefault(o => o != p) ?? players.All().FirstOrDefault(o => o != p && o.Role != 0) ?? p;
             p.BfFoe = foe.Id;
-            res["enemyModify"] = 0.1; res["win"] = p.BfWin; res["todayMaxWin"] = p.Daily.GetValueOrDefault("bfToday"); res["historyMaxWin"] = p.BfHist; res["yesterdayMaxWin"] = p.BfYesterday;
-            res["ticketMax"] = BfTicketMax; res["ticket"] = BfTicketMax - p.Daily.GetValueOrDefault("bfTickets"); res["leftComboTimes"] = 3 - p.BfWin % 3;
-            res["rank"] = p.Daily.GetValueOrDefault("bfToday") > 0 ? mine.IndexOf(p) + 1 : -1; res["continueBattle"] = p.BfInRun;
+            res["enemyModify"] = 0.1; res["win"] = p.BfWin; res["todayMaxWin"] = p.Today.GetValueOrDefault("bfToday"); res["historyMaxWin"] = p.BfHist; res["yesterdayMaxWin"] = p.BfYesterday;
+            res["ticketMax"] = BfTicketMax; res["ticket"] = BfTicketMax - p.Today.GetValueOrDefault("bfTickets"); res["leftComboTimes"] = 3 - p.BfWin % 3;
+            res["rank"] = p.Today.GetValueOrDefault("bfToday") > 0 ? mine.IndexOf(p) + 1 : -1; res["continueBattle"] = p.BfInRun;
             res["world_times"] = new Dictionary<string, object> { ["current"] = Player.Now(), ["closing"] = (p.Day + 1) * 86400, ["reopening"] = (p.Day + 1) * 86400 };
-            res["rankGroup"] = brackets.Select(b => new Dictionary<string, object> { ["area"] = b[0], ["ranks"] = players.All().Where(o => o.Daily.GetValueOrDefault("bfToday") > 0 && bracket(o) == b)
-                .OrderByDescending(o => o.Daily["bfToday"]).Take(10).Select(o => new Dictionary<string, object> { ["win"] = o.Daily["bfToday"], ["lv"] = o.Level, ["qlt"] = o.Quality, ["name"] = o.Name, ["world_id"] = o.Id }).ToList() }).ToList();
+            res["rankGroup"] = brackets.Select(b => new Dictionary<string, object> { ["area"] = b[0], ["ranks"] = players.All().Where(o => o.Today.GetValueOrDefault("bfToday") > 0 && bracket(o) == b)
+                .OrderByDescending(o => o.Today["bfToday"]).Take(10).Select(o => new Dictionary<string, object> { ["win"] = o.Today["bfToday"], ["lv"] = o.Level, ["qlt"] = o.Quality, ["name"] = o.Name, ["world_id"] = o.Id }).ToList() }).ToList();
             res["opponent"] = Foe(foe);
         }
 
@@ -218,7 +218,7 @@ namespace GameServer
             var combo = new List<object>();
             p.BfWin = won ? p.BfWin + 1 : 0;
             p.BfInRun = won ? 1 : 0;
-            p.Daily["bfToday"] = Math.Max(p.Daily.GetValueOrDefault("bfToday"), p.BfWin); p.BfHist = Math.Max(p.BfHist, p.BfWin);
+            p.Today["bfToday"] = Math.Max(p.Today.GetValueOrDefault("bfToday"), p.BfWin); p.BfHist = Math.Max(p.BfHist, p.BfWin);
             p.BfFoe = won ? players.All().Where(o => o != p && o.Role != 0 && o.Id != p.BfFoe).Select(o => o.Id).DefaultIfEmpty(p.BfFoe).First() : p.BfFoe;
             int repute = won ? 10 + 2 * p.BfWin : 2;
             p.Repute += repute;
@@ -233,11 +233,11 @@ namespace GameServer
         int TrialStart(Player p, string a, Dictionary<string, object> res)
         {
             int id = int.Parse(a.Split(',')[0]);
-            Today(p);
+            NewDay(p);
             var area = ((System.Text.Json.Nodes.JsonArray)config.Mixed(1)["trialSB"]).FirstOrDefault(t => (int)t["areaId"] == id);
             if (area == null) return 1;
             if (p.Level < (int)area["mapList"][0]["minLv"]) return 2;
-            if (p.Daily.GetValueOrDefault("trial" + id) >= (int)area["allTimes"]) return 3;
+            if (p.Today.GetValueOrDefault("trial" + id) >= (int)area["allTimes"]) return 3;
             Add(p, "trial" + id, 1);
             p.TrialArea = id; p.TrialPaid = 0;
             res["batch"] = Enumerable.Range(1, 4).Select(i => i * TrialBatch).ToList();
@@ -255,7 +255,7 @@ namespace GameServer
         // the trial push: runs used today by area
         static Dictionary<string, object> TrialTimes(Player p)
         {
-            return new Dictionary<string, object> { ["list"] = p.Daily.Where(t => t.Key.StartsWith("trial")).Select(t => new Dictionary<string, object> { ["areaId"] = int.Parse(t.Key.Substring(5)), ["times"] = t.Value }).ToList() };
+            return new Dictionary<string, object> { ["list"] = p.Today.Where(t => t.Key.StartsWith("trial")).Select(t => new Dictionary<string, object> { ["areaId"] = int.Parse(t.Key.Substring(5)), ["times"] = t.Value }).ToList() };
         }
 
         int YzStages() { return ((System.Text.Json.Nodes.JsonArray)config.Mixed(22)["list"]).Count; }
@@ -273,8 +273,8 @@ namespace GameServer
         // expeditionInfo, expeditionProg (every stage) and expeditionSelf; hp in ten-thousandths, -1 = unhurt, realid 0 = the player
         void YzPush(Player p)
         {
-            Today(p);
-            p.Push("expeditionInfo", new Dictionary<string, object> { ["total_prog"] = YzStages(), ["cur_prog"] = p.YzProg, ["can_refresh_times"] = 1 - p.Daily.GetValueOrDefault("yzRefresh"), ["opp_blood_add"] = 100 });
+            NewDay(p);
+            p.Push("expeditionInfo", new Dictionary<string, object> { ["total_prog"] = YzStages(), ["cur_prog"] = p.YzProg, ["can_refresh_times"] = 1 - p.Today.GetValueOrDefault("yzRefresh"), ["opp_blood_add"] = 100 });
             p.Push("expeditionProg", new Dictionary<string, object> { ["list"] = Enumerable.Range(1, YzStages()).Select(k => {
                 Player o = players.Get(YzFoe(p, k).ToString());
                 return new Dictionary<string, object> { ["progressid"] = k, ["addition"] = 100 + 10 * (k - 1), ["worldinfo"] = Foe(o),

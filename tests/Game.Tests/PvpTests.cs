@@ -155,7 +155,7 @@ public class PvpTests
         rival.Heroes.Add(new Dictionary<string, object> { ["uuid"] = rival.Id + "_1", ["id"] = GameRun.Server.Config.Int("SELECT role_id FROM Tavern LIMIT 1"),
             ["level"] = 5, ["exp"] = 0, ["qlevel"] = 0, ["create_time"] = 0, ["skill"] = new object[0] });
         rival.Day = GameServer.Player.Now() / 86400;
-        rival.Daily["bfToday"] = 1;                             // on today's battlefield board: matched first
+        rival.Today["bfToday"] = 1;                             // on today's battlefield board: matched first
         GameServer.Player me = NewRole(40);
         GameRun.Frames(() => FriendManager.Ins.is_init);
         ToBattlefieldMatch();
