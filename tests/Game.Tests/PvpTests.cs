@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AiOrders;
 using App.GameFlags;
 using Battle;
 using BattleModel;
@@ -71,5 +72,149 @@ public class PvpTests
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
         Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // the battlefield's ladder screen, then a run's match screen with its opponent
+    static void ToBattlefieldMatch()
+    {
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType0");
+        GameRun.Frames(() => GameObject.Find("jinruzhanchangBtn") != null);
+        GameRun.Tap("jinruzhanchangBtn");
+        GameRun.Frames(() => GameObject.Find("bt_fight") != null);
+    }
+
+    [Fact]
+    public void BattlefieldWinCountsTheStreakAndSpendsATicket()
+    {
+        if (GameRun.Isolate()) return;
+        Rival(30);
+        NewRole(30);
+        ToBattlefieldMatch();                                   // a ticket buys a run
+        int foe = BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid;
+        Assert.Contains("FoeName \"" + BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.player.nickName + "\"", Player.Screen());
+        GameRun.Tap("bt_fight");
+        GameRun.Frames(() => Scene.duType == 2 && Scene.pkRole != null);
+        RequestApi.FinishBattlefieldBattle(foe, 1);             // the scene's end: won
+        GameRun.Frames(() => BattleManager.Instance.curWinTimes == 1);
+        Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
+        Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
+        Assert.Equal(12, BattleManager.Instance.fightResult.curReward.repute);
+    }
+
+    [Fact]
+    public void ExpeditionStageWonMovesTheProgressAndKeepsTheHitPoints()
+    {
+        if (GameRun.Isolate()) return;
+        Rival(25);
+        NewRole(25);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType7");                             // expedition: the stages and their opponents
+        Func<IEnumerable<lgyuanzhenItem>> stages = () => PlayerLoop.AllObjects().Where(g => g.name.StartsWith("jinduprfb(") && g.activeInHierarchy).Select(g => g.GetComponent<lgyuanzhenItem>());
+        GameRun.Frames(() => stages().Count() == 6);
+        Callbacks.PkOpponent first = Callbacks.YuanzhenManager.Ins.GetPkOpponent(1);
+        stages().First(i => i.dianjiBT.functionName == "ShowPkUI").dianjiBT.gameObject.SendMessage("OnClick");   // the current stage's opponent
+        GameRun.Tap("TiaozhanBT");
+        GameRun.Tap("CampFight");
+        GameRun.Frames(() => Scene.duType == 9);
+        Assert.Same(first.thispkPlayer, Scene.pkRole);
+        var mine = new List<Callbacks.PkTroopUnit> { new Callbacks.PkTroopUnit { Realid = 0, Hp = 4000 } };
+        var theirs = new List<Callbacks.PkTroopUnit> { new Callbacks.PkTroopUnit { Realid = 0, Hp = 0 } };
+        Callbacks.YuanzhenManager.Ins.StartBattle(mine, theirs, 0, 0);   // the scene's end: their troop down, ours at 40%
+        GameRun.Frames(() => Callbacks.YuanzhenManager.Ins.MySYZInfo.NowProgress == 2);
+        Assert.Equal(0, Callbacks.YuanzhenManager.Ins.GetPkOpponent(1).pkPlayerHpList[0].Hp);
+        Assert.Equal(4000, GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).YzHp["self_0"]);
+    }
+
+    [Fact]
+    public void TrialPaysEachBatchOfWavesAndCountsTheDaysRuns()
+    {
+        if (GameRun.Isolate()) return;
+        NewRole(20);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType6");                             // trial: its area and the runs left today
+        GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 3/3\""));
+        GameRun.Tap("ChallengeButton");
+        GameRun.Frames(() => Scene.duType == 6);
+        Assert.Equal(new List<int> { 5, 10, 15, 20 }, App.Inventory.TrialManager.Ins.list_batch_award);
+        int coin = PlayerManager.Ins.theMe.coin;
+        RequestApi.FinishTrialWave(1, 5);                       // the scene: the first batch of waves beaten
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null);
+        Assert.Equal(1000, App.Inventory.TrialManager.Ins.reward.coin);
+        Assert.Equal(coin + 1000, PlayerManager.Ins.theMe.coin);
+        RequestApi.EndTrial(1, 7, 3);                           // the run ends after wave 7: waves 6 and 7 paid
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.coin == 400);
+        Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
+    }
+
+    [Fact]
+    public void OtherPlayersViewShowsTheirHeroesAndTheFriendRequestAndSparReachThem()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player rival = Rival(40);
+        rival.Heroes.Add(new Dictionary<string, object> { ["uuid"] = rival.Id + "_1", ["id"] = GameRun.Server.Config.Int("SELECT role_id FROM Tavern LIMIT 1"),
+            ["level"] = 5, ["exp"] = 0, ["qlevel"] = 0, ["create_time"] = 0, ["skill"] = new object[0] });
+        rival.Day = GameServer.Player.Now() / 86400;
+        rival.Today["bfToday"] = 1;                             // on today's battlefield board: matched first
+        GameServer.Player me = NewRole(40);
+        GameRun.Frames(() => FriendManager.Ins.is_init);
+        ToBattlefieldMatch();
+        GameRun.Tap("FoeName");                                 // the opponent's view: the player and their heroes
+        GameRun.Frames(() => GameObject.Find("RoleWatch") != null);
+        Assert.Equal(rival.Name, uiRoleWatchMag.inst.playerListDB[0].nickName);
+        Assert.Equal(5, uiRoleWatchMag.inst.playerListDB[1].lvl);
+        GameRun.Tap("applyFriendBtn");                          // the friend request reaches the other account
+        GameRun.Frames(() => rival.Invites.Contains(me.Id));
+        Assert.Equal(0, Send(rival, "friend", "processInvitation", me.Id + ",1"));
+        RequestApi.InitUnion();
+        GameRun.Frames(() => FriendManager.Ins.B(rival.Id));
+        GameRun.Tap("FoeName");                                 // a friend now: a friendly spar against them
+        GameRun.Tap("FightFriendBtn");
+        GameRun.Frames(() => Scene.duType == 7);
+        Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
+        GameRun.Tap("deleteFriendBtn");                         // and the friend removed on both sides
+        GameRun.Tap("ConfirmButton");
+        GameRun.Frames(() => !rival.Friends.Contains(me.Id));
+    }
+
+    [Fact]
+    public void ArenaRefusesWhileCoolingDownAndWithoutAttemptsLeft()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player rival = Rival(20);
+        GameServer.Player me = NewRole(20);
+        me.ArenaCd = GameServer.Player.Now() + 600;             // a fight has just ended
+        ChallengeInArena(rival);
+        GameRun.Frames(() => Player.Screen().Contains("挑战冷却中"));
+        Assert.Equal(0, Scene.duType);
+        for (int i = 0; i < 5; i++)                             // the day's attempts spent
+        {
+            me.ArenaCd = 0;
+            Assert.Equal(0, Send(me, "arena", "start", rival.Id.ToString()));
+            Assert.Equal(0, Send(me, "arena", "over", rival.Id + ",0"));
+        }
+        me.ArenaCd = 0;
+        Assert.Equal(2, Send(me, "arena", "start", rival.Id.ToString()));
+        ArenaCallbacks.Ins.D();
+        GameRun.Frames(() => ArenaCallbacks.Ins.curFightTimes == 0);
+        GameRun.Tap("EnterButton");                             // no attempt left: buying the day's attempts again
+        GameRun.Tap("ConfirmButton");
+        GameRun.Frames(() => ArenaCallbacks.Ins.curFightTimes == 5);
+        Assert.Equal(50, me.Diamond);
+        Assert.Equal(2, Send(me, "arena", "resetBattleCount", ""));   // one purchase a day at vip 0
+    }
+
+    [Fact]
+    public void ModesBelowTheirLevelStayLocked()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player me = NewRole(10);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType0");
+        GameRun.Frames(() => Player.Screen().Contains("角斗场30级开放"));
+        GameRun.Tap("obj_DuType6");
+        GameRun.Frames(() => Player.Screen().Contains("试炼20级开放"));
+        Assert.Equal(1, Send(me, "battlefield", "match", ""));
+        Assert.Equal(2, Send(me, "trial", "start", "1"));
     }
 }

@@ -98,7 +98,7 @@ namespace App.Inventory
 		{
 			if (r != 0)
 			{
-				NoticeMsg.Ins.CallNoticeMsg1Prefab(r == 2 ? "AC1" : "DT138", 0);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(r == 2 ? "AC1" : "MS4", 0);
 				return;
 			}
 			Ins.list_batch_award.Clear();
