@@ -565,6 +565,7 @@ namespace Equipment
             {
                 upgraded.nickName = upgraded.prop.Name;
             }
+            upgraded.uuid = unit.uuid;
             upgraded.exp = unit.exp;
             upgraded.lvl = unit.lvl;
             upgraded.star = unit.star;

@@ -25,6 +25,7 @@ namespace GameServer
             actions["troop.setpartner"] = SetPartner;
             actions["troop.setsuming"] = (p, a, res) => 0;
             actions["troop.qualityup"] = QualityUp;
+            actions["hero.qualityup"] = HeroQualityUp;
             actions["troop.starup"] = StarUp;
             actions["troop.activate"] = Activate;
             actions["troop.useexpitem"] = UseExpItem;
@@ -80,7 +81,7 @@ namespace GameServer
                 var troop = Troop(p, config.Int("SELECT real_id FROM role WHERE ID=" + roleId));
                 int soul = config.Int("SELECT soul FROM TavernShop WHERE id=" + roleId);
                 Add(troop, "soul", soul);
-                var hero = new Dictionary<string, object> { ["uuid"] = p.Id + "_" + ++p.HeroCount, ["id"] = roleId, ["level"] = 1, ["exp"] = 0,
+                var hero = new Dictionary<string, object> { ["uuid"] = (p.Id * 10000 + ++p.HeroCount).ToString(), ["id"] = roleId, ["level"] = 1, ["exp"] = 0,
                     ["qlevel"] = 0, ["create_time"] = Player.Now(), ["skill"] = new object[0], ["lock"] = false };
                 p.Heroes.Add(hero);
                 p.Push("hero", new[] { hero });
@@ -124,25 +125,47 @@ namespace GameServer
             return 0;
         }
 
-        // troop.qualityUp "realId" (0 = the player): role_quality_up row of (quality, qlevel); 1 top or no troop, 2 coins, 3 level
+        // the next role_quality_up step of a troop or pack hero ({id, qlevel, level}) or of the player (null): its coins at its level;
+        // 1 top quality, else the given codes for coins and level
+        int RaiseQuality(Player p, Dictionary<string, object> u, int coinCode, int levelCode)
+        {
+            int roleId = u == null ? config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality) : Get(u, "id");
+            var rule = config.Rows("SELECT r.up_to_id, r.lvl_need, r.coin_need, o.real_id FROM role_quality_up r, role o WHERE o.ID=" + roleId
+                + " AND r.cur_quality=o.quality AND r.qua_lvl=" + (u == null ? p.Qlevel : Get(u, "qlevel")));
+            if (rule.Count == 0 || Convert.ToInt32(rule[0][0]) == 0) return 1;
+            if (p.Coin < Convert.ToInt32(rule[0][2])) return coinCode;
+            if ((u == null ? p.Level : Get(u, "level")) < Convert.ToInt32(rule[0][1])) return levelCode;
+            var next = config.Rows("SELECT cur_quality, qua_lvl FROM role_quality_up WHERE id=" + rule[0][0])[0];
+            p.Coin -= Convert.ToInt32(rule[0][2]);
+            if (u == null) { p.Quality = Convert.ToInt32(next[0]); p.Qlevel = Convert.ToInt32(next[1]); return 0; }
+            u["id"] = config.Int("SELECT ID FROM role WHERE real_id=" + rule[0][3] + " AND quality=" + next[0]);
+            u["qlevel"] = Convert.ToInt32(next[1]);
+            return 0;
+        }
+
+        // troop.qualityUp "realId" (0 = the player): 1 top or no troop, 2 coins, 3 level
         int QualityUp(Player p, string param, Dictionary<string, object> res)
         {
             int realId = int.Parse(param);
             var troop = realId == 0 ? null : p.Troops.GetValueOrDefault(realId);
             if (realId != 0 && troop == null) return 1;
-            int quality = config.Int("SELECT quality FROM role WHERE ID=" + (troop == null ? config.Int("SELECT ID FROM role WHERE real_id=" + p.Role + " AND quality=" + p.Quality) : Get(troop, "id")));
-            var rule = config.Rows("SELECT up_to_id, lvl_need, coin_need FROM role_quality_up WHERE cur_quality=" + quality + " AND qua_lvl=" + (troop == null ? p.Qlevel : Get(troop, "qlevel")));
-            if (rule.Count == 0 || Convert.ToInt32(rule[0][0]) == 0) return 1;
-            if (p.Coin < Convert.ToInt32(rule[0][2])) return 2;
-            if ((troop == null ? p.Level : Get(troop, "level")) < Convert.ToInt32(rule[0][1])) return 3;
-            var next = config.Rows("SELECT cur_quality, qua_lvl FROM role_quality_up WHERE id=" + rule[0][0])[0];
-            p.Coin -= Convert.ToInt32(rule[0][2]);
-            int nextQuality = Convert.ToInt32(next[0]), nextLvl = Convert.ToInt32(next[1]);
-            if (troop == null) { p.Quality = nextQuality; p.Qlevel = nextLvl; return 0; }
-            troop["id"] = config.Int("SELECT ID FROM role WHERE real_id=" + realId + " AND quality=" + nextQuality);
-            troop["qlevel"] = nextLvl;
-            p.Push("troop", new[] { troop });
-            return 0;
+            int r = RaiseQuality(p, troop, 2, 3);
+            if (r == 0 && troop != null) p.Push("troop", new[] { troop });
+            return r;
+        }
+
+        // hero.qualityUp "uuid,mat_mat..." (uuid 0 = the player): pack heroes as materials;
+        // 1 no such hero or top quality, 2 no materials (or locked, missing, the hero itself), 3 coins, 4 level
+        int HeroQualityUp(Player p, string param, Dictionary<string, object> res)
+        {
+            string[] a = param.Split(',');
+            var hero = a[0] == "0" ? null : Hero(p, a[0]);
+            if (a[0] != "0" && hero == null) return 1;
+            var mats = a.Length < 2 ? new List<Dictionary<string, object>>() : a[1].Split('_').Select(u => Hero(p, u)).ToList();
+            if (mats.Count == 0 || mats.Any(m => m == null || m == hero || (bool)m["lock"])) return 2;
+            int r = RaiseQuality(p, hero, 3, 4);
+            if (r == 0) p.Heroes.RemoveAll(mats.Contains);
+            return r;
         }
 
         // Soul config (mixed 8): the soul a star costs to activate or to rise from

@@ -180,6 +180,28 @@ public class HeroTests
     }
 
     [Fact]
+    public void APackHeroRisesWithAnotherAsMaterial()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player p = Start();
+        Summon(p);
+        p.Diamond = 300;
+        Summon(p);
+        HeroData hero = BabyPackManager.Ins.list_rest_babys[0], material = BabyPackManager.Ins.list_rest_babys[1];
+        p.Heroes[0]["level"] = 5;
+        p.Coin = 1000;
+        BabyPackManager.Ins.SubmitBabyIds(hero.uuid, new List<string>());     // no material
+        Answered();
+        Assert.Equal(2, p.Heroes.Count);
+        BabyPackManager.Ins.SubmitBabyIds(hero.uuid, new List<string> { material.uuid });
+        GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 1);
+        Assert.Equal(1, BabyPackManager.Ins.list_rest_babys[0].qualityLvl);
+        Assert.Equal(hero.uuid, BabyPackManager.Ins.list_rest_babys[0].uuid);
+        Assert.Equal(1, p.Heroes[0]["qlevel"]);
+        Assert.Equal(0, p.Coin);
+    }
+
+    [Fact]
     public void StarsRiseWithSoulFromADecomposedHero()
     {
         if (GameRun.Isolate()) return;
