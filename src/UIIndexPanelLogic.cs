@@ -122,6 +122,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.RelationShip:
 			panel.GetComponent<UIFriendMag>().OpenUI();
 			break;
+		case MenuButton.PVP:
+			panel.GetComponent<UIPVPMag>().OpenUI();
+			break;
 		case MenuButton.Player_Skill:
 			panel.GetComponent<App.GameFlags.SkillPanel>().RefreshSkillList();
 			break;

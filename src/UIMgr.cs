@@ -81,6 +81,7 @@ public class UIMgr
 		}
 		selRole.SetActive(false);
 		GameObject index = LoadUI("UI_Index (2D)");
+		WirePvp(index);
 		index.GetComponent<UIIndexPanelLogic>();
 		index.GetComponent<PopInformationWindow>();
 		index.transform.Find("showRole").GetComponent<showRoleMgr>();
@@ -90,6 +91,9 @@ public class UIMgr
 		chat.editInputText.label = chat.editInput;
 		index.transform.Find("MOMO").GetComponent<UIMOMOMag>();
 		index.transform.Find("xiaoLaBaInner").GetComponent<xiaoLaBaInner>();
+		UIButtonMessage unionButton = index.transform.Find("Union").GetComponent<UIButtonMessage>();
+		unionButton.target = index;
+		unionButton.functionName = "ShowUnion";
 		lgUnionMsg union = PopInformationWindow.ins.UnionJoinMsg.GetComponent<lgUnionMsg>();
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;
@@ -104,7 +108,8 @@ public class UIMgr
 		du.DuTypeBt = Children<App.GameFlags.lgInfoItem>(du, "DuTypeBt", 2);
 		du.obj_SmallDuRoot = Children<GameObject>(du, "obj_SmallDuRoot", 3);
 		du.SmallDuRootUIGrid = Children<UIGrid>(du, "obj_SmallDuRoot", 3);
-		du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>().Stars = Children<GameObject>(du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>(), "Star", 3);
+		AiOrders.UISmallDuButtonMag cell = du.SmallDuPrefabNormal.GetComponent<AiOrders.UISmallDuButtonMag>();
+		cell.Stars = Children<GameObject>(cell, "Star", 3);
 		du.obj_PVP.GetComponent<UIPVPMag>();
 		du.MyyuanzhenMag = On(du.MyyuanzhenMag, du.obj_Yuanzhen);
 		foreach (GameObject info in new GameObject[] { du.NormalDuInfo, du.EliteDuInfo })
@@ -127,6 +132,39 @@ public class UIMgr
 	{
 		Object.Destroy(made.gameObject);
 		return where.GetComponent<T>();
+	}
+
+	//竞技场 (菜单的 PVP 面板, 也是副本的 PVP 页), 查看玩家, 战场奖励: 面板关掉前先醒来; 预制体里连好的数组
+	void WirePvp(GameObject index)
+	{
+		UIPVPMag pvp = index.transform.Find("PVP").GetComponent<UIPVPMag>();
+		Object.DestroyImmediate(pvp.thismag.gameObject);	//所属的副本界面, 不是另一个
+		pvp.thismag = index.transform.Find("Dungeon").GetComponent<UIDungeonMag>();
+		pvp.thismag.obj_PVP = pvp.gameObject;
+		pvp.Rankprefb.GetComponent<PVPRankListItem>().CrownSprite = new string[] { "UI_JM_Index_IMG_PVP_Rank1", "UI_JM_Index_IMG_PVP_Rank2", "UI_JM_Index_IMG_PVP_Rank3" };
+		pvp.ChallengeCount = Children<UILabel>(pvp, "ChallengeCount", 5);
+		pvp.ColdTime = Children<UILabel>(pvp, "ColdTime", 8);
+		pvp.LeftTimes = Children<UILabel>(pvp, "LeftTimes", 6);
+		lgPKChooseMag choose = pvp.ChooseMag.GetComponent<lgPKChooseMag>();
+		choose.objrolelist = Children<GameObject>(choose, "Role", 5);
+		choose.PKRoleName = new UILabel[5];
+		choose.PKRoleRank = new UILabel[5];
+		choose.PKRoleLv = new UILabel[5];
+		choose.objFightBT = new GameObject[5];
+		for (int i = 0; i < 5; i++)
+		{
+			Transform row = choose.objrolelist[i].transform;
+			choose.PKRoleName[i] = row.Find("Name").GetComponent<UILabel>();
+			choose.PKRoleRank[i] = row.Find("Rank").GetComponent<UILabel>();
+			choose.PKRoleLv[i] = row.Find("Lv").GetComponent<UILabel>();
+			choose.objFightBT[i] = row.Find("Fight" + i).gameObject;
+		}
+		uiRoleWatchMag watch = index.transform.Find("RoleWatch").GetComponent<uiRoleWatchMag>();
+		watch.roleModuleDir = Children<GameObject>(watch, "roleModuleDir", 5);
+		watch.roleModuleStaticFx = Children<ParticleSystem>(watch, "roleModuleStaticFx", 5);
+		watch.roleModuleEmptyFx = Children<ParticleSystem>(watch, "roleModuleEmptyFx", 5);
+		watch.roleInfoList = Children<App.GameFlags.lgInfoItem>(watch, "roleInfo", 5);
+		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
 	}
 
 	//name0..name(n-1) 子物体 (或其上的组件)

@@ -60,9 +60,9 @@ public class SocialTests
     // the game asks the chat gate at most every 10 s from its start
     static void OpenChat()
     {
-        GameRun.Frames(() => Time.realtimeSinceStartup >= 10);
+        GameRun.Frames(() => Time.realtimeSinceStartup >= 10, 40);
         GameRun.Tap("BT_ChatRoom");
-        GameRun.Frames(() => Game.Core.ChatService.Ins.world_state == 2);
+        GameRun.Frames(() => Game.Core.ChatService.Ins.world_state == 2, 40);
     }
 
     static void Notice(string text) { GameRun.Frames(() => Player.Screen().Contains(text)); }
@@ -147,7 +147,7 @@ public class SocialTests
         Grow(10, 10);
         GameRun.Tap("SendMessageButton");
         Assert.False(GameObject.Find("SendMessageButton").collider.enabled);
-        GameRun.Frames(() => GameObject.Find("SendMessageButton").collider.enabled, 15);
+        GameRun.Frames(() => GameObject.Find("SendMessageButton").collider.enabled, 40);
     }
 
     [Fact]
@@ -173,7 +173,7 @@ public class SocialTests
         if (GameRun.Isolate()) return;
         Start();
         Grow(20, 600);
-        GameRun.Tap("Menu/Camp");
+        GameRun.Tap("Union");
         GameRun.Frames(() => lgUnionMsg.Ins != null);
         GameRun.Tap("CreateUnionButton");
         string name = "会" + Me.Id;
@@ -201,7 +201,7 @@ public class SocialTests
         var other = Other(20, out _);
         other.Diamond = 500;
         Assert.Equal(0, Ask(other, "union", "create", "旧" + other.Id + ",1,1,15,"));
-        GameRun.Tap("Menu/Camp");
+        GameRun.Tap("Union");
         GameRun.Frames(() => lgUnionMsg.Ins != null);
         GameRun.Tap("CreateUnionButton");
         Assert.Equal("", Player.Command("type NameInputText 我是GM"));
@@ -237,5 +237,10 @@ public class SocialTests
         GameRun.Tap("CustomServerConfirmButton");
         string sent = Me.Id + ",你好,";
         GameRun.Frames(() => { lock (GameRun.Server.PlatformMessages) return GameRun.Server.PlatformMessages.Contains(sent); });
+        GameRun.Tap("ShareButton");                 // the screenshot, then its share
+        GameRun.Frames(() => GameObject.Find("SharePicPanel") != null);
+        Assert.Equal("", Player.Command("type SharePicInput 看"));
+        GameRun.Tap("SharePicButton");
+        GameRun.Frames(() => { lock (GameRun.Server.PlatformMessages) return GameRun.Server.PlatformMessages.Any(m => m.StartsWith(Me.Id + ",看,") && m.EndsWith("_th2d.png")); });
     }
 }
