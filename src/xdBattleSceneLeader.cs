@@ -70,7 +70,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putRole(me, new Vector3(0, 0, 0), BattleData.inst.xdCampList[0]);
 		ui.setMeHeadPic(xdBaseRoleLogic.mainPlayer, me.prop);
 		ui.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
-		List<HeroData> friends = new List<HeroData>(BabyPackManager.Instance.list_fightBabys);
+		List<HeroData> friends = BabyPackManager.Instance.LoadBabyList().FindAll(h => h != me);	//阵容出战位上的英雄
 		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
 		for (int i = 0; i < friends.Count; i++)
 		{

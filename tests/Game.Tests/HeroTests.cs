@@ -95,6 +95,13 @@ public class HeroTests
         Assert.Same(troop, TeamManager.Instance.GetTeamRoles()[1]);
         Assert.Equal(BabyStatus.baby_fight, troop.State);
         Assert.Equal(new List<int> { 0, troop.prop.real_id, -1, -1, -1 }, Row(p));
+        // the next stage: the hero fights beside the player
+        GameRun.Tap("Menu/Dungeon");
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => AiOrders.BattleData.inst != null && AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Count > 0);
+        Assert.Contains(AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList, ai => ai.thisRoleData == troop);
     }
 
     // troops activated by the test's own call on the server, sent with the answer to a refused summon
