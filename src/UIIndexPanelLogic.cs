@@ -109,6 +109,11 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.HeroHome:
 			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
 			break;
+		case MenuButton.Player_UpGrade:
+			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
+			panel.GetComponent<showRoleMgr>();	//界面上的角色模型
+			panel.GetComponent<UpGradeMag>().OpenUI();
+			break;
 		case MenuButton.SomeShopS:
 			panel.GetComponent<xdShopMgr>().showShop(true);
 			break;

@@ -187,6 +187,24 @@ public class HeroTests
     }
 
     [Fact]
+    public void ThePlayersQualityRisesFromTheUpgradeScreen()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player p = Start();
+        p.Level = 5;
+        p.Coin = 1000;
+        p.Push("info", p.Info());
+        Sent(p, () => PlayerManager.Ins.theMe.lvl == 5 && PlayerManager.Ins.theMe.isNetEquipInit);
+        GameRun.Tap("Menu/Player_UpGrade");
+        Assert.Contains("RightQualityLvl \"[F1F1F1]+1\"", Player.Screen());
+        GameRun.Tap("UpGradeButton");
+        GameRun.Frames(() => PlayerManager.Ins.theMe.qualityLvl == 1);
+        Assert.Equal(1, p.Qlevel);
+        Assert.Equal(0, p.Coin);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
     public void APackHeroRisesWithAnotherAsMaterial()
     {
         if (GameRun.Isolate()) return;
