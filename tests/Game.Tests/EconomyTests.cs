@@ -155,9 +155,13 @@ public class EconomyTests
     {
         if (GameRun.Isolate()) return;
         Start(0);
-        BattleInfo map = BattleMapDb.Ins.A(101);
-        RequestApi.StartMap(map, "0", 0);
-        RequestApi.FinishMapFight(map, map.ID, 60, 5, 0);   // the stage won, as the battle scene ends it
+        GameRun.Tap("Dungeon");     // stage 1-1 won in the battle scene
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 120);
+        GameRun.Tap("BT_Next");
+        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
         GameRun.Tap("DailyQuest");
         GameRun.Frames(() => Player.Screen().Contains("Task3") && Player.Screen().Contains("\"领取\""));
         int coin = PlayerManager.Ins.theMe.coin;
