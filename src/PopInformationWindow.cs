@@ -18,11 +18,28 @@ public class PopInformationWindow : MonoBehaviour
 	{
 		ins = this;
 		re_login_game();
+		UIButtonMessage fight = CampPanel.transform.Find("CampFight").gameObject.AddComponent<UIButtonMessage>();
+		fight.target = gameObject;
+		fight.functionName = "CampFight";
+	}
+
+	//布阵界面的出战按钮
+	void CampFight()
+	{
+		CampPanel.SetActive(false);
+		Battle.CampGrid.Ins.StartFight();
 	}
 
 	public void ShowInitCamp()
 	{
 		CampPanel.SetActive(true);
+	}
+
+	//公会: 未加入时是加入/创建/搜索界面, 已加入时是公会界面 (主界面的 Union 按钮)
+	public void ShowUnion()
+	{
+		UnionFahter.SetActive(true);
+		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
 	}
 
 	public void InitGoldPanel(int count, int cost, int maxTimes, int usedTimes, ActivationHandler callback)
