@@ -36,6 +36,7 @@ public class BattleTests
         MainRole me = Start(101);
         int coin = me.coin;
         GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
+        Assert.Contains("Label \"1/1\"", Player.Screen());
         GameRun.Frames(() => Result() != null, 120);
         Assert.Equal("胜利", Result());
         Assert.Equal(3, BattleData.inst.RoleListInBattleScene.DeathRoleLogicList.Count);
@@ -72,11 +73,11 @@ public class BattleTests
         fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
         xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
-        Assert.False(GameObject.Find("Panel_Reborn_New/1BT_RebornY").GetComponent<BoxCollider>().enabled);
         GameRun.Tap("1BT_RebornY");
         GameRun.Frames(() => Result() != null);
         Assert.Equal("失败", Result());
         Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());
+        Assert.Equal(0, GameRun.Server.Players.Get(me.world_id.ToString()).Diamond);
     }
 
     // a hit takes from the health what the armour formula leaves: defence and the level scale the attack down

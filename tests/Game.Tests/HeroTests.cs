@@ -95,6 +95,13 @@ public class HeroTests
         Assert.Same(troop, TeamManager.Instance.GetTeamRoles()[1]);
         Assert.Equal(BabyStatus.baby_fight, troop.State);
         Assert.Equal(new List<int> { 0, troop.prop.real_id, -1, -1, -1 }, Row(p));
+        // the next stage: the hero fights beside the player
+        GameRun.Tap("Menu/Dungeon");
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => AiOrders.BattleData.inst != null && AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Count > 0);
+        Assert.Contains(AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList, ai => ai.thisRoleData == troop);
     }
 
     // troops activated by the test's own call on the server, sent with the answer to a refused summon
@@ -177,6 +184,46 @@ public class HeroTests
         GameRun.Frames(() => troop.qualityLvl == 1);
         Assert.Equal(0, p.Coin);
         Assert.Equal(1, p.Troops[501]["qlevel"]);
+    }
+
+    [Fact]
+    public void ThePlayersQualityRisesFromTheUpgradeScreen()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player p = Start();
+        p.Level = 5;
+        p.Coin = 1000;
+        p.Push("info", p.Info());
+        Sent(p, () => PlayerManager.Ins.theMe.lvl == 5 && PlayerManager.Ins.theMe.isNetEquipInit);
+        GameRun.Tap("Menu/Player_UpGrade");
+        Assert.Contains("RightQualityLvl \"[F1F1F1]+1\"", Player.Screen());
+        GameRun.Tap("UpGradeButton");
+        GameRun.Frames(() => PlayerManager.Ins.theMe.qualityLvl == 1);
+        Assert.Equal(1, p.Qlevel);
+        Assert.Equal(0, p.Coin);
+        Assert.Empty(PlayerLoop.Errors);
+    }
+
+    [Fact]
+    public void APackHeroRisesWithAnotherAsMaterial()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player p = Start();
+        Summon(p);
+        p.Diamond = 300;
+        Summon(p);
+        HeroData hero = BabyPackManager.Ins.list_rest_babys[0], material = BabyPackManager.Ins.list_rest_babys[1];
+        p.Heroes[0]["level"] = 5;
+        p.Coin = 1000;
+        BabyPackManager.Ins.SubmitBabyIds(hero.uuid, new List<string>());     // no material
+        Answered();
+        Assert.Equal(2, p.Heroes.Count);
+        BabyPackManager.Ins.SubmitBabyIds(hero.uuid, new List<string> { material.uuid });
+        GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 1);
+        Assert.Equal(1, BabyPackManager.Ins.list_rest_babys[0].qualityLvl);
+        Assert.Equal(hero.uuid, BabyPackManager.Ins.list_rest_babys[0].uuid);
+        Assert.Equal(1, p.Heroes[0]["qlevel"]);
+        Assert.Equal(0, p.Coin);
     }
 
     [Fact]
