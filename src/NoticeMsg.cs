@@ -274,13 +274,15 @@ public class NoticeMsg : MonoBehaviour
 		TrainingMag.CB_EndTrain();
 	}
 
+	//有引导在等时显示引导层
 	public void CheckTrainCanTipOnce()
 	{
-		throw new System.NotImplementedException();
+		TrainingMag.gameObject.SetActive(TrainingMag.GetComponentsInChildren<TrainRoot>(true).Length > 0);
 	}
 
+	//公告看完: 再看引导
 	public void CB_EndShowBulletin()
 	{
-		throw new System.NotImplementedException();
+		CheckTrainCanTipOnce();
 	}
 }

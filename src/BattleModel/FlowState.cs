@@ -36,6 +36,10 @@ namespace BattleModel
 			}
 			PlayerManager.Ins.login();
 			PlayerManager.Ins.checkLoginTime(true);
+			//进入游戏服后看公告 (一天一次)
+			GameObject bulletin = NoticeMsg.Ins.transform.Find("Bulletin").gameObject;
+			bulletin.SetActive(true);
+			bulletin.GetComponent<lgBulletinMag>().IniBulletin();
 		}
 
 		static void Done(int r, ServerRequest req)

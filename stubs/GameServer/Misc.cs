@@ -22,8 +22,9 @@ namespace GameServer
         void RegenSta(Player p)
         {
             int n = (int)((Player.Now() - p.StaUpdateTime) / StaSeconds);
-            if (p.Sta >= StaMax || p.Sta + n >= StaMax) { p.Sta = Math.Max(p.Sta, StaMax); p.StaUpdateTime = Player.Now(); }
-            else { p.Sta += n; p.StaUpdateTime += n * StaSeconds; }
+            if (n == 0) return;
+            p.StaUpdateTime = p.Sta + n >= StaMax ? Player.Now() : p.StaUpdateTime + n * StaSeconds;
+            if (p.Sta < StaMax) p.Sta = Math.Min(StaMax, p.Sta + n);
         }
     }
 }

@@ -81,4 +81,29 @@ public class MiscTests
     }
 
     static string LocalizedStringsLv() { return App.Inventory.LocalizedStrings.Instance.UI_DU_NeedLv; }
+
+    // J2: the bulletin list is shown after entering the game server; closed, it is not shown again on the same day
+    [Fact]
+    public void BulletinShownOnceADay()
+    {
+        if (GameRun.Isolate()) return;
+        string email = LoginTests.NewEmail();
+        Player.Boot();
+        RoleTests.ToRoleScreen(email);
+        GameRun.Frames(() => Player.Screen().Contains("\"公告\""));
+        GameRun.Tap("QuitBt");
+        Assert.Null(GameObject.Find("Bulletin"));
+        GameRun.Tap("bt_wizard");
+        GameRun.Tap("bt_random_name");
+        GameRun.Tap("bt_commit");
+        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState);
+        GameRun.Tap("Setting");
+        GameRun.Frames(() => GameObject.Find("SoundBGCloseButton") == null);
+        GameRun.Tap("AvatarInfoButton");
+        LoginTests.SignIn(email, "pw");
+        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState);
+        GameRun.Frames(() => !Loading.Ins.LoadingPanel.activeSelf);
+        Assert.Null(GameObject.Find("Bulletin"));
+        Assert.Empty(PlayerLoop.Errors);
+    }
 }

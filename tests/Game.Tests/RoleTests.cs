@@ -24,7 +24,8 @@ public class RoleTests
         do GameRun.Tap("bt_random_name");   // drawn again while taken by a role of another test on the shared server
         while (GameRun.Server.Players.NameTaken(selRolePack.Ins.avatar_name.text));
         GameRun.Tap("bt_commit");
-        GameRun.Frames(() => LoginTests.Current is MainMenuState);
+        GameRun.Frames(() => LoginTests.Current is MainMenuState && GameObject.Find("Bulletin/QuitBt") != null);
+        GameRun.Tap("Bulletin/QuitBt");     // the day's bulletins, shown on entering the game server
     }
 
     static void Refused(string name, string notice)

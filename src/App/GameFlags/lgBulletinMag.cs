@@ -95,6 +95,7 @@ public class lgBulletinMag : MonoBehaviour
         else
         {
             ShowBulletin = true;
+            File.WriteAllText(path, dt.ToString());
         }
     }
 
@@ -199,7 +200,7 @@ public class lgBulletinMag : MonoBehaviour
             showAnimList[i].Play(true);
         }
 
-        ShowBulletin = true;
+        ReadLoginData();
 
         if (ShowBulletin)
         {
