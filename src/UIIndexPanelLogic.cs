@@ -109,6 +109,10 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.HeroHome:
 			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
 			break;
+		case MenuButton.DeCompose:	//分解背包里最新的英雄
+			List<HeroData> pack = BabyPackManager.Ins.list_rest_babys;
+			panel.GetComponent<HeroDecomposeMsg>().ShowDecomposePanel(yes => { if (yes && pack.Count > 0) BabyPackManager.Ins.SubmitBabyByUuid(pack[pack.Count - 1].uuid); }, App.GameFlags.DecomposeKind.BabyDecompose);
+			break;
 		case MenuButton.Player_UpGrade:
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
 			panel.GetComponent<showRoleMgr>();	//界面上的角色模型

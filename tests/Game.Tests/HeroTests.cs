@@ -242,7 +242,9 @@ public class HeroTests
         Answered();
         Assert.Single(BabyPackManager.Ins.list_rest_babys);
         RequestApi.SetHeroUnlocked(0, hero.uuid);
-        BabyPackManager.Ins.SubmitBabyByUuid(hero.uuid);
+        GameRun.Tap("Menu/DeCompose");
+        PlayerLoop.RunFrame(Player.FrameTime);       // the dialog wires its buttons
+        GameRun.Tap("DecomposeButton");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 0 && troop.soul == 10);
         p.Troops[troop.prop.real_id]["soul"] = 20;
         BabyPackManager.Ins.StartBabyTransfer(troop);
