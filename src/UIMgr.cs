@@ -141,6 +141,8 @@ public class UIMgr
 		Object.DestroyImmediate(pvp.thismag.gameObject);	//所属的副本界面, 不是另一个
 		pvp.thismag = index.transform.Find("Dungeon").GetComponent<UIDungeonMag>();
 		pvp.thismag.obj_PVP = pvp.gameObject;
+		pvp.thismag.obj_BattleField.GetComponent<uiBattleFieldMag>();
+		pvp.thismag.DuTypeNum = 8;	//页签 0-7 (UpdataBTOpen: 试炼 obj_DuType[6], 远征 [7])
 		pvp.Rankprefb.GetComponent<PVPRankListItem>().CrownSprite = new string[] { "UI_JM_Index_IMG_PVP_Rank1", "UI_JM_Index_IMG_PVP_Rank2", "UI_JM_Index_IMG_PVP_Rank3" };
 		pvp.ChallengeCount = Children<UILabel>(pvp, "ChallengeCount", 5);
 		pvp.ColdTime = Children<UILabel>(pvp, "ColdTime", 8);
@@ -164,7 +166,16 @@ public class UIMgr
 		watch.roleModuleStaticFx = Children<ParticleSystem>(watch, "roleModuleStaticFx", 5);
 		watch.roleModuleEmptyFx = Children<ParticleSystem>(watch, "roleModuleEmptyFx", 5);
 		watch.roleInfoList = Children<App.GameFlags.lgInfoItem>(watch, "roleInfo", 5);
+		Button(watch.applyFriendBtn, watch.gameObject, "applyAddFriend");
+		Button(watch.deleteFriendBtn, watch.gameObject, "applyDeleteFriend");
 		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
+	}
+
+	static void Button(GameObject bt, GameObject target, string function)
+	{
+		UIButtonMessage m = bt.AddComponent<UIButtonMessage>();
+		m.target = target;
+		m.functionName = function;
 	}
 
 	//name0..name(n-1) 子物体 (或其上的组件)

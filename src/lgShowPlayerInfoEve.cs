@@ -49,7 +49,7 @@ public class lgShowPlayerInfoEve : MonoBehaviour
 		WorldPlayerManager.Instance.CallbackFun = string.Empty;
 		if (info != null)
 		{
-			uiRoleWatchMag.inst.openRoleWatch(info, isShowTeam, isShowAddDelBt, false);
+			uiRoleWatchMag.inst.openRoleWatch(info, isShowTeam, isShowAddDelBt, isShowAddDelBt);
 		}
 	}
 }

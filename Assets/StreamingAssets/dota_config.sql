@@ -837,4 +837,9 @@ INSERT INTO "Multiplex_Language" VALUES
 -- issue 8: battle scene
 -- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
 UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);
-
+-- issue 9: pvp
+-- notices of the arena (buying attempts without diamonds, cooldown), the battlefield's refused starts (BattleManager.OnBattleStart)
+-- and adding a friend from another player's view (uiRoleWatchMag.applyAddFriend)
+INSERT INTO "Multiplex_Language" VALUES
+('DT55','钻石不足'),('JJC1','挑战冷却中'),('DT138','请先进入战场'),('DT139','对手已变更, 请重新匹配'),('DT140','等级不足, 不能进入战场'),
+('DT51','好友已满'),('DT101','已是好友');

@@ -9,14 +9,12 @@ namespace GameServer
 {
     public partial class Player
     {
-        public int PvpDay;                              // the day the counts below belong to (days since 1970, UTC)
-        public int ArenaRank, ArenaTop, ArenaWin, ArenaFights, ArenaBuys, ArenaFoe;
+        public int ArenaRank, ArenaTop, ArenaWin, ArenaFoe;   // today's counts are in Today: arenaFights, bfTickets, bfToday, yzRefresh, trial<area>
         public long ArenaCd;                            // the time the arena's cooldown ends
         public readonly List<object> ArenaLog = new List<object>();
-        public int BfWin, BfToday, BfHist, BfYesterday, BfTickets, BfFoe, BfStarted, BfInRun;
-        public readonly Dictionary<int, int> TrialTimes = new Dictionary<int, int>();   // area -> runs today
+        public int BfWin, BfHist, BfYesterday, BfFoe, BfStarted, BfInRun;
         public int TrialArea, TrialPaid;                // the run going on: its area and the last wave paid out
-        public int YzProg = 1, YzRefreshes;
+        public int YzProg = 1;
         public readonly Dictionary<int, int> YzFoes = new Dictionary<int, int>();        // progress -> opponent
         public readonly Dictionary<string, int> YzHp = new Dictionary<string, int>();    // "self"/progress + "_" + realid -> hp
         public readonly HashSet<int> YzRewarded = new HashSet<int>();
@@ -42,11 +40,10 @@ namespace GameServer
             actions["arena.start"] = actions["arena.revenge"] = ArenaStart;
             actions["arena.over"] = ArenaOver;
             actions["arena.resetbattlecount"] = (p, a, res) => {   // 1 too few diamonds, 2 no purchase left today (vip refresh_JJC)
-                PvpNewDay(p);
-                int price = ArenaCdPrice * (p.ArenaBuys + 1);
-                if (p.ArenaBuys >= config.Int("SELECT refresh_JJC FROM vip WHERE Vip_Level=" + p.Vip)) return 2;
+                int buys = p.Today.GetValueOrDefault("vip_refresh_arena"), price = ArenaCdPrice * (buys + 1);
+                if (buys >= config.Int("SELECT refresh_JJC FROM vip WHERE Vip_Level=" + p.Vip)) return 2;
                 if (p.Diamond < price) return 1;
-                p.Diamond -= price; p.ArenaBuys++; p.ArenaFights = 0;
+                p.Diamond -= price; p.Today["vip_refresh_arena"] = buys + 1; p.Today["arenaFights"] = 0;
                 return 0; };
             actions["arena.resetcd"] = (p, a, res) => {
                 if (p.Diamond < ArenaCdPrice) return 1;
@@ -54,10 +51,10 @@ namespace GameServer
                 return 0; };
             actions["battlefield.init"] = (p, a, res) => { BfBlock(p, res); return 0; };
             actions["battlefield.match"] = (p, a, res) => {      // a run begins with a ticket: 1 level too low, 2 no ticket left
-                PvpNewDay(p);
+                PvpDay(p);
                 if (p.Level < BfLevel) return 1;
-                if (p.BfInRun == 0 && p.BfTickets >= BfTicketMax) return 2;
-                if (p.BfInRun == 0) { p.BfTickets++; p.BfInRun = 1; }
+                if (p.BfInRun == 0 && p.Today.GetValueOrDefault("bfTickets") >= BfTicketMax) return 2;
+                if (p.BfInRun == 0) { Add(p, "bfTickets", 1); p.BfInRun = 1; }
                 BfBlock(p, res);
                 return 0; };
             actions["battlefield.battlestart"] = (p, a, res) => {   // "userId,fullFight": 1 no run, 2 not the matched opponent, 5 level too low
@@ -81,7 +78,7 @@ namespace GameServer
                 var combo = BfResult(p, true, res);
                 res["combo"] = new Dictionary<string, object> { ["times"] = combo.Count > 0 ? new object[] { p.BfWin } : new object[0], ["reward"] = new Dictionary<string, object> { ["comboReward"] = combo } };
                 return 0; };
-            actions["trial.init"] = (p, a, res) => { PvpNewDay(p); p.Push("trial", TrialTimes(p)); return 0; };
+            actions["trial.init"] = (p, a, res) => { NewDay(p); p.Push("trial", TrialTimes(p)); return 0; };
             actions["trial.start"] = actions["trial.startsb"] = TrialStart;
             actions["trial.waveover"] = (p, a, res) => {            // "areaId,wave": a batch wave not yet paid pays coin for the waves up to it
                 string[] v = a.Split(',');
@@ -99,9 +96,9 @@ namespace GameServer
                 return 0; };
             actions["expedition.init"] = (p, a, res) => { YzPush(p); return 0; };
             actions["expedition.refresh"] = (p, a, res) => {        // start over from the first stage: 1 no refresh left today
-                PvpNewDay(p);
-                if (p.YzRefreshes >= 1) return 1;
-                p.YzRefreshes++; p.YzProg = 1;
+                NewDay(p);
+                if (p.Today.GetValueOrDefault("yzRefresh") >= 1) return 1;
+                Add(p, "yzRefresh", 1); p.YzProg = 1;
                 p.YzFoes.Clear(); p.YzHp.Clear(); p.YzRewarded.Clear();
                 YzPush(p);
                 return 0; };
@@ -124,23 +121,20 @@ namespace GameServer
                 return 0; };
         }
 
-        // another player as the game shows them (WorldPlayer)
+        // another player as an opponent: with the first heroes of their pack
         Dictionary<string, object> Foe(Player o)
         {
-            return new Dictionary<string, object> { ["world_id"] = o.Id, ["name"] = o.Name, ["level"] = o.Level, ["role"] = o.Role, ["qlevel"] = o.Qlevel,
-                ["combat_point"] = 0, ["quality"] = o.Quality, ["star"] = o.Star, ["union_name"] = "", ["skill"] = o.Skill ?? new Dictionary<string, object>(),
-                ["hero"] = new object[0], ["hallow"] = null, ["partner"] = null };
+            var d = WorldInfo(o);
+            d["hero"] = o.Heroes.Take(4).ToList();
+            return d;
         }
 
-        // a new day clears the day's counts; yesterday's best streak is kept
-        static void PvpNewDay(Player p)
+        // a new day clears the day's counts (NewDay); yesterday's best battlefield streak is kept
+        void PvpDay(Player p)
         {
-            int day = (int)(Player.Now() / 86400);
-            if (p.PvpDay == day) return;
-            p.BfYesterday = p.PvpDay == day - 1 ? p.BfToday : 0;
-            p.PvpDay = day;
-            p.ArenaFights = p.ArenaBuys = p.BfTickets = p.BfToday = p.YzRefreshes = 0;
-            p.TrialTimes.Clear();
+            long day = Player.Now() / 86400;
+            if (p.Day != day) p.BfYesterday = p.Day == day - 1 ? p.Today.GetValueOrDefault("bfToday") : 0;
+            NewDay(p);
         }
 
         // arena places are handed out in the order players first come to the arena (or are met there)
@@ -153,9 +147,9 @@ namespace GameServer
         // arena.init: own place, best place, streak, attempts, cooldown, the first ten places and the fight log
         void ArenaBlock(Player p, Dictionary<string, object> res)
         {
-            PvpNewDay(p);
+            NewDay(p);
             res["rank"] = Rank(p); res["topRank"] = p.ArenaTop; res["win"] = p.ArenaWin;
-            res["times"] = ArenaTimes - p.ArenaFights; res["maxTimes"] = ArenaTimes; res["buyTimes"] = p.ArenaBuys; res["price"] = ArenaCdPrice * (p.ArenaBuys + 1);
+            res["times"] = ArenaTimes - p.Today.GetValueOrDefault("arenaFights"); res["maxTimes"] = ArenaTimes; res["price"] = ArenaCdPrice * (p.Today.GetValueOrDefault("vip_refresh_arena") + 1);
             res["cd"] = Math.Max(0, p.ArenaCd - Player.Now()); res["nextOpen"] = 0;
             res["list"] = players.All().Where(o => o.ArenaRank > 0).OrderBy(o => o.ArenaRank).Take(10).Select(o => new Dictionary<string, object> {
                 ["rank"] = o.ArenaRank, ["name"] = o.Name, ["quality"] = o.Quality, ["level"] = o.Level, ["world_id"] = o.Id }).ToList();
@@ -166,9 +160,9 @@ namespace GameServer
         int ArenaStart(Player p, string a, Dictionary<string, object> res)
         {
             Player o = players.Get(a);
-            PvpNewDay(p);
+            NewDay(p);
             if (o == null || o == p || o.Role == 0) return 1;
-            if (p.ArenaFights >= ArenaTimes) return 2;
+            if (p.Today.GetValueOrDefault("arenaFights") >= ArenaTimes) return 2;
             if (p.ArenaCd > Player.Now()) return 3;
             p.ArenaFoe = o.Id;
             return 0;
@@ -182,7 +176,7 @@ namespace GameServer
             Player o = players.Get(v[0]);
             if (o == null || p.ArenaFoe != o.Id) return 1;
             bool won = v[1] == "1";
-            p.ArenaFoe = 0; p.ArenaFights++; p.ArenaCd = Player.Now() + ArenaCdSeconds;
+            p.ArenaFoe = 0; Add(p, "arenaFights", 1); p.ArenaCd = Player.Now() + ArenaCdSeconds;
             p.ArenaWin = won ? p.ArenaWin + 1 : 0;
             if (won && Rank(o) < Rank(p))
             {
@@ -202,18 +196,18 @@ namespace GameServer
         // the battle block of battlefield.init/match/battleOver: streaks, tickets, the rank boards by level bracket, the opponent
         void BfBlock(Player p, Dictionary<string, object> res)
         {
-            PvpNewDay(p);
+            PvpDay(p);
             var brackets = config.Rows("SELECT id, startLv, endLv FROM battlefield ORDER BY id");
             Func<Player, object[]> bracket = x => brackets.FirstOrDefault(b => x.Level >= Convert.ToInt32(b[1]) && x.Level <= Convert.ToInt32(b[2]));
-            var mine = players.All().Where(o => o.Role != 0 && bracket(o) == bracket(p)).OrderByDescending(o => o.BfToday).ToList();
+            var mine = players.All().Where(o => o.Role != 0 && bracket(o) == bracket(p)).OrderByDescending(o => o.Today.GetValueOrDefault("bfToday")).ToList();
             Player foe = players.Get(p.BfFoe.ToString()) ?? mine.FirstOrDefault(o => o != p) ?? players.All().FirstOrDefault(o => o != p && o.Role != 0) ?? p;
             p.BfFoe = foe.Id;
-            res["enemyModify"] = 0.1; res["win"] = p.BfWin; res["todayMaxWin"] = p.BfToday; res["historyMaxWin"] = p.BfHist; res["yesterdayMaxWin"] = p.BfYesterday;
-            res["ticketMax"] = BfTicketMax; res["ticket"] = BfTicketMax - p.BfTickets; res["leftComboTimes"] = 3 - p.BfWin % 3;
-            res["rank"] = p.BfToday > 0 ? mine.IndexOf(p) + 1 : -1; res["continueBattle"] = p.BfInRun;
-            res["world_times"] = new Dictionary<string, object> { ["current"] = Player.Now(), ["closing"] = (p.PvpDay + 1) * 86400L, ["reopening"] = (p.PvpDay + 1) * 86400L };
-            res["rankGroup"] = brackets.Select(b => new Dictionary<string, object> { ["area"] = b[0], ["ranks"] = players.All().Where(o => o.BfToday > 0 && bracket(o) == b)
-                .OrderByDescending(o => o.BfToday).Take(10).Select(o => new Dictionary<string, object> { ["win"] = o.BfToday, ["lv"] = o.Level, ["qlt"] = o.Quality, ["name"] = o.Name, ["world_id"] = o.Id }).ToList() }).ToList();
+            res["enemyModify"] = 0.1; res["win"] = p.BfWin; res["todayMaxWin"] = p.Today.GetValueOrDefault("bfToday"); res["historyMaxWin"] = p.BfHist; res["yesterdayMaxWin"] = p.BfYesterday;
+            res["ticketMax"] = BfTicketMax; res["ticket"] = BfTicketMax - p.Today.GetValueOrDefault("bfTickets"); res["leftComboTimes"] = 3 - p.BfWin % 3;
+            res["rank"] = p.Today.GetValueOrDefault("bfToday") > 0 ? mine.IndexOf(p) + 1 : -1; res["continueBattle"] = p.BfInRun;
+            res["world_times"] = new Dictionary<string, object> { ["current"] = Player.Now(), ["closing"] = (p.Day + 1) * 86400, ["reopening"] = (p.Day + 1) * 86400 };
+            res["rankGroup"] = brackets.Select(b => new Dictionary<string, object> { ["area"] = b[0], ["ranks"] = players.All().Where(o => o.Today.GetValueOrDefault("bfToday") > 0 && bracket(o) == b)
+                .OrderByDescending(o => o.Today["bfToday"]).Take(10).Select(o => new Dictionary<string, object> { ["win"] = o.Today["bfToday"], ["lv"] = o.Level, ["qlt"] = o.Quality, ["name"] = o.Name, ["world_id"] = o.Id }).ToList() }).ToList();
             res["opponent"] = Foe(foe);
         }
 
@@ -224,7 +218,7 @@ namespace GameServer
             var combo = new List<object>();
             p.BfWin = won ? p.BfWin + 1 : 0;
             p.BfInRun = won ? 1 : 0;
-            p.BfToday = Math.Max(p.BfToday, p.BfWin); p.BfHist = Math.Max(p.BfHist, p.BfWin);
+            p.Today["bfToday"] = Math.Max(p.Today.GetValueOrDefault("bfToday"), p.BfWin); p.BfHist = Math.Max(p.BfHist, p.BfWin);
             p.BfFoe = won ? players.All().Where(o => o != p && o.Role != 0 && o.Id != p.BfFoe).Select(o => o.Id).DefaultIfEmpty(p.BfFoe).First() : p.BfFoe;
             int repute = won ? 10 + 2 * p.BfWin : 2;
             p.Repute += repute;
@@ -239,12 +233,12 @@ namespace GameServer
         int TrialStart(Player p, string a, Dictionary<string, object> res)
         {
             int id = int.Parse(a.Split(',')[0]);
-            PvpNewDay(p);
+            NewDay(p);
             var area = ((System.Text.Json.Nodes.JsonArray)config.Mixed(1)["trialSB"]).FirstOrDefault(t => (int)t["areaId"] == id);
             if (area == null) return 1;
             if (p.Level < (int)area["mapList"][0]["minLv"]) return 2;
-            if (p.TrialTimes.GetValueOrDefault(id) >= (int)area["allTimes"]) return 3;
-            p.TrialTimes[id] = p.TrialTimes.GetValueOrDefault(id) + 1;
+            if (p.Today.GetValueOrDefault("trial" + id) >= (int)area["allTimes"]) return 3;
+            Add(p, "trial" + id, 1);
             p.TrialArea = id; p.TrialPaid = 0;
             res["batch"] = Enumerable.Range(1, 4).Select(i => i * TrialBatch).ToList();
             p.Push("trial", TrialTimes(p));
@@ -261,7 +255,7 @@ namespace GameServer
         // the trial push: runs used today by area
         static Dictionary<string, object> TrialTimes(Player p)
         {
-            return new Dictionary<string, object> { ["list"] = p.TrialTimes.Select(t => new Dictionary<string, object> { ["areaId"] = t.Key, ["times"] = t.Value }).ToList() };
+            return new Dictionary<string, object> { ["list"] = p.Today.Where(t => t.Key.StartsWith("trial")).Select(t => new Dictionary<string, object> { ["areaId"] = int.Parse(t.Key.Substring(5)), ["times"] = t.Value }).ToList() };
         }
 
         int YzStages() { return ((System.Text.Json.Nodes.JsonArray)config.Mixed(22)["list"]).Count; }
@@ -276,16 +270,16 @@ namespace GameServer
             return p.YzFoes[prog] = others.Count == 0 ? p.Id : others[(prog - 1) % others.Count].Id;
         }
 
-        // expeditionInfo, expeditionProg (every stage up to the current one) and expeditionSelf; hp -1 = unhurt
+        // expeditionInfo, expeditionProg (every stage) and expeditionSelf; hp in ten-thousandths, -1 = unhurt, realid 0 = the player
         void YzPush(Player p)
         {
-            PvpNewDay(p);
-            p.Push("expeditionInfo", new Dictionary<string, object> { ["total_prog"] = YzStages(), ["cur_prog"] = p.YzProg, ["can_refresh_times"] = 1 - p.YzRefreshes, ["opp_blood_add"] = 100 });
-            p.Push("expeditionProg", new Dictionary<string, object> { ["list"] = Enumerable.Range(1, p.YzProg).Select(k => {
+            NewDay(p);
+            p.Push("expeditionInfo", new Dictionary<string, object> { ["total_prog"] = YzStages(), ["cur_prog"] = p.YzProg, ["can_refresh_times"] = 1 - p.Today.GetValueOrDefault("yzRefresh"), ["opp_blood_add"] = 100 });
+            p.Push("expeditionProg", new Dictionary<string, object> { ["list"] = Enumerable.Range(1, YzStages()).Select(k => {
                 Player o = players.Get(YzFoe(p, k).ToString());
                 return new Dictionary<string, object> { ["progressid"] = k, ["addition"] = 100 + 10 * (k - 1), ["worldinfo"] = Foe(o),
                     ["reward"] = new Dictionary<string, object> { ["has_receive"] = p.YzRewarded.Contains(k) ? 1 : 0, ["str"] = "{\"yzCoin\":" + YzReward(k) + "}" },
-                    ["troop"] = new[] { new Dictionary<string, object> { ["realid"] = o.Role, ["hp"] = p.YzHp.GetValueOrDefault(k + "_" + o.Role, -1) } } }; }).ToList() });
+                    ["troop"] = new[] { new Dictionary<string, object> { ["realid"] = 0, ["hp"] = p.YzHp.GetValueOrDefault(k + "_0", -1) } } }; }).ToList() });
             p.Push("expeditionSelf", new Dictionary<string, object> { ["self_troop"] = new Dictionary<string, object> { ["self_blood_add"] = 100,
                 ["troop"] = p.YzHp.Where(h => h.Key.StartsWith("self_")).Select(h => new Dictionary<string, object> { ["realid"] = int.Parse(h.Key.Substring(5)), ["hp"] = h.Value }).ToList() } });
         }

@@ -36,7 +36,7 @@ namespace App.Babies
 
         public List<SkillData> list_skill = new List<SkillData>();
         // 角色自身装备(衣服/武器...)
-        public List<EquipUpgradeInfo> list_equip = new List<EquipUpgradeInfo>();
+        public List<EquipUpgradeInfo> list_equip = new List<EquipUpgradeInfo>(new EquipUpgradeInfo[System.Enum.GetValues(typeof(QualityConfig.EquipPos)).Length]);   // 下标为装备位 (EquipPos)
         // 队伍共用的神器
         public List<EquipData> list_equips = new List<EquipData>();
         // 宿命
@@ -357,15 +357,7 @@ namespace App.Babies
             {
                 return;
             }
-            int idx = list_equip.FindIndex(x => x != null && x.data != null && x.data.pos == info.data.pos);
-            if (idx >= 0)
-            {
-                list_equip[idx] = info;
-            }
-            else
-            {
-                list_equip.Add(info);
-            }
+            list_equip[(int)info.data.pos] = info;
         }
 
         public void lvlUpEquip(int id, int level)
