@@ -30,6 +30,7 @@ namespace GameServer
             actions["troop.activate"] = Activate;
             actions["troop.useexpitem"] = UseExpItem;
             actions["troop.skillup"] = TroopSkillUp;
+            actions["skill.assistantqltup"] = AssistantQuality;
             actions["hero.dismember"] = Dismember;
             actions["hero.changestatus"] = (p, a, res) => { var h = Hero(p, a.Split(',')[0]); if (h == null) return 1; h["lock"] = a.EndsWith(",2"); return 0; };
             actions["hero.extendmaxcount"] = ExtendMaxCount;
@@ -226,13 +227,34 @@ namespace GameServer
             return 0;
         }
 
+        Dictionary<string, object> TroopSkill(Player p, int realId, int skillId)
+        {
+            var troop = p.Troops.GetValueOrDefault(realId);
+            return troop == null ? null : ((List<object>)troop["skill"]).Cast<Dictionary<string, object>>().FirstOrDefault(s => Convert.ToInt32(s["id"]) == skillId);
+        }
+
+        // skill.assistantQltUp "realId,skillId": a troop skill's quality for the skill_quality_up_need costs of its quality;
+        // 1 no such skill, 3 costs not held, 5 top quality
+        int AssistantQuality(Player p, string param, Dictionary<string, object> res)
+        {
+            int[] a = param.Split(',').Select(int.Parse).ToArray();
+            var skill = TroopSkill(p, a[0], a[1]);
+            if (skill == null) return 1;
+            var need = config.Rows("SELECT str_cfg_1, str_cfg_2, str_cfg_3 FROM skill_quality_up_need WHERE qua=" + skill["qlt"]);
+            if (need.Count == 0) return 5;
+            if (!Spend(p, string.Join(";", need[0]))) return 3;
+            Add(skill, "qlt", 1);
+            p.Push("troop", new[] { p.Troops[a[0]] });
+            return 0;
+        }
+
         // troop.skillUp "realId|0,skillId,lvl,lvl+1": skill_level_up_need coin of the new level, up to the hero's level;
         // 1 no such skill or level, 2 coins, 3 above the hero's level
         int TroopSkillUp(Player p, string param, Dictionary<string, object> res)
         {
             int[] a = param.Split(',').Select(int.Parse).ToArray();
             var troop = p.Troops.GetValueOrDefault(a[0]);
-            var skill = troop == null ? null : ((List<object>)troop["skill"]).Cast<Dictionary<string, object>>().FirstOrDefault(s => Convert.ToInt32(s["id"]) == a[1]);
+            var skill = TroopSkill(p, a[0], a[1]);
             if (skill == null || Get(skill, "level") != a[2] || a[3] != a[2] + 1) return 1;
             int coin = config.Int("SELECT coin FROM skill_level_up_need WHERE lvl=" + a[3]);
             if (p.Coin < coin) return 2;

@@ -280,5 +280,9 @@ public class HeroTests
         RequestApi.UpgradeTroopSkillById("501", troop.GetSkill(50111));
         GameRun.Frames(() => troop.GetSkill(50111).lvl == 2);
         Assert.Equal(0, p.Coin);
+        p.Coin = 5000;                                    // and its quality for coins and scrolls
+        PlayerManager.Ins.theMe.ReplaceSkill(troop, troop.GetSkillSlot(50111));
+        GameRun.Frames(() => troop.GetSkill(50111).quality == 2);
+        Assert.Equal(0, p.Coin);
     }
 }
