@@ -8,6 +8,7 @@ public class lgHeroMag : MonoBehaviour
 
 	public GameObject Notice;
 	public HeroInfo Info;
+	public GameObject BotButton;	//底部按钮
 
 	void Awake()
 	{
@@ -30,8 +31,9 @@ public class lgHeroMag : MonoBehaviour
 		Info.SetRoleProp(hero);
 	}
 
+	//重新登录时显示底部按钮
 	public void ShowBotButton()
 	{
-		throw new System.NotImplementedException();
+		BotButton.SetActive(true);
 	}
 }
