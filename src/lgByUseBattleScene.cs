@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using BattleModel;
 using Battle2;
@@ -23,6 +24,8 @@ public class lgByUseBattleScene : MonoBehaviour
 	bool over;
 	bool enemyAllDownSent;
 	bool rebornAsked;
+	int waves;		//出过的怪物波数 (试炼结算)
+	int pvpWon;		//竞技场/战场结算回复前的胜负
 
 	//开始战斗: 胜负条件, 限时, 场景数据和出怪
 	public void StartBattle()
@@ -113,6 +116,7 @@ public class lgByUseBattleScene : MonoBehaviour
 			case GameMessageKind.msg_CreateEnemyVariableTime:
 			case GameMessageKind.msg_CreateEnemySameTime:
 			case GameMessageKind.msg_CreateEnemyLoopList:
+				waves++;
 				lgTimerMag.Instance.BatchInTimer--;
 				lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid);
 				break;
@@ -196,6 +200,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		over = true;
 		PauseBattleSceneLogic(true);
+		if (SendPvpOver(outcome == OutcomeKind.WinCondition ? 1 : 0))
+		{
+			return;
+		}
 		if (outcome != OutcomeKind.WinCondition)
 		{
 			xdBattleUIMgr.inst.setFaildDialog(-1);
@@ -209,6 +217,78 @@ public class lgByUseBattleScene : MonoBehaviour
 			js_map_gain gain = new js_map_gain();
 			gain.Init();
 			xdBattleUIMgr.inst.setVictroyDialog(gain);
+		}
+	}
+
+	//竞技场/战场的结算请求, 回复后出结果框 (CB_ArenaOver, CB_BattlefieldOver); 远征报双方血量, 试炼报打过的波数
+	bool SendPvpOver(int won)
+	{
+		pvpWon = won;
+		Battle.WorldPlayer foe = GameObject.Find("MainGameLogic").GetComponent<MainGameLogic>().pkRole as Battle.WorldPlayer;
+		if (NowDUType == BattleModeKind.PK && PlayerManager.Ins.From2Menu == (int)App.Inventory.DungeonCategory.BattleField)
+		{
+			Battle.BattleManager.Instance.QS_PK_OBJ = gameObject;
+			Battle.BattleManager.Instance.PkCallback = "CB_BattlefieldOver";
+			RequestApi.FinishBattlefieldBattle(foe.world_uuid, won);
+			return true;
+		}
+		if (NowDUType == BattleModeKind.PK)
+		{
+			Battle.ArenaCallbacks.Ins.QS_PK_OBJ = gameObject;
+			Battle.ArenaCallbacks.Ins.QS_Fun = "CB_ArenaOver";
+			RequestApi.FinishArenaBattle(foe.world_uuid, won, 0);
+			return true;
+		}
+		if (NowDUType == BattleModeKind.Yuanzheng)
+		{
+			Callbacks.YuanzhenManager.Ins.StartBattle(Hps(true), Hps(false), 0, 0);
+		}
+		else if (NowDUType == BattleModeKind.Shilian)
+		{
+			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waves - 1 + won, 0);
+		}
+		return false;
+	}
+
+	//一方各角色的剩余血量 (万分比), 主角的 realid 为 0
+	List<Callbacks.PkTroopUnit> Hps(bool mine)
+	{
+		List<Callbacks.PkTroopUnit> list = new List<Callbacks.PkTroopUnit>();
+		CampListData_ roles = BattleData.inst.RoleListInBattleScene;
+		foreach (lgRoleAIMag ai in roles.LiveRoleLogicList.Concat(roles.DeathRoleLogicList))
+		{
+			if ((ai.thisRoleCampState == RelationKind.alliance) == mine && ai.MyLogic)
+			{
+				Callbacks.PkTroopUnit u = new Callbacks.PkTroopUnit();
+				u.Realid = ai.MyLogic.roleData.prop.real_id <= 3 ? 0 : ai.MyLogic.roleData.prop.real_id;
+				u.Hp = ai.MyLogic.propIO.B(RoleProperty.rpHealth) * 10000 / ai.MyLogic.propIO.A(RoleProperty.rpHealth);
+				list.Add(u);
+			}
+		}
+		return list;
+	}
+
+	void CB_ArenaOver(Battle.PvpResultInfo result)
+	{
+		if (pvpWon == 1)
+		{
+			xdBattleUIMgr.inst.setPvPVictroyDialog(result, true);
+		}
+		else
+		{
+			xdBattleUIMgr.inst.setPvPFaildDialog(result, -1);
+		}
+	}
+
+	void CB_BattlefieldOver(js_map_over result)
+	{
+		if (pvpWon == 1 && result.r == 0)
+		{
+			xdBattleUIMgr.inst.setVictroyDialog(result.data.gain);
+		}
+		else
+		{
+			xdBattleUIMgr.inst.setFaildDialog(-1);
 		}
 	}
 

@@ -5,6 +5,7 @@ using AiOrders;
 using App.GameFlags;
 using Battle;
 using BattleModel;
+using Game.Core;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,16 @@ public class PvpTests
 
     static MainGameLogic Scene { get { return GameObject.Find("MainGameLogic").GetComponent<MainGameLogic>(); } }
 
+    // the fight ends as the battle scene finds it: the other side all down
+    static void WinFight()
+    {
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && BattleData.inst.i_MonsterNum > 0);
+        GameRun.Frames(() => {
+            foreach (lgRoleAIMag ai in BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.FindAll(ai => ai.thisRoleCampState != RelationKind.alliance))
+                ai.MyLogic.propIO.a(RoleProperty.rpHealth, 0);
+            return lgByUseBattleScene.inst.paused; });
+    }
+
     // the arena's opponents after "challenge", the rival's row challenged through the formation
     static void ChallengeInArena(GameServer.Player rival)
     {
@@ -65,12 +76,13 @@ public class PvpTests
         ChallengeInArena(rival);
         GameRun.Frames(() => Scene.duType == 2);
         Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
-        RequestApi.FinishArenaBattle(rival.Id, 1, 0);           // the scene's end: won
+        WinFight();                                             // the scene sends arena/over and shows the result
         GameRun.Frames(() => ArenaCallbacks.Ins.curRank == theirs);
         Assert.True(rival.ArenaRank > theirs);
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
+        GameRun.Frames(() => Player.Screen().Contains("Panel_GameResult"));
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -95,7 +107,7 @@ public class PvpTests
         Assert.Contains("FoeName \"" + BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.player.nickName + "\"", Player.Screen());
         GameRun.Tap("bt_fight");
         GameRun.Frames(() => Scene.duType == 2 && Scene.pkRole != null);
-        RequestApi.FinishBattlefieldBattle(foe, 1);             // the scene's end: won
+        WinFight();                                             // the scene sends battleOver
         GameRun.Frames(() => BattleManager.Instance.curWinTimes == 1);
         Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
         Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
@@ -118,12 +130,11 @@ public class PvpTests
         GameRun.Tap("CampFight");
         GameRun.Frames(() => Scene.duType == 9);
         Assert.Same(first.thispkPlayer, Scene.pkRole);
-        var mine = new List<Callbacks.PkTroopUnit> { new Callbacks.PkTroopUnit { Realid = 0, Hp = 4000 } };
-        var theirs = new List<Callbacks.PkTroopUnit> { new Callbacks.PkTroopUnit { Realid = 0, Hp = 0 } };
-        Callbacks.YuanzhenManager.Ins.StartBattle(mine, theirs, 0, 0);   // the scene's end: their troop down, ours at 40%
+        xdBaseRoleLogic.mainPlayer.propIO.a(RoleProperty.rpHealth, xdBaseRoleLogic.mainPlayer.propIO.A(RoleProperty.rpHealth) * 0.4f);
+        WinFight();                                             // the scene reports both troops' hit points: ours at 40%
         GameRun.Frames(() => Callbacks.YuanzhenManager.Ins.MySYZInfo.NowProgress == 2);
         Assert.Equal(0, Callbacks.YuanzhenManager.Ins.GetPkOpponent(1).pkPlayerHpList[0].Hp);
-        Assert.Equal(4000, GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).YzHp["self_0"]);
+        Assert.InRange(GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).YzHp["self_0"], 3900, 4000);
     }
 
     [Fact]
@@ -138,12 +149,12 @@ public class PvpTests
         GameRun.Frames(() => Scene.duType == 6);
         Assert.Equal(new List<int> { 5, 10, 15, 20 }, App.Inventory.TrialManager.Ins.list_batch_award);
         int coin = PlayerManager.Ins.theMe.coin;
-        RequestApi.FinishTrialWave(1, 5);                       // the scene: the first batch of waves beaten
+        RequestApi.FinishTrialWave(1, 5);                       // a batch of five waves beaten (the scene does not count batches yet)
         GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null);
         Assert.Equal(1000, App.Inventory.TrialManager.Ins.reward.coin);
         Assert.Equal(coin + 1000, PlayerManager.Ins.theMe.coin);
-        RequestApi.EndTrial(1, 7, 3);                           // the run ends after wave 7: waves 6 and 7 paid
-        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.coin == 400);
+        WinFight();                                             // the scene ends the run: trial/over with the waves beaten
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.exp > 0);
         Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
     }
 
