@@ -242,7 +242,9 @@ public class HeroTests
         Answered();
         Assert.Single(BabyPackManager.Ins.list_rest_babys);
         RequestApi.SetHeroUnlocked(0, hero.uuid);
-        BabyPackManager.Ins.SubmitBabyByUuid(hero.uuid);
+        GameRun.Tap("Menu/DeCompose");
+        PlayerLoop.RunFrame(Player.FrameTime);       // the dialog wires its buttons
+        GameRun.Tap("DecomposeButton");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 0 && troop.soul == 10);
         p.Troops[troop.prop.real_id]["soul"] = 20;
         BabyPackManager.Ins.StartBabyTransfer(troop);
@@ -277,6 +279,10 @@ public class HeroTests
         Sent(p, () => troop.GetSkill(50111) != null);
         RequestApi.UpgradeTroopSkillById("501", troop.GetSkill(50111));
         GameRun.Frames(() => troop.GetSkill(50111).lvl == 2);
+        Assert.Equal(0, p.Coin);
+        p.Coin = 5000;                                    // and its quality for coins and scrolls
+        PlayerManager.Ins.theMe.ReplaceSkill(troop, troop.GetSkillSlot(50111));
+        GameRun.Frames(() => troop.GetSkill(50111).quality == 2);
         Assert.Equal(0, p.Coin);
     }
 }
