@@ -69,10 +69,17 @@ public class lgByUseBattleScene : MonoBehaviour
 		{
 			if (!roles.LiveRoleLogicList[i].MyLogic || roles.LiveRoleLogicList[i].MyLogic.isRoleDead())
 			{
+				mapEveMag.OnRoleChanged(roles.LiveRoleLogicList[i]);
 				roles.DeathRoleLogicList.Add(roles.LiveRoleLogicList[i]);
 				roles.LiveRoleLogicList.RemoveAt(i);
 			}
 		}
+		foreach (lgRoleAIMag ai in roles.LiveRoleLogicList)
+		{
+			mapEveMag.OnRoleChanged(ai);
+			mapEveMag.OnRoleMove(ai, ai.MyLogic.footMan.transform.position);
+		}
+		mapEveMag.UpdateChecks();
 		int enemyDown = roles.DeathRoleLogicList.FindAll(ai => ai.thisRoleCampState != RelationKind.alliance).Count;
 		if (!roles.LiveRoleLogicList.Exists(ai => ai.thisRoleCampState == RelationKind.alliance) && !rebornAsked)
 		{
@@ -378,7 +385,7 @@ public class lgByUseBattleScene : MonoBehaviour
 
 	public void CB_TrainTipSomeReady()
 	{
-		PauseBattleSceneLogic(false);
+		mapEveMag.ResumeBattle();
 	}
 
 	public void SetPlayerAutoAttack()

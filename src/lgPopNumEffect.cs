@@ -22,8 +22,12 @@ public class lgPopNumEffect : MonoBehaviour
 		}
 	}
 
+	public List<string> PopNums = new List<string>();
+
 	public void InitPopNums(List<string> nums, float x, float y)
 	{
-		throw new System.NotImplementedException();
+		PopNums = nums;
+		WordX = x;
+		WordY = y;
 	}
 }

@@ -18,8 +18,12 @@ public class lgUpWordEffect : MonoBehaviour
 		}
 	}
 
+	public string EffectName;
+	public Vector2 EffectPos;
+
 	public void InitWordEffect(string effectName, float x, float y)
 	{
-		throw new System.NotImplementedException();
+		EffectName = effectName;
+		EffectPos = new Vector2(x, y);
 	}
 }

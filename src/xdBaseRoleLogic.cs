@@ -186,9 +186,20 @@ public class xdBaseRoleLogic : MonoBehaviour
 		mActionSkill = -1;
 	}
 
+	//光标下的地面点 (与角色脚下同高); 没有摄像机时为脚下
 	public void getCursorSelect(Vector3 screenPos, out Vector3 worldPos, bool b)
 	{
-		throw new System.NotImplementedException();
+		worldPos = footMan.transform.position;
+		Camera cam = Camera.main;
+		if (cam)
+		{
+			Vector3 near = cam.ViewportToWorldPoint(new Vector3(screenPos.x / Screen.width, screenPos.y / Screen.height, 1));
+			Vector3 dir = cam.ViewportToWorldPoint(new Vector3(screenPos.x / Screen.width, screenPos.y / Screen.height, 2)) - near;
+			if (dir.y != 0)
+			{
+				worldPos = near + dir * ((worldPos.y - near.y) / dir.y);
+			}
+		}
 	}
 
 	public bool isRealBuild()

@@ -80,9 +80,9 @@ namespace Battle2
 			geroy.transform.position = pos;
 		}
 
+		// 拖尾只是画面, 没有要更新的数据
 		public void updateForLateUp(float time, float dt)
 		{
-			throw new System.NotImplementedException();
 		}
 
 		// 目标已回收: 飞向它最后的位置

@@ -1,6 +1,7 @@
 using App.Babies;
 using App.GameFlags;
 using AiOrders;
+using System.Collections.Generic;
 using Game.Core;
 using BattleModel;
 using UnityEngine;
@@ -120,5 +121,33 @@ public class BattleTests
         me.setActionStop();
         btn.OnPress(true);
         Assert.Equal(-1, me.mActionSkill);
+    }
+
+    // scene events (EveInfoList): at once a tip pauses the fight, and starts event 2; tapped away, the player goes for the
+    // monster it names; that monster's death (event 2's check) wins the stage with the other monsters still up
+    [Fact]
+    public void SceneEventsFireWhenTheirChecksHold()
+    {
+        if (GameRun.Isolate()) return;
+        Start(101);
+        lgRoleAIMag monster = null;
+        GameRun.Frames(() => (monster = BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Find(ai => ai.thisRoleCampState != RelationKind.alliance)) != null);
+        monster.InBSId = 7;
+        lgByUseBattleScene.inst.SetBSEveData(new List<BattleSceneEvent> {
+            new BattleSceneEvent { id = 1, check = "4,0", dosome = "20,7;1,2" }, new BattleSceneEvent { id = 2, check = "12,7", dosome = "10" } });
+        lgByUseBattleScene.inst.AddBSEve(new List<int> { 1 });
+        GameRun.Frames(() => lgByUseBattleScene.inst.paused);
+        float time = lgTimerMag.Instance.GetTimerBaseTime();
+        int frames = 0;
+        GameRun.Frames(() => ++frames == 10);
+        Assert.Equal(time, lgTimerMag.Instance.GetTimerBaseTime());
+        GameObject.Find("Battle1").AddComponent<xd_ui_trainingPause_event>();
+        GameRun.Tap("Battle1");
+        Assert.False(lgByUseBattleScene.inst.paused);
+        Assert.Equal(monster.MyLogic, xdBaseRoleLogic.mainPlayer.attackTarget);
+        monster.MyLogic.notifyHitMe(new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill), null, false, 0, null);
+        GameRun.Frames(() => Result() != null);
+        Assert.Equal("胜利", Result());
+        Assert.Single(BattleData.inst.RoleListInBattleScene.DeathRoleLogicList);
     }
 }

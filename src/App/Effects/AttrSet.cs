@@ -45,7 +45,7 @@ namespace App.Effects
 
 		public void A()
 		{
-			throw new System.NotImplementedException();
+			dispose();
 		}
 
 		public void dispose()
