@@ -24,7 +24,8 @@ public class lgByUseBattleScene : MonoBehaviour
 	bool over;
 	bool enemyAllDownSent;
 	bool rebornAsked;
-	int waves;		//出过的怪物波数 (试炼结算)
+	int waveOrder;
+	int waveTotal;
 	int pvpWon;		//竞技场/战场结算回复前的胜负
 
 	//开始战斗: 胜负条件, 限时, 场景数据和出怪
@@ -45,7 +46,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		lgTimerMag.Instance.AddOneTimer(limit);
 		xdBattleUIMgr.inst.setBattleStageName(thisMapInfo.Name, thisMapInfo.ID);
 		lgBattleSceneDataAnalyze.Instance.GetSceneDataAndAnalyze(thisMapInfo.monsterInfo);
-		lgBattleSceneDataAnalyze.Instance.CreateBatchAll();
+		lgBattleSceneDataAnalyze data = lgBattleSceneDataAnalyze.Instance;
+		waveTotal = data.thisCreaterByTimeS.Sum(c => c.TimeAddWaveList.Count) + data.thisCreaterBySameTime.Sum(c => c.WaveList.Count)
+			+ data.thisCreaterByLoopList.Sum(c => c.WaveList.Count) + data.thisCreaterByNoMonster.Sum(c => c.WaveList.Count);
+		data.CreateBatchAll();
 	}
 
 	//每帧: 到时的出怪消息, 死亡的角色, 全灭判断, 再派发消息给胜负条件
@@ -111,12 +115,15 @@ public class lgByUseBattleScene : MonoBehaviour
 	void CreateWave(MessageData_ m)
 	{
 		int gid = (int)m.f_data;
+		if (m.ThisMessage >= GameMessageKind.msg_CreateEnemyVariableTime && m.ThisMessage <= GameMessageKind.msg_CreateEnemyNoMonsterNow)
+		{
+			xdBattleUIMgr.inst.showWaveCount(true, ++waveOrder, waveTotal);
+		}
 		switch (m.ThisMessage)
 		{
 			case GameMessageKind.msg_CreateEnemyVariableTime:
 			case GameMessageKind.msg_CreateEnemySameTime:
 			case GameMessageKind.msg_CreateEnemyLoopList:
-				waves++;
 				lgTimerMag.Instance.BatchInTimer--;
 				lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid);
 				break;
@@ -200,6 +207,15 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		over = true;
 		PauseBattleSceneLogic(true);
+		if (NowDUType == BattleModeKind.GuildDu)
+		{
+			//公会副本: 打出的伤害报给服务器, 奖励回来后显示 (CB_UnionOver)
+			BattleData data = BattleData.inst;
+			UnionManager.Instance.CB_EndObj = gameObject;
+			UnionManager.Instance.CB_EndFun = "CB_UnionOver";
+			UnionManager.Instance.RequestBossBattle(0, data.BossAI ? (int)(data.BossIniHeath - data.BossAI.propIO.B(RoleProperty.rpHealth)) : 0, 0);
+			return;
+		}
 		if (SendPvpOver(outcome == OutcomeKind.WinCondition ? 1 : 0))
 		{
 			return;
@@ -245,7 +261,7 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		else if (NowDUType == BattleModeKind.Shilian)
 		{
-			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waves - 1 + won, 0);
+			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waveOrder - 1 + won, 0);
 		}
 		return false;
 	}
@@ -290,6 +306,11 @@ public class lgByUseBattleScene : MonoBehaviour
 		{
 			xdBattleUIMgr.inst.setFaildDialog(-1);
 		}
+	}
+
+	void CB_UnionOver(js_map_over over)
+	{
+		xdBattleUIMgr.inst.setFaildDialogDKP(over.data.gain);
 	}
 
 	public void ZhuchengDie()
