@@ -88,6 +88,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		else if (BattleData.inst.i_MonsterNum > 0 && enemyDown >= BattleData.inst.i_MonsterNum && lgTimerMag.Instance.BatchInTimer == 0 && !enemyAllDownSent)
 		{
+			if (NowDUType == BattleModeKind.Shilian && lgBattleSceneDataAnalyze.Instance.jiesuanpici.Contains(waveOrder))
+			{
+				RequestApi.FinishTrialWave(App.Inventory.TrialManager.Ins.curArea.nZYType, waveOrder);	//试炼: 结算奖励的波次打完
+			}
 			if (lgBattleSceneDataAnalyze.Instance.HasBatch())
 			{
 				lgBattleSceneDataAnalyze.Instance.thisCreaterBySameTime.ForEach(c => c.CreateNextWave());

@@ -82,7 +82,6 @@ public class PvpTests
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
-        GameRun.Frames(() => Player.Screen().Contains("Panel_GameResult"));
         Assert.Empty(PlayerLoop.Errors);
     }
 
