@@ -240,6 +240,11 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 	}
 
+	void CB_UnionOver(js_map_over over)
+	{
+		xdBattleUIMgr.inst.setFaildDialogDKP(over.data.gain);
+	}
+
 	//竞技场/战场的结算请求, 回复后出结果框 (CB_ArenaOver, CB_BattlefieldOver); 远征报双方血量, 试炼报打过的波数
 	bool SendPvpOver(int won)
 	{
@@ -310,11 +315,6 @@ public class lgByUseBattleScene : MonoBehaviour
 		{
 			xdBattleUIMgr.inst.setFaildDialog(-1);
 		}
-	}
-
-	void CB_UnionOver(js_map_over over)
-	{
-		xdBattleUIMgr.inst.setFaildDialogDKP(over.data.gain);
 	}
 
 	public void ZhuchengDie()
