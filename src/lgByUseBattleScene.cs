@@ -26,7 +26,6 @@ public class lgByUseBattleScene : MonoBehaviour
 	bool rebornAsked;
 	int waveOrder;
 	int waveTotal;
-	int waves;		//出过的怪物波数 (试炼结算)
 	int pvpWon;		//竞技场/战场结算回复前的胜负
 
 	//开始战斗: 胜负条件, 限时, 场景数据和出怪
@@ -96,6 +95,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		else if (BattleData.inst.i_MonsterNum > 0 && enemyDown >= BattleData.inst.i_MonsterNum && lgTimerMag.Instance.BatchInTimer == 0 && !enemyAllDownSent)
 		{
+			if (NowDUType == BattleModeKind.Shilian && lgBattleSceneDataAnalyze.Instance.jiesuanpici.Contains(waveOrder))
+			{
+				RequestApi.FinishTrialWave(App.Inventory.TrialManager.Ins.curArea.nZYType, waveOrder);	//试炼: 结算奖励的波次打完
+			}
 			if (lgBattleSceneDataAnalyze.Instance.HasBatch())
 			{
 				lgBattleSceneDataAnalyze.Instance.thisCreaterBySameTime.ForEach(c => c.CreateNextWave());
@@ -132,7 +135,6 @@ public class lgByUseBattleScene : MonoBehaviour
 			case GameMessageKind.msg_CreateEnemyVariableTime:
 			case GameMessageKind.msg_CreateEnemySameTime:
 			case GameMessageKind.msg_CreateEnemyLoopList:
-				waves++;
 				lgTimerMag.Instance.BatchInTimer--;
 				lgCreateRoleMag.Instance.CreateNewWaveMonster(m.str_data, gid);
 				break;
@@ -275,7 +277,7 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		else if (NowDUType == BattleModeKind.Shilian)
 		{
-			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waves - 1 + won, 0);
+			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waveOrder - 1 + won, 0);
 		}
 		return false;
 	}
