@@ -70,6 +70,10 @@ public class xdBattleSceneLeader : MonoBehaviour
 		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putRole(me, new Vector3(0, 0, 0), BattleData.inst.xdCampList[0]);
 		ui.setMeHeadPic(xdBaseRoleLogic.mainPlayer, me.prop);
 		ui.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
+		for (int i = 0; i < xdBaseRoleLogic.mainPlayer.mSkillList.Count; i++)
+		{
+			ui.addSetSkillHeadPic(xdBaseRoleLogic.mainPlayer.mSkillList[i], i, xdBaseRoleLogic.mainPlayer.mSkillList);
+		}
 		List<HeroData> friends = new List<HeroData>(BabyPackManager.Instance.list_fightBabys);
 		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
 		for (int i = 0; i < friends.Count; i++)
@@ -111,12 +115,31 @@ public class xdBattleSceneLeader : MonoBehaviour
 			roleData.prop = RoleConfigStore.Instance.GetRole(roleId);
 			roleData.lvl = level;
 			ServerSyncHandlers.RefreshUnitStats(ref roleData.prop, roleData.qualityLvl, level);
+			roleData.SetSkillIds(skillIds ?? ConfigManager.Instance.GetMonsterSkillIds(roleId));
 		}
 		GameObject go = new GameObject(roleData.prop.Name);
 		xdBaseRoleLogic role = go.AddComponent<xdBaseRoleLogic>();
 		role.footMan = go;
 		role.camp = camp;
 		role.setRoleProp(roleData, intensity);
+		role.mRoleBehaviorLg = go.AddComponent<roleBehaviorEvent>();
+		role.mRoleBehaviorLg.inner = role.mCombat;
+		//技能: 配置的技能组件, 效果数值按角色持有的等级/品质
+		foreach (SkillData sd in roleData.list_skill)
+		{
+			if (sd == null) continue;
+			xdSkillBase sk = (xdSkillBase)go.AddComponent(System.Type.GetType(sd.className));
+			sk.skTpl = sd;
+			sk.mRole = role;
+			sk.clickMode = sd.clickMode;
+			sk.skillCoolDownTime = sd.coldTime;
+			SkillEffectHandler eff = new SkillEffectHandler();
+			eff.start(new EffectTemplate { sf_Type = SkillFunctionKind.sft_direct, effectTarget = sd.sttType, effectType = sd.effectType, impact_type = sd.impact_type, spellModifyValue = sd.spellModifyValue, lvlEffectValue = sd.GetCurrentValue("") }, sk);
+			sk.spell1EffList.Add(eff);
+			sk.initSkill();
+			role.mSkillList.Add(sk);
+			role.mSkillTolList.Add(sk);
+		}
 		return role;
 	}
 

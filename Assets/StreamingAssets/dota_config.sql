@@ -838,3 +838,19 @@ INSERT INTO "Multiplex_Language" VALUES
 -- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
 UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);
 
+
+-- skills: definitions
+-- a skill (ConfigManager.GetSkill): name, describe (@<key>@ = SkillData.GetCurrentValue(key)), cooldown (s), type (SkillTargetFlag),
+-- className (the xdSkillBase component), sttType (SkillTeamTarget), clickMode (SkillCastKind), ai_param (SkillAiController), icon;
+-- its effect: effectType (SkillDamageKind), impact_type (RoleProperty it scales), spellModifyValue (times that property),
+-- and the value added: lvlBaseValue + lvlAddValue * level + lvlQModifyValue * quality
+CREATE TABLE "skill" (id INTEGER NOT NULL DEFAULT 0, name TEXT NOT NULL DEFAULT '', describe TEXT NOT NULL DEFAULT '', coldTime INTEGER NOT NULL DEFAULT 0, type INTEGER NOT NULL DEFAULT 0, className TEXT NOT NULL DEFAULT '', sttType INTEGER NOT NULL DEFAULT 0, clickMode INTEGER NOT NULL DEFAULT 0, ai_param TEXT NOT NULL DEFAULT '', icon_atlas TEXT NOT NULL DEFAULT '', icon_spriteName TEXT NOT NULL DEFAULT '', effectType INTEGER NOT NULL DEFAULT 0, impact_type INTEGER NOT NULL DEFAULT 0, spellModifyValue REAL NOT NULL DEFAULT 0, lvlBaseValue REAL NOT NULL DEFAULT 0, lvlAddValue REAL NOT NULL DEFAULT 0, lvlQModifyValue REAL NOT NULL DEFAULT 0);
+INSERT INTO "skill" VALUES
+(101,'重击','对目标造成@<DamagePer>@%攻击力加@<damage>@点伤害',6,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_101',2,11,1.0,5,3,2),
+(102,'烈焰冲击','对目标造成@<DamagePer>@%法术攻击加@<damage>@点法术伤害',8,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_102',3,37,1.2,5,3,2),
+(103,'穿刺射击','对目标造成@<DamagePer>@%攻击力加@<damage>@点伤害',5,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_103',2,11,0.8,5,3,2),
+(104,'暗影箭','对目标造成@<DamagePer>@%法术攻击加@<damage>@点法术伤害',7,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_104',3,37,1.0,5,3,2),
+(201,'圣骑士之力','对目标造成@<DamagePer>@%攻击力加@<damage>@点伤害',10,4,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_201',2,11,1.5,5,3,2),
+(50111,'连射','对目标造成@<DamagePer>@%攻击力加@<damage>@点伤害',6,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_50111',2,11,1.0,5,3,2),
+(50211,'旋风斩','对目标造成@<DamagePer>@%攻击力加@<damage>@点伤害',6,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_50211',2,11,1.1,5,3,2),
+(50311,'死亡缠绕','对目标造成@<DamagePer>@%法术攻击加@<damage>@点法术伤害',7,1,'commonAddEffect',1,1,'0,100','UI_Icon_Skill','UI_Icon_Skill_50311',3,37,1.0,5,3,2);

@@ -22,6 +22,37 @@ namespace Attributes
 		public string ai_param;
 		public string icon_atlas;
 		public string icon_spriteName;
+		public App.Effects.SkillCastKind clickMode;
+		// 效果: 伤害类型, 参考属性 (RoleProperty) 及倍数, 数值 = 基础 + 每级 * 等级 + 每品质 * 品质
+		public SkillDamageKind effectType;
+		public int impact_type;
+		public float spellModifyValue;
+		public float lvlBaseValue;
+		public float lvlAddValue;
+		public float lvlQModifyValue;
+
+		public SkillData Clone()
+		{
+			return (SkillData)MemberwiseClone();
+		}
+
+		// 描述里的 @<key>@: 类型, 参考属性, 倍数, 其余为按等级/品质的数值
+		float Value(string key, int _lvl, int _quality)
+		{
+			if (key.Contains("effecttype"))
+			{
+				return (float)effectType;
+			}
+			if (key.Contains("impacttype"))
+			{
+				return impact_type;
+			}
+			if (key.Contains("DamagePer"))
+			{
+				return spellModifyValue;
+			}
+			return lvlBaseValue + lvlAddValue * _lvl + lvlQModifyValue * _quality;
+		}
 
 		public void setLvl(int _quality, int _lvl)
 		{
@@ -64,17 +95,17 @@ namespace Attributes
 
 		public float GetCurrentValue(string key)
 		{
-			throw new System.NotImplementedException();
+			return Value(key, lvl, quality);
 		}
 
 		public float GetNextLevelValue(string key)
 		{
-			throw new System.NotImplementedException();
+			return Value(key, lvl + 1, quality);
 		}
 
 		public float GetNextQualityValue(string key)
 		{
-			throw new System.NotImplementedException();
+			return Value(key, lvl, quality + 1);
 		}
 	}
 }

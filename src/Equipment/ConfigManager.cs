@@ -158,12 +158,13 @@ namespace Equipment
 			return GetSkill ( skillId );
 		}
 
-		// 技能配置表不在本代码中(protocol.md A.4), 新技能只带 id; 品质/等级由调用者 Setup
+		// 技能表 (skill, PlayerManager.init_reserved_1 读入); 每次给一份副本, 品质/等级由调用者 Setup
+		public Dictionary< int, SkillData > dic_skill = new Dictionary< int, SkillData > ();
+
 		public SkillData GetSkill ( int skillId )
 		{
-			SkillData skill = new SkillData ();
-			skill.ID = skillId;
-			return skill;
+			SkillData skill;
+			return dic_skill.TryGetValue ( skillId, out skill ) ? skill.Clone () : null;
 		}
 	}
 }

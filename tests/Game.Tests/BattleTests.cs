@@ -107,7 +107,7 @@ public class BattleTests
         xdBaseRoleLogic me = xdBaseRoleLogic.mainPlayer;
         xdSkillBase sk = me.gameObject.AddComponent<xdSkillBase>();
         sk.skillCoolDownTime = 5;
-        me.mSkillList.Add(sk);
+        me.mSkillList.Insert(0, sk);
         GameObject btnObj = GameObject.Find("roleInfoGui").transform.Find("BT_Skill0").gameObject;
         btnObj.SetActive(true);
         xd_ui_skillBtn btn = xd_ui_skillBtn.getLogic(btnObj);

@@ -12,7 +12,7 @@ using Xunit;
 public class GearTests
 {
     // a new role at the main menu with its first stock; its player on the server stand-in
-    static GameServer.Player NewRole()
+    internal static GameServer.Player NewRole()
     {
         Player.Boot();
         RoleTests.CreateRole(LoginTests.NewEmail());
@@ -28,7 +28,7 @@ public class GearTests
     }
 
     // the server changes the player between requests: its info reaches the client with the next answer (here package.init's)
-    static void Set(GameServer.Player p, System.Action change)
+    internal static void Set(GameServer.Player p, System.Action change)
     {
         change();
         p.Push("info", p.Info());

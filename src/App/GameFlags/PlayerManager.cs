@@ -1057,8 +1057,35 @@ namespace App.GameFlags
             return true;
         }
 
+        // 技能表 -> ConfigManager.GetSkill
         public bool init_reserved_1()
         {
+            using (SqliteDataReader read = theDB.B("skill"))
+            {
+                while (read.Read())
+                {
+                    SkillData sk = new SkillData();
+                    sk.ID = read.GetInt32(0);
+                    sk.name = read.GetString(1);
+                    sk.describe = read.GetString(2);
+                    sk.coldTime = read.GetInt32(3);
+                    sk.type = (SkillTargetFlag)read.GetInt32(4);
+                    sk.className = read.GetString(5);
+                    sk.sttType = (SkillTeamTarget)read.GetInt32(6);
+                    sk.clickMode = (App.Effects.SkillCastKind)read.GetInt32(7);
+                    sk.ai_param = read.GetString(8);
+                    sk.icon_atlas = read.GetString(9);
+                    sk.icon_spriteName = read.GetString(10);
+                    sk.isOpen = true;
+                    sk.effectType = (SkillDamageKind)read.GetInt32(11);
+                    sk.impact_type = read.GetInt32(12);
+                    sk.spellModifyValue = read.GetFloat(13);
+                    sk.lvlBaseValue = read.GetFloat(14);
+                    sk.lvlAddValue = read.GetFloat(15);
+                    sk.lvlQModifyValue = read.GetFloat(16);
+                    ConfigManager.Ins.dic_skill[sk.ID] = sk;
+                }
+            }
             return true;
         }
 

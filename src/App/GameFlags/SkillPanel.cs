@@ -70,7 +70,7 @@ namespace App.GameFlags
 			return PlayerManager.Ins.theMe.GetSkill(selID);
 		}
 
-		// 选中技能的等级与下一级的金币花费
+		// 选中技能的等级, 下一级的金币花费与数值
 		public void RefreshReinforceInfo()
 		{
 			SkillData skill = Selected();
@@ -84,10 +84,10 @@ namespace App.GameFlags
 			}
 			SkillInfo.SetSkillLevel(skill.lvl);
 			var need = skill._lvlUp();
-			ReinforceInfo.text = need.Count > 0 ? need[0].itemCount.ToString() : string.Empty;
+			ReinforceInfo.text = (need.Count > 0 ? need[0].itemCount.ToString() : string.Empty) + "\n" + skill.GetNextLevelValue(string.Empty);
 		}
 
-		// 进阶的材料 (skill_quality_up_need: "资源id,数量")
+		// 进阶的材料 (skill_quality_up_need: "资源id,数量") 与进阶后的数值
 		public void RefreshUpgradeInfo()
 		{
 			SkillData skill = Selected();
@@ -97,7 +97,7 @@ namespace App.GameFlags
 				UpgradeInfo.text = string.Empty;
 				return;
 			}
-			UpgradeInfo.text = cost.str_cfg_1 + ";" + cost.str_cfg_2;
+			UpgradeInfo.text = cost.str_cfg_1 + ";" + cost.str_cfg_2 + "\n" + skill.GetNextQualityValue(string.Empty);
 		}
 	}
 }
