@@ -98,10 +98,11 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<UIDungeonMag>().OpenUI();
 			break;
 		case MenuButton.HeroSummo:
+			App.GameFlags.MeEventListener.Instance.SummonCreater = panel.GetComponent<lgHeroCall>().gameObject;
 			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
 			break;
 		case MenuButton.MainTeam:
-			panel.GetComponent<lgHeroListPlanMag>().SetPackageValue(BabyPackManager.Ins.list_rest_babys.Count, BabyPackManager.Ins.GetTotalBabyCount());
+			panel.GetComponent<App.GameFlags.HeroListMag>().UpdateSoul();
 			break;
 		case MenuButton.Camp:
 			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
@@ -116,6 +117,7 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.Player_UpGrade:
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
 			panel.GetComponent<showRoleMgr>();	//界面上的角色模型
+			panel.GetComponent<App.GameFlags.Pop_Dungeon_Panel>();	//材料获取途径弹窗
 			panel.GetComponent<UpGradeMag>().OpenUI();
 			break;
 		case MenuButton.SomeShopS:
@@ -239,8 +241,9 @@ public class UIIndexPanelLogic : MonoBehaviour
 		RefreshMeInfo();
 	}
 
+	//召唤展示结束: 回到主界面
 	public void End_Showzhaohuan()
 	{
-		throw new System.NotImplementedException();
+		QuitNowOpenFun();
 	}
 }

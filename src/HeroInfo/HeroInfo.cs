@@ -15,6 +15,7 @@ public class HeroInfo : MonoBehaviour
 
 	public HeroInfoModuleEvent.ModuleDragHandler dragHandler;
 	public System.Action<bool> buttonCallBack;
+	HeroData hero;
 
 	//按钮 0 关闭: 交给 SetButtonCallBack 设的回调
 	public void CallFunc(int i)
@@ -25,9 +26,10 @@ public class HeroInfo : MonoBehaviour
 		}
 	}
 
+	//技能按钮 i: 升级显示英雄的第 i 个技能 (troop/skillUp)
 	public void CallSkillFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		BattleModel.RequestApi.UpgradeTroopSkillById(hero.uuid, hero.list_skill[i]);
 	}
 
 	public void SetButtonCallBack(System.Action<bool> callBack)
@@ -52,6 +54,7 @@ public class HeroInfo : MonoBehaviour
 
 	public void SetRoleProp(HeroData hero)
 	{
+		this.hero = hero;
 		string[] names = LocalizedStrings.Instance.UI_HeroInfo;
 		LifeLabel.text = names[0] + ": " + hero.prop.life;
 		AttackLabel.text = names[1] + ": " + hero.prop.normalAttack;

@@ -56,16 +56,28 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
+        p.Diamond = 300;
+        p.Push("info", p.Info());                          // sent with the summon's answer
         HeroData troop = Summon(p);
         Assert.Equal(0, p.FreeTickets);
         Assert.Equal(10, troop.soul);
         Assert.False(troop.is_call);
         Assert.Equal(troop.prop.real_id, BabyPackManager.Ins.list_rest_babys[0].prop.real_id);
         Assert.Equal(troop.prop.real_id, FreeTicketManager.Ins.CallResult.thisBaby.prop.real_id);
-        p.Diamond = 300;
-        Summon(p);
+        // the result screen shows it, then again (for the diamonds) and ok
+        lgSummonShowResultMag result = lgHeroCall.Ins.GetComponent<lgSummonShowResultMag>();
+        for (int n = 1; n <= 2; n++)
+        {
+            GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == n && result.thisSummonHero.SummonPanel.activeSelf
+                && result.thisSummonHero.HeroName.text.Contains(BabyPackManager.Ins.list_rest_babys[n - 1].nickName));
+            result.thisSummonHero.CallFunc(0);              // the hero shown: its button
+            GameRun.Frames(() => result.RepeatBT.activeSelf && result.OKBt.activeSelf);
+            result.thisSummonHero.HeroName.text = "";
+            if (n == 1) GameRun.Tap("RepeatBT");
+        }
         Assert.Equal(0, p.Diamond);
-        Assert.Equal(2, BabyPackManager.Ins.list_rest_babys.Count);
+        GameRun.Tap("OKBt");
+        Assert.False(lgHeroCall.Ins.gameObject.activeSelf);
     }
 
     [Fact]
@@ -202,6 +214,9 @@ public class HeroTests
         Assert.Equal(1, p.Qlevel);
         Assert.Equal(0, p.Coin);
         Assert.Empty(PlayerLoop.Errors);
+        // a material cell's "where to get": the stage it drops in (item 5000: map 101)
+        UIIndexPanelLogic.Ins.transform.Find("Player_UpGrade").SendMessage("OpenGo_Fuben_Panel", App.Inventory.ItemCatalog.Instance.GetResource(5000));
+        GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
     }
 
     [Fact]
@@ -247,10 +262,13 @@ public class HeroTests
         GameRun.Tap("DecomposeButton");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 0 && troop.soul == 10);
         p.Troops[troop.prop.real_id]["soul"] = 20;
-        BabyPackManager.Ins.StartBabyTransfer(troop);
+        GameObject evolution = new GameObject("Evolution");     // the star-up screen: the hero's cell, then its button
+        evolution.AddComponent<EvolutionItem>().CallFunc(troop.prop.real_id);
+        evolution.AddComponent<EvolutionMag>().CallFunc(1);
         GameRun.Frames(() => troop.star == 2);
         Assert.Equal(0, troop.soul);
         GameRun.Tap("Menu/MainTeam");
+        Assert.Contains("PackageValue \"0/", Player.Screen());   // the hero list: heroes in the pack / places
         p.Diamond = 60;
         int bought = BabyPackManager.Ins.thisBuyTimes;
         BabyPackManager.Ins.RequestBabyReset(0);

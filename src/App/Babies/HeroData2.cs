@@ -163,7 +163,7 @@ namespace App.Babies
 
         public void ApplyQuality(int q)
         {
-            throw new NotImplementedException();
+            quality = q;
         }
 
         static void ParseGrow(string s, PropPair p, out int baseValue, out int lvlValue)

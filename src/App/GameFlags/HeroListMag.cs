@@ -20,14 +20,15 @@ namespace App.GameFlags
 			}
 		}
 
+		//魂变化 (激活等) 后刷新同一面板上的英雄列表: 背包英雄数 / 容量
 		public void UpdateSoul()
 		{
-			throw new System.NotImplementedException();
+			GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
 		}
 
 		public void update_spe_soul_info()
 		{
-			throw new System.NotImplementedException();
+			UpdateSoul();
 		}
 	}
 }

@@ -21,9 +21,11 @@ namespace App.GameFlags
 			}
 		}
 
+		//材料的获取途径: 打开副本界面, 显示它的第一个掉落关卡 (UIDungeonMag.OpenUI 读 PlayerShowSmallDuId)
 		public void InitItem(RuneConfig item, object from)
 		{
-			throw new System.NotImplementedException();
+			PlayerManager.Ins.PlayerShowSmallDuId = BattleModel.BattleMapDb.Ins.A(item.list_productin[0]).areaPos;
+			UIIndexPanelLogic.Ins.IniOpenFun((int)Interface.MenuButton.Dungeon);
 		}
 
 		public void re_login_game()
