@@ -29,7 +29,7 @@ public class HeroInfo : MonoBehaviour
 	//技能按钮 i: 升级显示英雄的第 i 个技能 (troop/skillUp)
 	public void CallSkillFunc(int i)
 	{
-		BattleModel.RequestApi.UpgradeTroopSkillById(hero.uuid, hero.list_skill[i]);
+		BattleModel.RequestApi.UpgradeTroopSkillById(hero.prop.real_id.ToString(), hero.list_skill[i]);
 	}
 
 	public void SetButtonCallBack(System.Action<bool> callBack)

@@ -295,7 +295,9 @@ public class HeroTests
         p.Troops[501]["level"] = 2;
         p.Coin = 200;
         Sent(p, () => troop.GetSkill(50111) != null);
-        RequestApi.UpgradeTroopSkillById("501", troop.GetSkill(50111));
+        lgHeroDefine.Instance.ShowHeroMsg.real_Id = 501;
+        GameRun.Tap("Menu/HeroHome");                     // the hero screen's first skill button
+        UIIndexPanelLogic.Ins.transform.Find("HeroHome").GetComponent<lgHeroMag>().Info.CallSkillFunc(0);
         GameRun.Frames(() => troop.GetSkill(50111).lvl == 2);
         Assert.Equal(0, p.Coin);
         p.Coin = 5000;                                    // and its quality for coins and scrolls
