@@ -118,7 +118,7 @@ public class PvpTests
     {
         if (GameRun.Isolate()) return;
         Rival(25);
-        NewRole(25);
+        GameServer.Player me = NewRole(25);
         GameRun.Tap("Dungeon");
         GameRun.Tap("obj_DuType7");                             // expedition: the stages and their opponents
         Func<IEnumerable<lgyuanzhenItem>> stages = () => PlayerLoop.AllObjects().Where(g => g.name.StartsWith("jinduprfb(") && g.activeInHierarchy).Select(g => g.GetComponent<lgyuanzhenItem>());
@@ -133,7 +133,11 @@ public class PvpTests
         WinFight();                                             // the scene reports both troops' hit points: ours at 40%
         GameRun.Frames(() => Callbacks.YuanzhenManager.Ins.MySYZInfo.NowProgress == 2);
         Assert.Equal(0, Callbacks.YuanzhenManager.Ins.GetPkOpponent(1).pkPlayerHpList[0].Hp);
-        Assert.InRange(GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).YzHp["self_0"], 3900, 4000);
+        Assert.InRange(me.YzHp["self_0"], 3900, 4000);
+        Assert.Equal(1, Send(me, "Expedition", "getReward", "2"));   // the passed stage's chest, once
+        Assert.Equal(0, Send(me, "Expedition", "getReward", "1"));
+        Assert.Equal(2, Send(me, "Expedition", "getReward", "1"));
+        Assert.Equal(50, me.ExpeCoin);
     }
 
     [Fact]
