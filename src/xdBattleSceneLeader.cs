@@ -74,7 +74,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		{
 			ui.addSetSkillHeadPic(xdBaseRoleLogic.mainPlayer.mSkillList[i], i, xdBaseRoleLogic.mainPlayer.mSkillList);
 		}
-		List<HeroData> friends = new List<HeroData>(BabyPackManager.Instance.list_fightBabys);
+		List<HeroData> friends = BabyPackManager.Instance.LoadBabyList().FindAll(h => h != me);	//阵容出战位上的英雄
 		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
 		for (int i = 0; i < friends.Count; i++)
 		{

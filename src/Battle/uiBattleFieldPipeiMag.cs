@@ -7,7 +7,7 @@ namespace Battle
 	// 战场匹配界面 (UI_BattleField (2D))
 	public class uiBattleFieldPipeiMag : MonoBehaviour
 	{
-		public uiBattleFieldMag fieldMag;
+		uiBattleFieldMag fieldMag;
 		public UILabel FoeName;
 		public UILabel FoeLevel;
 		public UILabel WinCount;
@@ -58,7 +58,9 @@ namespace Battle
 			FoeName.text = info.thisFightPlayer.player.nickName;
 			FoeLevel.text = "Lv." + info.thisFightPlayer.player.lvl;
 			WinCount.text = info.zhanci.ToString();
-			FoeName.gameObject.GetComponent<lgShowPlayerInfoEve>().SetRoleInfo(info.thisFightPlayer);
+			lgShowPlayerInfoEve show = FoeName.gameObject.GetComponent<lgShowPlayerInfoEve>();
+			show.SetRoleInfo(info.thisFightPlayer);
+			show.isShowTeam = show.isShowAddDelBt = true;
 			RewardButton.SetActive(BattleManager.Instance.fightResult.curReward != null);
 			ComboButton.SetActive(BattleManager.Instance.fightResult.reward != null);
 		}
@@ -86,11 +88,13 @@ namespace Battle
 			BattleManager.Instance.RequestNextBattle();
 		}
 
-		// 挑战匹配到的对手 (battlefield.battleStart, type 1 全力以赴), 可以开打就进入战斗
+		// 挑战匹配到的对手 (battlefield.battleStart; type 1 挑战, 2 全力以赴), 可以开打就进入战斗
 		public void goinBattle(int type)
 		{
+			BattleManager2.Ins.formation = BattleManager2.FormationKind.kJDC;	//战场阵容, 结算按它列出英雄
+			BattleManager2.Ins.PrepareFormation();
 			EventDispatcher<int>.Subscribe(GameEvents.BATTLE_START, enterBattle);
-			BattleManager.Instance.RequestChallenge(BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid, type);
+			BattleManager.Instance.RequestChallenge(BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid, type - 1);
 		}
 
 		void enterBattle(int code)

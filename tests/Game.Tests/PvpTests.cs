@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using AiOrders;
 using App.GameFlags;
 using Battle;
 using BattleModel;
+using Game.Core;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +45,16 @@ public class PvpTests
 
     static MainGameLogic Scene { get { return GameObject.Find("MainGameLogic").GetComponent<MainGameLogic>(); } }
 
+    // the fight ends as the battle scene finds it: the other side all down
+    static void WinFight()
+    {
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && BattleData.inst.i_MonsterNum > 0);
+        GameRun.Frames(() => {
+            foreach (lgRoleAIMag ai in BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.FindAll(ai => ai.thisRoleCampState != RelationKind.alliance))
+                ai.MyLogic.propIO.a(RoleProperty.rpHealth, 0);
+            return lgByUseBattleScene.inst.paused; });
+    }
+
     // the arena's opponents after "challenge", the rival's row challenged through the formation
     static void ChallengeInArena(GameServer.Player rival)
     {
@@ -64,12 +76,156 @@ public class PvpTests
         ChallengeInArena(rival);
         GameRun.Frames(() => Scene.duType == 2);
         Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
-        RequestApi.FinishArenaBattle(rival.Id, 1, 0);           // the scene's end: won
+        WinFight();                                             // the scene sends arena/over and shows the result
         GameRun.Frames(() => ArenaCallbacks.Ins.curRank == theirs);
         Assert.True(rival.ArenaRank > theirs);
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
+        GameRun.Frames(() => Player.Screen().Contains("Panel_GameResult"));
         Assert.Empty(PlayerLoop.Errors);
+    }
+
+    // the battlefield's ladder screen, then a run's match screen with its opponent
+    static void ToBattlefieldMatch()
+    {
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType0");
+        GameRun.Frames(() => GameObject.Find("jinruzhanchangBtn") != null);
+        GameRun.Tap("jinruzhanchangBtn");
+        GameRun.Frames(() => GameObject.Find("bt_fight") != null);
+    }
+
+    [Fact]
+    public void BattlefieldWinCountsTheStreakAndSpendsATicket()
+    {
+        if (GameRun.Isolate()) return;
+        Rival(30);
+        NewRole(30);
+        ToBattlefieldMatch();                                   // a ticket buys a run
+        int foe = BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid;
+        Assert.Contains("FoeName \"" + BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.player.nickName + "\"", Player.Screen());
+        GameRun.Tap("bt_fight");
+        GameRun.Frames(() => Scene.duType == 2 && Scene.pkRole != null);
+        WinFight();                                             // the scene sends battleOver
+        GameRun.Frames(() => BattleManager.Instance.curWinTimes == 1);
+        Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
+        Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
+        Assert.Equal(12, BattleManager.Instance.fightResult.curReward.repute);
+    }
+
+    [Fact]
+    public void ExpeditionStageWonMovesTheProgressAndKeepsTheHitPoints()
+    {
+        if (GameRun.Isolate()) return;
+        Rival(25);
+        NewRole(25);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType7");                             // expedition: the stages and their opponents
+        Func<IEnumerable<lgyuanzhenItem>> stages = () => PlayerLoop.AllObjects().Where(g => g.name.StartsWith("jinduprfb(") && g.activeInHierarchy).Select(g => g.GetComponent<lgyuanzhenItem>());
+        GameRun.Frames(() => stages().Count() == 6);
+        Callbacks.PkOpponent first = Callbacks.YuanzhenManager.Ins.GetPkOpponent(1);
+        stages().First(i => i.dianjiBT.functionName == "ShowPkUI").dianjiBT.gameObject.SendMessage("OnClick");   // the current stage's opponent
+        GameRun.Tap("TiaozhanBT");
+        GameRun.Tap("CampFight");
+        GameRun.Frames(() => Scene.duType == 9);
+        Assert.Same(first.thispkPlayer, Scene.pkRole);
+        xdBaseRoleLogic.mainPlayer.propIO.a(RoleProperty.rpHealth, xdBaseRoleLogic.mainPlayer.propIO.A(RoleProperty.rpHealth) * 0.4f);
+        WinFight();                                             // the scene reports both troops' hit points: ours at 40%
+        GameRun.Frames(() => Callbacks.YuanzhenManager.Ins.MySYZInfo.NowProgress == 2);
+        Assert.Equal(0, Callbacks.YuanzhenManager.Ins.GetPkOpponent(1).pkPlayerHpList[0].Hp);
+        Assert.InRange(GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()).YzHp["self_0"], 3900, 4000);
+    }
+
+    [Fact]
+    public void TrialPaysEachBatchOfWavesAndCountsTheDaysRuns()
+    {
+        if (GameRun.Isolate()) return;
+        NewRole(20);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType6");                             // trial: its area and the runs left today
+        GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 3/3\""));
+        GameRun.Tap("ChallengeButton");
+        GameRun.Frames(() => Scene.duType == 6);
+        Assert.Equal(new List<int> { 5, 10, 15, 20 }, App.Inventory.TrialManager.Ins.list_batch_award);
+        int coin = PlayerManager.Ins.theMe.coin;
+        RequestApi.FinishTrialWave(1, 5);                       // a batch of five waves beaten (the scene does not count batches yet)
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null);
+        Assert.Equal(1000, App.Inventory.TrialManager.Ins.reward.coin);
+        Assert.Equal(coin + 1000, PlayerManager.Ins.theMe.coin);
+        WinFight();                                             // the scene ends the run: trial/over with the waves beaten
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.exp > 0);
+        Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
+    }
+
+    [Fact]
+    public void OtherPlayersViewShowsTheirHeroesAndTheFriendRequestAndSparReachThem()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player rival = Rival(40);
+        rival.Heroes.Add(new Dictionary<string, object> { ["uuid"] = rival.Id + "_1", ["id"] = GameRun.Server.Config.Int("SELECT role_id FROM Tavern LIMIT 1"),
+            ["level"] = 5, ["exp"] = 0, ["qlevel"] = 0, ["create_time"] = 0, ["skill"] = new object[0] });
+        rival.Day = GameServer.Player.Now() / 86400;
+        rival.Today["bfToday"] = 1;                             // on today's battlefield board: matched first
+        GameServer.Player me = NewRole(40);
+        GameRun.Frames(() => FriendManager.Ins.is_init);
+        ToBattlefieldMatch();
+        GameRun.Tap("FoeName");                                 // the opponent's view: the player and their heroes
+        GameRun.Frames(() => GameObject.Find("RoleWatch") != null);
+        Assert.Equal(rival.Name, uiRoleWatchMag.inst.playerListDB[0].nickName);
+        Assert.Equal(5, uiRoleWatchMag.inst.playerListDB[1].lvl);
+        GameRun.Tap("applyFriendBtn");                          // the friend request reaches the other account
+        GameRun.Frames(() => rival.Invites.Contains(me.Id));
+        Assert.Equal(0, Send(rival, "friend", "processInvitation", me.Id + ",1"));
+        RequestApi.InitUnion();
+        GameRun.Frames(() => FriendManager.Ins.B(rival.Id));
+        GameRun.Tap("FoeName");                                 // a friend now: a friendly spar against them
+        GameRun.Tap("FightFriendBtn");
+        GameRun.Frames(() => Scene.duType == 7);
+        Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
+        GameRun.Tap("deleteFriendBtn");                         // and the friend removed on both sides
+        GameRun.Tap("ConfirmButton");
+        GameRun.Frames(() => !rival.Friends.Contains(me.Id));
+    }
+
+    [Fact]
+    public void ArenaRefusesWhileCoolingDownAndWithoutAttemptsLeft()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player rival = Rival(20);
+        GameServer.Player me = NewRole(20);
+        me.ArenaCd = GameServer.Player.Now() + 600;             // a fight has just ended
+        ChallengeInArena(rival);
+        GameRun.Frames(() => Player.Screen().Contains("挑战冷却中"));
+        Assert.Equal(0, Scene.duType);
+        for (int i = 0; i < 5; i++)                             // the day's attempts spent
+        {
+            me.ArenaCd = 0;
+            Assert.Equal(0, Send(me, "arena", "start", rival.Id.ToString()));
+            Assert.Equal(0, Send(me, "arena", "over", rival.Id + ",0"));
+        }
+        me.ArenaCd = 0;
+        Assert.Equal(2, Send(me, "arena", "start", rival.Id.ToString()));
+        ArenaCallbacks.Ins.D();
+        GameRun.Frames(() => ArenaCallbacks.Ins.curFightTimes == 0);
+        GameRun.Tap("EnterButton");                             // no attempt left: buying the day's attempts again
+        GameRun.Tap("ConfirmButton");
+        GameRun.Frames(() => ArenaCallbacks.Ins.curFightTimes == 5);
+        Assert.Equal(50, me.Diamond);
+        Assert.Equal(2, Send(me, "arena", "resetBattleCount", ""));   // one purchase a day at vip 0
+    }
+
+    [Fact]
+    public void ModesBelowTheirLevelStayLocked()
+    {
+        if (GameRun.Isolate()) return;
+        GameServer.Player me = NewRole(10);
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType0");
+        GameRun.Frames(() => Player.Screen().Contains("角斗场30级开放"));
+        GameRun.Tap("obj_DuType6");
+        GameRun.Frames(() => Player.Screen().Contains("试炼20级开放"));
+        Assert.Equal(1, Send(me, "battlefield", "match", ""));
+        Assert.Equal(2, Send(me, "trial", "start", "1"));
     }
 }
