@@ -111,6 +111,7 @@ namespace App.Effects
 			ai.thisRoleCampState = from.camp == AiOrders.BattleData.inst.xdCampList[0] ? RelationKind.alliance : RelationKind.against;
 			ai.f_ThinkOnceCD = AiOrders.BattleData.inst.A(to.roleData.prop.ai_level);
 			ai.IniAi(string.Empty, false);
+			ai.b_SkillAiWork = to.roleData != App.GameFlags.PlayerManager.Ins.theMe;	//主角的技能由玩家按按钮放, 英雄和对手的由 AI 放
 			AiOrders.BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Add(ai);
 			ai.CB_PutInBattleScene();
 			ai.b_AIWork = true;
