@@ -59,7 +59,7 @@ public class SkillTests
         GameRun.Frames(() => PlayerManager.Ins.theMe.list_skill[0].lvl == 2);
         xdSkillBase sk = Fight().mSkillList[0];
         Assert.Equal(2, sk.skTpl.lvl);
-        Assert.Equal(5 + 3 * 2 + 2 * 1, sk.spell1EffList[0].Template.lvlEffectValue);
+        Assert.Equal(2 + 2 * 2 + 1 * 1, sk.spell1EffList[0].Template.lvlEffectValue);
         Assert.True(Cast(sk) > 0);
     }
 
@@ -70,8 +70,9 @@ public class SkillTests
         GearTests.NewRole();
         GameRun.Tap("Menu/Player_Skill");
         string screen = Player.Screen();
-        Assert.Contains("加10点", screen);                      // now: 5 + 3 * level 1 + 2 * quality 1
-        Assert.Contains("\n13\"", screen);                      // next level
-        Assert.Contains("\n12\"", screen);                      // next quality
+        Assert.Contains("造成50%", screen);
+        Assert.Contains("加5点", screen);                       // now: 2 + 2 * level 1 + 1 * quality 1
+        Assert.Contains("\n7\"", screen);                       // next level
+        Assert.Contains("\n6\"", screen);                       // next quality
     }
 }
