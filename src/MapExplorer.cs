@@ -15,9 +15,15 @@ public class MapExplorer : MonoBehaviour
 		Ins = null;
 	}
 
+	//0 关闭探索; 其它: 去副本 (同 ExplorerTrain 的 ChangeToDungeonStep)
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		HideExplorerScence();
+		if (i != 0)
+		{
+			App.GameFlags.PlayerManager.Ins.From2Menu = 2;
+			UIIndexPanelLogic.Ins.IniOpenFun(2);
+		}
 	}
 
 	public void HideExplorerScence()

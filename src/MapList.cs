@@ -2,8 +2,9 @@ using UnityEngine;
 
 public class MapList : MonoBehaviour
 {
+	//打开探索场景
 	public void CallFunc(int i)
 	{
-		throw new System.NotImplementedException();
+		MapExplorer.Ins.gameObject.SetActive(true);
 	}
 }

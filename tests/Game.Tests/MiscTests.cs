@@ -106,4 +106,26 @@ public class MiscTests
         Assert.Null(GameObject.Find("Bulletin"));
         Assert.Empty(PlayerLoop.Errors);
     }
+    // J15: a map of the list shows the explorer scene; one of its points leads to the dungeon screen (nothing in src builds them: made here as their prefab would)
+    [Fact]
+    public void AnExplorerPointOpensTheDungeonScreen()
+    {
+        if (GameRun.Isolate()) return;
+        NewRole();
+        GameObject scene = new GameObject("ExplorerScene");
+        scene.AddComponent<MapExplorer>();
+        GameObject point = new GameObject("ExplorerPoint");
+        point.transform.parent = scene.transform;
+        point.AddComponent<btExplorerEvent>().MapExplorerLogic = MapExplorer.Ins;
+        point.GetComponent<btExplorerEvent>().nClickId = 1;
+        scene.SetActive(false);
+        GameObject map = new GameObject("ExplorerMap");
+        map.AddComponent<btExplorerListEvent>().MapListLogic = map.AddComponent<MapList>();
+        GameRun.Tap("ExplorerMap");
+        Assert.Null(GameObject.Find("SmallDuPrefabNormal0"));
+        GameRun.Tap("ExplorerScene/ExplorerPoint");
+        Assert.False(scene.activeSelf);
+        GameRun.Frames(() => GameObject.Find("SmallDuPrefabNormal0") != null);
+        Assert.Empty(PlayerLoop.Errors);
+    }
 }
