@@ -15,8 +15,9 @@ public class lgTrainingMag : MonoBehaviour
 		lgTrainingUIRootCS.SetFullScreenBoxActive(false);
 	}
 
+	//提示框被点: 到下一步的提示出来前挡住全屏 (结束或暂停时才放开)
 	public void TipBoxOnClick(Vector3 pos)
 	{
-		throw new System.NotImplementedException();
+		lgTrainingUIRootCS.SetFullScreenBoxActive(true);
 	}
 }

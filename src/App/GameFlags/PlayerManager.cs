@@ -703,6 +703,7 @@ namespace App.GameFlags
             theMe.repute = int.Parse(data.repute);
             theMe.fightSoul = int.Parse(data.soul);
             theMe.NickName = data.name;
+            theMe.guide_step = data.guide_step;
             theMe.VipLevel = int.Parse(data.vip_level);
             theMe.yzCoin = data.yzCoin;
             VipService.Instance.VipLevel = theMe.VipLevel;
@@ -2235,9 +2236,18 @@ namespace App.GameFlags
             ChatSender.Login();
         }
 
-        // 新手引导状态 (登录, 建角, 战斗回来都经过) 转入主界面
+        // 新手引导状态 (登录, 建角, 战斗回来都经过): 新角色先走第一场引导, 再转入主界面
         public void f()
         {
+            if (theMe.guide_step == "0")
+            {
+                lgTrainingMag mag = NoticeMsg.Ins.TrainingMag;
+                TrainRoot train = ((GameObject)GameObject.Instantiate(Resources.Load("UI/Training/FirstFightTrain"))).GetComponent<FirstFightTrain>();
+                train.transform.parent = mag.transform;
+                train.Manager = mag;
+                theMe.SetGuideStep("1");
+                train.IniTrain();
+            }
             mainState.TryChangeState("mainScene");
         }
     }
