@@ -109,15 +109,14 @@ public class EconomyTests
     public void UnpaidOrderGivesNothing()
     {
         if (GameRun.Isolate()) return;
-        Start(0);
+        var me = Start(0);
         OpenShop();
-        int diamond = PlayerManager.Ins.theMe.diamond;
         GameRun.Tap("Recharge1");
         GameRun.Frames(() => PayOrderManager.Ins.list_order.Count > 0);
         float until = Time.realtimeSinceStartup + 6;    // past the next poll of the billing service
         GameRun.Frames(() => Time.realtimeSinceStartup > until);
         Assert.Single(PayOrderManager.Ins.list_order);
-        Assert.Equal(diamond, PlayerManager.Ins.theMe.diamond);
+        Assert.Equal(0, me.Diamond);                    // the stand-in gave nothing (the client hears it with its next info sync)
         Assert.Equal(0, VipService.Instance.VipLevel);
     }
 
