@@ -94,7 +94,7 @@ public class MiscTests
         GameRun.Tap("QuitBt");
         Assert.Null(GameObject.Find("Bulletin"));
         GameRun.Tap("bt_wizard");
-        GameRun.Tap("bt_random_name");
+        RoleTests.RandomName();
         GameRun.Tap("bt_commit");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState);
         GameRun.Tap("Setting");

@@ -21,11 +21,17 @@ public class RoleTests
     {
         ToRoleScreen(email);
         GameRun.Tap("bt_wizard");
-        do GameRun.Tap("bt_random_name");   // drawn again while taken by a role of another test on the shared server
-        while (GameRun.Server.Players.NameTaken(selRolePack.Ins.avatar_name.text));
+        RandomName();
         GameRun.Tap("bt_commit");
         GameRun.Frames(() => LoginTests.Current is MainMenuState && GameObject.Find("Bulletin/QuitBt") != null);
         GameRun.Tap("Bulletin/QuitBt");     // the day's bulletins, shown on entering the game server
+    }
+
+    // a random name, drawn again while taken by a role of another test on the shared server
+    public static void RandomName()
+    {
+        do GameRun.Tap("bt_random_name");
+        while (GameRun.Server.Players.NameTaken(selRolePack.Ins.avatar_name.text));
     }
 
     static void Refused(string name, string notice)
@@ -44,7 +50,7 @@ public class RoleTests
         ToRoleScreen(LoginTests.NewEmail());
         GameRun.Tap("bt_wizard");
         Assert.Contains("\"法师\"", Player.Screen());
-        GameRun.Tap("bt_random_name");
+        RandomName();
         string name = selRolePack.Ins.avatar_name.text;
         Assert.InRange(name.Length, 2, 6);
         GameRun.Tap("bt_commit");
