@@ -59,6 +59,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		gui.transform.Find("Panel_GameResult/BT_Next").GetComponent<UI_gameOver_chooseNext>();
 		gui.transform.Find("Panel_GameResult/BT_Again").GetComponent<UI_gameOver_rePlay>();
 		gui.transform.Find("ShiftTarget").GetComponent<UI_AutoChooseEnemy>();
+		((GameObject)Resources.Load("UI/Training/Button/Battle/Battle1")).GetComponent<xd_ui_trainingPause_event>();	//战斗中的引导框, 点掉继续
 		xdBattleUIMgr ui = xdBattleUIMgr.inst;
 
 		lgByUseBattleScene scene = gameObject.AddComponent<lgByUseBattleScene>();

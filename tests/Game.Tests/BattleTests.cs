@@ -21,6 +21,7 @@ public class BattleTests
         GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
         GameRun.Tap("obj_Challenge");
         GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == mapId);
+        GameRun.TapBattleTip();
         return PlayerManager.Ins.theMe;
     }
 

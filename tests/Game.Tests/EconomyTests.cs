@@ -158,6 +158,7 @@ public class EconomyTests
         GameRun.Tap("SmallDuPrefabNormal0");
         GameRun.Frames(() => Player.Screen().Contains("NameLabel \"幽暗森林(1-1)\""));
         GameRun.Tap("obj_Challenge");
+        GameRun.TapBattleTip();
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 120);
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);

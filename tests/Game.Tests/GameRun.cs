@@ -81,4 +81,7 @@ public static class GameRun
     }
 
     public static void Tap(string name) { Assert.Equal("", Player.Command("tap " + name)); }
+
+    // stage 1-1 is a new role's first fight: the tutorial's tip pauses it until it is tapped
+    public static void TapBattleTip() { Frames(() => GameObject.Find("Battle1") != null); Tap("Battle1"); }
 }

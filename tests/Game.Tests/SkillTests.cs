@@ -14,6 +14,7 @@ public class SkillTests
         GameRun.Tap("SmallDuPrefabNormal0");
         GameRun.Tap("obj_Challenge");
         GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null && lgByUseBattleScene.inst);
+        GameRun.TapBattleTip();
         return xdBaseRoleLogic.mainPlayer;
     }
 

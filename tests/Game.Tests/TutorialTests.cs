@@ -8,7 +8,7 @@ public class TutorialTests
 {
     static GameObject Box { get { return NoticeMsg.Ins.TrainingMag.lgTrainingUIRootCS.FullScreenBox; } }
 
-    // a new role enters its first fight's tutorial, its step saved (the placeholder's step list is empty: it ends there)
+    // a new role enters its tutorial, its step saved (the placeholder's step list is empty: it ends there), then its first fight's tip
     [Fact]
     public void NewRoleEntersItsTutorialAndItsStepIsSaved()
     {
@@ -18,6 +18,14 @@ public class TutorialTests
         Assert.Equal("1", PlayerManager.Ins.theMe.guide_step);
         GameRun.Frames(() => GameRun.Server.Players.Get(PlayerManager.Ins.AccInfo.player_id).Guide == "1");
         Assert.False(Box.activeSelf);              // lgTrainingMag.CB_EndTrain: the tutorial reached its end
+        GameRun.Tap("Dungeon");                    // its first fight, stage 1-1: paused at the battle's tip until it is tapped
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => GameObject.Find("Battle1") != null);
+        Assert.True(lgByUseBattleScene.inst.paused);
+        GameRun.Tap("Battle1");
+        Assert.False(lgByUseBattleScene.inst.paused);
+        Assert.Null(GameObject.Find("Battle1"));
         Assert.Empty(PlayerLoop.Errors);
     }
 
