@@ -1,5 +1,7 @@
 // Stand-in for the Unity player: creates the scene's MainGameLogic object, runs frames, and reads typed lines:
-//   tap <object name or path>     sends OnClick to the object, as NGUI's UICamera does
+//   tap <object name or path>     sends OnClick to the object, as NGUI's UICamera does; <name>#2 is the second
+//                                 active object of that name in the screen's order; an object whose collider is
+//                                 disabled gets no tap or press, as UICamera sends it none
 //   type <object name> <text>     puts text into the object's UIInput
 //   press <object>                presses and releases the object (OnPress true, then false), as UICamera does
 //   drag <object> <onto object>   presses the object, drops it onto the other (OnDrop) and releases it
@@ -8,6 +10,7 @@
 //   quit
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -26,7 +29,9 @@ public static class Player
     public static string Command(string line)
     {
         string[] parts = line.Trim().Split(' ', 3);
-        GameObject target = parts.Length > 1 ? GameObject.Find(parts[1]) : null;
+        GameObject target = parts.Length > 1 ? Find(parts[1]) : null;
+        if (target != null && (parts[0] == "tap" || parts[0] == "press") && Array.Exists(target.GetComponents<Collider>(), c => !c.enabled))
+            return "no " + parts[0] + ": the collider of " + parts[1] + " is disabled";
         switch (parts[0])
         {
             case "tap":
@@ -39,7 +44,7 @@ public static class Player
                 return "";
             case "press":
             case "drag":
-                GameObject onto = parts[0] == "drag" && parts.Length > 2 ? GameObject.Find(parts[2]) : null;
+                GameObject onto = parts[0] == "drag" && parts.Length > 2 ? Find(parts[2]) : null;
                 if (target == null || parts[0] == "drag" && onto == null) return "no active object " + line.Substring(parts[0].Length).Trim();
                 target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
                 if (onto != null) onto.SendMessage("OnDrop", target, SendMessageOptions.DontRequireReceiver);
@@ -54,6 +59,26 @@ public static class Player
             default:
                 return "commands: tap <object>, type <object> <text>, press <object>, drag <object> <onto object>, screen, quit";
         }
+    }
+
+    // a name or path, or "<name or path>#n": the n-th active object that it names, in the screen's order
+    static GameObject Find(string name)
+    {
+        string[] nth = name.Split('#');
+        int n;
+        if (nth.Length != 2 || !int.TryParse(nth[1], out n)) return GameObject.Find(name);
+        List<GameObject> found = new List<GameObject>();
+        foreach (GameObject go in PlayerLoop.AllObjects())
+            if (go.transform.parent == null) Collect(go.transform, "", nth[0], found);
+        return n >= 1 && n <= found.Count ? found[n - 1] : null;
+    }
+
+    static void Collect(Transform t, string path, string name, List<GameObject> found)
+    {
+        if (!t.gameObject.activeSelf) return;
+        path += "/" + t.name;
+        if (path.EndsWith("/" + name.TrimStart('/')) && (!name.StartsWith("/") || path == name)) found.Add(t.gameObject);
+        foreach (Transform c in t) Collect(c, path, name, found);
     }
 
     public static string Screen()

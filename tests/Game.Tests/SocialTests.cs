@@ -147,6 +147,7 @@ public class SocialTests
         Grow(10, 10);
         GameRun.Tap("SendMessageButton");
         Assert.False(GameObject.Find("SendMessageButton").collider.enabled);
+        Assert.Equal("no tap: the collider of SendMessageButton is disabled", Player.Command("tap SendMessageButton"));
         GameRun.Frames(() => GameObject.Find("SendMessageButton").collider.enabled, 40);
     }
 
