@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace AiOrders
 {
-    // 副本类型按钮: 未开放时置灰且不能点
+    // 副本类型按钮: 未开放时置灰 (点击时 UIDungeonMag 提示开放等级)
     public class lgBTControlMag : MonoBehaviour
     {
         UIAtlas originalAtlas;
@@ -22,10 +22,6 @@ namespace AiOrders
                     sprite.atlas = gray;
                 }
             }
-            if (collider != null)
-            {
-                collider.enabled = false;
-            }
         }
 
         public void SetOffGrayState()
@@ -34,10 +30,6 @@ namespace AiOrders
             if (sprite != null && originalAtlas != null)
             {
                 sprite.atlas = originalAtlas;
-            }
-            if (collider != null)
-            {
-                collider.enabled = true;
             }
         }
     }

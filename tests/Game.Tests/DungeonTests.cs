@@ -73,7 +73,6 @@ public class DungeonTests
         NewRole();
         GameRun.Tap("Dungeon");
         Assert.DoesNotContain("SmallDuPrefabNormal1", Player.Screen());    // 1-2 is shown once 1-1 is cleared
-        Assert.False(GameObject.Find("obj_DuType4").collider.enabled);     // the arena's tab is grey below level 15
         GameRun.Tap("obj_DuType4");
         Notice("竞技场15级开放");
         GameRun.Tap("DuTypeBt1/ItemButton");                                 // elite stages open after chapter 2

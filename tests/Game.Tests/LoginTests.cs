@@ -58,8 +58,7 @@ public class LoginTests
         GameRun.Frames(() => Player.Screen().Contains("\"维护\""));
         Assert.Contains("[9C9C9C]", GameObject.Find("server_1").GetComponent<bt_server_infoNear>().name.text);
         Assert.False(GameObject.Find("server_1").collider.enabled);
-        GameRun.Tap("server_1");
-        GameRun.Frames(() => Player.Screen().Contains("服务器正在维护"));
+        Assert.Equal("no tap: the collider of server_1 is disabled", Player.Command("tap server_1"));
         Assert.IsType<LoginState>(Current);
     }
 
