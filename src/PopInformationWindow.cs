@@ -2,7 +2,7 @@ using UnityEngine;
 using App.GameFlags;
 using Callbacks;
 
-//弹出信息窗口: 玩家信息, 公会, 竞技场日志, 阵营, 买金币
+//弹出信息窗口: 玩家信息, 公会, 竞技场日志, 阵营, 设置, 买金币
 public class PopInformationWindow : MonoBehaviour
 {
 	public static PopInformationWindow ins;
@@ -13,6 +13,7 @@ public class PopInformationWindow : MonoBehaviour
 	public GameObject UnionFahter;
 	public lgPvPLog PvpLog;
 	public GameObject CampPanel;
+	public GameObject SettingPanel;
 
 	void Awake()
 	{
@@ -40,6 +41,13 @@ public class PopInformationWindow : MonoBehaviour
 	{
 		UnionFahter.SetActive(true);
 		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
+	}
+
+	//设置界面 (主界面的 Setting 按钮)
+	public void ShowSetting()
+	{
+		SettingPanel.SetActive(true);
+		SettingPanel.GetComponent<UISettingMag>().OpenUI();
 	}
 
 	public void InitGoldPanel(int count, int cost, int maxTimes, int usedTimes, ActivationHandler callback)

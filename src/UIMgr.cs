@@ -53,7 +53,12 @@ public class UIMgr
 		GameObject notice = LoadUI("UI_Notice (2D)");
 		notice.GetComponent<NoticeMsg>().TrainingMag.gameObject.SetActive(false);
 		notice.GetComponent<Loading>().StopLoading();
-		notice.GetComponent<NewNoticeMsg>();
+		//问题框: 按钮、文字、输入框和动画在各自的面板里, 面板弹出前隐藏
+		NewNoticeMsg n = notice.GetComponent<NewNoticeMsg>();
+		Into(n.Notice8Panel, n.Notice8Tween.gameObject, n.Notice8CancelButton, n.Notice8ConfirmButton, n.Notice8Descrip.gameObject);
+		Into(n.Notice9Panel, n.Notice9Tween.gameObject, n.Notice9ClosePanelButton, n.Notice9ConfirmButton, n.Notice9CostDiamondNum.gameObject, n.Notice9Line1Descrip.gameObject, n.Notice9Line2Descrip.gameObject);
+		Into(n.CustomServerPanel, n.CustomServerTween.gameObject, n.CustomServerClosePanelButton, n.CustomServerConfirmButton, n.CustomServerInput.gameObject);
+		Into(n.SharePicPanel, n.SharePicTween.gameObject, n.SharePicButton, n.ShareClosePicButton, n.SharePicInput.gameObject, n.SharePicTex.gameObject);
 		//小喇叭: 滚动显示挂在 MainGameLogic 上, 输入框和系统公告在提示界面上
 		Transform share = notice.transform.Find("Camera_UI/Anchor/Panel_Share");
 		xiaoLaBaInput labaInput = share.Find("xiaoLaBaInput").GetComponent<xiaoLaBaInput>();
@@ -104,8 +109,9 @@ public class UIMgr
 		theMeInfo meInfo = index.transform.Find("MyAvatar").GetComponent<theMeInfo>();
 		meInfo.Stars = Children<GameObject>(meInfo, "Stars", 5);
 		UIButtonMessage settingButton = index.transform.Find("Setting").GetComponent<UIButtonMessage>();
-		settingButton.target = index.transform.Find("SettingPanel").GetComponent<UISettingMag>().gameObject;
-		settingButton.functionName = "OpenUI";
+		settingButton.target = index;
+		settingButton.functionName = "ShowSetting";
+		index.transform.Find("SettingPanel").GetComponent<UISettingMag>().gameObject.SetActive(false);
 		index.SetActive(false);
 	}
 
@@ -177,6 +183,15 @@ public class UIMgr
 		Button(watch.applyFriendBtn, watch.gameObject, "applyAddFriend");
 		Button(watch.deleteFriendBtn, watch.gameObject, "applyDeleteFriend");
 		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
+	}
+
+	static void Into(GameObject panel, params GameObject[] parts)
+	{
+		foreach (GameObject g in parts)
+		{
+			g.transform.parent = panel.transform;
+		}
+		panel.SetActive(false);
 	}
 
 	static void Button(GameObject bt, GameObject target, string function)

@@ -39,13 +39,14 @@ public class BattleTests
         int coin = me.coin;
         GameRun.Frames(() => BattleData.inst.i_MonsterNum == 3);
         Assert.Contains("Label \"1/1\"", Player.Screen());
+        Assert.Null(GameObject.Find("Menu/Dungeon"));               // the menu hidden in the fight
         GameRun.Frames(() => Result() != null, 120);
         Assert.Equal("胜利", Result());
         Assert.Equal(3, BattleData.inst.RoleListInBattleScene.DeathRoleLogicList.Count);
         Assert.Equal(coin + 300, me.coin);
         Assert.Equal(3, LevelManager.Ins.B(101));
         GameRun.Tap("BT_Next");
-        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
+        GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null && GameObject.Find("Menu/Dungeon") != null);
     }
 
     // the stage's time runs out: lost, nothing sent to the server

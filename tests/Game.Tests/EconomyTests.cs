@@ -28,11 +28,10 @@ public class EconomyTests
 
     static void Notice(string text) { GameRun.Frames(() => Player.Screen().Contains(text)); }
 
-    // the settings screen (its panel is joined to the menu by another part) with text in one of its inputs
+    // the settings screen with text in one of its inputs
     static void Settings(string input, string text)
     {
-        UIIndexPanelLogic.Ins.transform.Find("Setting").GetComponent<UISettingMag>();
-        PlayerLoop.RunFrame(Player.FrameTime);
+        GameRun.Tap("Setting");
         Assert.Equal("", Player.Command("type " + input + " " + text));
     }
 

@@ -87,7 +87,7 @@ public class HeroTests
         GameServer.Player p = Start();
         p.FreeTickets = 0;
         GameRun.Tap("Menu/HeroSummo");
-        GameRun.Frames(() => Player.Screen().Contains("DT19"));
+        GameRun.Frames(() => Player.Screen().Contains("钻石不足，无法召唤"));
         Assert.Empty(BabyPackManager.Ins.list_rest_babys);
         Assert.Empty(p.Heroes);
     }

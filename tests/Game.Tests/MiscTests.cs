@@ -49,6 +49,7 @@ public class MiscTests
     {
         if (GameRun.Isolate()) return;
         NewRole();
+        Assert.Null(GameObject.Find("SoundBGButton"));
         GameRun.Tap("Setting");
         GameRun.Frames(() => GameObject.Find("SoundBGCloseButton") == null);
         Assert.True(GameObject.Find("ActiveCodeButton").activeSelf);

@@ -98,12 +98,12 @@ public class SocialTests
         Start();
         GameRun.Tap("Menu/RelationShip");
         GameRun.Frames(() => UIFriendMag.Instance != null);
-        foreach (string[] id in new[] { new[] { "1234", "DT66" }, new[] { "12345678901", "EF8" } })
+        foreach (string[] id in new[] { new[] { "1234", "ID至少为5位数字" }, new[] { "12345678901", LanguageManager.Ins.A("EF8") } })
         {
             GameRun.Tap("ButtonAddFriend");
             Assert.Equal("", Player.Command("type NoticeInput " + id[0]));
             GameRun.Tap("ConfirmButton");
-            Notice(LanguageManager.Ins.A(id[1]));
+            Notice(id[1]);
         }
         var other = Other(5, out _);
         for (int i = 0; i < FriendManager.Ins.GetMaxFriendCount(); i++) other.Friends.Add(-1 - i);
@@ -179,6 +179,7 @@ public class SocialTests
         GameRun.Tap("CreateUnionButton");
         string name = "会" + Me.Id;
         Assert.Equal("", Player.Command("type NameInputText " + name));
+        Assert.Null(GameObject.Find("Notice8ConfirmButton"));       // only inside its open question
         GameRun.Tap("ConfirmCreateButton");
         GameRun.Tap("Notice8ConfirmButton");
         Notice("您已成功创建公会");

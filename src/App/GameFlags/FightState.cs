@@ -9,5 +9,12 @@ namespace App.GameFlags
 		{
 			this.stateName = ci;
 		}
+
+		// 主界面在战斗中隐藏, 回到主状态时 (onIndex) 再显示
+		public override void OnEnter()
+		{
+			base.OnEnter();
+			UIMgr.Ins.EnterTraining();
+		}
 	}
 }
