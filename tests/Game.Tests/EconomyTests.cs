@@ -32,6 +32,7 @@ public class EconomyTests
     static void Settings(string input, string text)
     {
         GameRun.Tap("Setting");
+        PlayerLoop.RunFrame(Player.FrameTime);
         Assert.Equal("", Player.Command("type " + input + " " + text));
     }
 
