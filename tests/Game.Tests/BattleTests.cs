@@ -76,7 +76,7 @@ public class BattleTests
         fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
         xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
-        GameRun.Tap("1BT_RebornY");
+        Assert.StartsWith("no tap", Player.Command("tap 1BT_RebornY"));     // its collider disabled without the diamonds
         GameRun.Frames(() => Result() != null);
         Assert.Equal("失败", Result());
         Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());
