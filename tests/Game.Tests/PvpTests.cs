@@ -186,6 +186,9 @@ public class PvpTests
         GameRun.Tap("FightFriendBtn");
         GameRun.Frames(() => Scene.duType == 7);
         Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
+        WinFight();                                             // the spar's end, back to the menu
+        GameRun.Frames(() => GameObject.Find("BT_Next") != null);
+        GameRun.Tap("BT_Next");
         GameRun.Tap("deleteFriendBtn");                         // and the friend removed on both sides
         GameRun.Tap("ConfirmButton");
         GameRun.Frames(() => !rival.Friends.Contains(me.Id));

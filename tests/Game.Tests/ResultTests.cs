@@ -107,9 +107,10 @@ public class ResultTests
         Harvest();
         GameRun.Frames(() => Player.Screen().Contains("三星通关后才能扫荡"));
         RequestApi.RequestMapWorkReward(BattleMapDb.Ins.A(101));          // the server refuses it too
+        GameRun.Tap("ComeHomeBt");                                         // closed, so that the start below opens no fight
         Win(101, 60);
         p.Sta = 3;
-        GameRun.Tap("obj_Harvest");
+        Harvest();
         GameRun.Frames(() => GameObject.Find("UIDuHarvestMagCS") == null);
         Assert.Equal(3, p.Sta);
         Assert.Equal(coin + 300, p.Coin);                                  // only the second win's
