@@ -134,6 +134,12 @@ public class UIIndexPanelLogic : MonoBehaviour
 			panel.GetComponent<UIFriendMag>().OpenUI();
 			break;
 		case MenuButton.PVP:
+			if (App.GameFlags.PlayerManager.Ins.theMe.lvl < App.GameFlags.TriggerManager.Instance.open_jjc_lvl)	//竞技场开放等级, 同副本界面的竞技场页
+			{
+				panel.SetActive(false);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(string.Format(NoticeMsg.Ins.get_key_info("DT44"), App.GameFlags.TriggerManager.Instance.open_jjc_lvl), 0);
+				break;
+			}
 			panel.GetComponent<UIPVPMag>().OpenUI();
 			break;
 		case MenuButton.Player_Skill:

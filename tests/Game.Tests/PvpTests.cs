@@ -223,11 +223,12 @@ public class PvpTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player me = NewRole(10);
+        GameRun.Tap("Menu/PVP");
+        GameRun.Frames(() => Player.Screen().Contains("竞技场15级开放"));
+        Assert.Null(GameObject.Find("EnterButton"));
         GameRun.Tap("Dungeon");
-        GameRun.Tap("obj_DuType0");
-        GameRun.Frames(() => Player.Screen().Contains("角斗场30级开放"));
-        GameRun.Tap("obj_DuType6");
-        GameRun.Frames(() => Player.Screen().Contains("试炼20级开放"));
+        Assert.StartsWith("no tap", Player.Command("tap obj_DuType0"));   // grey tabs: NGUI sends them no tap
+        Assert.StartsWith("no tap", Player.Command("tap obj_DuType6"));
         Assert.Equal(1, Send(me, "battlefield", "match", ""));
         Assert.Equal(2, Send(me, "trial", "start", "1"));
     }
