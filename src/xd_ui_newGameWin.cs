@@ -23,7 +23,7 @@ public class xd_ui_newGameWin : MonoBehaviour
 	public void refreshInfo(js_map_gain gain)
 	{
 		labTitle.text = "胜利";
-		labStar.text = LevelManager.Ins.fight_map != null ? LevelManager.Ins.B(LevelManager.Ins.fight_map.ID) + "星" : string.Empty;
+		labStar.text = LevelManager.Ins.fight_map != null && lgByUseBattleScene.inst && lgByUseBattleScene.inst.NowDUType == Battle2.BattleModeKind.Normal ? LevelManager.Ins.B(LevelManager.Ins.fight_map.ID) + "星" : string.Empty;	//星数只属于副本关卡
 		labCoin.text = gain.coin.ToString();
 		labExp.text = gain.battleHeroList.Count > 0 ? gain.battleHeroList[0].thisExp.ToString() : "0";
 		List<string> items = new List<string>();
@@ -37,6 +37,7 @@ public class xd_ui_newGameWin : MonoBehaviour
 	{
 		refreshInfo(gain);
 		labTitle.text = "挑战结束";
+		labItems.text = "公会币x" + gain.unionCoin;
 	}
 
 	//失败 (errorCode 为服务器的错误码, -1 为战斗失败)
@@ -50,6 +51,9 @@ public class xd_ui_newGameWin : MonoBehaviour
 	public void refreshInfoPk(PvpResultInfo info, bool showWinDialog)
 	{
 		labTitle.text = showWinDialog ? "胜利" : "失败";
-		labStar.text = labCoin.text = labExp.text = labItems.text = string.Empty;
+		labStar.text = LocalizedStrings.Instance.Paiming + info.thisRank;	//竞技场: 排名, 金币和功勋
+		labCoin.text = info.reward.coin.ToString();
+		labExp.text = info.reward.exp.ToString();
+		labItems.text = "功勋x" + info.reward.merit;
 	}
 }

@@ -45,6 +45,10 @@ namespace Battle
 		{
 			fieldMag = mag;
 			gameObject.SetActive(true);
+			if (direct)
+			{
+				openPipeiUIData(0);	//战斗回来或继续战场: battleOver / init 已带回连胜和对手
+			}
 		}
 
 		// 显示匹配到的对手 (BattleManager.pipeiBattleInfo)
@@ -85,7 +89,7 @@ namespace Battle
 		// 匹配对手
 		public void startPipeiduishou()
 		{
-			BattleManager.Instance.RequestNextBattle();
+			BattleManager.Instance.RequestSkipBattle();	//回复 BATTLE_SO_NEXT_2 到本界面
 		}
 
 		// 挑战匹配到的对手 (battlefield.battleStart; type 1 挑战, 2 全力以赴), 可以开打就进入战斗

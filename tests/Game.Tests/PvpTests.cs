@@ -82,6 +82,8 @@ public class PvpTests
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
+        Assert.Contains("labStar \"排名" + theirs + "\"", Player.Screen());   // the win dialog: rank, coin and merit
+        Assert.Contains("labItems \"功勋x20\"", Player.Screen());
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -104,6 +106,7 @@ public class PvpTests
         ToBattlefieldMatch();                                   // a ticket buys a run
         int foe = BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid;
         Assert.Contains("FoeName \"" + BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.player.nickName + "\"", Player.Screen());
+        LevelManager.Ins.fight_map = BattleMapDb.Ins.A(101);   // a dungeon stage fought before
         GameRun.Tap("bt_fight");
         GameRun.Frames(() => Scene.duType == 2 && Scene.pkRole != null);
         WinFight();                                             // the scene sends battleOver
@@ -111,6 +114,10 @@ public class PvpTests
         Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
         Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
         Assert.Equal(12, BattleManager.Instance.fightResult.curReward.repute);
+        Assert.DoesNotContain("星\"", Player.Screen());         // its win dialog: no stage stars
+        GameRun.Tap("BT_Next");                                 // the match screen again: the streak and the next opponent
+        GameRun.Tap("bt_match");
+        GameRun.Frames(() => Player.Screen().Contains("WinCount \"1\""));
     }
 
     [Fact]

@@ -199,7 +199,10 @@ public class SocialTests
         Assert.Equal(1, Me.BattleCount);
         lgTimerMag.Instance.UpdataTimerList(180);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 40);
-        Assert.Equal("挑战结束", GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>().labTitle.text);
+        xd_ui_newGameWin result = GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>();
+        Assert.Equal("挑战结束", result.labTitle.text);
+        Assert.Equal("", result.labStar.text);                          // no stage stars, the union coins the fight gave
+        Assert.Equal("公会币x" + Me.UnionCoin, result.labItems.text);
     }
 
     [Fact]
