@@ -203,6 +203,14 @@ namespace AiOrders
             UpdateUI();
         }
 
+        // 推送: 被好友删除 {"id"}
+        public void ApplyFriendDelete(object data)
+        {
+            int id = Convert.ToInt32(((IDictionary)data)["id"]);
+            dic_friends.RemoveAll(kv => kv.Key == id);
+            UpdateUI();
+        }
+
         // 推送: 好友送来体力 {"id", "pullSta"}
         public void ApplyFriendStatus(object data)
         {

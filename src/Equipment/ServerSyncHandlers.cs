@@ -1301,6 +1301,7 @@ namespace Equipment
 
         public static void ApplyFriendDelete(object data)
         {
+            FriendManager.Instance.ApplyFriendDelete(data);
         }
 
         public static void ApplyFriendStatus(object data)

@@ -89,6 +89,9 @@ public class SocialTests
         GameRun.Tap("PullStaButton");
         GameRun.Frames(() => Me.Sta == sta + 1);
         Assert.Equal(2, Ask(other, "friend", "presentSta", Me.Id));     // one gift a day
+        Assert.Equal(0, Ask(other, "friend", "delete", Me.Id));        // removed by the other: gone from the list too
+        Sync();
+        Assert.DoesNotContain(FriendManager.Ins.dic_friends, f => f.Key == other.Id);
     }
 
     [Fact]
