@@ -87,10 +87,11 @@ namespace GameServer
                 if (wave % TrialBatch != 0 || wave <= p.TrialPaid) return 2;
                 res["reward"] = new Dictionary<string, object> { ["coin"] = TrialPay(p, wave) };
                 return 0; };
-            actions["trial.over"] = actions["trial.oversb"] = (p, a, res) => {   // "areaId,waves,combo[,result]": the waves not yet paid, and the run ends
+            actions["trial.over"] = actions["trial.oversb"] = (p, a, res) => {   // "areaId,waves,combo[,result]": the waves not yet paid, 10 exp a wave, and the run ends
                 string[] v = a.Split(',');
                 if (p.TrialArea != int.Parse(v[0])) return 1;
                 res["reward"] = new Dictionary<string, object> { ["coin"] = TrialPay(p, Math.Max(int.Parse(v[1]), p.TrialPaid)), ["exp"] = int.Parse(v[1]) * 10 };
+                AddExp(p, int.Parse(v[1]) * 10);
                 p.TrialArea = 0;
                 p.Push("trial", TrialTimes(p));
                 return 0; };
@@ -240,7 +241,8 @@ namespace GameServer
             if (p.Today.GetValueOrDefault("trial" + id) >= (int)area["allTimes"]) return 3;
             Add(p, "trial" + id, 1);
             p.TrialArea = id; p.TrialPaid = 0;
-            res["batch"] = Enumerable.Range(1, 4).Select(i => i * TrialBatch).ToList();
+            int waves = System.Text.Json.Nodes.JsonNode.Parse((string)config.Rows("SELECT monsterInfo FROM map WHERE ID=" + area["mapList"][0]["mapID"])[0][0])["TriggerEventList"].AsArray().Sum(e => e["WaveList"]?.AsArray().Count ?? 0);
+            res["batch"] = Enumerable.Range(1, waves / TrialBatch).Select(i => i * TrialBatch).ToList();   // every fifth of the map's waves
             p.Push("trial", TrialTimes(p));
             return 0;
         }

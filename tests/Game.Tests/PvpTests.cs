@@ -151,20 +151,19 @@ public class PvpTests
     public void TrialPaysEachBatchOfWavesAndCountsTheDaysRuns()
     {
         if (GameRun.Isolate()) return;
-        NewRole(20);
+        GameServer.Player me = NewRole(20);
         GameRun.Tap("Dungeon");
         GameRun.Tap("obj_DuType6");                             // trial: its area and the runs left today
         GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 3/3\""));
         GameRun.Tap("ChallengeButton");
         GameRun.Frames(() => Scene.duType == 6);
-        Assert.Equal(new List<int> { 5, 10, 15, 20 }, App.Inventory.TrialManager.Ins.list_batch_award);
-        int coin = PlayerManager.Ins.theMe.coin;
-        RequestApi.FinishTrialWave(1, 5);                       // a batch of five waves beaten (the scene does not count batches yet)
-        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null);
-        Assert.Equal(1000, App.Inventory.TrialManager.Ins.reward.coin);
-        Assert.Equal(coin + 1000, PlayerManager.Ins.theMe.coin);
-        WinFight();                                             // the scene ends the run: trial/over with the waves beaten
-        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.exp > 0);
+        Assert.Equal(new List<int> { 5, 10 }, App.Inventory.TrialManager.Ins.list_batch_award);   // every fifth of the map's ten waves
+        int coin = me.Coin;
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && lgByUseBattleScene.inst.paused, 90);   // a level-20 role's auto fight beats
+                                                                // the ten waves: trial/waveOver after waves 5 and 10, then trial/over
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null && App.Inventory.TrialManager.Ins.reward.exp > 0);
+        Assert.Equal(coin + 2000, me.Coin);
+        Assert.Equal(100, me.Exp);
         Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
     }
 
