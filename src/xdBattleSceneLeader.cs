@@ -68,7 +68,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		Boss_Lav = logic.bossLav > 0 ? logic.bossLav : -1;
 		BattleData.inst.xdCampList.Add(new CampRelations());
 		HeroData me = PlayerManager.Ins.theMe;
-		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putRole(me, new Vector3(0, 0, 0), BattleData.inst.xdCampList[0]);
+		xdBaseRoleLogic.mainPlayer = xdMapInfoBulider.mPlayerLogic = putRole(me, new Vector3(0, 0, 0), BattleData.inst.xdCampList[0], YzHp(me, true));
 		ui.setMeHeadPic(xdBaseRoleLogic.mainPlayer, me.prop);
 		ui.setMeHealthValue(xdBaseRoleLogic.mainPlayer.propIO);
 		for (int i = 0; i < xdBaseRoleLogic.mainPlayer.mSkillList.Count; i++)
@@ -79,7 +79,7 @@ public class xdBattleSceneLeader : MonoBehaviour
 		if (logic.helpRole is EmployData) friends.Add(((EmployData)logic.helpRole).player);
 		for (int i = 0; i < friends.Count; i++)
 		{
-			if (friends[i] != null) ui.addSetHeroHeadPic(putRole(friends[i], new Vector3(2 * i - 3, 0, -1), BattleData.inst.xdCampList[0]), friends[i]);
+			if (friends[i] != null && YzHp(friends[i], true) != 0) ui.addSetHeroHeadPic(putRole(friends[i], new Vector3(2 * i - 3, 0, -1), BattleData.inst.xdCampList[0], YzHp(friends[i], true)), friends[i]);
 		}
 		//PK (竞技场, 切磋, 远征): 对手的角色是敌方阵营
 		if (logic.pkRole is Battle.WorldPlayer)
@@ -89,14 +89,40 @@ public class xdBattleSceneLeader : MonoBehaviour
 			foe.relativeList.Add(new CampState(0, RelationKind.against));
 			BattleData.inst.xdCampList[0].relativeList.Add(new CampState(1, RelationKind.against));
 			BattleData.inst.xdCampList.Add(foe);
-			List<HeroData> foes = ((Battle.WorldPlayer)logic.pkRole).B();
+			List<HeroData> foes = ((Battle.WorldPlayer)logic.pkRole).B().FindAll(h => YzHp(h, false) != 0);	//远征: 血量为 0 的不上场
 			for (int i = 0; i < foes.Count; i++)
 			{
-				putRole(foes[i], new Vector3(2 * i - 3, 0, 12), foe);
+				putRole(foes[i], new Vector3(2 * i - 3, 0, 12), foe, YzHp(foes[i], false));
 			}
 			BattleData.inst.i_MonsterNum += foes.Count;
 		}
 		scene.StartBattle();
+	}
+
+	//远征 (DuType 9) 保留的血量, 万分比, -1 为满血 (别的战斗都是 -1): 我方的在 HeroData.yz_blood, 对手的在本关的 pkPlayerHpList (主角的 realid 为 0)
+	double YzHp(HeroData h, bool mine)
+	{
+		if (lgByUseBattleScene.inst.NowDUType != BattleModeKind.Yuanzheng)
+		{
+			return -1;
+		}
+		if (mine)
+		{
+			return h.yz_blood;
+		}
+		Callbacks.PkTroopUnit u = Callbacks.YuanzhenManager.Ins.GetPkOpponent(Callbacks.YuanzhenManager.Ins.MySYZInfo.NowProgress).pkPlayerHpList.Find(t => t.Realid == (h.prop.real_id <= 3 ? 0 : h.prop.real_id));
+		return u == null ? -1 : u.Hp;
+	}
+
+	//按保留的血量上场
+	xdBaseRoleLogic putRole(HeroData data, Vector3 pos, CampRelations camp, double yzHp)
+	{
+		xdBaseRoleLogic role = putRole(data, pos, camp);
+		if (yzHp >= 0)
+		{
+			role.propIO.a(RoleProperty.rpHealth, role.propIO.A(RoleProperty.rpHealth) * (float)yzHp / 10000);
+		}
+		return role;
 	}
 
 	//角色放进场景 (camp 为我方阵营时是我方), AI 开始工作

@@ -100,10 +100,11 @@ namespace GameServer
                 NewDay(p);
                 if (p.Today.GetValueOrDefault("yzRefresh") >= 1) return 1;
                 Add(p, "yzRefresh", 1); p.YzProg = 1;
-                p.YzFoes.Clear(); p.YzHp.Clear(); p.YzRewarded.Clear();
+                p.YzFoes.Clear(); p.YzRewarded.Clear();
+                foreach (string h in p.YzHp.Keys.ToList()) p.YzHp[h] = -1;   // all unhurt again, sent as -1 so that the game's kept hit points go too
                 YzPush(p);
                 return 0; };
-            actions["expedition.start"] = (p, a, res) => YzFoe(p, p.YzProg) == int.Parse(a.Split(',')[0]) ? 0 : 1;
+            actions["expedition.start"] = (p, a, res) => YzFoe(p, p.YzProg) == int.Parse(a.Split(',')[0]) && p.YzHp.GetValueOrDefault("self_0", -1) != 0 ? 0 : 1;   // 1 not the stage's opponent, or one's own hit points at 0
             actions["expedition.over"] = (p, a, res) => {           // "userId,rate,realid_hp;..(own),realid_hp;..(opponent),progress": the hit points carry over
                 string[] v = a.Split(',');
                 int prog = int.Parse(v[4]);
@@ -117,7 +118,7 @@ namespace GameServer
                 int prog = int.Parse(a);
                 if (prog >= p.YzProg) return 1;
                 if (!p.YzRewarded.Add(prog)) return 2;
-                p.ExpeCoin += YzReward(prog);
+                p.ExpeCoin += YzReward(prog); p.Coin += 10 * YzReward(prog);
                 YzPush(p);
                 return 0; };
         }
@@ -280,8 +281,9 @@ namespace GameServer
             p.Push("expeditionProg", new Dictionary<string, object> { ["list"] = Enumerable.Range(1, YzStages()).Select(k => {
                 Player o = players.Get(YzFoe(p, k).ToString());
                 return new Dictionary<string, object> { ["progressid"] = k, ["addition"] = 100 + 10 * (k - 1), ["worldinfo"] = Foe(o),
-                    ["reward"] = new Dictionary<string, object> { ["has_receive"] = p.YzRewarded.Contains(k) ? 1 : 0, ["str"] = "{\"yzCoin\":" + YzReward(k) + "}" },
-                    ["troop"] = new[] { new Dictionary<string, object> { ["realid"] = 0, ["hp"] = p.YzHp.GetValueOrDefault(k + "_0", -1) } } }; }).ToList() });
+                    ["reward"] = new Dictionary<string, object> { ["has_receive"] = p.YzRewarded.Contains(k) ? 1 : 0, ["str"] = "{\"coin\":" + 10 * YzReward(k) + ",\"yzCoin\":" + YzReward(k) + "}" },
+                    ["troop"] = new[] { 0 }.Concat(o.Heroes.Take(4).Select(h => config.Int("SELECT real_id FROM role WHERE ID=" + h["id"])))
+                        .Select(r => new Dictionary<string, object> { ["realid"] = r, ["hp"] = p.YzHp.GetValueOrDefault(k + "_" + r, -1) }).ToList() }; }).ToList() });
             p.Push("expeditionSelf", new Dictionary<string, object> { ["self_troop"] = new Dictionary<string, object> { ["self_blood_add"] = 100,
                 ["troop"] = p.YzHp.Where(h => h.Key.StartsWith("self_")).Select(h => new Dictionary<string, object> { ["realid"] = int.Parse(h.Key.Substring(5)), ["hp"] = h.Value }).ToList() } });
         }

@@ -131,6 +131,7 @@ public class PvpTests
         Func<IEnumerable<lgyuanzhenItem>> stages = () => PlayerLoop.AllObjects().Where(g => g.name.StartsWith("jinduprfb(") && g.activeInHierarchy).Select(g => g.GetComponent<lgyuanzhenItem>());
         GameRun.Frames(() => stages().Count() == 6);
         Callbacks.PkOpponent first = Callbacks.YuanzhenManager.Ins.GetPkOpponent(1);
+        int coin = me.Coin;
         stages().First(i => i.dianjiBT.functionName == "ShowPkUI").dianjiBT.gameObject.SendMessage("OnClick");   // the current stage's opponent
         GameRun.Tap("TiaozhanBT");
         GameRun.Tap("CampFight");
@@ -145,6 +146,16 @@ public class PvpTests
         Assert.Equal(0, Send(me, "Expedition", "getReward", "1"));
         Assert.Equal(2, Send(me, "Expedition", "getReward", "1"));
         Assert.Equal(50, me.ExpeCoin);
+        Assert.Equal(coin + 500, me.Coin);
+        GameRun.Tap("BT_Next");                                 // stage 2 (its coin shown) starts at the kept 40%
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType7");
+        GameRun.Frames(() => Player.Screen().Contains("jingbi \"1000\""));
+        GameRun.Tap("dianjiBT#2");
+        GameRun.Tap("TiaozhanBT");
+        GameRun.Tap("CampFight");
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && Scene.pkRole == Callbacks.YuanzhenManager.Ins.GetPkOpponent(2).thispkPlayer && xdBaseRoleLogic.mainPlayer);
+        Assert.InRange(xdBaseRoleLogic.mainPlayer.propIO.B(RoleProperty.rpHealth) / xdBaseRoleLogic.mainPlayer.propIO.A(RoleProperty.rpHealth), 0.39f, 0.4f);
     }
 
     [Fact]
