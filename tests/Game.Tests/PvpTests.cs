@@ -247,8 +247,10 @@ public class PvpTests
         GameRun.Frames(() => Player.Screen().Contains("竞技场15级开放"));
         Assert.Null(GameObject.Find("EnterButton"));
         GameRun.Tap("Dungeon");
-        Assert.StartsWith("no tap", Player.Command("tap obj_DuType0"));   // grey tabs: NGUI sends them no tap
-        Assert.StartsWith("no tap", Player.Command("tap obj_DuType6"));
+        GameRun.Tap("obj_DuType0");                             // grey tabs: their opening level
+        GameRun.Frames(() => Player.Screen().Contains("角斗场30级开放"));
+        GameRun.Tap("obj_DuType6");
+        GameRun.Frames(() => Player.Screen().Contains("试炼20级开放"));
         Assert.Equal(1, Send(me, "battlefield", "match", ""));
         Assert.Equal(2, Send(me, "trial", "start", "1"));
     }
