@@ -53,6 +53,7 @@ public class MainGameLogic : MonoBehaviour
         lgTimerMag.Instance.StopTimer();
         lgBattleSceneDataAnalyze.Instance.Exit();
         lgCreateRoleMag.Instance.Exit();
+        trainstr = string.Empty;
         xdBattleUIMgr.inst.destroySelf();
         Destroy(GameObject.Find("mainMap"));
         Destroy(GameObject.Find("roleInfoGui"));

@@ -175,6 +175,10 @@ public class UIIndexPanelLogic : MonoBehaviour
 	{
 		if (nowOpenFunc > MenuButton.ButtonBack && ActiveButtonControlObjList[(int)nowOpenFunc] != null)
 		{
+			if (nowOpenFunc == MenuButton.Dungeon)
+			{
+				ActiveButtonControlObjList[(int)nowOpenFunc].GetComponent<UIDungeonMag>().QuitUI();	//副本地图下次打开时重建
+			}
 			ActiveButtonControlObjList[(int)nowOpenFunc].SetActive(false);
 		}
 		nowOpenFunc = MenuButton.ButtonNull;

@@ -8,7 +8,7 @@ public class lgTrainingMag : MonoBehaviour
 	//结束当前引导
 	public void CB_EndTrain()
 	{
-		foreach (TrainRoot train in GetComponentsInChildren<TrainRoot>())
+		foreach (TrainRoot train in GetComponentsInChildren<TrainRoot>(true))
 		{
 			train.DestroySelf();
 		}

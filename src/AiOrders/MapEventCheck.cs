@@ -84,6 +84,7 @@ namespace AiOrders
                     case GameDirective.do_Lose: lgByUseBattleScene.inst.ConditionFinishCallBack(OutcomeKind.LoseCondition, id); break;
                     case GameDirective.do_StopAllAiAndLg: lgByUseBattleScene.inst.PauseBattleSceneLogic(true); break;
                     case GameDirective.do_ShowBTTip:
+                        if (GameObject.Find("MainGameLogic").GetComponent<MainGameLogic>().trainstr == string.Empty) break;
                         lgRoleAIMag target = ids.Count == 0 ? null : BattleData.inst.RoleListInBattleScene.LiveRoleLogicList.Find(ai => ai.InBSId == ids[0] && ai.MyLogic);
                         MyMag.playerTarget = target ? target.MyLogic.gameObject : null;
                         xdBattleUIMgr.inst.openTrainingDialog(true);

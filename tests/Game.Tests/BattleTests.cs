@@ -46,6 +46,13 @@ public class BattleTests
         Assert.Equal(3, LevelManager.Ins.B(101));
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null);
+        GameRun.Tap("ComeHomeBt");              // the map closed and opened again: the next stage; 1-1 again has no tip
+        GameRun.Tap("Dungeon");
+        GameRun.Frames(() => GameObject.Find("SmallDuPrefabNormal1") != null);
+        GameRun.Tap("SmallDuPrefabNormal0");
+        GameRun.Tap("obj_Challenge");
+        GameRun.Frames(() => lgByUseBattleScene.inst && BattleData.inst.i_MonsterNum == 3);
+        Assert.False(lgByUseBattleScene.inst.paused);
     }
 
     // the stage's time runs out: lost, nothing sent to the server

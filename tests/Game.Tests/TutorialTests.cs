@@ -19,6 +19,7 @@ public class TutorialTests
         GameRun.Frames(() => GameRun.Server.Players.Get(PlayerManager.Ins.AccInfo.player_id).Guide == "1");
         Assert.False(Box.activeSelf);              // lgTrainingMag.CB_EndTrain: the tutorial reached its end
         GameRun.Tap("Dungeon");                    // its first fight, stage 1-1: paused at the battle's tip until it is tapped
+        Assert.False(NoticeMsg.Ins.TrainingMag.gameObject.activeSelf);     // the ended tutorial is not shown again
         GameRun.Tap("SmallDuPrefabNormal0");
         GameRun.Tap("obj_Challenge");
         GameRun.Frames(() => GameObject.Find("Battle1") != null);
