@@ -39,6 +39,7 @@ public class PopInformationWindow : MonoBehaviour
 	public void ShowUnion()
 	{
 		UnionFahter.SetActive(true);
+		UnionJoinMsg.SetActive(true);
 		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
 	}
 

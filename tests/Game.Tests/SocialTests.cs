@@ -188,15 +188,16 @@ public class SocialTests
         Assert.Equal(0, Ask(other, "union", "join", Me.Union.Id));
         Sync();
         Assert.Equal(2, UnionManager.Instance.theUinion.list_member.Count);
-        foreach (Transform row in GameObject.Find("MembersGrid").transform)   // the other's member row chosen, worshipped, kicked
-            if (row.GetComponent<lgunionItem>().UnionName.text == other.Name) row.gameObject.SendMessage("OnClick");
+        GameRun.Tap("MemberItemPrefab(Clone)#2");    // the other's member row (the leader sorts first) chosen, worshipped, kicked
         GameRun.Tap("WorshipButton");
         GameRun.Frames(() => other.WorshipCoin > 0);
         GameRun.Tap("KickButton");
         GameRun.Frames(() => other.Union == null && UnionManager.Instance.theUinion.list_member.Count == 1);
+        GameRun.Tap("AddTimeButton");
+        GameRun.Frames(() => lgHaveUnionMsg.Ins.BossInfo.text == "Lv.1 x3");
         GameRun.Tap("BossButton");              // the union boss in the battle scene, until its time runs out
         GameRun.Frames(() => lgByUseBattleScene.inst && lgByUseBattleScene.inst.thisMapInfo.ID == UnionManager.Instance.FunbeBossId, 40);
-        Assert.Equal(1, Me.BattleCount);
+        Assert.Equal(2, Me.BattleCount);
         lgTimerMag.Instance.UpdataTimerList(180);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 40);
         Assert.Equal("挑战结束", GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>().labTitle.text);
@@ -233,6 +234,8 @@ public class SocialTests
         Sync();
         Assert.Null(Me.Union);
         Assert.False(UnionManager.Instance.theUinion.is_join);
+        GameRun.Tap("Union");                   // the join screen again, at the first tap
+        GameRun.Frames(() => lgUnionMsg.Ins.JoinUnionPanel.activeInHierarchy);
     }
 
     [Fact]

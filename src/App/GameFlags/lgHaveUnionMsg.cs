@@ -158,7 +158,7 @@ namespace App.GameFlags
 		public void AfterSetSuccessUpdateUI() { UnionManager.Instance.RequestUnionList(); }
 		public void AfterChoseMemberInfoUpdateUI() { NoticeMsg.Ins.CallNoticeMsg1Prefab(LocalizedStrings.Instance.UnionLikeGodSuccess, 0); }
 		public void AfterGetLike_Big_Gold() { ComeInfoUnion(); }
-		public void AfterAddTimeUpdateUI() { NoticeMsg.Ins.CallNoticeMsg1Prefab(LocalizedStrings.Instance.UnionAddFubenTime, 0); }
+		public void AfterAddTimeUpdateUI() { NoticeMsg.Ins.CallNoticeMsg1Prefab(LocalizedStrings.Instance.UnionAddFubenTime, 0); ComeInfoUnion(); }
 		public void AfterManageMember() { ComeInfoUnion(); }
 
 		public void AfterQuitUnion()
