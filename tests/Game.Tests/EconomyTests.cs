@@ -131,8 +131,13 @@ public class EconomyTests
         GameRun.Server.Requests.Unpack(other, "[{\"RequestId\":1,\"Module\":\"mail\",\"Action\":\"sendMail\",\"Param\":\"" + me.Id + ",你好,朋友\"}]");
         GameRun.Tap("OpenMail");
         GameRun.Frames(() => Player.Screen().Contains("\"你好,朋友\""));
-        Assert.Equal("", Player.Command("type MailTo " + other.Id));
+        Assert.Equal("", Player.Command("type MailTo abc"));      // refused: a blank text, then an id that is no number
+        GameRun.Tap("SendBt");
+        Notice("发送到消息不能为空");
         Assert.Equal("", Player.Command("type MailText 收到了"));
+        GameRun.Tap("SendBt");
+        Notice(App.Inventory.LanguageManager.Ins.Get("DT156"));
+        Assert.Equal("", Player.Command("type MailTo " + other.Id));
         GameRun.Tap("SendBt");
         GameRun.Frames(() => other.Mails.Any(m => (string)m["describe"] == "收到了"));
         // the month card's diamonds of the day come by mail
@@ -171,5 +176,6 @@ public class EconomyTests
         RequestApi.ReceiveDailyReward(3, 1, MainlineCallbacks.d);
         Notice("奖励已领取");
         Assert.Equal(coin + 500, PlayerManager.Ins.theMe.coin);
+        Assert.Empty(PlayerLoop.Errors);    // the daily row's tap reached UITaskMag alone (UIAwardMag sits on the panel)
     }
 }

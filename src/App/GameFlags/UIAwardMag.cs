@@ -38,10 +38,10 @@ namespace App.GameFlags
 
 		public void UpdateItems()
 		{
-			UITaskMag.UpdateItems(this, "Award", MainlineCallbacks.Ins.list_mainline, id => RewardDatabase.Ins.dic_mainline[id], list_item);
+			UITaskMag.UpdateItems(this, "Award", MainlineCallbacks.Ins.list_mainline, id => RewardDatabase.Ins.dic_mainline[id], list_item, "OnAward");
 		}
 
-		void OnTask(int[] id)
+		void OnAward(int[] id)
 		{
 			if (id[1] == 1)
 			{

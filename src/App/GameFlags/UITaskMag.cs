@@ -46,7 +46,7 @@ namespace App.GameFlags
 
 		public void UpdateItems()
 		{
-			UpdateItems(this, "Task", MainlineCallbacks.Ins.list_daily, id => RewardDatabase.Ins.dic_daily[id], list_item);
+			UpdateItems(this, "Task", MainlineCallbacks.Ins.list_daily, id => RewardDatabase.Ins.dic_daily[id], list_item, "OnTask");
 		}
 
 		public static void ClearItem(List<GameObject> items)
@@ -58,8 +58,8 @@ namespace App.GameFlags
 			items.Clear();
 		}
 
-		// 任务推送 [{"id","progress","status"}] 一行一个, 点击回调 OnTask({id, status})
-		public static void UpdateItems(MonoBehaviour mag, string name, IList list, Func<int, dayReward> cfg, List<GameObject> items)
+		// 任务推送 [{"id","progress","status"}] 一行一个, 点击回调 fun({id, status})
+		public static void UpdateItems(MonoBehaviour mag, string name, IList list, Func<int, dayReward> cfg, List<GameObject> items, string fun)
 		{
 			ClearItem(items);
 			GameObject prefab = mag.transform.Find("ItemPrefab").gameObject;
@@ -77,7 +77,7 @@ namespace App.GameFlags
 				item.SetShow(r.title, task["progress"] + "/" + r.required, status == 2 ? "已领取" : status == 1 ? "领取" : r.finish_need > 0 ? "立即完成" + r.finish_need : string.Empty);
 				item.SetItemId(r.id);
 				item.SetItemPosId(status);
-				item.SetChooseItemButtonCallBack(mag.gameObject, "OnTask");
+				item.SetChooseItemButtonCallBack(mag.gameObject, fun);
 			}
 		}
 

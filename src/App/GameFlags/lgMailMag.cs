@@ -68,6 +68,17 @@ namespace App.GameFlags
 
 		void OnSend(GameObject bt)
 		{
+			if (MailText.text == string.Empty)
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab(App.Inventory.LocalizedStrings.Instance.SendEmptyContent, 0);
+				return;
+			}
+			if (!NoticeMsg.Ins.CheckNumber(MailTo.text))
+			{
+				//只能输入数字
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT156", 0);
+				return;
+			}
 			RequestApi.SendMail(int.Parse(MailTo.text), MailText.text);
 			MailText.text = string.Empty;
 		}
