@@ -71,18 +71,25 @@ public class BattleTests
         Assert.Equal(0, LevelManager.Ins.B(101));
     }
 
-    // the player's side all down: the revive costs diamonds the new role lacks, so it is refused and the fight lost
+    // the player's side all down: a revive for diamonds (the day's count once more), then one the role lacks the diamonds
+    // for: its button greyed, the fight lost
     [Fact]
     public void PlayersSideDownReviveRefusedWithoutDiamondsLoses()
     {
         if (GameRun.Isolate()) return;
         MainRole me = Start(101);
         GameRun.Frames(() => xdBaseRoleLogic.mainPlayer != null);
-        GameRun.Server.Players.Get(me.world_id.ToString()).Diamond = me.diamond = 0;
         fennoTo.xdDamageInfo kill = new fennoTo.xdDamageInfo(99999, DamageType.real, DamageCategory.skill);
         xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
         GameRun.Tap("1BT_RebornY");
+        GameRun.Frames(() => !xdBaseRoleLogic.mainPlayer.isRoleDead() && GameObject.Find("roleInfoGui/Panel_Reborn_New") == null);
+        Assert.Equal(1, FeatureFlags.Ins.revive);
+        GameRun.Server.Players.Get(me.world_id.ToString()).Diamond = me.diamond = 0;
+        xdBaseRoleLogic.mainPlayer.notifyHitMe(kill, null, false, 0, null);
+        GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_Reborn_New") != null);
+        Assert.StartsWith("no tap", Player.Command("tap 1BT_RebornY"));    // greyed: 40 diamonds needed
+        GameRun.Tap("2BT_Cancel");
         GameRun.Frames(() => Result() != null);
         Assert.Equal("失败", Result());
         Assert.True(xdBaseRoleLogic.mainPlayer.isRoleDead());

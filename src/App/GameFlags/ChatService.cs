@@ -140,12 +140,10 @@ namespace App.GameFlags
 		public static void L(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.init
 		public static void M(int r, IDictionary d, ServerRequest l) { ShopAnswer(r); }		// shop.buyStoreGoods
 
-		// shop.revive: 今日复活次数加一 (复活价格随次数上涨)
+		// shop.revive: 今日复活次数随 info 同步加一 (复活价格随次数上涨)
 		public static void G(int r, IDictionary d, ServerRequest l)
 		{
 			ShopAnswer(r);
-			if (r == 0)
-				FeatureFlags.Ins.revive++;
 			lgByUseBattleScene.inst.Revive(r);
 		}
 
