@@ -30,11 +30,15 @@ namespace AiOrders
             RequestApi.HangMapOver(info);
         }
 
-        // 扫荡结果 (FlowState.d); 被拒则关闭
+        // 扫荡结果 (FlowState.d); 被拒则关闭 (3 体力不足)
         public void CB_HarvestResult(js_map_over over)
         {
             if (over.r != 0)
             {
+                if (over.r == 3)
+                {
+                    NoticeMsg.Ins.CallNoticeMsg1Prefab("MS2");
+                }
                 CloseUI(true);
                 return;
             }

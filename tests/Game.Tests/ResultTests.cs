@@ -109,8 +109,10 @@ public class ResultTests
         RequestApi.RequestMapWorkReward(BattleMapDb.Ins.A(101));          // the server refuses it too
         Win(101, 60);
         p.Sta = 3;
-        GameRun.Tap("obj_Harvest");
-        GameRun.Frames(() => GameObject.Find("UIDuHarvestMagCS") == null);
+        GameRun.Tap("obj_Close");                                          // the stage opened again: three stars now
+        GameRun.Frames(() => GameObject.Find("NormalDuInfo") == null);
+        Harvest();
+        GameRun.Frames(() => GameObject.Find("UIDuHarvestMagCS") == null && Player.Screen().Contains("体力不足"));
         Assert.Equal(3, p.Sta);
         Assert.Equal(coin + 300, p.Coin);                                  // only the second win's
     }
