@@ -195,6 +195,7 @@ public class EquipMag : MonoBehaviour
 	void ShowDetail(EquipData data)
 	{
 		selected = data;
+		Upgrade.ClearMaterial();
 		Upgrade.SetEquipData(data);
 		Upgrade.ShowUpgradePanel();
 	}

@@ -838,6 +838,10 @@ namespace Equipment
 
                     string uid = request.P;
                     BackpackManager.Instance.RemoveEquip(BackpackManager.Instance.FindEquipByUuid(uid));
+                    if (CB_Obj != null && CallbackFunction != string.Empty)
+                    {
+                        CB_Obj.SendMessage(CallbackFunction, SendMessageOptions.DontRequireReceiver);
+                    }
 
                     if (curResolve.rew.itemResourceList.Count > 0 && !curResolve.is_baoji)
                     {

@@ -155,6 +155,13 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Do("press Button8");
         Notice("分解成功");
         Assert.Null(BackpackManager.Instance.FindEquipByUuid("4"));
+        GameRun.Frames(() => GameObject.Find("equip_2") == null);         // the list refreshed
+        Frames(2);
+        Do("press equip_1/Item0");
+        Do("press equip_1/Item0");   // its upgrade materials shown once
+        Assert.Equal(BackpackManager.Instance.FindEquipByUuid("2").c().Count, EquipMag.Ins.Upgrade.MaterialRoot.transform.childCount);
+        Do("press Button9");
+        GameRun.Frames(() => GameObject.Find("equip_1") == null);
         Assert.InRange(p.Stock[5020], 1, 2);
         var hallow = Login(p).GetProperty("hallow");
         Assert.Equal("1", hallow.GetProperty("table")[0].GetProperty("row")[0].GetString());

@@ -935,6 +935,10 @@ namespace App.Inventory
                 EquipData itemBody = FindEquipByUuid (uid);
                 int kbLp = itemBody.A ();
                 RemoveEquip (itemBody);
+                if (HeraldryEquipManager.Instance.CB_Obj != null && HeraldryEquipManager.Instance.CallbackFunction != string.Empty)
+                {
+                    HeraldryEquipManager.Instance.CB_Obj.SendMessage(HeraldryEquipManager.Instance.CallbackFunction, SendMessageOptions.DontRequireReceiver);
+                }
 				
 				{
 					string[] paramList = new string[] { string.Empty };
