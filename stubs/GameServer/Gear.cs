@@ -68,6 +68,7 @@ namespace GameServer
         {
             Start(p);
             var row = p.Slots.Where(u => u != null).ToList();
+            for (int i = 0; i < p.Slots.Length; i++) p.Slots[i] = i < row.Count ? row[i] : null;   // the client fills its slots in row order: kept so
             int page = row.Count == 0 ? 0 : config.Int("SELECT MIN(id) FROM heraldry");
             return new Dictionary<string, object> { ["items"] = p.Hallows, ["current"] = page,
                 ["table"] = page == 0 ? new object[0] : new object[] { new Dictionary<string, object> { ["id"] = page, ["row"] = row } } };

@@ -180,6 +180,11 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         var answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"equip\",\"Param\":\"1,4\"}]"));
         Assert.Equal(1, answer.GetProperty("d")[0].GetProperty("r").GetInt32());
         Assert.Null(p.Slots[0]);
+        Do("drag equip_4/Item0 Slot2/BT_Item0");      // alone in slot 2: the next login fills the slots in row order, slot 1 it is
+        GameRun.Frames(() => p.Slots[1] == "4");
+        Assert.Equal("4", Login(p).GetProperty("hallow").GetProperty("table")[0].GetProperty("row")[0].GetString());
+        answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"unequip\",\"Param\":\"1,4\"}]"));
+        Assert.Equal(0, answer.GetProperty("d")[0].GetProperty("r").GetInt32());   // taken off there
     }
 
     // the equipment screen with the role's own pieces (Equip/info) shown
