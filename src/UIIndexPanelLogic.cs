@@ -217,6 +217,18 @@ public class UIIndexPanelLogic : MonoBehaviour
 	public string GetRewardItemStr(RewardBundle rwd)
 	{
 		List<string> names = new List<string>();
+		if (rwd.coin > 0)
+		{
+			names.Add(App.Inventory.LocalizedStrings.Instance.coin + "x" + rwd.coin);
+		}
+		if (rwd.diamand > 0)
+		{
+			names.Add(App.Inventory.LocalizedStrings.Instance.diamand + "x" + rwd.diamand);
+		}
+		if (rwd.exp > 0)
+		{
+			names.Add(App.Inventory.LocalizedStrings.Instance.exp + "x" + rwd.exp);
+		}
 		for (int i = 0; i < rwd.itemList.Count; i++)
 		{
 			names.Add(rwd.itemList[i].item_data.itemRef.name + "x" + rwd.itemList[i].count);

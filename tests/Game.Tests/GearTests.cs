@@ -96,6 +96,8 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Equal(1000 + price, p.Coin);
         Assert.Contains(Login(p).GetProperty("data").GetProperty("item").EnumerateArray(),
             i => i.GetProperty("id").GetInt32() == chosen && i.GetProperty("quantity").GetInt32() == held - 1);
+        GameRun.Tap("ItemButton#5");      // the event gift: the toast names its coin and diamonds
+        Notice("获得金币x5000,钻石x50");
     }
 
     [Fact]
