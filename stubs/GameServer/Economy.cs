@@ -134,6 +134,7 @@ namespace GameServer
             NewDay(p);
             if (Purse(p, currency) < price) return 3;
             Purse(p, currency) -= price;
+            if (currency == 8) p.Push("playerUnion", PlayerUnion(p));   // union coin reaches the client with the union's sync
             then();
             return 0;
         }
@@ -145,6 +146,7 @@ namespace GameServer
                 case 1: return ref p.Coin;
                 case 2: return ref p.Repute;
                 case 3: return ref p.Merit;
+                case 8: return ref p.UnionCoin;
                 case 9: return ref p.ExpeCoin;
                 default: return ref p.Diamond;
             }

@@ -48,11 +48,17 @@ public class EconomyTests
     public void GoodsAreBoughtWithTheShopsCurrencyAndTheRoleIsRenamed()
     {
         if (GameRun.Isolate()) return;
-        Start(100);
+        var me = Start(100);
         OpenShop();
         GameRun.Tap("Goods0");      // 体力药水 x1 for 20 diamonds
         GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 80);
         Assert.Contains("钻石80", Player.Screen());
+        lock (GameRun.Server.Players) me.UnionCoin = PlayerManager.Ins.theMe.unionCoin = 100;
+        GameRun.Tap("GonghuiMall");
+        GameRun.Frames(() => Player.Screen().Contains("\"100公会币\"") && !Player.Screen().Contains("体力药水"));
+        GameRun.Tap("Goods0");      // 金币袋 x1 for 100 union coin
+        GameRun.Frames(() => me.UnionCoin == 0 && Player.Screen().Contains("公会币0"));
+        Assert.Equal(80, me.Diamond);
         string name = "新" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
         Settings("NewName", name);
         GameRun.Tap("ChangeNameButton");
