@@ -40,6 +40,7 @@ public class PopInformationWindow : MonoBehaviour
 	public void ShowUnion()
 	{
 		UnionFahter.SetActive(true);
+		UnionJoinMsg.SetActive(true);
 		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
 	}
 

@@ -48,11 +48,17 @@ public class EconomyTests
     public void GoodsAreBoughtWithTheShopsCurrencyAndTheRoleIsRenamed()
     {
         if (GameRun.Isolate()) return;
-        Start(100);
+        var me = Start(100);
         OpenShop();
         GameRun.Tap("Goods0");      // 体力药水 x1 for 20 diamonds
         GameRun.Frames(() => PlayerManager.Ins.theMe.diamond == 80);
         Assert.Contains("钻石80", Player.Screen());
+        lock (GameRun.Server.Players) me.UnionCoin = PlayerManager.Ins.theMe.unionCoin = 100;
+        GameRun.Tap("GonghuiMall");
+        GameRun.Frames(() => Player.Screen().Contains("\"100公会币\"") && !Player.Screen().Contains("体力药水"));
+        GameRun.Tap("Goods0");      // 金币袋 x1 for 100 union coin
+        GameRun.Frames(() => me.UnionCoin == 0 && Player.Screen().Contains("公会币0"));
+        Assert.Equal(80, me.Diamond);
         string name = "新" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
         Settings("NewName", name);
         GameRun.Tap("ChangeNameButton");
@@ -131,8 +137,13 @@ public class EconomyTests
         GameRun.Server.Requests.Unpack(other, "[{\"RequestId\":1,\"Module\":\"mail\",\"Action\":\"sendMail\",\"Param\":\"" + me.Id + ",你好,朋友\"}]");
         GameRun.Tap("OpenMail");
         GameRun.Frames(() => Player.Screen().Contains("\"你好,朋友\""));
-        Assert.Equal("", Player.Command("type MailTo " + other.Id));
+        Assert.Equal("", Player.Command("type MailTo abc"));      // refused: a blank text, then an id that is no number
+        GameRun.Tap("SendBt");
+        Notice("发送到消息不能为空");
         Assert.Equal("", Player.Command("type MailText 收到了"));
+        GameRun.Tap("SendBt");
+        Notice(App.Inventory.LanguageManager.Ins.Get("DT156"));
+        Assert.Equal("", Player.Command("type MailTo " + other.Id));
         GameRun.Tap("SendBt");
         GameRun.Frames(() => other.Mails.Any(m => (string)m["describe"] == "收到了"));
         // the month card's diamonds of the day come by mail
@@ -171,5 +182,6 @@ public class EconomyTests
         RequestApi.ReceiveDailyReward(3, 1, MainlineCallbacks.d);
         Notice("奖励已领取");
         Assert.Equal(coin + 500, PlayerManager.Ins.theMe.coin);
+        Assert.Empty(PlayerLoop.Errors);    // the daily row's tap reached UITaskMag alone (UIAwardMag sits on the panel)
     }
 }

@@ -96,6 +96,8 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Equal(1000 + price, p.Coin);
         Assert.Contains(Login(p).GetProperty("data").GetProperty("item").EnumerateArray(),
             i => i.GetProperty("id").GetInt32() == chosen && i.GetProperty("quantity").GetInt32() == held - 1);
+        GameRun.Tap("ItemButton#5");      // the event gift: the toast names its coin and diamonds
+        Notice("获得金币x5000,钻石x50");
     }
 
     [Fact]
@@ -155,6 +157,13 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Do("press Button8");
         Notice("分解成功");
         Assert.Null(BackpackManager.Instance.FindEquipByUuid("4"));
+        GameRun.Frames(() => GameObject.Find("equip_2") == null);         // the list refreshed
+        Frames(2);
+        Do("press equip_1/Item0");
+        Do("press equip_1/Item0");   // its upgrade materials shown once
+        Assert.Equal(BackpackManager.Instance.FindEquipByUuid("2").c().Count, EquipMag.Ins.Upgrade.MaterialRoot.transform.childCount);
+        Do("press Button9");
+        GameRun.Frames(() => GameObject.Find("equip_1") == null);
         Assert.InRange(p.Stock[5020], 1, 2);
         var hallow = Login(p).GetProperty("hallow");
         Assert.Equal("1", hallow.GetProperty("table")[0].GetProperty("row")[0].GetString());
@@ -173,6 +182,11 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         var answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"equip\",\"Param\":\"1,4\"}]"));
         Assert.Equal(1, answer.GetProperty("d")[0].GetProperty("r").GetInt32());
         Assert.Null(p.Slots[0]);
+        Do("drag equip_4/Item0 Slot2/BT_Item0");      // alone in slot 2: the next login fills the slots in row order, slot 1 it is
+        GameRun.Frames(() => p.Slots[1] == "4");
+        Assert.Equal("4", Login(p).GetProperty("hallow").GetProperty("table")[0].GetProperty("row")[0].GetString());
+        answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"unequip\",\"Param\":\"1,4\"}]"));
+        Assert.Equal(0, answer.GetProperty("d")[0].GetProperty("r").GetInt32());   // taken off there
     }
 
     // the equipment screen with the role's own pieces (Equip/info) shown

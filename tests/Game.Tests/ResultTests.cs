@@ -111,7 +111,7 @@ public class ResultTests
         Win(101, 60);
         p.Sta = 3;
         Harvest();
-        GameRun.Frames(() => GameObject.Find("UIDuHarvestMagCS") == null);
+        GameRun.Frames(() => GameObject.Find("UIDuHarvestMagCS") == null && Player.Screen().Contains("体力不足"));
         Assert.Equal(3, p.Sta);
         Assert.Equal(coin + 300, p.Coin);                                  // only the second win's
     }
