@@ -1,11 +1,20 @@
 using UnityEngine;
 
-// 升星界面的英雄格子 (界面缺失, 按钮 bt*Event 转来)
+// 英雄格子 (英雄列表面板的卡片): 按钮 (btEvolutionItemEvent, Start 里挂上) 的 id 为它在列表中的位置
 public class EvolutionItem : MonoBehaviour
 {
-	//点格子: 选中这个英雄 (按钮 id 为英雄 real_id)
+	public int Index;
+
+	void Start()
+	{
+		btEvolutionItemEvent bt = gameObject.AddComponent<btEvolutionItemEvent>();
+		bt.nClickId = Index;
+		bt.EvolutionItemLogic = this;
+	}
+
+	//点格子: 选中这个英雄
 	public void CallFunc(int nClickId)
 	{
-		lgHeroDefine.Instance.ShowHeroMsg.real_Id = nClickId;
+		lgHeroListPlanMag.Ins.ChooseHero(nClickId);
 	}
 }

@@ -24,7 +24,18 @@ public class SummonHeroAnimation : MonoBehaviour
 
 	void OnDestroy()
 	{
-		Ins = null;
+		if (Ins == this)
+		{
+			Ins = null;
+		}
+	}
+
+	//展示面板本身是按钮 (btSummonHeroAinmationEvent, Start 里挂上): 点它结束展示
+	void Start()
+	{
+		btSummonHeroAinmationEvent bt = SummonPanel.AddComponent<btSummonHeroAinmationEvent>();
+		bt.nClickId = 0;
+		bt.SummonHeroAnimationLogic = this;
 	}
 
 	//展示面板上的按钮: 关闭

@@ -101,8 +101,8 @@ public class UIIndexPanelLogic : MonoBehaviour
 			App.GameFlags.MeEventListener.Instance.SummonCreater = panel.GetComponent<lgHeroCall>().gameObject;
 			BattleModel.FreeTicketManager.Ins.B((int)SummonCallKind.normalcall);
 			break;
-		case MenuButton.MainTeam:
-			panel.GetComponent<App.GameFlags.HeroListMag>().UpdateSoul();
+		case MenuButton.HeroUI:	//英雄列表: 选中英雄, 打开它的各界面
+			panel.GetComponent<lgHeroListPlanMag>().OpenUI();
 			break;
 		case MenuButton.Camp:
 			panel.GetComponent<lgCombatBabyMag>().InitCombatBaby(null, string.Empty, string.Empty, true);
@@ -110,9 +110,15 @@ public class UIIndexPanelLogic : MonoBehaviour
 		case MenuButton.HeroHome:
 			panel.GetComponent<lgHeroMag>().UpdateRoleInfo();
 			break;
-		case MenuButton.DeCompose:	//分解背包里最新的英雄
-			List<HeroData> pack = BabyPackManager.Ins.list_rest_babys;
-			panel.GetComponent<HeroDecomposeMsg>().ShowDecomposePanel(yes => { if (yes && pack.Count > 0) BabyPackManager.Ins.SubmitBabyByUuid(pack[pack.Count - 1].uuid); }, App.GameFlags.DecomposeKind.BabyDecompose);
+		case MenuButton.DeCompose:	//献祭英雄列表里选中的英雄
+			HeroData chosen = lgHeroListPlanMag.Ins.Chosen;
+			if (chosen != null)
+			{
+				App.Inventory.LocalizedStrings text = App.Inventory.LocalizedStrings.Instance;
+				HeroDecomposeMsg decompose = panel.GetComponent<HeroDecomposeMsg>();
+				decompose.SetText(text.babytitle, chosen.nickName + ": " + text.babySysTitle, text.babyButtonTitle);
+				decompose.ShowDecomposePanel(yes => { if (yes) BabyPackManager.Ins.SubmitBabyByUuid(chosen.uuid); }, App.GameFlags.DecomposeKind.BabyDecompose);
+			}
 			break;
 		case MenuButton.Player_UpGrade:
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;

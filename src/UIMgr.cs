@@ -82,6 +82,7 @@ public class UIMgr
 		selRole.SetActive(false);
 		GameObject index = LoadUI("UI_Index (2D)");
 		WirePvp(index);
+		WireHeroes(index);
 		index.GetComponent<UIIndexPanelLogic>();
 		index.GetComponent<PopInformationWindow>();
 		index.transform.Find("showRole").GetComponent<showRoleMgr>();
@@ -177,6 +178,18 @@ public class UIMgr
 		Button(watch.applyFriendBtn, watch.gameObject, "applyAddFriend");
 		Button(watch.deleteFriendBtn, watch.gameObject, "applyDeleteFriend");
 		index.transform.Find("BattleFieldReward").GetComponent<uiBattleFieldRewardMag>().gameObject.SetActive(false);
+	}
+
+	//英雄: 列表面板关掉前先醒来 (lgHeroListPlanMag.Ins, HeroListMag.Ins); 召唤结果的英雄展示是面板自己的, 它的名字在展示面板上
+	void WireHeroes(GameObject index)
+	{
+		GameObject list = index.transform.Find("HeroUI").gameObject;
+		list.GetComponent<lgHeroListPlanMag>();
+		list.GetComponent<App.GameFlags.HeroListMag>();
+		list.GetComponent<lgMyAvatarMag>();
+		lgSummonShowResultMag result = index.transform.Find("HeroSummo").GetComponent<lgSummonShowResultMag>();
+		result.thisSummonHero = On(result.thisSummonHero, result.gameObject);
+		result.thisSummonHero.HeroName = result.thisSummonHero.SummonPanel.transform.Find("HeroName").GetComponent<UILabel>();
 	}
 
 	static void Button(GameObject bt, GameObject target, string function)

@@ -1,11 +1,19 @@
 using UnityEngine;
-using App.Babies;
 
+// 英雄列表面板上选中英雄的进化按钮 (btEvolutionEvent, Start 里挂上): 打开升星与激活界面
 public class lgMyAvatarMag : MonoBehaviour
 {
-	//进化按钮: 选中英雄升星
+	public GameObject EvolutionButton;
+
+	void Start()
+	{
+		btEvolutionEvent bt = EvolutionButton.AddComponent<btEvolutionEvent>();
+		bt.nClickId = 0;
+		bt.lgMyAvatarMagLogic = this;
+	}
+
 	public void CallFunc(int i)
 	{
-		BabyPackManager.Ins.StartBabyTransfer(BabyPackManager.Ins.FindBabyByRealId(lgHeroDefine.Instance.ShowHeroMsg.real_Id));
+		lgHeroListPlanMag.Ins.OpenEvolution();
 	}
 }

@@ -812,6 +812,7 @@ SELECT i / 5 + 1, i % 5 + 1, (5000 + i % 5) || ',' || ((i % 5 + 1) * 5), '1,' ||
 CREATE TABLE "start_stock" (id INTEGER NOT NULL DEFAULT 0, qtt INTEGER NOT NULL DEFAULT 0);
 INSERT INTO "start_stock" VALUES
 (1060,1),(1040,1),(1041,2),(1061,2),(1062,2),(1063,1),(1071,1),(5000,20),(5005,10),(3001,3),(3002,1);
+INSERT INTO "start_stock" VALUES (1050,3);	-- issue 18: hero experience potions for the hero list's ExpButton
 -- backpack pages 3 and 4 (cells 40-79) for sale
 UPDATE "mixed_config" SET config = json_set(config, '$.packageMax.buy', json('[{"page":1,"price":50},{"page":2,"price":100},{"page":3,"price":10},{"page":4,"price":20}]')) WHERE id = 7;
 INSERT INTO "Multiplex_Language" VALUES

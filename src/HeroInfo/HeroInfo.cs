@@ -1,6 +1,7 @@
 using UnityEngine;
 using App.Babies;
 using App.Inventory;
+using Attributes;
 
 //英雄信息面板
 public class HeroInfo : MonoBehaviour
@@ -16,6 +17,22 @@ public class HeroInfo : MonoBehaviour
 	public HeroInfoModuleEvent.ModuleDragHandler dragHandler;
 	public System.Action<bool> buttonCallBack;
 	HeroData hero;
+	//技能按钮 Skill0..Skill3 (role_skill 的四个技能)
+	const int SkillCount = 4;
+
+	//按钮在 Start 里挂上: 关闭 (btHeroInfo 0), 技能 (btHeroSkillEvent i)
+	void Start()
+	{
+		btHeroInfo closeBt = CloseButton.AddComponent<btHeroInfo>();
+		closeBt.nClickId = 0;
+		closeBt.HeroInfoLogic = this;
+		for (int i = 0; i < SkillCount; i++)
+		{
+			btHeroSkillEvent skillBt = transform.Find("Skill" + i).gameObject.AddComponent<btHeroSkillEvent>();
+			skillBt.nClickId = i;
+			skillBt.HeroInfoLogic = this;
+		}
+	}
 
 	//按钮 0 关闭: 交给 SetButtonCallBack 设的回调
 	public void CallFunc(int i)
@@ -61,5 +78,30 @@ public class HeroInfo : MonoBehaviour
 		SkillAttackLabel.text = names[17] + ": " + hero.prop.skillAttack;
 		PhyDefenseLabel.text = names[2] + ": " + hero.prop.phyDefense;
 		MagicDefenseLabel.text = names[3] + ": " + hero.prop.magicDefense;
+		ShowSkills();
+	}
+
+	void Update()
+	{
+		if (hero != null)
+		{
+			ShowSkills();
+		}
+	}
+
+	//自己兵团的技能: 名字和等级, 点按钮升级
+	void ShowSkills()
+	{
+		bool troop = BabyPackManager.Ins.FindBabyByRealId(hero.prop.real_id) == hero;
+		for (int i = 0; i < SkillCount; i++)
+		{
+			GameObject skillBt = transform.Find("Skill" + i).gameObject;
+			SkillData skill = i < hero.list_skill.Count ? hero.list_skill[i] : null;
+			skillBt.SetActive(troop && skill != null);
+			if (troop && skill != null)
+			{
+				skillBt.GetComponent<UILabel>().text = skill.name + " Lv." + skill.lvl;
+			}
+		}
 	}
 }

@@ -10,14 +10,6 @@ using Xunit;
 // J20-J24, J26 heroes: summon, team, destiny partners, quality, stars and decompose, experience and skills
 public class HeroTests
 {
-    // stands for the missing hero screens that receive the hero managers' answers
-    public class Receiver : MonoBehaviour
-    {
-        public int got, done;     // answers to the team and to the quality, star and activation requests
-        void Got(int realId) { got++; }
-        void Done() { done++; }
-    }
-
     // at the main menu; the server's record of the player
     static GameServer.Player Start()
     {
@@ -36,20 +28,32 @@ public class HeroTests
         return BabyPackManager.Ins.FindBabyByRealId(BabyPackManager.Ins.list_rest_babys[n].prop.real_id);
     }
 
-    // a summoned troop activated with its soul
-    static HeroData Activated(GameServer.Player p, Receiver r)
+    // the hero list (Menu/HeroUI): its n-th card (troops first, then the pack's heroes) chosen
+    static void Choose(int n)
+    {
+        GameRun.Tap("Menu/HeroUI");
+        Taps("HeroCard(Clone)#" + n);
+    }
+
+    // taps after a frame, in which the screens shown by the last tap attach their buttons
+    static void Taps(params string[] names)
+    {
+        foreach (string name in names)
+        {
+            PlayerLoop.RunFrame(Player.FrameTime);
+            GameRun.Tap(name);
+        }
+    }
+
+    // a summoned troop activated with its soul: the hero list's evolution screen
+    static HeroData Activated(GameServer.Player p)
     {
         HeroData troop = Summon(p);
-        BabyPackManager.Ins.Duihuan_Obj = r.gameObject;
-        BabyPackManager.Ins.Duihuan_Fun = "Done";
-        BabyPackManager.Ins.StartBabyAction(troop);
+        Choose(1);
+        Taps("EvolutionButton", "Exchange/ActivateButton");
         GameRun.Frames(() => troop.is_call);
         return troop;
     }
-
-    static Receiver NewReceiver() { return new GameObject("receiver").AddComponent<Receiver>(); }
-
-    static Dictionary<string, object> ServerTroop(GameServer.Player p, HeroData troop) { return p.Troops[troop.prop.real_id]; }
 
     [Fact]
     public void SummonPutsAHeroInThePackAndItsSoulOnItsTroop()
@@ -70,7 +74,8 @@ public class HeroTests
         {
             GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == n && result.thisSummonHero.SummonPanel.activeSelf
                 && result.thisSummonHero.HeroName.text.Contains(BabyPackManager.Ins.list_rest_babys[n - 1].nickName));
-            result.thisSummonHero.CallFunc(0);              // the hero shown: its button
+            Assert.Contains(result.thisSummonHero.HeroName.text, Player.Screen());
+            GameRun.Tap("HeroSummo/SummonPanel");          // the hero shown: its button
             GameRun.Frames(() => result.RepeatBT.activeSelf && result.OKBt.activeSelf);
             result.thisSummonHero.HeroName.text = "";
             if (n == 1) GameRun.Tap("RepeatBT");
@@ -97,16 +102,13 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        Receiver r = NewReceiver();
-        HeroData troop = Activated(p, r);
-        BabyPackManager.Ins.BabyObj = r.gameObject;
-        BabyPackManager.Ins.BabyFun = "Got";
-        BabyPackManager.Ins.Baby_NeedSpId = -1;
-        Assert.Equal(0, BabyPackManager.Ins.RequestBabyUpgrade(troop, 1, 2));
-        GameRun.Frames(() => r.got == 1);
+        HeroData troop = Activated(p);
+        Taps("Evolution/CloseButton", "FightButton", "BT_Exchange1#1");     // the team screen's first fight slot
+        GameRun.Frames(() => troop.State == BabyStatus.baby_fight);
         Assert.Same(troop, TeamManager.Instance.GetTeamRoles()[1]);
         Assert.Equal(BabyStatus.baby_fight, troop.State);
         Assert.Equal(new List<int> { 0, troop.prop.real_id, -1, -1, -1 }, Row(p));
+        Assert.Contains("BabyHeadPrefeb(Clone)", Player.Screen());
         // the next stage: the hero fights beside the player
         GameRun.Tap("Menu/Dungeon");
         GameRun.Tap("SmallDuPrefabNormal0");
@@ -136,27 +138,32 @@ public class HeroTests
 
     static void Answered() { GameRun.Frames(() => !Loading.Ins.LoadingPanel.activeSelf); }
 
-    static List<int> Row(GameServer.Player p) { return (List<int>)((Dictionary<string, object>)((List<object>)p.TroopStatus["table"])[0])["row"]; }
+    static List<int> Row(GameServer.Player p)
+    {
+        List<object> table = (List<object>)p.TroopStatus["table"];
+        return table.Count == 0 ? new List<int> { 0, -1, -1, -1, -1 } : (List<int>)((Dictionary<string, object>)table[0])["row"];
+    }
 
     [Fact]
-    public void AFullFightRowOrAHeroTwiceIsRefused()
+    public void AHeroTwiceOrALockedFightSlotIsRefused()
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        List<HeroData> troops = Given(p, 501, 502, 503);
-        Receiver r = NewReceiver();
-        BabyPackManager.Ins.BabyObj = r.gameObject;
-        BabyPackManager.Ins.BabyFun = "Got";
-        BabyPackManager.Ins.Baby_NeedSpId = -1;
-        Assert.Equal(0, BabyPackManager.Ins.RequestBabyUpgrade(troops[0], 1, 2));
-        Assert.Equal(-2, BabyPackManager.Ins.RequestBabyUpgrade(troops[0], 1, 3));   // the same hero twice
-        Assert.Equal(0, BabyPackManager.Ins.RequestBabyUpgrade(troops[1], 1, 3));
-        GameRun.Frames(() => r.got == 2);
-        // level 1 opens two fight slots: a third hero is refused
-        Assert.Equal(0, BabyPackManager.Ins.RequestBabyUpgrade(troops[2], 1, 4));
+        Given(p, 501, 502, 503);
+        Choose(1);
+        Taps("FightButton", "BT_Exchange1#1");
+        GameRun.Frames(() => Row(p)[1] == 501);
+        Taps("BT_Exchange1#2");                           // the same hero twice
+        Choose(2);
+        Taps("FightButton", "BT_Exchange1#2");
+        GameRun.Frames(() => Row(p)[2] == 502);
+        // level 1 opens two fight slots: the third is locked
+        Choose(3);
+        Taps("FightButton", "BT_Exchange1#3");
+        Assert.Contains("NoticeMsg \"该位置在主角5级时开放\"", Player.Screen());
         Answered();
-        Assert.Equal(2, r.got);
         Assert.Equal(new List<int> { 0, 501, 502, -1, -1 }, Row(p));
+        Assert.Empty(PlayerLoop.Errors);
     }
 
     [Fact]
@@ -165,15 +172,18 @@ public class HeroTests
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
         HeroData troop = Given(p, 502)[0];
-        Assert.Equal(0, DestinyManager.Instance.SetPartner(0, troop));
-        DestinyManager.Instance.SavePartners();     // level 1 unlocks no partner slot
-        Answered();
-        Assert.Empty((List<object>)p.TroopStatus["partner"]);
+        Choose(1);
+        Taps("FightButton", "BT_Exchange1#5");            // the first partner slot: level 1 unlocks none
+        Assert.Contains("NoticeMsg \"该位置在主角15级时开放\"", Player.Screen());
         p.Level = 15;
-        DestinyManager.Instance.SavePartners();
-        Answered();
+        p.Push("info", p.Info());
+        Sent(p, () => PlayerManager.Ins.theMe.lvl == 15);
+        Choose(1);
+        Taps("FightButton", "BT_Exchange1#5");
+        GameRun.Frames(() => ((System.Collections.IList)p.TroopStatus["partner"]).Count == 3);
         Assert.Equal(new List<int> { 502, 0, 0 }, p.TroopStatus["partner"]);
         Assert.Same(troop, DestinyManager.Instance.list_XHB[0]);
+        Assert.Empty(PlayerLoop.Errors);
     }
 
     [Fact]
@@ -182,20 +192,20 @@ public class HeroTests
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
         HeroData troop = Given(p, 501)[0];
-        Receiver r = NewReceiver();
-        BabyPackManager.Ins.UpQuality_FunObj = r.gameObject;
-        BabyPackManager.Ins.UpQuality_FunName = "Done";
+        Choose(1);
+        Taps("QualityButton", "UpGrade/UpGradeButton");   // level 5 needed
+        Assert.Contains("NoticeMsg \"DT92\"", Player.Screen());
         p.Troops[501]["level"] = 5;
-        p.Coin = 999;
-        BabyPackManager.Ins.StartBabyRequest(troop);     // 1000 coins needed
-        Answered();
-        Assert.Equal(0, r.done);
         p.Coin = 1000;
-        BabyPackManager.Ins.StartBabyRequest(troop);
-        GameRun.Frames(() => r.done == 1);
+        p.Push("info", p.Info());
+        Sent(p, () => troop.lvl == 5 && PlayerManager.Ins.theMe.coin == 1000);
+        Choose(1);
+        Taps("QualityButton", "UpGrade/UpGradeButton");
         GameRun.Frames(() => troop.qualityLvl == 1);
         Assert.Equal(0, p.Coin);
         Assert.Equal(1, p.Troops[501]["qlevel"]);
+        Assert.Contains("ChosenHero \"[F1F1F1]" + troop.nickName + " +1[-] Lv.5", Player.Screen());
+        Assert.Empty(PlayerLoop.Errors);
     }
 
     [Fact]
@@ -246,34 +256,32 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        Receiver r = NewReceiver();
-        HeroData troop = Activated(p, r);
-        BabyPackManager.Ins.StartBabyTransfer(troop);     // no soul left after the activation
-        Answered();
+        HeroData troop = Activated(p);
+        Taps("Right/StarUpButton");                       // no soul left after the activation
+        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"DT136\""));
         Assert.Equal(1, troop.star);
         HeroData hero = BabyPackManager.Ins.list_rest_babys[0];
-        RequestApi.SetHeroLocked(0, hero.uuid);
-        BabyPackManager.Ins.SubmitBabyByUuid(hero.uuid);  // a locked hero stays
-        Answered();
+        Choose(2);                                        // the pack's hero, after its troop
+        Taps("LockButton", "SacrificeButton");
+        Assert.Contains("SyText \"" + hero.nickName + ": ", Player.Screen());
+        Taps("DecomposeButton");                          // a locked hero stays
+        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"HE1\""));
         Assert.Single(BabyPackManager.Ins.list_rest_babys);
-        RequestApi.SetHeroUnlocked(0, hero.uuid);
-        GameRun.Tap("Menu/DeCompose");
-        PlayerLoop.RunFrame(Player.FrameTime);       // the dialog wires its buttons
-        GameRun.Tap("DecomposeButton");
+        Taps("Menu/HeroUI", "UnlockButton", "SacrificeButton", "DecomposeButton");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 0 && troop.soul == 10);
         p.Troops[troop.prop.real_id]["soul"] = 20;
-        GameObject evolution = new GameObject("Evolution");     // the star-up screen: the hero's cell, then its button
-        evolution.AddComponent<EvolutionItem>().CallFunc(troop.prop.real_id);
-        evolution.AddComponent<EvolutionMag>().CallFunc(1);
+        Choose(1);
+        Taps("EvolutionButton", "Right/StarUpButton");
         GameRun.Frames(() => troop.star == 2);
         Assert.Equal(0, troop.soul);
-        GameRun.Tap("Menu/MainTeam");
-        Assert.Contains("PackageValue \"0/", Player.Screen());   // the hero list: heroes in the pack / places
+        Assert.Contains("PackageValue \"0/", Player.Screen());   // heroes in the pack / places
         p.Diamond = 60;
         int bought = BabyPackManager.Ins.thisBuyTimes;
-        BabyPackManager.Ins.RequestBabyReset(0);
+        Taps("ExtendButton");
         GameRun.Frames(() => BabyPackManager.Ins.thisBuyTimes == bought + 1);
         Assert.Equal(5, p.HeroMaxAdd);
+        Assert.Contains("PackageValue \"0/" + BabyPackManager.Ins.GetTotalBabyCount() + "\"", Player.Screen());
+        Assert.Empty(PlayerLoop.Errors);
     }
 
     [Fact]
@@ -281,23 +289,22 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        p.Stock[1050] = 3;
-        p.Push("item", new[] { new Dictionary<string, object> { ["id"] = 1050, ["qtt"] = 3 } });
         HeroData troop = Given(p, 501)[0];
-        HeroUpgradeManager.Instance.BeginHeroUpgrade(troop);
-        Assert.True(PlayerManager.Ins.theMe.UseItemOnBaby(501, 1050, 1));
-        Assert.Equal(0, HeroUpgradeManager.Instance.UseExpItem());
+        Choose(1);
+        Taps("ExpButton");                                // a new role's hero experience potions (1050)
+        GameRun.Frames(() => (int)p.Troops[501]["exp"] == 100);
         Answered();
-        Assert.Equal(100, p.Troops[501]["exp"]);
         Assert.Equal(2, p.Stock[1050]);
         Assert.Equal(100, troop.exp);
+        Taps("ExpButton");                                // not above the player's level
+        GameRun.Frames(() => Player.Screen().Contains("不能再升级、升级失败"));
+        Assert.Equal(2, p.Stock[1050]);
         ((List<object>)p.Troops[501]["skill"]).Add(new Dictionary<string, object> { ["id"] = 50111, ["level"] = 1, ["qlt"] = 1 });
         p.Troops[501]["level"] = 2;
         p.Coin = 200;
         Sent(p, () => troop.GetSkill(50111) != null);
-        lgHeroDefine.Instance.ShowHeroMsg.real_Id = 501;
-        GameRun.Tap("Menu/HeroHome");                     // the hero screen's first skill button
-        UIIndexPanelLogic.Ins.transform.Find("HeroHome").GetComponent<lgHeroMag>().Info.CallSkillFunc(0);
+        Choose(1);
+        Taps("InfoButton", "Info/Skill0");               // the hero screen's first skill button
         GameRun.Frames(() => troop.GetSkill(50111).lvl == 2);
         Assert.Equal(0, p.Coin);
         p.Coin = 5000;                                    // and its quality for coins and scrolls

@@ -20,10 +20,10 @@ namespace App.GameFlags
 			}
 		}
 
-		//魂变化 (激活等) 后刷新同一面板上的英雄列表: 背包英雄数 / 容量
+		//魂变化 (激活等) 后刷新同一面板上的英雄列表
 		public void UpdateSoul()
 		{
-			GetComponent<lgHeroListPlanMag>().SetPackageValue(App.Babies.BabyPackManager.Ins.list_rest_babys.Count, App.Babies.BabyPackManager.Ins.GetTotalBabyCount());
+			GetComponent<lgHeroListPlanMag>().UpdateList();
 		}
 
 		public void update_spe_soul_info()
