@@ -92,7 +92,7 @@ public class HeroTests
         GameServer.Player p = Start();
         p.FreeTickets = 0;
         GameRun.Tap("Menu/HeroSummo");
-        GameRun.Frames(() => Player.Screen().Contains("DT19"));
+        GameRun.Frames(() => Player.Screen().Contains("钻石不足，无法召唤"));
         Assert.Empty(BabyPackManager.Ins.list_rest_babys);
         Assert.Empty(p.Heroes);
     }
@@ -194,7 +194,7 @@ public class HeroTests
         HeroData troop = Given(p, 501)[0];
         Choose(1);
         Taps("QualityButton", "UpGrade/UpGradeButton");   // level 5 needed
-        Assert.Contains("NoticeMsg \"DT92\"", Player.Screen());
+        Assert.Contains("NoticeMsg \"等级不足，无法进阶\"", Player.Screen());
         p.Troops[501]["level"] = 5;
         p.Coin = 1000;
         p.Push("info", p.Info());
@@ -258,14 +258,14 @@ public class HeroTests
         GameServer.Player p = Start();
         HeroData troop = Activated(p);
         Taps("Right/StarUpButton");                       // no soul left after the activation
-        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"DT136\""));
+        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"战魂不足，无法升星\""));
         Assert.Equal(1, troop.star);
         HeroData hero = BabyPackManager.Ins.list_rest_babys[0];
         Choose(2);                                        // the pack's hero, after its troop
         Taps("LockButton", "SacrificeButton");
         Assert.Contains("SyText \"" + hero.nickName + ": ", Player.Screen());
         Taps("DecomposeButton");                          // a locked hero stays
-        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"HE1\""));
+        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"该英雄不存在或已锁定\""));
         Assert.Single(BabyPackManager.Ins.list_rest_babys);
         Taps("Menu/HeroUI", "UnlockButton", "SacrificeButton", "DecomposeButton");
         GameRun.Frames(() => BabyPackManager.Ins.list_rest_babys.Count == 0 && troop.soul == 10);

@@ -82,6 +82,8 @@ public class PvpTests
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
+        Assert.Contains("labStar \"排名" + theirs + "\"", Player.Screen());   // the win dialog: rank, coin and merit
+        Assert.Contains("labItems \"功勋x20\"", Player.Screen());
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -104,6 +106,7 @@ public class PvpTests
         ToBattlefieldMatch();                                   // a ticket buys a run
         int foe = BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.world_uuid;
         Assert.Contains("FoeName \"" + BattleManager.Instance.pipeiBattleInfo.thisFightPlayer.player.nickName + "\"", Player.Screen());
+        LevelManager.Ins.fight_map = BattleMapDb.Ins.A(101);   // a dungeon stage fought before
         GameRun.Tap("bt_fight");
         GameRun.Frames(() => Scene.duType == 2 && Scene.pkRole != null);
         WinFight();                                             // the scene sends battleOver
@@ -111,6 +114,10 @@ public class PvpTests
         Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
         Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
         Assert.Equal(12, BattleManager.Instance.fightResult.curReward.repute);
+        Assert.DoesNotContain("星\"", Player.Screen());         // its win dialog: no stage stars
+        GameRun.Tap("BT_Next");                                 // the match screen again: the streak and the next opponent
+        GameRun.Tap("bt_match");
+        GameRun.Frames(() => Player.Screen().Contains("WinCount \"1\""));
     }
 
     [Fact]
@@ -124,6 +131,7 @@ public class PvpTests
         Func<IEnumerable<lgyuanzhenItem>> stages = () => PlayerLoop.AllObjects().Where(g => g.name.StartsWith("jinduprfb(") && g.activeInHierarchy).Select(g => g.GetComponent<lgyuanzhenItem>());
         GameRun.Frames(() => stages().Count() == 6);
         Callbacks.PkOpponent first = Callbacks.YuanzhenManager.Ins.GetPkOpponent(1);
+        int coin = me.Coin;
         stages().First(i => i.dianjiBT.functionName == "ShowPkUI").dianjiBT.gameObject.SendMessage("OnClick");   // the current stage's opponent
         GameRun.Tap("TiaozhanBT");
         GameRun.Tap("CampFight");
@@ -138,26 +146,35 @@ public class PvpTests
         Assert.Equal(0, Send(me, "Expedition", "getReward", "1"));
         Assert.Equal(2, Send(me, "Expedition", "getReward", "1"));
         Assert.Equal(50, me.ExpeCoin);
+        Assert.Equal(coin + 500, me.Coin);
+        GameRun.Tap("BT_Next");                                 // stage 2 (its coin shown) starts at the kept 40%
+        GameRun.Tap("Dungeon");
+        GameRun.Tap("obj_DuType7");
+        GameRun.Frames(() => Player.Screen().Contains("jingbi \"1000\""));
+        GameRun.Tap("dianjiBT#2");
+        GameRun.Tap("TiaozhanBT");
+        GameRun.Tap("CampFight");
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && Scene.pkRole == Callbacks.YuanzhenManager.Ins.GetPkOpponent(2).thispkPlayer && xdBaseRoleLogic.mainPlayer);
+        Assert.InRange(xdBaseRoleLogic.mainPlayer.propIO.B(RoleProperty.rpHealth) / xdBaseRoleLogic.mainPlayer.propIO.A(RoleProperty.rpHealth), 0.39f, 0.4f);
     }
 
     [Fact]
     public void TrialPaysEachBatchOfWavesAndCountsTheDaysRuns()
     {
         if (GameRun.Isolate()) return;
-        NewRole(20);
+        GameServer.Player me = NewRole(20);
         GameRun.Tap("Dungeon");
         GameRun.Tap("obj_DuType6");                             // trial: its area and the runs left today
         GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 3/3\""));
         GameRun.Tap("ChallengeButton");
         GameRun.Frames(() => Scene.duType == 6);
-        Assert.Equal(new List<int> { 5, 10, 15, 20 }, App.Inventory.TrialManager.Ins.list_batch_award);
-        int coin = PlayerManager.Ins.theMe.coin;
-        RequestApi.FinishTrialWave(1, 5);                       // a batch of five waves beaten (the scene does not count batches yet)
-        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null);
-        Assert.Equal(1000, App.Inventory.TrialManager.Ins.reward.coin);
-        Assert.Equal(coin + 1000, PlayerManager.Ins.theMe.coin);
-        WinFight();                                             // the scene ends the run: trial/over with the waves beaten
-        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward.exp > 0);
+        Assert.Equal(new List<int> { 5, 10 }, App.Inventory.TrialManager.Ins.list_batch_award);   // every fifth of the map's ten waves
+        int coin = me.Coin;
+        GameRun.Frames(() => lgByUseBattleScene.inst != null && lgByUseBattleScene.inst.paused, 90);   // a level-20 role's auto fight beats
+                                                                // the ten waves: trial/waveOver after waves 5 and 10, then trial/over
+        GameRun.Frames(() => App.Inventory.TrialManager.Ins.reward != null && App.Inventory.TrialManager.Ins.reward.exp > 0);
+        Assert.Equal(coin + 2000, me.Coin);
+        Assert.Equal(100, me.Exp);
         Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
     }
 
@@ -186,6 +203,9 @@ public class PvpTests
         GameRun.Tap("FightFriendBtn");
         GameRun.Frames(() => Scene.duType == 7);
         Assert.Equal(rival.Id, ((WorldPlayer)Scene.pkRole).world_uuid);
+        WinFight();                                             // the spar's end, back to the menu
+        GameRun.Frames(() => GameObject.Find("BT_Next") != null);
+        GameRun.Tap("BT_Next");
         GameRun.Tap("deleteFriendBtn");                         // and the friend removed on both sides
         GameRun.Tap("ConfirmButton");
         GameRun.Frames(() => !rival.Friends.Contains(me.Id));
@@ -223,11 +243,12 @@ public class PvpTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player me = NewRole(10);
+        GameRun.Tap("Menu/PVP");
+        GameRun.Frames(() => Player.Screen().Contains("竞技场15级开放"));
+        Assert.Null(GameObject.Find("EnterButton"));
         GameRun.Tap("Dungeon");
-        GameRun.Tap("obj_DuType0");
-        GameRun.Frames(() => Player.Screen().Contains("角斗场30级开放"));
-        GameRun.Tap("obj_DuType6");
-        GameRun.Frames(() => Player.Screen().Contains("试炼20级开放"));
+        Assert.StartsWith("no tap", Player.Command("tap obj_DuType0"));   // grey tabs: NGUI sends them no tap
+        Assert.StartsWith("no tap", Player.Command("tap obj_DuType6"));
         Assert.Equal(1, Send(me, "battlefield", "match", ""));
         Assert.Equal(2, Send(me, "trial", "start", "1"));
     }

@@ -89,6 +89,9 @@ public class SocialTests
         GameRun.Tap("PullStaButton");
         GameRun.Frames(() => Me.Sta == sta + 1);
         Assert.Equal(2, Ask(other, "friend", "presentSta", Me.Id));     // one gift a day
+        Assert.Equal(0, Ask(other, "friend", "delete", Me.Id));        // removed by the other: gone from the list too
+        Sync();
+        Assert.DoesNotContain(FriendManager.Ins.dic_friends, f => f.Key == other.Id);
     }
 
     [Fact]
@@ -98,12 +101,12 @@ public class SocialTests
         Start();
         GameRun.Tap("Menu/RelationShip");
         GameRun.Frames(() => UIFriendMag.Instance != null);
-        foreach (string[] id in new[] { new[] { "1234", "DT66" }, new[] { "12345678901", "EF8" } })
+        foreach (string[] id in new[] { new[] { "1234", "ID至少为5位数字" }, new[] { "12345678901", LanguageManager.Ins.A("EF8") } })
         {
             GameRun.Tap("ButtonAddFriend");
             Assert.Equal("", Player.Command("type NoticeInput " + id[0]));
             GameRun.Tap("ConfirmButton");
-            Notice(LanguageManager.Ins.A(id[1]));
+            Notice(id[1]);
         }
         var other = Other(5, out _);
         for (int i = 0; i < FriendManager.Ins.GetMaxFriendCount(); i++) other.Friends.Add(-1 - i);
@@ -179,6 +182,7 @@ public class SocialTests
         GameRun.Tap("CreateUnionButton");
         string name = "会" + Me.Id;
         Assert.Equal("", Player.Command("type NameInputText " + name));
+        Assert.Null(GameObject.Find("Notice8ConfirmButton"));       // only inside its open question
         GameRun.Tap("ConfirmCreateButton");
         GameRun.Tap("Notice8ConfirmButton");
         Notice("您已成功创建公会");
@@ -199,7 +203,10 @@ public class SocialTests
         Assert.Equal(1, Me.BattleCount);
         lgTimerMag.Instance.UpdataTimerList(180);
         GameRun.Frames(() => GameObject.Find("roleInfoGui/Panel_GameResult") != null, 40);
-        Assert.Equal("挑战结束", GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>().labTitle.text);
+        xd_ui_newGameWin result = GameObject.Find("roleInfoGui/Panel_GameResult").GetComponent<xd_ui_newGameWin>();
+        Assert.Equal("挑战结束", result.labTitle.text);
+        Assert.Equal("", result.labStar.text);                          // no stage stars, the union coins the fight gave
+        Assert.Equal("公会币x" + Me.UnionCoin, result.labItems.text);
     }
 
     [Fact]
