@@ -83,6 +83,7 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Contains("\"金币袋\"", Player.Screen());
         GameRun.Tap("ItemButton");        // the first item, the coin bag: 1000 coin, then the small experience card
         Notice("获得1000金币");
+        GameRun.Frames(() => !Player.Screen().Contains("\"金币袋\""));   // the bag used up: the card is first
         GameRun.Tap("ItemButton");
         Notice("获得100经验");
         GameRun.Frames(() => PlayerManager.Ins.theMe.lvl == 2 && PlayerManager.Ins.theMe.coin == 1000);

@@ -82,7 +82,7 @@ public class PvpTests
         Assert.Equal(1, ArenaCallbacks.Ins.continueWinTimes);
         Assert.Equal(ArenaCallbacks.Ins.fightTimesMax - 1, ArenaCallbacks.Ins.curFightTimes);
         Assert.Equal(20, ArenaCallbacks.Ins.lastResult.reward.merit);
-        Assert.Contains("labStar \"排名" + theirs + "\"", Player.Screen());   // the win dialog: rank, coin and merit
+        GameRun.Frames(() => Player.Screen().Contains("labStar \"排名" + theirs + "\""));   // the win dialog: rank, coin and merit
         Assert.Contains("labItems \"功勋x20\"", Player.Screen());
         Assert.Empty(PlayerLoop.Errors);
     }
