@@ -59,6 +59,10 @@ public class EquipMag : MonoBehaviour
 			EquipData data = HeraldryEquipManager.Instance.GetEquipAtSlot(nClickId);
 			if (!isPressed || data == null)
 			{
+				if (isPressed)
+				{
+					EquipCursor.Instance.SetData(null);	// 空槽: 光标不带神器, 拖放什么也不做
+				}
 				EquipCursor.Instance.HideCursor();
 				return;
 			}
@@ -99,6 +103,10 @@ public class EquipMag : MonoBehaviour
 	public void CallDrop(int nClickId)
 	{
 		EquipData data = EquipCursor.Instance.GetData();
+		if (data == null)
+		{
+			return;
+		}
 		if (!EquipCursor.Instance.GetIsFromList())
 		{
 			HeraldryEquipManager.Instance.SwapSlotsAndSync(EquipCursor.Instance.GetIndex(), nClickId);
@@ -124,7 +132,7 @@ public class EquipMag : MonoBehaviour
 	// 拖到列表上: 槽里的神器卸下
 	void OnExchange(int type, int quality, string atlas, string sprite, EquipData data)
 	{
-		if (!EquipCursor.Instance.GetIsFromList())
+		if (!EquipCursor.Instance.GetIsFromList() && EquipCursor.Instance.GetData() != null)
 		{
 			HeraldryEquipManager.Instance.UnequipAndSync(EquipCursor.Instance.GetIndex(), EquipCursor.Instance.GetData());
 			UpdateItem();

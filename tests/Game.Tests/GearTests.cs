@@ -185,6 +185,9 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Null(p.Slots[0]);
         Do("drag equip_4/Item0 Slot2/BT_Item0");      // alone in slot 2: the next login fills the slots in row order, slot 1 it is
         GameRun.Frames(() => p.Slots[1] == "4");
+        Do("press Slot2/BT_Item0");
+        Do("drag Slot1/BT_Item0 equip_1/Item0");      // an empty slot carries nothing: slot 2 keeps its artifact
+        Assert.NotNull(HeraldryEquipManager.Instance.GetEquipAtSlot(2));
         Assert.Equal("4", Login(p).GetProperty("hallow").GetProperty("table")[0].GetProperty("row")[0].GetString());
         answer = JsonSerializer.SerializeToElement(GameRun.Server.Requests.Unpack(p, "[{\"RequestId\":1,\"Module\":\"hallow\",\"Action\":\"unequip\",\"Param\":\"1,4\"}]"));
         Assert.Equal(0, answer.GetProperty("d")[0].GetProperty("r").GetInt32());   // taken off there
