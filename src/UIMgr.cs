@@ -104,11 +104,12 @@ public class UIMgr
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;
 		union.UnionSearchId.label = union.UnionId;
-		//顶部账号信息栏; 设置按钮打开设置面板
+		//顶部账号信息栏; 玩家信息的属性面板点开前隐藏; 设置按钮打开设置面板
 		index.transform.Find("accInfo").GetComponent<accInfoMgr>();
 		index.transform.Find("PlayerPicture").GetComponent<lgPlayerPictureMag>();
 		theMeInfo meInfo = index.transform.Find("MyAvatar").GetComponent<theMeInfo>();
 		meInfo.Stars = Children<GameObject>(meInfo, "Stars", 5);
+		meInfo.DetialPanel.SetActive(false);
 		UIButtonMessage settingButton = index.transform.Find("Setting").GetComponent<UIButtonMessage>();
 		settingButton.target = index;
 		settingButton.functionName = "ShowSetting";

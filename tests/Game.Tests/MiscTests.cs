@@ -76,6 +76,8 @@ public class MiscTests
         Assert.Contains("\"" + (int)me.prop.life + "\"", screen);
         Assert.Contains(me.nickName, screen);
         Assert.Contains("\"" + LocalizedStringsLv() + me.lvl + "\"", screen);
+        Assert.Null(GameObject.Find("DetialPanel"));                // hidden until its button, wired by the panel's Start
+        PlayerLoop.RunFrame(Player.FrameTime);
         GameRun.Tap("DetialButton");
         Assert.True(GameObject.Find("DetialPanel").activeSelf);
         Assert.Empty(PlayerLoop.Errors);
