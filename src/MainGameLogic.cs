@@ -59,6 +59,7 @@ public class MainGameLogic : MonoBehaviour
         Destroy(GameObject.Find("roleInfoGui"));
         Destroy(GameObject.Find("GUI"));
         Destroy(GameObject.Find("AiObjRoot"));
+        Destroy(GameObject.Find("BG_white(Clone)"));    // the wave panel's grey atlas (lgAtlasMag.transGrayAtlas), made in the scene
         foreach (System.Type t in new[] { typeof(lgByUseBattleScene), typeof(xdBattleSceneLeader), typeof(lgLoadingCB), typeof(lgTimerMag), typeof(lgBattleSceneDataAnalyze), typeof(lgCreateRoleMag) })
             Destroy(GetComponent(t));
         PlayerManager.Ins.mainState.TryChangeState("mainScene");

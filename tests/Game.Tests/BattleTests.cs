@@ -47,6 +47,7 @@ public class BattleTests
         Assert.Equal(3, LevelManager.Ins.B(101));
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null && GameObject.Find("Menu/Dungeon") != null);
+        Assert.Null(GameObject.Find("BG_white(Clone)"));          // the scene's grey atlas went with it
         GameRun.Tap("ComeHomeBt");              // the map closed and opened again: the next stage; 1-1 again has no tip
         GameRun.Tap("Dungeon");
         GameRun.Frames(() => GameObject.Find("SmallDuPrefabNormal1") != null);
