@@ -444,6 +444,7 @@ INSERT INTO "Multiplex_Language" VALUES
 ('UI_DU_MapReward','矿石,卷轴,符文,道具'),
 ('str_Null','无'),
 ('str_cishu','次'),
+('str_NoOpenTip','功能尚未开放,敬请期待!'),
 ('str_shengjizhi','升级至Lv.'),
 ('str_cixiaohao','次，消耗'),
 ('str_tili','体力'),

@@ -77,6 +77,8 @@ public class DungeonTests
         Notice("竞技场15级开放");
         GameRun.Tap("DuTypeBt1/ItemButton");                                 // elite stages open after chapter 2
         Notice("通关第二章荒芜平原后开启精英副本");
+        GameRun.Tap("obj_DuType2");                                          // a tab not open in this build
+        Notice("NoticeDescrip \"功能尚未开放,敬请期待!\"");
     }
 
     [Fact]

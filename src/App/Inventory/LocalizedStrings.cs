@@ -400,7 +400,7 @@ namespace App.Inventory
 
             str_Null=LanguageManager.Ins.Get("str_Null");
             str_cishu= LanguageManager.Ins.Get("str_cishu");
-            str_NoOpenTip= LanguageManager.Ins.Get("str_cishu");
+            str_NoOpenTip= LanguageManager.Ins.Get("str_NoOpenTip");
             str_shengjizhi= LanguageManager.Ins.Get("str_shengjizhi");
             str_cixiaohao= LanguageManager.Ins.Get("str_cixiaohao");
             str_tili= LanguageManager.Ins.Get("str_tili");
