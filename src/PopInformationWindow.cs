@@ -65,5 +65,6 @@ public class PopInformationWindow : MonoBehaviour
 		UnionFahter.SetActive(false);
 		PvpLog.gameObject.SetActive(false);
 		CampPanel.SetActive(false);
+		SettingPanel.SetActive(false);
 	}
 }

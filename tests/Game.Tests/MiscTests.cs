@@ -107,6 +107,7 @@ public class MiscTests
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState);
         GameRun.Frames(() => !Loading.Ins.LoadingPanel.activeSelf);
         Assert.Null(GameObject.Find("Bulletin"));
+        Assert.Null(GameObject.Find("SettingPanel"));                // closed with the logout, until Setting
         Assert.Empty(PlayerLoop.Errors);
     }
     // J15: a map of the list shows the explorer scene; one of its points leads to the dungeon screen (nothing in src builds them: made here as their prefab would)
