@@ -76,6 +76,8 @@ public class MiscTests
         Assert.Contains("\"" + (int)me.prop.life + "\"", screen);
         Assert.Contains(me.nickName, screen);
         Assert.Contains("\"" + LocalizedStringsLv() + me.lvl + "\"", screen);
+        Assert.Null(GameObject.Find("DetialPanel"));                // hidden until its button, wired by the panel's Start
+        PlayerLoop.RunFrame(Player.FrameTime);
         GameRun.Tap("DetialButton");
         Assert.True(GameObject.Find("DetialPanel").activeSelf);
         Assert.Empty(PlayerLoop.Errors);
@@ -105,6 +107,7 @@ public class MiscTests
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState);
         GameRun.Frames(() => !Loading.Ins.LoadingPanel.activeSelf);
         Assert.Null(GameObject.Find("Bulletin"));
+        Assert.Null(GameObject.Find("SettingPanel"));                // closed with the logout, until Setting
         Assert.Empty(PlayerLoop.Errors);
     }
     // J15: a map of the list shows the explorer scene; one of its points leads to the dungeon screen (nothing in src builds them: made here as their prefab would)
