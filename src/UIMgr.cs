@@ -104,6 +104,9 @@ public class UIMgr
 		union.NameInputText.label = union.UnionName;
 		union.WordInputText.label = union.UnionWord;
 		union.UnionSearchId.label = union.UnionId;
+		//加入页的公会列表和搜索页的结果在各自的面板里 (切页时一起隐藏)
+		Into(union.JoinUnionPanel, union.UnionDraPanel.gameObject, union.UnionItemsGrid);
+		Into(union.SearchUnionPanel, union.UnionSearchId.gameObject, union.SearchButton, union.SearchUnionFather);
 		//顶部账号信息栏; 设置按钮打开设置面板
 		index.transform.Find("accInfo").GetComponent<accInfoMgr>();
 		index.transform.Find("PlayerPicture").GetComponent<lgPlayerPictureMag>();

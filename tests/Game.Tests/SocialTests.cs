@@ -214,6 +214,9 @@ public class SocialTests
     public void UnionNamesRefusedAndAKickedMemberLosesTheUnion()
     {
         if (GameRun.Isolate()) return;
+        var first = Other(20, out _);           // a union in the join list, above the one searched for
+        first.Diamond = 500;
+        Assert.Equal(0, Ask(first, "union", "create", "先" + first.Id + ",1,1,1,"));
         Start();
         Grow(20, 600);
         var other = Other(20, out _);
@@ -233,7 +236,7 @@ public class SocialTests
         Assert.Equal("", Player.Command("type UnionSearchId " + other.Union.Id));
         GameRun.Tap("SearchButton");
         GameRun.Frames(() => GameObject.Find("SearchUnionFather/UnionItemPrefab(Clone)") != null);
-        GameRun.Tap("SearchUnionFather/UnionItemPrefab(Clone)");
+        GameRun.Tap("UnionItemPrefab(Clone)");  // as the README types it: the join list is hidden on the search page
         Notice("您已成功加入公会");
         GameRun.Tap("ConfirmButton");
         Assert.Same(other.Union, Me.Union);
