@@ -23,8 +23,8 @@ public class RoleTests
         GameRun.Tap("bt_wizard");
         RandomName();
         GameRun.Tap("bt_commit");
-        GameRun.Frames(() => LoginTests.Current is MainMenuState && GameObject.Find("Bulletin/QuitBt") != null);
-        GameRun.Tap("Bulletin/QuitBt");     // the day's bulletins, shown on entering the game server
+        GameRun.Frames(() => LoginTests.Current is MainMenuState && GameObject.Find("bulletinOnePrab(Clone)") != null);
+        GameRun.Tap("Bulletin/QuitBt");     // the day's bulletins, shown on entering the game server once the server sends them
     }
 
     // a random name, drawn again while taken by a role of another test on the shared server
