@@ -87,7 +87,7 @@ public class EconomyTests
     {
         if (GameRun.Isolate()) return;
         var other = GameRun.Server.Players.ForAccount(-2);
-        other.Role = 1;
+        other.Role = 1; other.Quality = 1;     // a role has a quality (the arena's ranking shows it)
         other.Name = "名" + System.Guid.NewGuid().ToString("N").Substring(0, 5);
         Start(0);
         Settings("jihuma", "GIFT2026");
@@ -131,7 +131,7 @@ public class EconomyTests
     {
         if (GameRun.Isolate()) return;
         var other = GameRun.Server.Players.ForAccount(-3);
-        other.Role = 1;
+        other.Role = 1; other.Quality = 1;     // a role has a quality (the arena's ranking shows it)
         other.Name = "友" + System.Guid.NewGuid().ToString("N").Substring(0, 4);
         var me = Start(0);
         GameRun.Server.Requests.Unpack(other, "[{\"RequestId\":1,\"Module\":\"mail\",\"Action\":\"sendMail\",\"Param\":\"" + me.Id + ",你好,朋友\"}]");

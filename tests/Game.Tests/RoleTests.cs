@@ -75,7 +75,7 @@ public class RoleTests
         if (GameRun.Isolate()) return;
         string name = "名" + System.Guid.NewGuid().ToString("N").Substring(0, 5);
         var other = GameRun.Server.Players.ForAccount(-1);
-        other.Role = 1;
+        other.Role = 1; other.Quality = 1;     // a role has a quality (the arena's ranking shows it)
         other.Name = name;
         Player.Boot();
         ToRoleScreen(LoginTests.NewEmail());
