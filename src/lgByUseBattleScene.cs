@@ -252,7 +252,7 @@ public class lgByUseBattleScene : MonoBehaviour
 		xdBattleUIMgr.inst.setFaildDialogDKP(over.data.gain);
 	}
 
-	//竞技场/战场的结算请求, 回复后出结果框 (CB_ArenaOver, CB_BattlefieldOver); 远征报双方血量, 试炼报打过的波数
+	//竞技场/战场/试炼的结算请求, 回复后出结果框 (CB_ArenaOver, CB_BattlefieldOver, CB_TrialOver); 远征报双方血量, 试炼报打过的波数
 	bool SendPvpOver(int won)
 	{
 		pvpWon = won;
@@ -277,7 +277,10 @@ public class lgByUseBattleScene : MonoBehaviour
 		}
 		else if (NowDUType == BattleModeKind.Shilian)
 		{
+			App.Inventory.TrialManager.Ins.CB_Obj = gameObject;
+			App.Inventory.TrialManager.Ins.CB_Fun = "CB_TrialOver";
 			RequestApi.EndTrial(App.Inventory.TrialManager.Ins.curArea.nZYType, waveOrder - 1 + won, 0);
+			return true;
 		}
 		return false;
 	}
@@ -317,6 +320,24 @@ public class lgByUseBattleScene : MonoBehaviour
 		if (pvpWon == 1 && result.r == 0)
 		{
 			xdBattleUIMgr.inst.setVictroyDialog(result.data.gain);
+		}
+		else
+		{
+			xdBattleUIMgr.inst.setFaildDialog(-1);
+		}
+	}
+
+	//试炼: trial.over 的奖励 (TrialManager.reward)
+	void CB_TrialOver(int r)
+	{
+		if (pvpWon == 1 && r == 0)
+		{
+			js_map_over over = new js_map_over();
+			Equipment.ServerSyncHandlers.FillMapOverFromPlayer(ref over, App.Inventory.TrialManager.Ins.reward, r);
+			js_map_over_role_detail me = over.data.gain.battleHeroList[0];
+			me.thisExp = App.Inventory.TrialManager.Ins.reward.exp;
+			over.data.gain.battleHeroList[0] = me;
+			xdBattleUIMgr.inst.setVictroyDialog(over.data.gain);
 		}
 		else
 		{

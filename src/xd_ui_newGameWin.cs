@@ -27,6 +27,7 @@ public class xd_ui_newGameWin : MonoBehaviour
 		labCoin.text = gain.coin.ToString();
 		labExp.text = gain.battleHeroList.Count > 0 ? gain.battleHeroList[0].thisExp.ToString() : "0";
 		List<string> items = new List<string>();
+		if (gain.repute > 0) items.Add(LocalizedStrings.Instance.repute + "x" + gain.repute);	//战场: 荣誉
 		foreach (ItemSlot<ItemEntry> it in gain.itemList) items.Add(it.item_data.itemRef.name + "x" + it.count);
 		foreach (ItemSlot<RuneConfig> it in gain.itemResourceList) items.Add(it.item_data.name + "x" + it.count);
 		labItems.text = string.Join(",", items.ToArray());

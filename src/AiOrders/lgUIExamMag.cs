@@ -19,6 +19,12 @@ namespace AiOrders
             bt.functionName = "Challenge";
         }
 
+        //战斗回来, 主界面再显示时: 剩余次数已变
+        void OnEnable()
+        {
+            OpenUI();
+        }
+
         void Challenge()
         {
             App.Inventory.TrialManager.Ins.Start(App.Inventory.TrialManager.Ins.list_ZY[0]);

@@ -114,7 +114,8 @@ public class PvpTests
         Assert.Equal(1, BattleManager.Instance.battleInfo.lianshengshuDay);
         Assert.Equal(BattleManager.Instance.battleInfo.zuidacishu - 1, BattleManager.Instance.battleInfo.shengyucishu);
         Assert.Equal(12, BattleManager.Instance.fightResult.curReward.repute);
-        Assert.DoesNotContain("星\"", Player.Screen());         // its win dialog: no stage stars
+        Assert.DoesNotContain("星\"", Player.Screen());         // its win dialog: no stage stars, the repute earned
+        Assert.Contains("labItems \"荣誉x12\"", Player.Screen());
         GameRun.Tap("BT_Next");                                 // the match screen again: the streak and the next opponent
         GameRun.Tap("bt_match");
         GameRun.Frames(() => Player.Screen().Contains("WinCount \"1\""));
@@ -176,6 +177,9 @@ public class PvpTests
         Assert.Equal(coin + 2000, me.Coin);
         Assert.Equal(100, me.Exp);
         Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
+        GameRun.Frames(() => Player.Screen().Contains("labExp \"100\""));   // the win dialog: what trial/over gave
+        GameRun.Tap("BT_Next");                                 // the trial tab again: the runs left
+        GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 2/3\""));
     }
 
     [Fact]

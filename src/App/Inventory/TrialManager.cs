@@ -127,10 +127,14 @@ namespace App.Inventory
 			}
 		}
 
-		// trial.over: 结束时的奖励
+		// trial.over: 结束时的奖励, 通知战斗场景出结果框 (CB_Obj.CB_Fun)
 		public static void e(int r, IDictionary data, ServerRequest req)
 		{
 			E(r, data, req);
+			if (Ins.CB_Obj != null && !string.IsNullOrEmpty(Ins.CB_Fun))
+			{
+				Ins.CB_Obj.SendMessage(Ins.CB_Fun, r, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 
 		public static void F(int r, IDictionary data, ServerRequest req)
