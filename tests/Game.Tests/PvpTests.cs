@@ -177,7 +177,8 @@ public class PvpTests
         Assert.Equal(coin + 2000, me.Coin);
         Assert.Equal(100, me.Exp);
         Assert.Equal(2, App.Inventory.TrialManager.Ins.LeftTimes(App.Inventory.TrialManager.Ins.list_ZY[0]));
-        GameRun.Frames(() => Player.Screen().Contains("labExp \"100\""));   // the win dialog: what trial/over gave
+        GameRun.Frames(() => Player.Screen().Contains("labExp \"100\""));   // the win dialog: what the run gave
+        Assert.Contains("labCoin \"2000\"", Player.Screen());
         GameRun.Tap("BT_Next");                                 // the trial tab again: the runs left
         GameRun.Frames(() => Player.Screen().Contains("AreaLabel \"试炼之地 2/3\""));
     }

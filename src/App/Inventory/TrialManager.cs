@@ -123,7 +123,9 @@ namespace App.Inventory
 		{
 			if (r == 0)
 			{
-				Ins.reward = ServerSyncHandlers.ParseBattleResult(data["reward"]);
+				App.Babies.RewardBundle got = ServerSyncHandlers.ParseBattleResult(data["reward"]);
+				if (Ins.reward != null) { got.coin += Ins.reward.coin; got.exp += Ins.reward.exp; }	//这一次试炼至今所得
+				Ins.reward = got;
 			}
 		}
 
