@@ -1076,6 +1076,12 @@ public class UIDungeonMag : MonoBehaviour {
         this.showTypeString = typeString;
     }
 
+	public void FlashSmallDuInfo(){
+		if (this.OpenSmallDuInfo == DungeonInfoKind.DungeonNull) return;
+		this.OpenSmallDuInfo = DungeonInfoKind.DungeonNull;
+		ShowThisSmallDuInfo(this.showBigIndex, this.showSmallId, this.showTypeString);
+	}
+
 	public void FlashMapInfo(){
 		BattleInfo rg = GetThisMapInfo(this.flashBigIndex,this.flashSmallId,true);
 		bool canPk = this.IsLastDu(this.flashBigIndex,this.flashSmallId,rg);

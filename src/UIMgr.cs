@@ -257,6 +257,8 @@ public class UIMgr
 	public void onIndex()
 	{
 		ShowUI("UI_Index (2D)");
+		//战斗后回到主界面: 打开着的关卡详情按现在的星星和精英次数再显示
+		if (UIDungeonMag.Ins != null) UIDungeonMag.Ins.FlashSmallDuInfo();
 	}
 
 	//登录完成进入游戏: 关掉登录/选人界面

@@ -48,6 +48,7 @@ public class BattleTests
         GameRun.Tap("BT_Next");
         GameRun.Frames(() => LoginTests.Current is Attributes.MainMenuState && GameObject.Find("roleInfoGui") == null && GameObject.Find("Menu/Dungeon") != null);
         Assert.Null(GameObject.Find("BG_white(Clone)"));          // the scene's grey atlas went with it
+        Assert.Contains("Label \"扫 荡\"", Player.Screen());      // the stage's panel as it now stands: three stars, the sweep not grey
         GameRun.Tap("ComeHomeBt");              // the map closed and opened again: the next stage; 1-1 again has no tip
         GameRun.Tap("Dungeon");
         GameRun.Frames(() => GameObject.Find("SmallDuPrefabNormal1") != null);
