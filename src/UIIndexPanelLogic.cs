@@ -122,7 +122,6 @@ public class UIIndexPanelLogic : MonoBehaviour
 			break;
 		case MenuButton.Player_UpGrade:
 			lgHeroDefine.Instance.ShowHeroMsg.real_Id = App.GameFlags.PlayerManager.Ins.theMe.prop.real_id;
-			panel.GetComponent<showRoleMgr>();	//界面上的角色模型
 			panel.GetComponent<App.GameFlags.Pop_Dungeon_Panel>();	//材料获取途径弹窗
 			panel.GetComponent<UpGradeMag>().OpenUI();
 			break;

@@ -207,8 +207,13 @@ public class lgHeroListPlanMag : MonoBehaviour
 
 	void OnPartnerPos(int posid)
 	{
-		if (DestinyManager.Instance.SetPartner(posid - 1, chosen) != 0)
+		int result = DestinyManager.Instance.SetPartner(posid - 1, chosen);
+		if (result != 0)
 		{
+			if (result == -2)	//已在出战阵容里
+			{
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("HaveCombat", 0);
+			}
 			return;
 		}
 		DestinyManager.Instance.Fun_XHB_Job = gameObject;
@@ -236,6 +241,8 @@ public class lgHeroListPlanMag : MonoBehaviour
 			return;
 		}
 		HeroUpgradeManager.Instance.BeginHeroUpgrade(chosen);
+		HeroUpgradeManager.Instance.CB_Obj = gameObject;	//应答后卡片显示新等级
+		HeroUpgradeManager.Instance.CB_Fun = "UpdateList";
 		if (PlayerManager.Ins.theMe.UseItemOnBaby(chosen.prop.real_id, item.uuID, 1))
 		{
 			HeroUpgradeManager.Instance.UseExpItem();

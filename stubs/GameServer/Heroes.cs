@@ -97,6 +97,7 @@ namespace GameServer
         int SetTeam(Player p, string param, Dictionary<string, object> res)
         {
             string[] a = param.Split(',');
+            p.Push("troopStatus", p.TroopStatus);        // the teams as kept, refused or not
             int slots = config.Mixed(11)["qttLimit"].AsArray().Where(q => (int)q["level"] <= p.Level).Select(q => (int)q["qtt"]).DefaultIfEmpty(0).Max();
             var table = new List<object>();
             foreach (string team in a[1].Split(';'))
@@ -110,7 +111,6 @@ namespace GameServer
             }
             p.TroopStatus["current"] = int.Parse(a[0]);
             p.TroopStatus["table"] = table;
-            p.Push("troopStatus", p.TroopStatus);
             return 0;
         }
 

@@ -102,7 +102,13 @@ public class HeroTests
     {
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
-        HeroData troop = Activated(p);
+        HeroData troop = Summon(p);
+        Choose(1);
+        Taps("FightButton", "BT_Exchange1#1");                              // not activated: refused, the slot as the server keeps it
+        GameRun.Frames(() => Player.Screen().Contains("NoticeMsg \"该英雄尚未激活\""));
+        Assert.DoesNotContain(troop, TeamManager.Instance.GetTeamRoles());
+        Taps("Camp/CloseButton", "EvolutionButton", "Exchange/ActivateButton");
+        GameRun.Frames(() => troop.is_call);
         Taps("Evolution/CloseButton", "FightButton", "BT_Exchange1#1");     // the team screen's first fight slot
         GameRun.Frames(() => troop.State == BabyStatus.baby_fight);
         Assert.Same(troop, TeamManager.Instance.GetTeamRoles()[1]);
@@ -183,6 +189,10 @@ public class HeroTests
         GameRun.Frames(() => ((System.Collections.IList)p.TroopStatus["partner"]).Count == 3);
         Assert.Equal(new List<int> { 502, 0, 0 }, p.TroopStatus["partner"]);
         Assert.Same(troop, DestinyManager.Instance.list_XHB[0]);
+        Taps("BT_Exchange1#1");                           // in a fight slot, it is no partner
+        GameRun.Frames(() => Row(p)[1] == 502);
+        Taps("BT_Exchange1#5");
+        Assert.Contains("NoticeMsg \"(已上阵)\"", Player.Screen());
         Assert.Empty(PlayerLoop.Errors);
     }
 
@@ -192,8 +202,10 @@ public class HeroTests
         if (GameRun.Isolate()) return;
         GameServer.Player p = Start();
         HeroData troop = Given(p, 501)[0];
+        GameRun.Tap("Menu/Player_UpGrade");               // the player's quality-up opened before: not over the hero's
         Choose(1);
         Taps("QualityButton", "UpGrade/UpGradeButton");   // level 5 needed
+        Assert.False(UIIndexPanelLogic.Ins.transform.Find("Player_UpGrade").gameObject.activeSelf);
         Assert.Contains("NoticeMsg \"等级不足，无法进阶\"", Player.Screen());
         p.Troops[501]["level"] = 5;
         p.Coin = 1000;
@@ -299,6 +311,12 @@ public class HeroTests
         Taps("ExpButton");                                // not above the player's level
         GameRun.Frames(() => Player.Screen().Contains("不能再升级、升级失败"));
         Assert.Equal(2, p.Stock[1050]);
+        p.Level = 2;                                      // at the player's level 2, the potion's level shows on the card
+        p.Push("info", p.Info());
+        Sent(p, () => PlayerManager.Ins.theMe.lvl == 2);
+        Choose(1);
+        Taps("ExpButton");
+        GameRun.Frames(() => Player.Screen().Contains("Hero_Lv \"Lv.2\""));
         ((List<object>)p.Troops[501]["skill"]).Add(new Dictionary<string, object> { ["id"] = 50111, ["level"] = 1, ["qlt"] = 1 });
         p.Troops[501]["level"] = 2;
         p.Coin = 200;

@@ -917,6 +917,10 @@ namespace App.Babies
                     BabyObj.SendMessage(BabyFun, Baby_NeedSpId);
                 }
             }
+            else if (code == 3)
+            {
+                NoticeMsg.Ins.CallNoticeMsg1Prefab("DT135", 0);
+            }
         }
 
         public void OnBabyLevelResult(int code, IDictionary data, ServerRequest request)
