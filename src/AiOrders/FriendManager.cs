@@ -251,13 +251,14 @@ namespace AiOrders
             Ins.Load(data);
         }
 
-        // friend.invite
+        // friend.invite: 失败时提示 FI<code> (1 没有该玩家, 2 已是好友, 3 好友已满)
         public static void B(int r, IDictionary data, ServerRequest req)
         {
             Loading.Ins.StopLoading();
             if (r != 0)
             {
                 Fail("invite", r);
+                NoticeMsg.Ins.CallNoticeMsg1Prefab("FI" + r);
             }
         }
 
@@ -329,13 +330,14 @@ namespace AiOrders
             Ins.UpdateUI();
         }
 
-        // friend.extendMaxCount: 返回 {"maxCount"}
+        // friend.extendMaxCount: 返回 {"maxCount"}; 失败时提示 FE<code> (1 已扩充到最大, 2 钻石不足)
         public static void d(int r, IDictionary data, ServerRequest req)
         {
             Loading.Ins.StopLoading();
             if (r != 0)
             {
                 Fail("extendMaxCount", r);
+                NoticeMsg.Ins.CallNoticeMsg1Prefab("FE" + r);
                 return;
             }
             Ins.thisExtendTimes++;

@@ -152,12 +152,12 @@ namespace Attributes
 			Ins.Refresh();
 		}
 
-		// mail.sendMail
+		// mail.sendMail: 失败时提示 ML<code> (1 没有该玩家)
 		public static void c(int code, IDictionary data, ServerRequest req)
 		{
 			if (code != 0)
 			{
-				UnityEngine.Debug.LogError("发送信件错误: " + code);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("ML" + code);
 			}
 		}
 	}

@@ -23,13 +23,14 @@ namespace Attributes
 		public int sp_reflash_time;
 		public int sp_update_time;
 
-		// troop.skillUp (主角): P = 0|realId,技能id,原等级,新等级; 应答 lvl 为升级后的等级
+		// troop.skillUp (主角): P = 0|realId,技能id,原等级,新等级; 应答 lvl 为升级后的等级;
+		// 失败时提示 TS<code> (1 没有该技能, 2 金币不足, 3 超过英雄等级)
 		public static void B(int code, IDictionary data, ServerRequest req)
 		{
 			Loading.Ins.StopLoading();
 			if (code != 0)
 			{
-				UnityEngine.Debug.LogError("技能升级失败 " + code);
+				NoticeMsg.Ins.CallNoticeMsg1Prefab("TS" + code);
 				return;
 			}
 			string[] p = req.P.Split(',');
