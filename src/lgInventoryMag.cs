@@ -249,6 +249,10 @@ public class lgInventoryMag : MonoBehaviour
                 {
                     PlayerManager.Ins.theMe.c(item.uuID, 1);
                 }
+                else if(type ==1 && item.item_data.pack_type == ItemKind.it_resource)//出售资源
+                {
+                    BackpackManager.Instance.RequestUnequip(item.item_data.itemRef.Id, 1);
+                }
                 else if(type ==1)//出售
                 {
                     PlayerManager.Ins.theMe.sellItem(item.uuID, 1);

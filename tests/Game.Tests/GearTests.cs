@@ -97,6 +97,10 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Assert.Equal(1000 + price, p.Coin);
         Assert.Contains(Login(p).GetProperty("data").GetProperty("item").EnumerateArray(),
             i => i.GetProperty("id").GetInt32() == chosen && i.GetProperty("quantity").GetInt32() == held - 1);
+        GameRun.Tap("UiIvtListItem_prab(Clone)#7");   // the white ore, a resource: sold for its price too
+        Assert.Equal(5000, UIInventoryMag.Ins.GetComponent<lgInventoryMag>().NowChooseIvtId);
+        GameRun.Tap("SellIvt");
+        GameRun.Frames(() => p.Stock[5000] == 19 && p.Coin == 1100 + price);
         GameRun.Tap("ItemButton#5");      // the event gift: the toast names its coin and diamonds
         Notice("获得金币x5000,钻石x50");
     }
@@ -164,11 +168,13 @@ Set(p, () => { p.Level = 3; p.Coin = 1000; });
         Do("press equip_1/Item0");   // its upgrade materials shown once
         Assert.Equal(BackpackManager.Instance.FindEquipByUuid("2").c().Count, EquipMag.Ins.Upgrade.MaterialRoot.transform.childCount);
         Do("press Button9");
-        GameRun.Frames(() => GameObject.Find("equip_1") == null);
+        GameRun.Frames(() => BackpackManager.Instance.GetAllEquips().Count == 0);
         Assert.InRange(p.Stock[5020], 1, 2);
         var hallow = Login(p).GetProperty("hallow");
         Assert.Equal("1", hallow.GetProperty("table")[0].GetProperty("row")[0].GetString());
         Assert.Equal(2, hallow.GetProperty("items").EnumerateArray().Single(h => h.GetProperty("uuid").GetString() == "1").GetProperty("level").GetInt32());
+        Do("drag Slot1/BT_Item0 equip_1/Item0");      // the bag holds no artifact: its blank entry takes the last one off
+        GameRun.Frames(() => p.Slots[0] == null);
     }
 
     [Fact]
