@@ -4,7 +4,8 @@ using Equipment;
 using App.Inventory;
 
 // 神器界面 (界面缺失): 纹章上的六个神器槽 Slot1..Slot6 (槽按钮 BT_Item0), 背包里的神器列表 (EquipItem 条目 equip_<n>),
-// 选中神器的升级面板 (EquipUpgrade); 拖放: 列表→槽 装备, 槽→槽 交换, 槽→列表 卸下; 按钮 7 进阶 8 分解 9 出售 (btEquipEvent 松开时)
+// 选中神器的升级面板 (EquipUpgrade); 拖放: 列表→槽 装备, 槽→槽 交换, 槽→列表 卸下 (列表空时是空格 equip_1, 按钮 0);
+// 按钮 7 进阶 8 分解 9 出售 (btEquipEvent 松开时)
 public class EquipMag : MonoBehaviour
 {
 	public static EquipMag Ins;
@@ -56,7 +57,7 @@ public class EquipMag : MonoBehaviour
 	{
 		if (nClickId <= HeraldryEquipManager.Instance.max_equips)
 		{
-			EquipData data = HeraldryEquipManager.Instance.GetEquipAtSlot(nClickId);
+			EquipData data = nClickId == 0 ? null : HeraldryEquipManager.Instance.GetEquipAtSlot(nClickId);
 			if (!isPressed || data == null)
 			{
 				if (isPressed)
@@ -105,6 +106,11 @@ public class EquipMag : MonoBehaviour
 		EquipData data = EquipCursor.Instance.GetData();
 		if (data == null)
 		{
+			return;
+		}
+		if (nClickId == 0)
+		{
+			OnExchange(0, 0, null, null, null);
 			return;
 		}
 		if (!EquipCursor.Instance.GetIsFromList())
@@ -195,6 +201,12 @@ public class EquipMag : MonoBehaviour
 			item.SetCallDraggable(CloseDraggable, OpenDraggable);
 			item.SetCallDetail(ShowDetail);
 			item.SetCallSelectClear(ClearEquip);
+			items.Add(go);
+		}
+		if (bag.Count == 0)
+		{
+			GameObject go = Button("equip_1", ItemGrid.transform);
+			Button("Item0", go.transform).AddComponent<btEquipEvent>().EquipMagLogic = this;
 			items.Add(go);
 		}
 		ItemGrid.Reposition();
