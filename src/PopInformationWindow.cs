@@ -44,9 +44,14 @@ public class PopInformationWindow : MonoBehaviour
 		UnionJoinMsg.GetComponent<lgUnionMsg>().InitUnion();
 	}
 
-	//设置界面 (主界面的 Setting 按钮)
+	//设置界面 (主界面的 Setting 按钮): 开着时再按一次关上
 	public void ShowSetting()
 	{
+		if (SettingPanel.activeSelf)
+		{
+			SettingPanel.GetComponent<UISettingMag>().CloseUI();
+			return;
+		}
 		SettingPanel.SetActive(true);
 		SettingPanel.GetComponent<UISettingMag>().OpenUI();
 	}

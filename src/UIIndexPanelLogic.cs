@@ -193,6 +193,7 @@ public class UIIndexPanelLogic : MonoBehaviour
 			}
 			ActiveButtonControlObjList[(int)nowOpenFunc].SetActive(false);
 		}
+		PopInformationWindow.ins.SettingPanel.GetComponent<UISettingMag>().CloseUI();	//设置面板也关上
 		nowOpenFunc = MenuButton.ButtonNull;
 	}
 

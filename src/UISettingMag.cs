@@ -133,6 +133,7 @@ public class UISettingMag : MonoBehaviour
 	}
 	public void CloseUI ()
 	{
+		gameObject.SetActive (false);
 	}
 
 	void Button (GameObject bt, string fun)

@@ -31,7 +31,7 @@ public class EconomyTests
     // the settings screen with text in one of its inputs
     static void Settings(string input, string text)
     {
-        GameRun.Tap("Setting");
+        if (GameObject.Find("SettingPanel") == null) GameRun.Tap("Setting");   // a second Setting would close it
         PlayerLoop.RunFrame(Player.FrameTime);
         Assert.Equal("", Player.Command("type " + input + " " + text));
     }

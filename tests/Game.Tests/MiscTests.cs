@@ -58,6 +58,9 @@ public class MiscTests
         Assert.False(SoundMag.Ins.GetBGInfo());
         Assert.Contains("SoundBGOff\t1", System.IO.File.ReadAllText(Application.persistentDataPath + "/PlayerPrefs.txt"));
         Assert.NotNull(GameObject.Find("SoundBGCloseButton"));
+        GameRun.Tap("Setting");                                      // a second Setting closes it (as ComeHomeBt does)
+        Assert.Null(GameObject.Find("SettingPanel"));
+        GameRun.Tap("Setting");
         GameRun.Tap("AvatarInfoButton");
         GameRun.Frames(() => LoginTests.Current is LoginState || LoginTests.Current is Attributes.PlatformLoginState);
         Assert.Empty(PlayerLoop.Errors);
