@@ -880,7 +880,7 @@ UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN
 INSERT INTO "Multiplex_Language" VALUES
 ('DT55','钻石不足'),('JJC1','挑战冷却中'),('DT138','请先进入战场'),('DT139','对手已变更, 请重新匹配'),('DT140','等级不足, 不能进入战场'),
 ('DT51','好友已满'),('DT101','已是好友');
--- issue 22: refusals by code, as the shop's SC<code>: a hero's skill-up (PlayerStats, troop.skillUp), a friend invite and
+-- issue 24: refusals by code, as the shop's SC<code>: a hero's skill-up (PlayerStats, troop.skillUp), a friend invite and
 -- a friend place bought (FriendManager, friend.invite and extendMaxCount), a mail sent (DataLoader, mail.sendMail)
 INSERT INTO "Multiplex_Language" VALUES
 ('TS1','技能升级失败'),('TS2','金币不足'),('TS3','技能等级不能超过英雄等级'),
