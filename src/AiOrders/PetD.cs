@@ -351,7 +351,7 @@ namespace Battle2
 
         public void HidePreviousWall()
         {
-            if (gidRevice > 0 && gidRevice < WallList.Count)
+            if (gidRevice > 0 && gidRevice <= WallList.Count)
             {
                 int wallid = WallList[gidRevice - 1];
                 if (wallid > 0)
