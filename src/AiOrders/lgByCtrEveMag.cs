@@ -804,7 +804,7 @@ namespace AiOrders
 			parsedFloat =0;
 			if(!floatCache.TryGetValue(target, out parsedFloat))
 			{
-				parsedFloat = float.Parse(target);
+				parsedFloat = float.Parse(target, System.Globalization.CultureInfo.InvariantCulture);
 				floatCache.Add(target, parsedFloat);
 			}
 			return parsedFloat;
