@@ -435,7 +435,7 @@ namespace App.Babies
             baby = FindFightBaby(uuid);
             if (null != baby)
             {
-                this.list_fightBabys.Remove(baby);
+                this.list_fightBabys[this.list_fightBabys.IndexOf(baby)] = null;
                 GameEvents.Dispatch(GameEvents.BABY_PACK_UPDATE);
             }
             return false;
