@@ -399,6 +399,10 @@ namespace App.Babies
 					proxySkill.Callbackrefdata(proxySkill.quality,skillLvl);
 				}
 			}
+			else if(proxySkill != null)
+			{
+				proxySkill.Callbackrefdata(proxySkill.quality,oriSkillLvl);
+			}
 		}
 		
 		public void OnExpUseResult(int code , System.Collections.IDictionary response , ServerRequest pkg)
