@@ -786,6 +786,32 @@ namespace App.Babies
                     return -1;
                 }
             }
+            else if (_resType == ResUnionCoin)
+            {
+                if (unionCoin >= _value)
+                {
+                    unionCoin -= _value;
+                    RefreshUI();
+                    return 0;
+                }
+                else
+                {
+                    return -1;
+                }
+            }
+            else if (_resType == ResYzCoin)
+            {
+                if (yzCoin >= _value)
+                {
+                    yzCoin -= _value;
+                    RefreshUI();
+                    return 0;
+                }
+                else
+                {
+                    return -1;
+                }
+            }
             else if (_resType >= ResRuneStart)
             {
                 int value = _Resource.dic_rune[_resType];
@@ -838,6 +864,14 @@ namespace App.Babies
             else if (_resType == ResFightSoul)
             {
                 fightSoul += _value;
+            }
+            else if (_resType == ResUnionCoin)
+            {
+                unionCoin += _value;
+            }
+            else if (_resType == ResYzCoin)
+            {
+                yzCoin += _value;
             }
             else if (_resType >= ResRuneStart)
             {
@@ -1249,7 +1283,9 @@ namespace App.Babies
             List<item_up_need> list_need = GetQualityUpNeed(_id);
 
             if (list_need != null)
-                useItemList(list_need);
+                foreach (item_up_need _need in list_need)
+                    if ((_need.itemID == ResFightSoul ? fightSoul : GetResourceValue(_need.itemID)) < _need.itemCount)
+                        return false;
 
             Baby _baby = BabyPackManager.Ins.FindBaby(_id);
 
@@ -1261,6 +1297,10 @@ namespace App.Babies
 
             int _idx = 0;
             Baby _to_fw = ServerSyncHandlers.ApplyQualityLevel(_baby, ref _idx);
+            if (_to_fw == null)
+                return false;
+            if (list_need != null)
+                useItemList(list_need);
             BabyPackManager.Ins.ReplaceRestBaby(_id, _to_fw);
 
             RequestApi.QualityUpHero(_id);
