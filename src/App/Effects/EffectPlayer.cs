@@ -334,7 +334,7 @@ namespace App.Effects
 			
 			if ( fixSubOrgBindObject ){
 				
-				fx.transform.forward = fixSubOrgBindObject.transform.InverseTransformDirection( fixSubOrgBindObject.transform.forward );
+				fx.transform.forward = fixSubOrgBindObject.transform.forward;
 			}
 		}
 		
@@ -394,6 +394,16 @@ namespace App.Effects
                 WrapMode copModel = (fx.loop == false) ? WrapMode.Once : WrapMode.Loop;
 
                 Transform[] lts = fx.transform.GetComponentsInChildren<Transform>();
+                if (lts.Length > baseFxObject.Length || lts.Length > baseFxAnimObject.Length)
+                {
+                    int cap = lts.Length;
+                    Array.Resize(ref baseFxObject, cap);
+                    Array.Resize(ref baseFxAnimObject, cap);
+                    Array.Resize(ref m_iniParticleScale, cap);
+                    Array.Resize(ref m_iniParticleFStartSpeed, cap);
+                    Array.Resize(ref m_iniParticleGravityModifier, cap);
+                    Array.Resize(ref m_isSubSizeChanged, cap);
+                }
                 for (int i = 0, ln = lts.Length; i < ln; i++)
                 {
                     Transform t = lts[i];
@@ -516,7 +526,7 @@ namespace App.Effects
             //修正目标方向
             if ( fixSubOrgBindObject != null ){
 				
-				fx.transform.forward = fixSubOrgBindObject.transform.InverseTransformDirection( fixSubOrgBindObject.transform.forward );
+				fx.transform.forward = fixSubOrgBindObject.transform.forward;
 			}
         }
 
