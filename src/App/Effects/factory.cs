@@ -239,7 +239,7 @@ namespace App.Effects
                                 || tGBI.cType == StatusEffect.st_noControl
                                 || tGBI.cType == StatusEffect.st_sleep)
                             {
-                                float tv_Score = _to.propIO.a(RoleProperty.rpLevel) - parentSkill.skTpl.lvl;
+                                float tv_Score = parentSkill ? _to.propIO.a(RoleProperty.rpLevel) - parentSkill.skTpl.lvl : 0;
                                 if (tv_Score < 0)
                                 {
                                     tv_Score = 0;
@@ -328,7 +328,7 @@ namespace App.Effects
                     return true;
                 case SkillFunctionKind.sft_cd_reduce:
                     {
-                        float tr_reduceScore = Template.lvlBaseValue + Template.lvlQModifyValue * parentSkill.skTpl.quality;
+                        float tr_reduceScore = Template.lvlBaseValue + (parentSkill ? Template.lvlQModifyValue * parentSkill.skTpl.quality : 0);
                         xdSkillBase tr_sk = null;
                         for (int i = 0; i < _to.mSkillTolList.Count; i++)
                         {
