@@ -49,7 +49,11 @@ namespace App.Effects
 				bi.role.notifyByHurt(di, from, 0, 0);
 			}
 			yield return new WaitForSeconds(dotSpaceTime > 0 ? sustainTime % dotSpaceTime : sustainTime);
-			bi.b();
+			bi.buffStackCount--;
+			if (bi.buffStackCount <= 0)
+			{
+				bi.b();
+			}
 		}
 	}
 }
