@@ -23,7 +23,7 @@ namespace App.Effects
 				
 				if ( !mCollider ) {
 					mCollider = LabelObject.collider;
-					mBoxCld = mCollider.GetComponent<BoxCollider>();
+					mBoxCld = LabelObject.GetComponent<BoxCollider>();
 				}
 				
 				if ( !mCollider ) {
@@ -39,7 +39,7 @@ namespace App.Effects
 				
 				if ( !mCollider ) {
 					mCollider = LabelObject.collider;
-					mBoxCld = mCollider.GetComponent<BoxCollider>();
+					mBoxCld = LabelObject.GetComponent<BoxCollider>();
 				}
 				
 				if ( !mCollider ) {
@@ -62,8 +62,8 @@ namespace App.Effects
 				if ( !mLabelObject ) {
 					mLabelObject = new GameObject();
 					mLabelObject.name = "lbi";
-					mLabelObject.transform.localPosition = Vector3.zero;
 					mLabelObject.transform.parent = obj.transform;
+					mLabelObject.transform.localPosition = Vector3.zero;
 				}
 				return mLabelObject;
 			}
