@@ -30,7 +30,7 @@ namespace App.GameFlags
 		public static string CALL_SUCC_EVENT			= "CALL_SUCC_EVENT";
 		public static string CALL_FAIL_EVENT			= "CALL_FAIL_EVENT";
 		public static string EXCHANGE_SUCC_EVENT		= "EXCHANGE_SUCC_EVENT";
-		public static string TEN_BABY_CALL_EVENT = "EXCHANGE_SUCC_EVENT";
+		public static string TEN_BABY_CALL_EVENT = "TEN_BABY_CALL_EVENT";
 		public static string BABY_PACK_UPDATE = "BABY_PACK_UPDATE";
 		public static string BABY_PACK_BUY_SUCC =		"BABY_PACK_BUY_SUCC";
 		public static string QUA_UP_ME_SUCC = "QUA_UP_ME_SUCC";
@@ -52,7 +52,7 @@ namespace App.GameFlags
 		public static string WORLD_PLAYER_INFO_SUCC = "WORLD_PLAYER_INFO_SUCC";
 		public static string WORLD_PLAYER_INFO_FAIL = "WORLD_PLAYER_INFO_FAIL";
 		public static string REWARD_LOGIN_SUCC = "REWARD_LOGIN_SUCC";
-		public static string REWARD_PAY_SUCC = "REWARD_LOGIN_SUCC";
+		public static string REWARD_PAY_SUCC = "REWARD_PAY_SUCC";
 		static Dictionary<string, System.Delegate> eventTable = EventRegistry.eventTable;
 		public static void Subscribe(string eventType,CancelHandler handler)
 		{
