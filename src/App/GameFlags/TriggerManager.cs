@@ -88,7 +88,7 @@ namespace App.GameFlags
 		override public void Initialize()
 		{
 			new TriggerDefinition((int)EventTriggerId.eti_me_skill_1_open,0,(int) open_suicong_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_baoguo_1_open,0,(int) open_wenzhang_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_baoguo_1_open,0,(int) open_baoguo_lvl,0,0);
 			new TriggerDefinition((int)EventTriggerId.eti_wenzhang_1_open,0,(int) open_wenzhang_lvl,0,0);
 			new TriggerDefinition((int)EventTriggerId.eti_shangcheng_1_open,0,(int) open_shangcheng_lvl,0,0);
 			new TriggerDefinition((int)EventTriggerId.eti_yindi_1_open,0,(int) open_yindi_lvl,0,0);
