@@ -71,6 +71,7 @@ namespace App.GameFlags
 				GameObject g = (GameObject)Instantiate(prefab);
 				g.name = name + r.id;
 				g.transform.parent = mag.transform.Find("Grid");
+				g.transform.localScale = Vector3.one;
 				g.SetActive(true);
 				items.Add(g);
 				lgInfoItem item = g.GetComponent<lgInfoItem>();
@@ -79,6 +80,7 @@ namespace App.GameFlags
 				item.SetItemPosId(status);
 				item.SetChooseItemButtonCallBack(mag.gameObject, fun);
 			}
+			mag.transform.Find("Grid").GetComponent<UIGrid>().repositionNow = true;
 		}
 
 		void OnTask(int[] id)
