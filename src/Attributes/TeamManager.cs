@@ -50,7 +50,7 @@ namespace Attributes
 		}
 		private void MoveMeToFront()
 		{
-			Gg team = this.GetCurrentTeam();
+			Gg team = this.GetTeamById(1);
 			if (team.roles[0] == null)
 			{
 				if (PlayerManager.Ins.theMe != null)
