@@ -467,7 +467,7 @@ namespace Battle
             } else {
                 Debug.LogError("战场初始化失败.....: " + xp + "");
             }
-            is_init = true;
+            is_init = xp == 0;
             EventDispatcher<int>.Dispatch(GameEvents.BATTLE_INIT, xp);
         }
 
