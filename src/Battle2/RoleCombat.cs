@@ -209,7 +209,7 @@ namespace Battle2
 				float rDblHitPre;
 				
 				if (j != null)
-					rDblHitPre = j.propList[(int)RoleProperty.rpDefenseSpPre];
+					rDblHitPre = j.propList[(int)RoleProperty.rpAttackDblHitPre];
 				else
 					rDblHitPre = mProp.A( RoleProperty.rpAttackDblHitPre );
 				
@@ -297,7 +297,7 @@ namespace Battle2
 				float rDblHitPre;
 				
 				if (j != null)
-					rDblHitPre = j.propList[(int)RoleProperty.rpMagicDefenseSpPre];
+					rDblHitPre = j.propList[(int)RoleProperty.rpAttackDblHitPre];
 				else
 					rDblHitPre = mProp.A( RoleProperty.rpAttackDblHitPre );				
 
@@ -376,7 +376,7 @@ namespace Battle2
 				float rDblHitPre;
 				
 				if (j != null)
-					rDblHitPre = j.propList[(int)RoleProperty.rpMagicDefenseSpPre];
+					rDblHitPre = j.propList[(int)RoleProperty.rpAttackDblHitPre];
 				else
 					rDblHitPre = mProp.A( RoleProperty.rpAttackDblHitPre );
 				
