@@ -901,7 +901,7 @@ namespace Equipment
                                     }
                                     if (da == curHeraldryBase)
                                     {
-                                        ApplyEquipEffects();
+                                        ReloadSlotsFromHeraldry();
                                     }
                                     break;
                                 }
