@@ -212,6 +212,7 @@ namespace Game.Core
 
 		public void Restart()
 		{
+			is_first_enter_world = false;
 			ResetStates();
 		}
 
