@@ -39,7 +39,7 @@ public class MainGameLogic : MonoBehaviour
         battleInfo = info;
         gameObject.AddComponent<xdBattleSceneLeader>();
         gameObject.AddComponent<lgLoadingCB>();
-        Application.loadedLevelName = "loadingScene";
+        Application.LoadLevel("loadingScene");
         SendMessage("OnLevelWasLoaded", (object)0);
     }
 

@@ -47,7 +47,8 @@ namespace UnityEngine
         // a desktop player: settings come from StreamingAssets/updateSrvIP.txt and no phone SDK is called
         public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
         public static bool isEditor { get { return false; } }
-        public static string loadedLevelName = "";
+        public static string loadedLevelName { get; private set; } = "";
+        public static void LoadLevel(string name) { loadedLevelName = name; }
         public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
         public static void Quit() { Debug.Log("Application.Quit"); PlayerLoop.QuitRequested = true; }
     }
