@@ -232,6 +232,7 @@ public class NoticeMsg : MonoBehaviour
 		RewardQuality.atlas = lgAtlasMag.inst.GetThisAtlas(QualityConfig.InventoryQuality_Head_Edge[0]);
 		RewardQuality.spriteName = QualityConfig.InventoryQuality_Head_Edge[quality];
 		RewardCount.text = count.ToString();
+		RewardCount.gameObject.SetActive(true);
 		RewardCoin.gameObject.SetActive(false);
 		RewardYzCoin.gameObject.SetActive(false);
 	}
