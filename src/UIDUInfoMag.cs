@@ -304,8 +304,8 @@ public class UIDUInfoMag : MonoBehaviour {
             int maxcoldTime = 0;
             int mdf_eliteColdTime = 0;         
 
-            maxcoldTime = mdf_FI.dayTimes;
-            if (LevelManager.Ins.dic_epic.ContainsKey(mdf_FI.ID)) mdf_eliteColdTime = maxcoldTime - LevelManager.Ins.dic_epic[mdf_FI.ID];
+            maxcoldTime = int_showDu.dayTimes;
+            if (LevelManager.Ins.dic_epic.ContainsKey(int_showDu.ID)) mdf_eliteColdTime = maxcoldTime - LevelManager.Ins.dic_epic[int_showDu.ID];
             else mdf_eliteColdTime = maxcoldTime;
             eliteTimesLeft = mdf_eliteColdTime;
 
