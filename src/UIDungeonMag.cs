@@ -408,7 +408,7 @@ public class UIDungeonMag : MonoBehaviour {
 			DuButtoncs.SetName(MyExbomanlist[i].areaPos.ToString());
 			COy.SetActive(GetTxFromMainMe);
 			
-			this.smallDuObjs[nowPos] = COy;
+			this.smallDuObjs[nowPos-1] = COy;
 
 
             //是最后一张地图
@@ -1063,6 +1063,8 @@ public class UIDungeonMag : MonoBehaviour {
                     BattleInfo rg = GetThisMapInfo(bigIndex, SmallId,true);
                     bool canPk = this.IsLastDu(bigIndex,SmallId,rg);
                     NormalDuInfoMag.SetShow(null, rg, DungeonInfoKind.EliteDuInfo,!canPk,this);
+                    this.flashBigIndex = bigIndex;
+                    this.flashSmallId = SmallId;
                 }
             }
             break;
@@ -1166,7 +1168,7 @@ public class UIDungeonMag : MonoBehaviour {
 	public void ReturnOnClick(GameObject   _self){
 		if (this.OpenSmallDuInfo != DungeonInfoKind.DungeonNull) {
 			CloseSmallDuInfo();
-			this.nowShowType = DungeonCategory.Normal;
+			if (this.nowShowType != DungeonCategory.Execellent) this.nowShowType = DungeonCategory.Normal;
 			Open(this.nowShowType,false);
         }else if(OpenPvpListUI){
             UIPVPMag.Ins.CloseUI();
