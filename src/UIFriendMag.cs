@@ -383,12 +383,13 @@ public class UIFriendMag : MonoBehaviour {
 			{
 				if(App.GameFlags.PlayerManager.Ins.theMe.world_id.ToString ()!= szInput)
 				{
-					if(szInput.Length > 10)
+					int nInputId;
+					if(szInput.Length > 10 || !int.TryParse(szInput, out nInputId))
 					{//ID长度不会大于10
 						NoticeMsg.Ins.CallNoticeMsg1Prefab("EF8",0);
 						return;
 					}
-					AiOrders.FriendManager.Ins.RequestAddFriend(int.Parse(szInput));
+					AiOrders.FriendManager.Ins.RequestAddFriend(nInputId);
 					Loading.Ins.StartLoading();
 				}else
 				{
