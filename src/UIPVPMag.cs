@@ -220,6 +220,8 @@ public class UIPVPMag : MonoBehaviour
     void Update()
     {
         UpdateReflashTime();
+        if (isStartTime && App.GameFlags.PlayerManager.Ins.nColdTime > 0)
+            ColdTimeCount();
 
     }
 
