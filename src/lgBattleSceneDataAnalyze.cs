@@ -42,7 +42,7 @@ public class lgBattleSceneDataAnalyze : MonoBehaviour
                 {
                     _inst = obj.GetComponent<lgBattleSceneDataAnalyze>();
                 }
-                if (!_inst)
+                if (!_inst && obj)
                 {
                     _inst = obj.gameObject.AddComponent<lgBattleSceneDataAnalyze>();
                 }
