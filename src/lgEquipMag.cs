@@ -291,7 +291,7 @@ public class lgEquipMag : MonoBehaviour {
 		if( EqInfo_Name )
 		{
 			string colorStr = string.Empty;
-			if( EqQuality < LocalizedStrings.Instance.UI_QualityFrontColor.Length )
+			if( EqQuality > 0 && EqQuality <= LocalizedStrings.Instance.UI_QualityFrontColor.Length )
 			{
 				colorStr = LocalizedStrings.Instance.UI_QualityFrontColor[EqQuality-1];
 			}
