@@ -47,7 +47,7 @@ public class lgPlayerPictureMag : MonoBehaviour
                     PlayerPic.spriteName = QualityConfig.Hero_Big_Head[6];
                     break;
             }
-            PlayerPic.gameObject.SetActive(false);
+            PlayerPic.gameObject.SetActive(true);
         }
 
         if (PlayerLv)
