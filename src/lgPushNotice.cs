@@ -22,14 +22,14 @@ public class lgPushNotice : MonoBehaviour
         data.NoticeId = 1;
         data.NoticeMsg = "每天12点可以领体力了。";
         data.NoticeTime = (int)(time1 - s).TotalSeconds;
-        data.isRepeatDay = false;
+        data.isRepeatDay = true;
         
 
         PushNoticeData_ data2 = new PushNoticeData_();
         data2.NoticeId = 2;
         data2.NoticeMsg = "每天18点可以领体力了。";
         data2.NoticeTime = data.NoticeTime + (6 * 60 * 60);
-        data2.isRepeatDay = false;
+        data2.isRepeatDay = true;
 
         List<PushNoticeData_> NoticeList1 = new List<PushNoticeData_>();
         NoticeList1.Add(data);
@@ -90,6 +90,7 @@ public class lgPushNotice : MonoBehaviour
 
     public void NotificationMessage(string message,DateTime date, bool isRepeatDay)
     {
+        while (date <= System.DateTime.Now) date = date.AddDays(1);
         LocalNotification notice = new LocalNotification();
         notice.fireDate = date;
         notice.alertBody = message;

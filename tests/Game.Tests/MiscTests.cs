@@ -23,6 +23,7 @@ public class MiscTests
         LocalNotification[] n = NotificationServices.scheduledLocalNotifications;
         Assert.Equal(new[] { "每天12点可以领体力了。", "每天18点可以领体力了。" }, System.Array.ConvertAll(n, x => x.alertBody));
         Assert.Equal(new[] { 12, 18 }, System.Array.ConvertAll(n, x => x.fireDate.Hour));
+        Assert.All(n, x => Assert.True(x.fireDate > System.DateTime.Now && x.repeatInterval == CalendarUnit.Day));
         Assert.Equal("", Player.Command("resume"));
         Assert.Empty(NotificationServices.scheduledLocalNotifications);
         Assert.Empty(PlayerLoop.Errors);
