@@ -524,7 +524,7 @@ public class lgSummonShowResultMag : MonoBehaviour {
                 else if (tempSoulFend >= 3000 && tempSoulFend < 4000)
                 {
                     tempSoulIndex = tempSoulFend - 3000;
-                    HeroData tempBaby = callResult.list_thisBaby[tempSoulIndex];
+                    HeroData tempBaby = (callKind == SummonCallKind.supercall && nowShow_Tupian_fenxi == 0) ? specialCallResult.list_thisBaby[tempSoulIndex] : callResult.list_thisBaby[tempSoulIndex];
                     string tempBabyStarLvl = tempBaby.extra;
                     string[] tempBabyStarLvlArr = tempBabyStarLvl.Split('_');
                     NowshowHeroSoul = System.Convert.ToInt32(tempBabyStarLvlArr[0]);
