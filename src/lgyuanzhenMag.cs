@@ -537,6 +537,7 @@ public class lgyuanzhenMag : MonoBehaviour {
         else if (i == 1) {
             Loading.Ins.StopLoading();
             isWaitRefreshInfo = false;
+            isShowRewardNoticeIng = false;
         }
     }
 
