@@ -25,7 +25,7 @@ public class shakeCameraUIban : MonoBehaviour
     {
         if (shake_intensity > 0f && shook)
         {
-            shake_intensity -= shake_decay * shake_decay * Time.deltaTime;
+            shake_intensity -= shake_decay;
             if (shake_intensity <= 0f)
             {
                 shook = false;
