@@ -509,6 +509,7 @@ public class uiBattleFieldMag : MonoBehaviour
 			m_curData.shengyuTimeSec -= updateDelay;
 			if (m_curData.shengyuTimeSec <= 0) {
 				BattleManager.Instance.RequestLeave ();
+				m_curData.shengyuTimeSec = 0;
 				lgDefine.defineFormatTime (Mathf.CeilToInt (m_curData.shengyuTimeSec), shengyuTimeLbl);
 				nextCheck = 0;
 			} else {
