@@ -277,11 +277,11 @@ public class xdAIGridPathFind : MonoBehaviour
             waveYY[1]--;
             for (int m = 0; m < 2; m++)
             {
-                if (waveXX[m] > -1 && waveXX[m] < mMapHt)
+                if (waveXX[m] > -1 && waveXX[m] < mMapWd)
                 {
                     for (int n = waveYY[0], ne = waveYY[1] + 1; n < ne; n++)
                     {
-                        if (n > -1 && n < mMapWd)
+                        if (n > -1 && n < mMapHt)
                         {
                             PathGrid tmpGrid1 = grids[waveXX[m], n];
                             if (!isRangeGrid(tmpGrid1))
@@ -379,11 +379,11 @@ public class xdAIGridPathFind : MonoBehaviour
             waveYY[1]--;
             for (int i = 0; i < 2; i++)
             {
-                if (waveXX[i] > -1 && waveXX[i] < mMapHt)
+                if (waveXX[i] > -1 && waveXX[i] < mMapWd)
                 {
                     for (int j = waveYY[0], je = waveYY[1] + 1; j < je; j++)
                     {
-                        if (j > -1 && j < mMapWd)
+                        if (j > -1 && j < mMapHt)
                         {
                             tmpChild = grids[waveXX[i], j];
                             if (!isRangeGridOutOfSelf(tmpChild, target, out tmpChaildObject))
@@ -548,7 +548,7 @@ public class xdAIGridPathFind : MonoBehaviour
         {
             tmpWorldPosTarget = zoneobject.buildBlockList[i].wldCenterPos; tmpWorldPosSelf = tmpWorldPosRight;
             tmpWorldPosTarget.y = tmpWorldPosSelf.y = 0;
-            if ((tmpWorldPosTarget - tmpWorldPosSelf).magnitude < viewsqrdist)//这样90度才有正好的边
+            if ((tmpWorldPosTarget - tmpWorldPosSelf).sqrMagnitude < viewsqrdist)//这样90度才有正好的边
             {
                 return true;
             }
