@@ -99,7 +99,7 @@ public class xdBaseRoleLogic : MonoBehaviour
 			foreach (lgRoleAIMag ai in BattleData.inst.RoleListInBattleScene.LiveRoleLogicList)
 			{
 				xdBaseRoleLogic r = ai.MyLogic;
-				float d = (r.footMan.transform.position - footMan.transform.position).sqrMagnitude;
+				float d = r ? (r.footMan.transform.position - footMan.transform.position).sqrMagnitude : float.MaxValue;
 				if (r && !r.isRoleDead() && !r.forbidSelect && checkTargetRelative(r) == RelationKind.against && d <= best)
 				{
 					best = d;
