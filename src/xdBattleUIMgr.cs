@@ -954,7 +954,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		
 		BattleMessage ccsvDt = BattleMessageStore.Ins.FindMessage(ogiJqDt.SayId);
 		if(ccsvDt!=null || ogiJqDt.showRole!=null){
-			gObjDialogContent.text = ccsvDt.msg;
+			gObjDialogContent.text = ccsvDt!=null ? ccsvDt.msg : string.Empty;
 			
 			if(xdBaseRoleLogic.mainPlayer.checkTargetRelative(ogiJqDt.showRole) == RelationKind.alliance){
 				//是自己／／同盟
@@ -1064,12 +1064,12 @@ public class xdBattleUIMgr : MonoBehaviour {
 	xdBaseRoleLogic setMeHpPicTarget;
 	void onTrackRoleDead(xdBaseRoleLogic trolg, bool bdead){
 		if(!bdead){
-			if(setMeHpPicTarget==trolg && spvrAtlasOrigin){
-				TubiaoOfChheadPictrue.atlas = spvrAtlasOrigin;
-			}
-		}else{
 			if(setMeHpPicTarget==trolg && spvrAtlasGray){
 				TubiaoOfChheadPictrue.atlas = spvrAtlasGray;
+			}
+		}else{
+			if(setMeHpPicTarget==trolg && spvrAtlasOrigin){
+				TubiaoOfChheadPictrue.atlas = spvrAtlasOrigin;
 			}
 		}
 	}
