@@ -126,7 +126,7 @@ public class xdFxManager : MonoBehaviour
         for (int k = 0; k < fxPoolList.Count; k++)
         {
             EffectPlayer player = fxPoolList[k];
-            if (player.rootObject.transform.parent == ownerTrans && player.fx.name.Contains(fxName))
+            if (player.fx != null && player.rootObject.transform.parent == ownerTrans && player.fx.name.Contains(fxName))
             {
                 player.Close();
                 if (attachBack)
@@ -302,7 +302,10 @@ public class xdFxManager : MonoBehaviour
                     pooled.fx.time = 0f;
                 }
                 pooled.SetPlaying(false);
-                pooled.fx.Clear();
+                if (pooled.fx)
+                {
+                    pooled.fx.Clear();
+                }
                 return pooled;
             }
         }
@@ -440,10 +443,10 @@ public class xdFxManager : MonoBehaviour
             }
             if (player.isUsed)
             {
-                Vector3 offset = player.fx.transform.position;
+                Vector3 offset = player.rootObject.transform.position;
                 offset.y = 10f;
                 offset -= cameraControl.inst.onTerrainPos;
-                if (offset.sqrMagnitude < cameraControl.inst.curCamValidRange || player.fx.gameObject.layer != 0)
+                if (offset.sqrMagnitude < cameraControl.inst.curCamValidRange || player.rootObject.layer != 0)
                 {
                     player.isPlay = true;
                     if (player.isPlay && !player.IsPlaying())

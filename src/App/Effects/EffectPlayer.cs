@@ -201,7 +201,7 @@ namespace App.Effects
 
         public bool IsPlaying()
         {
-            return fx.isPlaying;
+            return fx && fx.isPlaying;
         }
 		
         public static EffectPlayer Spawn(string name, GameObject lp0, bool isLive, int loopTimes)
@@ -377,7 +377,7 @@ namespace App.Effects
         }
         public bool IsLooping()
         {
-            return fx.loop;
+            return fx && fx.loop;
         }
 		
 		
