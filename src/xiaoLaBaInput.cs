@@ -237,7 +237,7 @@ public class xiaoLaBaInput : MonoBehaviour
                 int zuanshiNum = App.GameFlags.PlayerManager.Ins.theMe.B(4);
                 Game.Core.MessageTemplate it = Game.Core.HornConfigManager.Instance.GetHornConfig(99001);
                 int ratio = it.required;
-                if (zuanshiNum < ratio)
+                if (zuanshiNum < ratio && (App.Inventory.BackpackManager.Instance.CountXlbItem()) <= 0)
                 {
                     okBtnSprite.atlas = semitransparentAtlas;
                     BoxCollider boxCollider = okBtn.gameObject.GetComponent<BoxCollider>();
