@@ -61,7 +61,7 @@ public class xiaoLaBaSysShow : MonoBehaviour{
 	public void PauseXiaolaba(bool ispause)
 	{
 		isPause = ispause;
-		if(mBoard.gameObject.activeInHierarchy)
+		if(mBoard != null && mBoard.gameObject.activeInHierarchy)
 		{
 			if(ispause)
 			{
@@ -75,7 +75,8 @@ public class xiaoLaBaSysShow : MonoBehaviour{
 			if(PauseOpen)
 			{
 				PauseOpen = false;
-				mBoard.gameObject.SetActive(true);
+				if(mBoard != null)
+					mBoard.gameObject.SetActive(true);
 			}
 		}
 	}
