@@ -131,47 +131,47 @@ public class equipData:ScriptableObject
         string[] prop1_params = str_prop1_param.Split(',');
         if (prop1_params.Length == 3)
         {
-            prop1_base = float.Parse(prop1_params[0]);
-            prop1_qModify = float.Parse(prop1_params[1]);
-            prop1_lvlModify = float.Parse(prop1_params[2]);
+            prop1_base = float.Parse(prop1_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            prop1_qModify = float.Parse(prop1_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            prop1_lvlModify = float.Parse(prop1_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         string[] prop2_params = str_prop2_param.Split(',');
         if (prop2_params.Length == 3)
         {
-            prop2_base = float.Parse(prop2_params[0]);
-            prop2_qModify = float.Parse(prop2_params[1]);
-            prop2_lvlModify = float.Parse(prop2_params[2]);
+            prop2_base = float.Parse(prop2_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            prop2_qModify = float.Parse(prop2_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            prop2_lvlModify = float.Parse(prop2_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         string[] stamina_params = strStamina.Split(',');
         if (stamina_params.Length == 3)
         {
-            stamina_base = float.Parse(stamina_params[0]);
-            stamina_qModify = float.Parse(stamina_params[1]);
-            stamina_lvlModify = float.Parse(stamina_params[2]);
+            stamina_base = float.Parse(stamina_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            stamina_qModify = float.Parse(stamina_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            stamina_lvlModify = float.Parse(stamina_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         string[] strength_params = strStrength.Split(',');
         if (strength_params.Length == 3)
         {
-            strength_base = float.Parse(strength_params[0]);
-            strength_qModify = float.Parse(strength_params[1]);
-            strength_lvlModify = float.Parse(strength_params[2]);
+            strength_base = float.Parse(strength_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            strength_qModify = float.Parse(strength_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            strength_lvlModify = float.Parse(strength_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         string[] agile_params = strAgile.Split(',');
         if (agile_params.Length == 3)
         {
-            agile_base = float.Parse(agile_params[0]);
-            agile_qModify = float.Parse(agile_params[1]);
-            agile_lvlModify = float.Parse(agile_params[2]);
+            agile_base = float.Parse(agile_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            agile_qModify = float.Parse(agile_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            agile_lvlModify = float.Parse(agile_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         string[] wit_params = strWit.Split(',');
         if (wit_params.Length == 3)
         {
-            wit_base = float.Parse(wit_params[0]);
-            wit_qModify = float.Parse(wit_params[1]);
-            wit_lvlModify = float.Parse(wit_params[2]);
+            wit_base = float.Parse(wit_params[0], System.Globalization.CultureInfo.InvariantCulture);
+            wit_qModify = float.Parse(wit_params[1], System.Globalization.CultureInfo.InvariantCulture);
+            wit_lvlModify = float.Parse(wit_params[2], System.Globalization.CultureInfo.InvariantCulture);
         }
         #endregion
         #region 解析升品材料表

@@ -27,7 +27,7 @@ namespace BattleModel
 			float[] f = new float[4];
 			for (int i = 0; i < s.Length && i < 4; i++)
 			{
-				f[i] = float.Parse(s[i]);
+				f[i] = float.Parse(s[i], System.Globalization.CultureInfo.InvariantCulture);
 			}
 			dic_pos[id] = new Vector4(f[0], f[1], f[2], f[3]);
 		}

@@ -154,7 +154,7 @@ namespace Equipment
 			{
 				PropertyEntry p = new PropertyEntry();
 				p.prop_id = (RoleProperty)int.Parse(pair[0]);
-				p.prop_value = (int)(float.Parse(pair[1]) * (1 + dataRef.lvl_per * lvl));
+				p.prop_value = (int)(float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture) * (1 + dataRef.lvl_per * lvl));
 				list_prop.Add(p);
 			}
 		}

@@ -256,7 +256,7 @@ namespace Equipment
             {
                 for (int index_Type = 0; index_Type < list_str1.Length; ++index_Type)
                 {
-                    list_type[index_Type] = float.Parse(list_str1[index_Type]);
+                    list_type[index_Type] = float.Parse(list_str1[index_Type], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             else
@@ -270,7 +270,7 @@ namespace Equipment
             {
                 for (int index_Type = 0; index_Type < list_str2.Length; ++index_Type)
                 {
-                    list_qua[index_Type] = float.Parse(list_str2[index_Type]);
+                    list_qua[index_Type] = float.Parse(list_str2[index_Type], System.Globalization.CultureInfo.InvariantCulture);
                 }
             }
             else

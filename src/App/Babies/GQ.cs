@@ -81,8 +81,8 @@ namespace App.Babies
 			
 			if( prop.Length == 2 )
 			{
-				baseValue = Convert.ToSingle(prop[0]);
-				qttValue = Convert.ToSingle(prop[1]);
+				baseValue = Convert.ToSingle(prop[0], System.Globalization.CultureInfo.InvariantCulture);
+				qttValue = Convert.ToSingle(prop[1], System.Globalization.CultureInfo.InvariantCulture);
 			}else{
 				UnityEngine.Debug.LogError( "宿命属性配置错误" + this.Name);
 			}

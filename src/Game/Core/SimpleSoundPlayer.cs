@@ -43,7 +43,7 @@ namespace Game.Core{
 							qun.playFxIdx.Add(int.Parse(array[k]));
 							break;
 						case 2:
-							qun.playPotList.Add(float.Parse(array[k]));
+							qun.playPotList.Add(float.Parse(array[k], System.Globalization.CultureInfo.InvariantCulture));
 							break;
 						}
 						
