@@ -488,8 +488,8 @@ public class lgUnionMsg : MonoBehaviour {
 		//sound effect
 		SoundMag.Ins.Play("BUI1", false, PlayTrackKind.PT_Effect);
 
-		if(NoticeMsg.Ins.CheckNumber(this.UnionId.text)){
-			int tem_int = System.Convert.ToInt32(this.UnionId.text);
+		int tem_int;
+		if(NoticeMsg.Ins.CheckNumber(this.UnionId.text) && int.TryParse(this.UnionId.text, out tem_int)){
 			UnionManager.Instance.RequestUnionInfo(tem_int);
 		}else{
 			//3.26 "只能输入数字哦~"

@@ -73,13 +73,14 @@ namespace App.GameFlags
 				NoticeMsg.Ins.CallNoticeMsg1Prefab(App.Inventory.LocalizedStrings.Instance.SendEmptyContent, 0);
 				return;
 			}
-			if (!NoticeMsg.Ins.CheckNumber(MailTo.text))
+			int to;
+			if (!NoticeMsg.Ins.CheckNumber(MailTo.text) || !int.TryParse(MailTo.text, out to))
 			{
 				//只能输入数字
 				NoticeMsg.Ins.CallNoticeMsg1Prefab("DT156", 0);
 				return;
 			}
-			RequestApi.SendMail(int.Parse(MailTo.text), MailText.text);
+			RequestApi.SendMail(to, MailText.text);
 			MailText.text = string.Empty;
 		}
 
