@@ -767,7 +767,7 @@ INSERT INTO "role_create_config" VALUES
 (3,'Hero2_F_t4','','射手','远程物理职业，攻击速度快','擅长持续输出，灵活机动');
 
 
--- issue 10: heroes
+-- heroes
 CREATE TABLE "Tavern" (id INTEGER NOT NULL DEFAULT 0, lvl INTEGER NOT NULL DEFAULT 0, role_id INTEGER NOT NULL DEFAULT 0, repute INTEGER NOT NULL DEFAULT 0, describe TEXT NOT NULL DEFAULT '', soul_id INTEGER NOT NULL DEFAULT 0, weight INTEGER NOT NULL DEFAULT 0);
 INSERT INTO "Tavern" VALUES
 (1,1,5011,100,'森林游侠',6001,50),
@@ -777,7 +777,7 @@ INSERT INTO "role_skill" VALUES
 (5011,50111,0,0,0,'0','0','0','0'),
 (5021,50211,0,0,0,'0','0','0','0'),
 (5031,50311,0,0,0,'0','0','0','0');
--- issue 12: shops, recharge, rewards
+-- shops, recharge, rewards
 INSERT INTO "daily_reward" VALUES
 (3,'初战告捷','赢得1次副本','UI_Icon_Task,UI_Icon_Task_Dungeon',1,1,'0',4,0),
 (4,'招募','召唤1次英雄','UI_Icon_Task,UI_Icon_Task_Summon',3,1,'0',4,0),
@@ -798,7 +798,7 @@ INSERT INTO "Multiplex_Language" VALUES
 ('RW3','钻石不足'),
 ('DT81','充值成功，获得{0}钻石'),
 ('DT130','月卡购买成功');
--- issue 13: social
+-- social
 -- a player's trumpet message (xiaoLaBaInput's template 99001, shown by xiaoLaBaShowMgr at level 4): name, then the text; 20 diamonds
 INSERT INTO "broadcast" VALUES
 (99001,'',0,4,10,1,'',20,'fill_1_1,：,fill_8_2,[ffffff]','');
@@ -806,11 +806,11 @@ INSERT INTO "broadcast" VALUES
 INSERT INTO "Multiplex_Language" VALUES
 ('DT154','屏蔽字或者特殊符号'),
 ('DT157','没有这个公会哦');
--- issue 8b: stage rewards
+-- stage rewards
 -- a stage's reward column is the reward bundle the client shows (RewardBundle) and the server gives at Map.over and sweeps:
 -- 300 coins a chapter, one white ore and one yellow scroll; elite stages twice that
 UPDATE "map" SET reward='{"coin":'||(300*areaID*mapType)||',"resource":[{"id":5000,"qtt":'||mapType||'},{"id":5005,"qtt":'||mapType||'}]}' WHERE areaID>0;
--- issue 11: items, equipment, artifacts
+-- items, equipment, artifacts
 INSERT INTO "role_skill" VALUES
 (1,101,102,0,0,'0','0','0','0'),(11,101,102,0,0,'0','0','0','0'),(21,101,102,0,0,'0','0','0','0'),(31,101,102,0,0,'0','0','0','0'),
 (2,103,104,0,0,'0','0','0','0'),(12,103,104,0,0,'0','0','0','0'),(22,103,104,0,0,'0','0','0','0'),(32,103,104,0,0,'0','0','0','0'),
@@ -848,7 +848,7 @@ SELECT i / 5 + 1, i % 5 + 1, (5000 + i % 5) || ',' || ((i % 5 + 1) * 5), '1,' ||
 CREATE TABLE "start_stock" (id INTEGER NOT NULL DEFAULT 0, qtt INTEGER NOT NULL DEFAULT 0);
 INSERT INTO "start_stock" VALUES
 (1060,1),(1040,1),(1041,2),(1061,2),(1062,2),(1063,1),(1071,1),(5000,20),(5005,10),(3001,3),(3002,1);
-INSERT INTO "start_stock" VALUES (1050,3);	-- issue 18: hero experience potions for the hero list's ExpButton
+INSERT INTO "start_stock" VALUES (1050,3);	-- hero experience potions for the hero list's ExpButton
 -- backpack pages 3 and 4 (cells 40-79) for sale
 UPDATE "mixed_config" SET config = json_set(config, '$.packageMax.buy', json('[{"page":1,"price":50},{"page":2,"price":100},{"page":3,"price":10},{"page":4,"price":20}]')) WHERE id = 7;
 INSERT INTO "Multiplex_Language" VALUES
@@ -860,7 +860,7 @@ INSERT INTO "Multiplex_Language" VALUES
 ('DT112','装备中的圣器不能分解'),('DT56','获得{0}征服'),('DT57','获得{0}金币'),('DT58','获得{0}钻石'),('DT59','获得{0}体力'),('DT60','获得{0}经验'),
 ('DT61','获得{0}荣誉'),('DT62','出售获得{0}金币'),('DT107','获得{0}技能点'),('CF6','获得{0}'),
 ('BF2','强化材料不足'),('EQ1','装备升级失败'),('BF3','装备等级不能超过主角等级'),('BF4','进阶材料不足'),('BT2','强化成功'),('BT3','进阶成功'),('SkillNoJnd','技能点不足');
--- issue 7: dungeon notices (locked tabs, Map.start refused) and the stamina purchase question
+-- dungeon notices (locked tabs, Map.start refused) and the stamina purchase question
 INSERT INTO "Multiplex_Language" VALUES
 ('DT44','竞技场{0}级开放'),
 ('DT64','角斗场{0}级开放'),
@@ -871,16 +871,16 @@ INSERT INTO "Multiplex_Language" VALUES
 ('MS4','今日挑战次数已用完'),
 ('购买体力','是否花费{1}钻石购买{0}点体力?');
 
--- issue 8: battle scene
+-- battle scene
 -- the first chapter's wolves and archers hit a new role's hero less hard, so that auto fight wins 1-1
 UPDATE "role" SET str_normalAttack = '10,1', str_magicattack = '8,1' WHERE ID IN (9001, 9002);
--- issue 9: pvp
+-- pvp
 -- notices of the arena (buying attempts without diamonds, cooldown), the battlefield's refused starts (BattleManager.OnBattleStart)
 -- and adding a friend from another player's view (uiRoleWatchMag.applyAddFriend)
 INSERT INTO "Multiplex_Language" VALUES
 ('DT55','钻石不足'),('JJC1','挑战冷却中'),('DT138','请先进入战场'),('DT139','对手已变更, 请重新匹配'),('DT140','等级不足, 不能进入战场'),
 ('DT51','好友已满'),('DT101','已是好友');
--- issue 24: refusals by code, as the shop's SC<code>: a hero's skill-up (PlayerStats, troop.skillUp), a friend invite and
+-- refusals by code, as the shop's SC<code>: a hero's skill-up (PlayerStats, troop.skillUp), a friend invite and
 -- a friend place bought (FriendManager, friend.invite and extendMaxCount), a mail sent (DataLoader, mail.sendMail)
 INSERT INTO "Multiplex_Language" VALUES
 ('TS1','技能升级失败'),('TS2','金币不足'),('TS3','技能等级不能超过英雄等级'),
