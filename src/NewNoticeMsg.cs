@@ -19,40 +19,40 @@ public class NewNoticeMsg : MonoBehaviour
 
         targetFileName = Application.temporaryCachePath + "//_th2d.png";
 
-        Notice8CancelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        Notice8CancelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         Notice8CancelButton.GetComponent<UIButtonMessage>().target = gameObject;
         Notice8CancelButton.GetComponent<UIButtonMessage>().functionName = "CloseNotice8panel";
-        Notice8ConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        Notice8ConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         Notice8ConfirmButton.GetComponent<UIButtonMessage>().target = gameObject;
         Notice8ConfirmButton.GetComponent<UIButtonMessage>().functionName = "Notice8Confirm";
-        Notice8Panel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        Notice8Panel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         Notice8Panel.GetComponent<UIButtonMessage>().target = gameObject;
         Notice8Panel.GetComponent<UIButtonMessage>().functionName = "CloseNotice8panel";
 
-        Notice9ConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        Notice9ConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         Notice9ConfirmButton.GetComponent<UIButtonMessage>().target = gameObject;
         Notice9ConfirmButton.GetComponent<UIButtonMessage>().functionName = "Notice9Confirm";
-        Notice9ClosePanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        Notice9ClosePanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         Notice9ClosePanelButton.GetComponent<UIButtonMessage>().target = gameObject;
         Notice9ClosePanelButton.GetComponent<UIButtonMessage>().functionName = "CloseNotice9panel";
 
-        CustomServerPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        CustomServerPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         CustomServerPanel.GetComponent<UIButtonMessage>().target = gameObject;
         CustomServerPanel.GetComponent<UIButtonMessage>().functionName = "CloseCustomServerpanel";
-        CustomServerConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        CustomServerConfirmButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         CustomServerConfirmButton.GetComponent<UIButtonMessage>().target = gameObject;
         CustomServerConfirmButton.GetComponent<UIButtonMessage>().functionName = "CustomServerConfirm";
-        CustomServerClosePanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        CustomServerClosePanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         CustomServerClosePanelButton.GetComponent<UIButtonMessage>().target = gameObject;
         CustomServerClosePanelButton.GetComponent<UIButtonMessage>().functionName = "CloseCustomServerpanel";
 
-        SharePicPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        SharePicPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         SharePicPanel.GetComponent<UIButtonMessage>().target = gameObject;
         SharePicPanel.GetComponent<UIButtonMessage>().functionName = "CloseSharePic";
-        SharePicButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        SharePicButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         SharePicButton.GetComponent<UIButtonMessage>().target = gameObject;
         SharePicButton.GetComponent<UIButtonMessage>().functionName = "SharePicConfirm";
-        ShareClosePicButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        ShareClosePicButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         ShareClosePicButton.GetComponent<UIButtonMessage>().target = gameObject;
         ShareClosePicButton.GetComponent<UIButtonMessage>().functionName = "CloseSharePic";
 

@@ -195,14 +195,14 @@ public class UIDUInfoMag : MonoBehaviour {
         #region 新增
         if (SetcaptionButton)
         {
-            SetcaptionButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+            SetcaptionButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
             SetcaptionButton.GetComponent<UIButtonMessage>().functionName = "OpenSetCaptionUI";
             SetcaptionButton.GetComponent<UIButtonMessage>().target = this.gameObject;
         }
 
         if (BigBox)
         {
-            BigBox.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+            BigBox.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
             BigBox.GetComponent<UIButtonMessage>().functionName = "OpenSetCaptionUI";
             BigBox.GetComponent<UIButtonMessage>().target = this.gameObject;
             BigBox.SetActive(false);
@@ -576,7 +576,7 @@ public class UIDUInfoMag : MonoBehaviour {
 
             headObj.GetComponent<lgHeroCardMag>().InitTouxiang(PlayerManager.Ins.theMe, false, true);
             headObj.GetComponent<lgHeroCardMag>().SetCaptionFunc(this.gameObject, "SetThisCaption");
-            headObj.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+            headObj.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
             headObj.GetComponent<UIButtonMessage>().functionName = "SetCaption";
             headObj.GetComponent<UIButtonMessage>().target = headObj;
             headObj.GetComponent<BoxCollider>().enabled = true;
@@ -624,7 +624,7 @@ public class UIDUInfoMag : MonoBehaviour {
 
                 heroObj.GetComponent<lgHeroCardMag>().InitTouxiang(list_hero[i], false, true);
                 heroObj.GetComponent<lgHeroCardMag>().SetCaptionFunc(this.gameObject, "SetThisCaption");
-                heroObj.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+                heroObj.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
                 heroObj.GetComponent<UIButtonMessage>().functionName = "SetCaption";
                 heroObj.GetComponent<UIButtonMessage>().target = heroObj;
                 heroObj.GetComponent<BoxCollider>().enabled = true;

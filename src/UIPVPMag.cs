@@ -92,7 +92,7 @@ public class UIPVPMag : MonoBehaviour
         EnterEvent.nClickId = 1;
         EnterEvent.PVPLogic = this;
 
-        RefreshButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        RefreshButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         RefreshButton.GetComponent<UIButtonMessage>().functionName = "reflashJJC";
         RefreshButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 

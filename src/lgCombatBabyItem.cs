@@ -33,7 +33,7 @@ public class lgCombatBabyItem : MonoBehaviour {
 	void Start () {
 		BT_Exchange1.functionName = "BackPosid";//这里写方法名字
 		BT_Exchange1.target = this.gameObject;//游戏对象，将BT_Exchange1脚本挂在的物体
-		BT_Exchange1.trigger = UIButtonMessage.M.OnClick;//消息触发点
+		BT_Exchange1.trigger = UIButtonMessage.Trigger.OnClick;//消息触发点
 		
 		FreeLabel.text = LocalizedStrings.Instance.kongxian;
 	}

@@ -31,7 +31,7 @@ public class lgCombatBabyMag : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		CloseButton.GetComponent<UIButtonMessage>().functionName = "ClosePanel";//这里写方法名字
-		CloseButton.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;//消息触发点
+		CloseButton.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;//消息触发点
 		CloseButton.GetComponent<UIButtonMessage>().target = this.gameObject;//游戏对象
 	}
 	

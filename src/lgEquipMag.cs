@@ -67,38 +67,38 @@ public class lgEquipMag : MonoBehaviour {
 		{
 			UpgradeMsg.target = this.gameObject;
 			UpgradeMsg.functionName = "UpgradeEq";
-			UpgradeMsg.trigger = UIButtonMessage.M.OnClick;
+			UpgradeMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		if( ReinforceMsg )
 		{
 			ReinforceMsg.target = this.gameObject;
 			ReinforceMsg.functionName = "ReinforceEq";
-			ReinforceMsg.trigger = UIButtonMessage.M.OnClick;
+			ReinforceMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 
 		if( ShowUpgradeUIMsg )
 		{
 			ShowUpgradeUIMsg.target = this.gameObject;
 			ShowUpgradeUIMsg.functionName = "ShowUpgradeUI";
-			ShowUpgradeUIMsg.trigger = UIButtonMessage.M.OnClick;
+			ShowUpgradeUIMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		if( ShowReinforceUIMsg )
 		{
 			ShowReinforceUIMsg.target = this.gameObject;
 			ShowReinforceUIMsg.functionName = "ShowReinforceUI";
-			ShowReinforceUIMsg.trigger = UIButtonMessage.M.OnClick;
+			ShowReinforceUIMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		if( EndShowUpgradeUIMsg )
 		{
 			EndShowUpgradeUIMsg.target = this.gameObject;
 			EndShowUpgradeUIMsg.functionName = "EndShowUpgradeUI";
-			EndShowUpgradeUIMsg.trigger = UIButtonMessage.M.OnClick;
+			EndShowUpgradeUIMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		if( EndShowReinforceUIMsg )
 		{
 			EndShowReinforceUIMsg.target = this.gameObject;
 			EndShowReinforceUIMsg.functionName = "EndReinforceUI";
-			EndShowReinforceUIMsg.trigger = UIButtonMessage.M.OnClick;
+			EndShowReinforceUIMsg.trigger = UIButtonMessage.Trigger.OnClick;
 		}
 		
 		if( obj_EquipLeft )

@@ -39,7 +39,7 @@ public class lgInventoryMag : MonoBehaviour
         {
             SellIvt.target = gameObject;
             SellIvt.functionName = "SellThisItemCallBack";
-            SellIvt.trigger = UIButtonMessage.M.OnClick;
+            SellIvt.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (Ivt_Name)
         {

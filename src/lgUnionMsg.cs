@@ -33,19 +33,19 @@ public class lgUnionMsg : MonoBehaviour {
 		Ins=this;
 		CloseButton.AddComponent<UIButtonMessage>().target=base.gameObject;
 		CloseButton.GetComponent<UIButtonMessage>().functionName="ClosePanel";
-		CloseButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.M.OnClick;
+		CloseButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.Trigger.OnClick;
 
 		JoinUnionButton.AddComponent<UIButtonMessage>().target=base.gameObject;
 		JoinUnionButton.GetComponent<UIButtonMessage>().functionName="OpenJoinPanel";
-		JoinUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.M.OnClick;
+		JoinUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.Trigger.OnClick;
 
 		CreateUnionButton.AddComponent<UIButtonMessage>().target=base.gameObject;
 		CreateUnionButton.GetComponent<UIButtonMessage>().functionName="OpenCreatePanel";
-		CreateUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.M.OnClick;
+		CreateUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.Trigger.OnClick;
 
 		SearchUnionButton.AddComponent<UIButtonMessage>().target=base.gameObject;
 		SearchUnionButton.GetComponent<UIButtonMessage>().functionName="OpenSearchPanel";
-		SearchUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.M.OnClick;
+		SearchUnionButton.GetComponent<UIButtonMessage>().trigger=UIButtonMessage.Trigger.OnClick;
 
 		if (  !  this.Bool_init_language) {
 			this.InitLanguage();
@@ -273,19 +273,19 @@ public class lgUnionMsg : MonoBehaviour {
 
 			this.Bool_Create_Panel_Init=true;
 
-			this.ChangeImgButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			this.ChangeImgButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 			this.ChangeImgButton.GetComponent<UIButtonMessage>().functionName = "OpneImgsPanel";
 			this.ChangeImgButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 
-			this.ConfirmCreateButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			this.ConfirmCreateButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 			this.ConfirmCreateButton.GetComponent<UIButtonMessage>().functionName = "CreateUnion";
 			this.ConfirmCreateButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 
-			this.CloseImgsPanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			this.CloseImgsPanelButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 			this.CloseImgsPanelButton.GetComponent<UIButtonMessage>().functionName = "CloseImgsPanel";
 			this.CloseImgsPanelButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 
-			this.ChangeImgsPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			this.ChangeImgsPanel.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 			this.ChangeImgsPanel.GetComponent<UIButtonMessage>().functionName = "CloseImgsPanel";
 			this.ChangeImgsPanel.GetComponent<UIButtonMessage>().target = this.gameObject;
 
@@ -468,7 +468,7 @@ public class lgUnionMsg : MonoBehaviour {
 		if (  !  this.Bool_Search_Panel_Init) {
 
 			this.Bool_Search_Panel_Init=true;
-			SearchButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			SearchButton.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 			SearchButton.GetComponent<UIButtonMessage>().functionName = "Search_Some_Union";
 			SearchButton.GetComponent<UIButtonMessage>().target = this.gameObject;
 		}

@@ -36,27 +36,27 @@ public class lgyuanzhenMag : MonoBehaviour {
         if (guize != null) {
             guize.target = gameObject;
             guize.functionName = "CB_Guize";
-            guize.trigger = UIButtonMessage.M.OnClick;
+            guize.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (duihuan != null) {
             duihuan.target = gameObject;
             duihuan.functionName = "CB_Duihuan";
-            duihuan.trigger = UIButtonMessage.M.OnClick;
+            duihuan.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (shuaxin != null) {
             shuaxin.target = gameObject;
             shuaxin.functionName = "CB_Shuaxin";
-            shuaxin.trigger = UIButtonMessage.M.OnClick;
+            shuaxin.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (GuizeClose1 != null) {
             GuizeClose1.target = gameObject;
             GuizeClose1.functionName = "CB_EndShowGuize";
-            GuizeClose1.trigger = UIButtonMessage.M.OnClick;
+            GuizeClose1.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (GuizeClose2 != null) {
             GuizeClose2.target = gameObject;
             GuizeClose2.functionName = "CB_EndShowGuize";
-            GuizeClose2.trigger = UIButtonMessage.M.OnClick;
+            GuizeClose2.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (guizelabel != null) {
             guizelabel.text = LocalizedStrings.Instance.yz_tip;
@@ -64,17 +64,17 @@ public class lgyuanzhenMag : MonoBehaviour {
         if (TzClose1 != null) {
             TzClose1.target = gameObject;
             TzClose1.functionName = "CB_EndShowTiaozhanUI";
-            TzClose1.trigger = UIButtonMessage.M.OnClick;
+            TzClose1.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (TzClose2 != null) {
             TzClose2.target = gameObject;
             TzClose2.functionName = "CB_EndShowTiaozhanUI";
-            TzClose2.trigger = UIButtonMessage.M.OnClick;
+            TzClose2.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (TiaozhanBT != null) {
             TiaozhanBT.target = gameObject;
             TiaozhanBT.functionName = "CB_TzTiaozhan";
-            TiaozhanBT.trigger = UIButtonMessage.M.OnClick;
+            TiaozhanBT.trigger = UIButtonMessage.Trigger.OnClick;
         }
         if (TzRoleRootGridCS != null) {
             TzRoleRootGridCS.enabled = false;

@@ -104,7 +104,7 @@ public class theMeInfo : MonoBehaviour
         {
             Btn_DetialPanel = DetialButton.AddComponent<UIButtonMessage>();
         }
-        Btn_DetialPanel.trigger = UIButtonMessage.M.OnClick;
+        Btn_DetialPanel.trigger = UIButtonMessage.Trigger.OnClick;
         Btn_DetialPanel.functionName = "PopDetialPanel";
         Btn_DetialPanel.target = this.gameObject;
 
@@ -113,7 +113,7 @@ public class theMeInfo : MonoBehaviour
         {
             Btn_QuitDetialPanel = DetialQuit.AddComponent<UIButtonMessage>();
         }
-        Btn_QuitDetialPanel.trigger = UIButtonMessage.M.OnClick;
+        Btn_QuitDetialPanel.trigger = UIButtonMessage.Trigger.OnClick;
         Btn_QuitDetialPanel.functionName = "CloseDetialPanel";
         Btn_QuitDetialPanel.target = this.gameObject;
 
@@ -122,7 +122,7 @@ public class theMeInfo : MonoBehaviour
         {
             Btn_QuitDetialPanel2 = DetialPanel.AddComponent<UIButtonMessage>();
         }
-        Btn_QuitDetialPanel2.trigger = UIButtonMessage.M.OnClick;
+        Btn_QuitDetialPanel2.trigger = UIButtonMessage.Trigger.OnClick;
         Btn_QuitDetialPanel2.functionName = "CloseDetialPanel";
         Btn_QuitDetialPanel2.target = this.gameObject;
 
@@ -132,7 +132,7 @@ public class theMeInfo : MonoBehaviour
         {
             Btn_Go_DunGeon = Go_Dungeon.AddComponent<UIButtonMessage>();
         }
-        Btn_Go_DunGeon.trigger = UIButtonMessage.M.OnClick;
+        Btn_Go_DunGeon.trigger = UIButtonMessage.Trigger.OnClick;
         Btn_Go_DunGeon.functionName = "Go_DunGeon";
         Btn_Go_DunGeon.target = this.gameObject;
 

@@ -186,11 +186,11 @@ public class xiaoLaBaInput : MonoBehaviour
         gameObject.SetActive(false);
         editInput.text = string.Empty;
         stopMsgJiangeAge = 0;
-        grayLayer.gameObject.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        grayLayer.gameObject.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         grayLayer.gameObject.GetComponent<UIButtonMessage>().functionName = "closeBox";
         grayLayer.gameObject.GetComponent<UIButtonMessage>().target = gameObject;
 
-        sendmyidBtn.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+        sendmyidBtn.AddComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
         sendmyidBtn.gameObject.GetComponent<UIButtonMessage>().functionName = "SendMyId";
         sendmyidBtn.gameObject.GetComponent<UIButtonMessage>().target = gameObject;
     }

@@ -58,7 +58,7 @@ namespace App.GameFlags
 		{
 			button.AddComponent<UIButtonMessage>().target = gameObject;
 			button.GetComponent<UIButtonMessage>().functionName = fun;
-			button.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.M.OnClick;
+			button.GetComponent<UIButtonMessage>().trigger = UIButtonMessage.Trigger.OnClick;
 		}
 
 		void OnDestroy()

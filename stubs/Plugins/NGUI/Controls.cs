@@ -98,12 +98,6 @@ public class UIButtonMessage : MonoBehaviour
 {
 	public enum Trigger { OnClick, OnMouseOver, OnMouseOut, OnPress, OnRelease, OnDoubleClick }
 
-	// Callers also write the trigger as UIButtonMessage.M.OnClick.
-	public static class M
-	{
-		public const Trigger OnClick = Trigger.OnClick;
-	}
-
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
