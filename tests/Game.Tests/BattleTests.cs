@@ -7,7 +7,7 @@ using BattleModel;
 using UnityEngine;
 using Xunit;
 
-// J10 fighting a stage in the battle scene: waves, auto fight, win or loss, the result dialog
+// fighting a stage in the battle scene: waves, auto fight, win or loss, the result dialog
 public class BattleTests
 {
     // a new role at the main menu challenges stage 1-1 from the dungeon map, which loads the battle scene

@@ -7,7 +7,7 @@ using BattleModel;
 using UnityEngine;
 using Xunit;
 
-// J8 browse the dungeon map, J9 start a stage (helper, captain), J12 buy stamina, coins and elite attempts with diamonds
+// browse the dungeon map, start a stage (helper, captain), buy stamina, coins and elite attempts with diamonds
 public class DungeonTests
 {
     // a new role at the main menu whose server record got the given progress before its first Player.init

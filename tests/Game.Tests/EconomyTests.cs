@@ -7,7 +7,7 @@ using Game.Core;
 using UnityEngine;
 using Xunit;
 
-// J30 shops, coupon code, rename; J31 VIP and recharge; J32 mail; J16 daily and mainline rewards
+// shops, coupon code, rename; VIP and recharge; mail; daily and mainline rewards
 public class EconomyTests
 {
     // a new role at the main menu, and its player on the server stand-in with the given diamonds

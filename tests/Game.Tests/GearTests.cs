@@ -8,7 +8,7 @@ using Equipment;
 using UnityEngine;
 using Xunit;
 
-// J25 player skills, J27 equipment, J28 artifacts and heraldry, J29 backpack
+// player skills, equipment, artifacts and heraldry, backpack
 public class GearTests
 {
     // a new role at the main menu with its first stock; its player on the server stand-in

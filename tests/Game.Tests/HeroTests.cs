@@ -7,7 +7,7 @@ using BattleModel;
 using UnityEngine;
 using Xunit;
 
-// J20-J24, J26 heroes: summon, team, destiny partners, quality, stars and decompose, experience and skills
+// heroes: summon, team, destiny partners, quality, stars and decompose, experience and skills
 public class HeroTests
 {
     // at the main menu; the server's record of the player

@@ -7,7 +7,7 @@ using Game.Core;
 using UnityEngine;
 using Xunit;
 
-// J2 server notice, J3 pick a server, J4 log in and re-login
+// server notice, pick a server, log in and re-login
 public class LoginTests
 {
     public static State Current { get { return PlayerManager.Ins.mainState == null ? null : PlayerManager.Ins.mainState.GetCurrentState(); } }

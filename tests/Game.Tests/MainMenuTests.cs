@@ -6,7 +6,7 @@ using Game.Core;
 using UnityEngine;
 using Xunit;
 
-// J6 enter the main menu and sync home data
+// enter the main menu and sync home data
 public class MainMenuTests
 {
     [Fact]

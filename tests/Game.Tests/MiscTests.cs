@@ -2,7 +2,7 @@ using App.GameFlags;
 using UnityEngine;
 using Xunit;
 
-// J40 timers and push notices
+// timers and push notices
 public class MiscTests
 {
     // a new role at the main menu; its player on the server stand-in
@@ -44,7 +44,7 @@ public class MiscTests
         Assert.True(p.StaUpdateTime >= GameServer.Player.Now() - 1);
     }
 
-    // J38: music off from the settings kept in the saved settings; the coupon button shown as the server's is_open_coupon; account info logs out
+    // music off from the settings kept in the saved settings; the coupon button shown as the server's is_open_coupon; account info logs out
     [Fact]
     public void SoundTurnedOffIsKeptAndAccountInfoLogsOut()
     {
@@ -67,7 +67,7 @@ public class MiscTests
         Assert.Empty(PlayerLoop.Errors);
     }
 
-    // J39: the player info panel shows the role's values, its detail panel opens
+    // the player info panel shows the role's values, its detail panel opens
     [Fact]
     public void PlayerInfoShowsTheRolesValues()
     {
@@ -89,7 +89,7 @@ public class MiscTests
 
     static string LocalizedStringsLv() { return App.Inventory.LocalizedStrings.Instance.UI_DU_NeedLv; }
 
-    // J2: the bulletin list is shown after entering the game server; closed, it is not shown again on the same day
+    // the bulletin list is shown after entering the game server; closed, it is not shown again on the same day
     [Fact]
     public void BulletinShownOnceADay()
     {
@@ -114,7 +114,7 @@ public class MiscTests
         Assert.Null(GameObject.Find("SettingPanel"));                // closed with the logout, until Setting
         Assert.Empty(PlayerLoop.Errors);
     }
-    // J15: a map of the list shows the explorer scene; one of its points leads to the dungeon screen (nothing in src builds them: made here as their prefab would)
+    // a map of the list shows the explorer scene; one of its points leads to the dungeon screen (nothing in src builds them: made here as their prefab would)
     [Fact]
     public void AnExplorerPointOpensTheDungeonScreen()
     {

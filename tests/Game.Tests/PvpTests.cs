@@ -9,7 +9,7 @@ using Game.Core;
 using UnityEngine;
 using Xunit;
 
-// J17 arena, J18 battlefield ladder, J14 expedition, J13 trial, J19 viewing another player (spar, friend)
+// arena, battlefield ladder, expedition, trial, viewing another player (spar, friend)
 public class PvpTests
 {
     // a new role at the main menu, its level raised on the server (the info sync brings it with the next answer)

@@ -6,7 +6,7 @@ using BattleModel;
 using UnityEngine;
 using Xunit;
 
-// J10 the result of a won stage (Map.over), J11 sweeping a three-star stage
+// the result of a won stage (Map.over), sweeping a three-star stage
 public class ResultTests
 {
     // a new role at the main menu and its server record (a level set there comes with the next values sync)

@@ -4,7 +4,7 @@ using Attributes;
 using UnityEngine;
 using Xunit;
 
-// J5 create a role
+// create a role
 public class RoleTests
 {
     // a new account at the role screen

@@ -11,7 +11,7 @@ using SimpleJson;
 using UnityEngine;
 using Xunit;
 
-// J33 friends, J34 chat, J35 trumpet, J36 union, J37 MOMO panel; the other account signs in to the server stand-in directly
+// friends, chat, trumpet, union, MOMO panel; the other account signs in to the server stand-in directly
 public class SocialTests
 {
     static GameServer.Player Me { get { return GameRun.Server.Players.Get(PlayerManager.Ins.theMe.world_id.ToString()); } }

@@ -3,7 +3,7 @@ using Attributes;
 using UnityEngine;
 using Xunit;
 
-// J7 the tutorial
+// the tutorial
 public class TutorialTests
 {
     static GameObject Box { get { return NoticeMsg.Ins.TrainingMag.lgTrainingUIRootCS.FullScreenBox; } }
