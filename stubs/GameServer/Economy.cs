@@ -26,8 +26,8 @@ namespace GameServer
         {
             foreach (string key in new[] { "player.create", "player.init" })
             {
-                var init = actions[key];
-                actions[key] = (p, a, res) => { int r = init(p, a, res); if (r == 0) Login(p); return r; };
+                var act = actions[key];
+                actions[key] = (p, a, res) => { int r = act(p, a, res); if (r == 0) Login(p); return r; };
             }
             Count("map.over", 1);
             Count("arena.over", 2);
@@ -65,8 +65,8 @@ namespace GameServer
         // 3 a summon, 4 a shop purchase
         void Count(string key, int type)
         {
-            if (!actions.TryGetValue(key, out var over)) return;
-            actions[key] = (p, a, res) => { int r = over(p, a, res); if (r == 0) { NewDay(p); Add(p, "task" + type, 1); Tasks(p); } return r; };
+            if (!actions.TryGetValue(key, out var act)) return;
+            actions[key] = (p, a, res) => { int r = act(p, a, res); if (r == 0) { NewDay(p); Add(p, "task" + type, 1); Tasks(p); } return r; };
         }
 
         // with the login answer: the tasks, the store, the month card and its diamonds of the day by mail
