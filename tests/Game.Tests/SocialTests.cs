@@ -101,12 +101,12 @@ public class SocialTests
         Start();
         GameRun.Tap("Menu/RelationShip");
         GameRun.Frames(() => UIFriendMag.Instance != null);
-        foreach (string[] id in new[] { new[] { "9999999999", LanguageManager.Ins.A("EF8") }, new[] { "1234", "ID至少为5位数字" }, new[] { "12345678901", LanguageManager.Ins.A("EF8") }, new[] { "99999", "该玩家不存在" } })
+        foreach (string[] idAndNotice in new[] { new[] { "9999999999", LanguageManager.Ins.A("EF8") }, new[] { "1234", "ID至少为5位数字" }, new[] { "12345678901", LanguageManager.Ins.A("EF8") }, new[] { "99999", "该玩家不存在" } })
         {
             GameRun.Tap("ButtonAddFriend");
-            Assert.Equal("", Player.Command("type NoticeInput " + id[0]));
+            Assert.Equal("", Player.Command("type NoticeInput " + idAndNotice[0]));
             GameRun.Tap("ConfirmButton");
-            Notice(id[1]);
+            Notice(idAndNotice[1]);
         }
         var other = Other(5, out _);
         for (int i = 0; i < FriendManager.Ins.GetMaxFriendCount(); i++) other.Friends.Add(-1 - i);
