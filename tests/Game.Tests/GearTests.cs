@@ -43,7 +43,7 @@ public class GearTests
     {
         if (GameRun.Isolate()) return;
         var p = NewRole();
-Set(p, () => { p.Level = 3; p.Coin = 1000; });
+        Set(p, () => { p.Level = 3; p.Coin = 1000; });
         GameRun.Tap("Menu/Player_Skill");
         Assert.Contains("skill_1", Player.Screen());
         GameRun.Tap("ReinforceButton");
