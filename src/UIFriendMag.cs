@@ -565,7 +565,7 @@ public class UIFriendMag : MonoBehaviour {
 		
 		if(m_friend_send_power_num == null)
 		{
-			m_friend_send_power_num = (GameObject)Instantiate(NoticePreb) as GameObject;
+			m_friend_send_power_num = (GameObject)Instantiate(NoticePreb);
 			m_friend_send_power_num.GetComponent<NoticeNumber>().SetNoticePos(FriendListButton,7);
 			m_friend_send_power_num.GetComponent<NoticeNumber>().SetNoticeCount(cur_friend_send_power_count);
 		}
@@ -588,7 +588,7 @@ public class UIFriendMag : MonoBehaviour {
 		
 		if(m_friend_request_num == null)
 		{
-			m_friend_request_num = (GameObject)Instantiate(NoticePreb) as GameObject;
+			m_friend_request_num = (GameObject)Instantiate(NoticePreb);
 			m_friend_request_num.GetComponent<NoticeNumber>().SetNoticePos(FriendRequestButton,7);
 			m_friend_request_num.GetComponent<NoticeNumber>().SetNoticeCount(cur_friend_request_count);
 		}else

@@ -287,8 +287,8 @@ public class UpGradeMag : MonoBehaviour {
 
 				List<item_up_need> tempItems = UpGradeChoseBaby.GetNeedItems ();
 				for (int i=0; i<tempItems.Count; i++) {
-					int havenum = PlayerManager.Ins.theMe.GetItemInventoryCountByID ((int)tempItems [i].itemID);
-					int needNum = (int)tempItems [i].itemCount;
+					int havenum = PlayerManager.Ins.theMe.GetItemInventoryCountByID (tempItems [i].itemID);
+					int needNum = tempItems [i].itemCount;
 
 					string iconColor = string.Empty;
 					string numColor = string.Empty;
@@ -389,8 +389,8 @@ public class UpGradeMag : MonoBehaviour {
 					List<item_up_need> tempItems = UpGradeChoseBaby.GetNeedItems ();
 					for (int i=0; i<tempItems.Count; i++) 
 					{
-						int havenum = PlayerManager.Ins.theMe.GetItemInventoryCountByID ((int)tempItems [i].itemID);
-						int needNum = (int)tempItems [i].itemCount;
+						int havenum = PlayerManager.Ins.theMe.GetItemInventoryCountByID (tempItems [i].itemID);
+						int needNum = tempItems [i].itemCount;
 						if (tempItems [i].itemID == 1) 
 						{
 							if (havenum < needNum) 

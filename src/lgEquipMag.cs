@@ -758,7 +758,7 @@ public class lgEquipMag : MonoBehaviour {
 			{
 				int prop_type = (int)prop_list[i].prop_type;
 				EqValueDesList.Add( QualityConfig.prop_descrip_cn[prop_type]);
-				float onevalue = (float)(prop_list[i].cur_value);
+				float onevalue = prop_list[i].cur_value;
 				EqValueList.Add( onevalue.ToString() );
 			}
 		}

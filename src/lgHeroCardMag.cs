@@ -33,8 +33,8 @@ public class lgHeroCardMag : MonoBehaviour
 		BabyInfo = hero;
 		int quality = hero.prop.quality;
 		Init(hero.nickName, quality, hero.lvl, hero.prop.real_id, hero.star, hero.prop.icon_atlas, hero.prop.icon_spriteName,
-			(string)QualityConfig.HeroQuality_Head_Bottom[0], (string)QualityConfig.HeroQuality_Head_Bottom[quality],
-			(string)QualityConfig.HeroQuality_Head_Edge[0], (string)QualityConfig.HeroQuality_Head_Edge[quality]);
+			QualityConfig.HeroQuality_Head_Bottom[0], QualityConfig.HeroQuality_Head_Bottom[quality],
+			QualityConfig.HeroQuality_Head_Edge[0], QualityConfig.HeroQuality_Head_Edge[quality]);
 		SetShowHeroName(showName);
 		Hero_Lv.gameObject.SetActive(showLv);
 	}

@@ -717,7 +717,7 @@ public class lgSummonShowResultMag : MonoBehaviour {
 
 
                 //==特效==添加英雄的品质特效
-                GameObject tempHeroQualityAe = HeroHeadAe as GameObject;
+                GameObject tempHeroQualityAe = HeroHeadAe;
                 ParticleSystem HeroAeae = ((GameObject)Instantiate(tempHeroQualityAe)).GetComponent<ParticleSystem>();
                 
                 HeroAeae.transform.parent = qualityAeRoot.transform;
@@ -850,7 +850,7 @@ public class lgSummonShowResultMag : MonoBehaviour {
             if (tempQuality >= (int)qualityAeLvl)
             {
 
-                GameObject QualityAeTempPrefab = (GameObject)qualityAeList[tempQuality - (int)qualityAeLvl];
+                GameObject QualityAeTempPrefab = qualityAeList[tempQuality - (int)qualityAeLvl];
                 ParticleSystem QalityAeae = ((GameObject)(UnityEngine.Object.Instantiate(QualityAeTempPrefab))).GetComponent<ParticleSystem>();
                 QalityAeae.transform.parent = qualityAeRoot.transform;
                 QalityAeae.transform.localPosition = Vector3.zero;

@@ -176,7 +176,7 @@ public class lgUnionMsg : MonoBehaviour {
 		this.UnionDraPanel.GetComponent<UIPanel>().clipRange=new Vector4(this.UnionDraPanel.GetComponent<UIPanel>().clipRange.x,31,this.UnionDraPanel.GetComponent<UIPanel>().clipRange.z,this.UnionDraPanel.GetComponent<UIPanel>().clipRange.w);
 
 		List<UnionInfo> ucs_sort = UnionManager.Instance.list_can_join;
-		ucs_sort.Sort((i,j)=>(int)((j.curCount*10)-(i.curCount*10)));
+		ucs_sort.Sort((i,j)=>(j.curCount*10)-(i.curCount*10));
 
 		this.AfterInionJoinUnion(UnionManager.Instance.list_can_join);
 	}

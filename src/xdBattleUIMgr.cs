@@ -1059,7 +1059,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		if(MDF!=null)MDF.text = ((int)tWl.A(RoleProperty.rpMagicDefense)).ToString();
 
 		if(LVofChheadPictrue)LVofChheadPictrue.text = ((int)tWl.A(RoleProperty.rpLevel)).ToString();
-		hpSlider.sliderValue = ((float)tmp_hp)/tmp_hpMax;
+		hpSlider.sliderValue = tmp_hp/tmp_hpMax;
 	}
 	xdBaseRoleLogic setMeHpPicTarget;
 	void onTrackRoleDead(xdBaseRoleLogic trolg, bool bdead){
@@ -1131,7 +1131,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		if(ti<0){
 			ti = 0;
 		}
-		bytSaveTimePickM = (int)ti/60;
+		bytSaveTimePickM = ti/60;
 		int decisecond = ti%60;
 		timeMinutes.text = bytSaveTimePickM.ToString("00");
 		timeSencounds.text = decisecond.ToString("00");
@@ -1141,7 +1141,7 @@ public class xdBattleUIMgr : MonoBehaviour {
 		if(ti<0){
 			ti = 0;
 		}
-		int v1 = (int)ti/60;
+		int v1 = ti/60;
 		int decisecond = ti%60;
 		lab.text = v1.ToString("00")+":"+decisecond.ToString("00");
 	}
