@@ -177,8 +177,7 @@ public class lgCombatBabyMag : MonoBehaviour {
 	private int TheBabyCanCombat() {
 		SlotConfig tempValue = ConfigHub.Ins.a(11) as SlotConfig;
 		if(tempValue != null) {
-			int getMax = tempValue.GetOpenCount(PlayerManager.Ins.theMe.lvl);
-			return getMax;
+			return tempValue.GetOpenCount(PlayerManager.Ins.theMe.lvl);
 		}
 		return 0;
 	}

@@ -711,8 +711,7 @@ public class xdAIGridPathFind : MonoBehaviour
             {
                 int gridnumX = Mathf.Min(Mathf.Max(Mathf.FloorToInt((wldpos.x - tempBegin.wldLeftUpPos.x) / gridSize), 0), mMapWd - 1);
                 int gridnumY = Mathf.Min(Mathf.Max(Mathf.FloorToInt((wldpos.z - tempBegin.wldLeftUpPos.z) / gridSize), 0), mMapHt - 1);
-                Vector2 tempVector2 = new Vector2(gridnumX, gridnumY);
-                return tempVector2;
+                return new Vector2(gridnumX, gridnumY);
             }
         }
         return new Vector2(0, 0);
