@@ -21,8 +21,8 @@ public class MapExplorer : MonoBehaviour
 		HideExplorerScence();
 		if (i != 0)
 		{
-			App.GameFlags.PlayerManager.Ins.From2Menu = 2;
-			UIIndexPanelLogic.Ins.IniOpenFun(2);
+			App.GameFlags.PlayerManager.Ins.From2Menu = (int)App.Inventory.DungeonCategory.Normal;
+			UIIndexPanelLogic.Ins.IniOpenFun((int)Interface.MenuButton.Dungeon);
 		}
 	}
 

@@ -121,7 +121,7 @@ public class xdShopMgr : MonoBehaviour
 			}
 		}
 		ziyuanLb.text = text;
-		VipLb.text = "VIP" + me.VipLevel + " " + Name(4) + me.diamond + (ChatService.Ins.yk_days > 0 ? " " + CategoryManager.Ins.GetShopItem(ChatService.Ins.yk_id).name + ChatService.Ins.yk_days : string.Empty);
+		VipLb.text = "VIP" + me.VipLevel + " " + Name((int)ItemTypes.ResourceItemId.ii_diamond) + me.diamond + (ChatService.Ins.yk_days > 0 ? " " + CategoryManager.Ins.GetShopItem(ChatService.Ins.yk_id).name + ChatService.Ins.yk_days : string.Empty);
 	}
 
 	void OnMallTab(GameObject bt)
