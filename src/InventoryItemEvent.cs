@@ -14,9 +14,9 @@ public class InventoryItemEvent : MonoBehaviour
 	public List<GameObject> AeObjs = new List<GameObject>();
 
 	//格子的按钮 (btItemsEvent), 同 RunesItemEvent.CallFunc 只记下点击
-	public void CallFunc(bool i, int j)
+	public void CallFunc(bool i, int nClickId)
 	{
-		Debug.Log("Button Click ID" + j);
+		Debug.Log("Button Click ID" + nClickId);
 	}
 
 	public void SetEqupItem(string atlas, string spriteName)

@@ -102,8 +102,8 @@ public class xdShopMgr : MonoBehaviour
 	//货币与资源 (1-9, 5000 起) 或道具的名字
 	static string Name(int id)
 	{
-		bool item = id > (int)ItemTypes.ResourceItemId.ii_yz_coin && id < (int)ItemTypes.ResourceItemId.item_resource_begin_id;
-		return item ? ItemCatalog.Instance.GetItem(id).name : ItemCatalog.Instance.GetResource(id).name;
+		bool isItem = id > (int)ItemTypes.ResourceItemId.ii_yz_coin && id < (int)ItemTypes.ResourceItemId.item_resource_begin_id;
+		return isItem ? ItemCatalog.Instance.GetItem(id).name : ItemCatalog.Instance.GetResource(id).name;
 	}
 
 	//刷新资源数 (本店所用货币, 钻石, VIP, 月卡) 显示
