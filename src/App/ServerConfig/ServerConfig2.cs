@@ -365,32 +365,32 @@ namespace App.ServerConfig
             }
         }
 
-        public void OnServerListLoaded(string url, int errorcode, string text)
+        public void OnServerListLoaded(string text, int errorcode, string url)
         {
             if (errorcode == 0)
             {
                 if (PlayerManager.Ins.isTestMod)
                 {
-                    Debug.LogError("网络同步配置文件成功" + url);
+                    Debug.LogError("网络同步配置文件成功" + text);
                 }
-                System.Collections.IDictionary dic = (System.Collections.IDictionary)ConfigReader.A(url);
+                System.Collections.IDictionary dic = (System.Collections.IDictionary)ConfigReader.A(text);
 
                 this.OnConfigResponse(dic);
             }
             else
             {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("AF28", 0);
-                Debug.LogError("网络同步配置文件错误 正在请求备份服务器:  " + errorcode + text);
+                Debug.LogError("网络同步配置文件错误 正在请求备份服务器:  " + errorcode + url);
                 RetryServerConnection();
             }
         }
 
-        public void OnBackupListLoaded(string url, int errorcode, string text)
+        public void OnBackupListLoaded(string text, int errorcode, string url)
         {
             if (errorcode == 0)
             {
                 List<ServerDomain> back_srv_list = new List<ServerDomain>();
-                System.Collections.IDictionary dic = ConfigReader.A(url) as System.Collections.IDictionary;
+                System.Collections.IDictionary dic = ConfigReader.A(text) as System.Collections.IDictionary;
                 System.Collections.IDictionary _data = dic["data"] as System.Collections.IDictionary;
                 foreach (System.Collections.DictionaryEntry entry in _data)
                 {
@@ -424,7 +424,7 @@ namespace App.ServerConfig
             else
             {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("AF28", 0);
-                Debug.LogError("备份服务器错误:  " + errorcode + text);
+                Debug.LogError("备份服务器错误:  " + errorcode + url);
             }
         }
 
@@ -466,17 +466,17 @@ namespace App.ServerConfig
             return null;
         }
 
-        public static void OnServerListResponse(string url, int errorcode, string text)
+        public static void OnServerListResponse(string text, int errorcode, string url)
         {
             Loading.Ins.StopLoading();
-            Ins.OnServerListLoaded(url, errorcode, text);
+            Ins.OnServerListLoaded(text, errorcode, url);
 
         }
 
-        public static void OnBackupListResponse(string url, int errorcode, string text)
+        public static void OnBackupListResponse(string text, int errorcode, string url)
         {
             Loading.Ins.StopLoading();
-            Ins.OnBackupListLoaded(url, errorcode, text);
+            Ins.OnBackupListLoaded(text, errorcode, url);
         }
 
     }
