@@ -49,7 +49,7 @@ namespace App.Effects
 			for (int i = 0; i < sceneZoneManager.inst.zoneRBObjList.Count; i++)
 			{
 				SceneObject zo = sceneZoneManager.inst.zoneRBObjList[i];
-				xdBaseRoleLogic lg = (xdBaseRoleLogic)zo.footLogic;
+				xdBaseRoleLogic lg = zo.footLogic;
 				if (IsLive(lg) && me.checkTargetRelative(lg) == RelationKind.alliance && CheckRoleLife(lg, dir, percent))
 				{
 					target = lg;
@@ -82,7 +82,7 @@ namespace App.Effects
 			for (int i = 0; i < sceneZoneManager.inst.zoneRBObjList.Count; i++)
 			{
 				SceneObject zo = sceneZoneManager.inst.zoneRBObjList[i];
-				xdBaseRoleLogic lg = (xdBaseRoleLogic)zo.footLogic;
+				xdBaseRoleLogic lg = zo.footLogic;
 				if (!IsLive(lg) || me.checkTargetRelative(lg) != relation)
 				{
 					continue;

@@ -57,7 +57,7 @@ namespace App.GameFlags
 		public static void Subscribe(string eventType,CancelHandler handler)
 		{
 			EventRegistry.OnListenerAdding(eventType, handler);
-			eventTable[eventType] = (CancelHandler)System.Delegate.Combine((CancelHandler)eventTable[eventType], (CancelHandler)handler);
+			eventTable[eventType] = (CancelHandler)System.Delegate.Combine((CancelHandler)eventTable[eventType], handler);
 		}
 		/// <summary>
 		/// Removes the listener.
@@ -65,7 +65,7 @@ namespace App.GameFlags
 		public static void Unsubscribe(string eventType, CancelHandler handler)
 		{
 			EventRegistry.OnListenerRemoving(eventType, handler);
-			eventTable[eventType] = (CancelHandler)System.Delegate.Remove((CancelHandler)eventTable[eventType], (CancelHandler)handler);
+			eventTable[eventType] = (CancelHandler)System.Delegate.Remove((CancelHandler)eventTable[eventType], handler);
 			EventRegistry.OnListenerRemoved(eventType);
 		}
 		/// <summary>

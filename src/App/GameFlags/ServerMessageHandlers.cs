@@ -76,7 +76,7 @@ namespace App.GameFlags
 							equip.id = Convert.ToInt32(item["id"]);
 							equip.quality = Convert.ToInt32(item["quality"]);
 							equip.level = Convert.ToInt32(item["level"]);
-							((HeroData)PlayerManager.Ins.theMe).SetEquip(equip.id, equip.level);
+							PlayerManager.Ins.theMe.SetEquip(equip.id, equip.level);
 						}
 						PlayerManager.Ins.theMe.isNetEquipInit = true;
 					}

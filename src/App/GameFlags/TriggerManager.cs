@@ -87,14 +87,14 @@ namespace App.GameFlags
 
 		override public void Initialize()
 		{
-			new TriggerDefinition((int)EventTriggerId.eti_me_skill_1_open,0,(int) open_suicong_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_baoguo_1_open,0,(int) open_baoguo_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_wenzhang_1_open,0,(int) open_wenzhang_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_shangcheng_1_open,0,(int) open_shangcheng_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_yindi_1_open,0,(int) open_yindi_lvl,0,0);
-			new TriggerDefinition((int)EventTriggerId.eti_zhanyi_1_open,0,(int) open_zhanyi_lvl,0,1);
-			new TriggerDefinition((int)EventTriggerId.eti_jiaoduchang_1_open,0,(int) open_jiaoduchang_lvl,0,1);
-			new TriggerDefinition((int)EventTriggerId.eti_zhujifenlu_1_open,0,(int) open_jjc_lvl,0,1);
+			new TriggerDefinition((int)EventTriggerId.eti_me_skill_1_open,0,open_suicong_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_baoguo_1_open,0,open_baoguo_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_wenzhang_1_open,0,open_wenzhang_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_shangcheng_1_open,0,open_shangcheng_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_yindi_1_open,0,open_yindi_lvl,0,0);
+			new TriggerDefinition((int)EventTriggerId.eti_zhanyi_1_open,0,open_zhanyi_lvl,0,1);
+			new TriggerDefinition((int)EventTriggerId.eti_jiaoduchang_1_open,0,open_jiaoduchang_lvl,0,1);
+			new TriggerDefinition((int)EventTriggerId.eti_zhujifenlu_1_open,0,open_jjc_lvl,0,1);
 		}
 
 		

@@ -702,7 +702,7 @@ namespace App.Inventory
 		public List<EquipData> GetEquipsByParts(AiOrders.Heraldry building)
 		{
 			List<EquipData> rwdList = new List<EquipData>();
-			Equipment.HeraldrySet res = (Equipment.HeraldrySet)building.refData;
+			Equipment.HeraldrySet res = building.refData;
 			List<int> cailiaoList = res.list_parts;
 
 			for (int i = 0, imax = list_items.Count; i < imax; ++i)
@@ -716,7 +716,7 @@ namespace App.Inventory
 
 				for (int k = 0, kmax = cailiaoList.Count; k < kmax; ++k)
 				{
-					int needCailiao = (int)cailiaoList[k];
+					int needCailiao = cailiaoList[k];
 					if (needCailiao == cx.dataRef.real_id)
 					{
 						rwdList.Add(cx);
