@@ -203,8 +203,7 @@ namespace App.Babies
 
         public List<HeroData> LoadBabyList()
         {
-            List<HeroData> list_fightBabys = TeamManager.Instance.GetTeamRoles();
-            return list_fightBabys;
+            return TeamManager.Instance.GetTeamRoles();
         }
 
         public int PlanSkillUpgrade(HeroData baby, SkillData skill, out List<item_up_need> needResource)
@@ -334,8 +333,7 @@ namespace App.Babies
 
         public HeroData FindBaby(string uuid)
         {
-            HeroData baby = FindRestBaby(uuid);
-            return baby;
+            return FindRestBaby(uuid);
         }
 
         public void LogRestBabies()
@@ -558,15 +556,13 @@ namespace App.Babies
 
         public RewardBundle NewSacrificeResult(HeroData T)
         {
-            RewardBundle result = new RewardBundle();
-            return result;
+            return new RewardBundle();
         }
 
         public HeroData ResolveBaby(HeroData baby)
         {
             int value = 0;
-            HeroData result = ServerSyncHandlers.ApplyQualityLevel(baby, ref value);
-            return result;
+            return ServerSyncHandlers.ApplyQualityLevel(baby, ref value);
         }
 
         public List<HeroData> FindRestBabiesByIds(List<int> can_use_list)
@@ -756,8 +752,7 @@ namespace App.Babies
             else
             {
                 Debug.LogError("献祭失败  " + code);
-                int errCode = code;
-                if (errCode == 1)
+                if (code == 1)
                 {
                     NoticeMsg.Ins.CallNoticeMsg1Prefab("HE1", 0);
                 }
@@ -808,8 +803,7 @@ namespace App.Babies
             }
             else
             {
-                int errCode = code;
-                switch (errCode)
+                switch (code)
                 {
                     case 1:
                         NoticeMsg.Ins.CallNoticeMsg1Prefab("HE1", 0);

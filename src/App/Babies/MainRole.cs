@@ -680,8 +680,7 @@ namespace App.Babies
         {
             if (_Resource.dic_rune.ContainsKey(_resType))
             {
-                int value = _Resource.dic_rune[_resType];
-                return value;
+                return _Resource.dic_rune[_resType];
             }
             return 0;
         }
@@ -690,14 +689,12 @@ namespace App.Babies
 
         int GetRuneCount(int _res)
         {
-            int value = _Resource.dic_rune[_res];
-            return value;
+            return _Resource.dic_rune[_res];
         }
 
         int GetRuneCountAt(int _res)
         {
-            int value = _Resource.dic_rune[_res];
-            return value;
+            return _Resource.dic_rune[_res];
         }
 
         /// <summary>

@@ -206,15 +206,13 @@ namespace App.Effects
 		
         public static EffectPlayer Spawn(string name, GameObject lp0, bool isLive, int loopTimes)
         {
-            EffectPlayer hp = SpawnFull(name, lp0, null, Vector3.zero, Vector3.one, Quaternion.identity, isLive, loopTimes);
-            return hp;
+            return SpawnFull(name, lp0, null, Vector3.zero, Vector3.one, Quaternion.identity, isLive, loopTimes);
         }
 
 
         public static EffectPlayer SpawnAt(string name, Vector3 pos, Vector3 scale, Quaternion quaternion, bool isLive, int loopTimes)
         {
-            EffectPlayer hp = SpawnFull(name, null, null, pos, scale, quaternion, isLive, loopTimes);
-            return hp;
+            return SpawnFull(name, null, null, pos, scale, quaternion, isLive, loopTimes);
         }
 
         public static void SetupLoopFx( GameObject lo )

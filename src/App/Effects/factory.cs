@@ -500,9 +500,7 @@ namespace App.Effects
 
         public T applyXdSkill<T>() where T : new()
         {
-            T tr_data = new T();
-
-            return tr_data;
+            return new T();
         }
 
         public void applyXdSkill<T>(GameObject gd ) where T : xdSkillBase

@@ -2143,10 +2143,7 @@ namespace App.GameFlags
             //返回转换后的字符   
             char[] cs = new char[gb2312.GetCharCount(gb, 0, gb.Length)];
             gb2312.GetChars(gb, 0, gb.Length, cs, 0);
-            string str = new string(cs);
-
-
-            return str;
+            return new string(cs);
         }
 
         /// <summary>

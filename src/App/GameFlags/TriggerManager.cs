@@ -76,8 +76,7 @@ namespace App.GameFlags
 		public List<TriggerDefinition> FindTriggers(int eventTypeId)
 		{
 
-			List<TriggerDefinition> triggers = new List<TriggerDefinition>();
-			return triggers;
+			return new List<TriggerDefinition>();
 		}
 
 		public List<TriggerEntry> FindEvents(int eventTypeId)

@@ -135,14 +135,12 @@ namespace App.Inventory
 
 		public int GetPlayerStat(int id)
 		{
-			int value = PlayerManager.Ins.theMe.GetResource (id);
-			return value;
+			return PlayerManager.Ins.theMe.GetResource (id);
 		}
 
 		public int GetPlayerValue(int id)
 		{
-			int value = PlayerManager.Ins.theMe.GetResourceValue (id);
-			return value;
+			return PlayerManager.Ins.theMe.GetResourceValue (id);
 		}
 
 		public int GetDefaultPageNumber()
@@ -279,9 +277,7 @@ namespace App.Inventory
 
 		public ItemSlot<Equipment.EquipUpgradeInfo> FindCardSlot(int id)
 		{
-			ItemSlot<Equipment.EquipUpgradeInfo> result = null;
-
-			return result;
+			return null;
 		}
 
 		public ItemSlot<ItemEntry> FindItemByUuid(int uuid)

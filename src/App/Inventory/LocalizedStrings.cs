@@ -951,8 +951,7 @@ namespace App.Inventory
         public string GetNumberSpriteName(int index)
         {
             string str = string.Empty;
-            int i = index;
-            switch (i)
+            switch (index)
             {
                 case 0:
                     return "UI_JM_IMGNumber_Num0";

@@ -17,18 +17,15 @@ namespace App.ServerConfig
 		}
 		public  ArmyUnitEntry FindUnit(int i,int j)
 		{
-			ArmyUnitEntry result=null;
-			return result;
+			return null;
 		}
         public ArmyUnitEntry FindUnitById(int i)
         {
-            ArmyUnitEntry result = null;
-           return result;
+            return null;
         }
         public ArmyUnitEntry FindUnitByIndex(int i)
         {
-            ArmyUnitEntry result = null;
-            return result;
+            return null;
         }
 	}
 	
