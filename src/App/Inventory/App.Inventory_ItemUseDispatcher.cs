@@ -290,7 +290,7 @@ namespace App.Inventory
 			int addCount = (int)item.itemRef.using_param;
 			addCount *= count;
 
-			theMe.AddResource (4, addCount);
+			theMe.AddResource ((int)ItemTypes.ResourceItemId.ii_diamond, addCount);
 
 			string[] paramList = new string[] { string.Empty };
 			paramList [0] = addCount.ToString();
@@ -305,7 +305,7 @@ namespace App.Inventory
 			int addCount = (int)item.itemRef.using_param;
 			addCount *= count;
 			
-			theMe.AddResource (1, addCount);
+			theMe.AddResource ((int)ItemTypes.ResourceItemId.ii_coin, addCount);
 
 			string[] paramList = new string[] { string.Empty };
 			paramList [0] = addCount.ToString();
@@ -320,7 +320,7 @@ namespace App.Inventory
 			int addCount = (int)item.itemRef.using_param;
 			addCount *= count;
 			
-			theMe.AddResource (5, addCount);
+			theMe.AddResource ((int)ItemTypes.ResourceItemId.Sta, addCount);
 
 			string[] paramList = new string[] { string.Empty };
 			paramList [0] = addCount.ToString();
@@ -349,7 +349,7 @@ namespace App.Inventory
 			int addCount = (int)item.itemRef.using_param;
 			addCount *= count;
 			
-			theMe.AddResource (2, addCount);
+			theMe.AddResource ((int)ItemTypes.ResourceItemId.ii_repute, addCount);
 			string[] paramList = new string[] { string.Empty };
 			paramList [0] = addCount.ToString();
 			NoticeMsg.Ins.CallNoticeMsg2Prefab("DT61", paramList);
@@ -362,7 +362,7 @@ namespace App.Inventory
 			int addCount = (int)item.itemRef.using_param;
 			addCount *= count;
 
-			theMe.AddResource(3, addCount);
+			theMe.AddResource((int)ItemTypes.ResourceItemId.ii_merit, addCount);
 			string[] paramList = new string[] { string.Empty };
 			paramList [0] = addCount.ToString();
 			NoticeMsg.Ins.CallNoticeMsg2Prefab("DT56", paramList);
