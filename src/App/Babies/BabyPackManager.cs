@@ -647,10 +647,10 @@ namespace App.Babies
             RequestApi.QualityUpHeroWithMaterials(uuid, materialUuids);
         }
 
-        public void StartBabyRequest(HeroData T)
+        public void StartBabyRequest(HeroData baby)
         {
             Loading.Ins.StartLoading();
-            RequestApi.QualityUpTroop(T);
+            RequestApi.QualityUpTroop(baby);
         }
 
         public void RequestBabyReset(int value)
@@ -658,16 +658,16 @@ namespace App.Babies
             RequestApi.ExtendHeroLimit();
         }
 
-        public void StartBabyTransfer(HeroData T)
+        public void StartBabyTransfer(HeroData baby)
         {
             Loading.Ins.StartLoading();
-            RequestApi.StarUpTroop(T);
+            RequestApi.StarUpTroop(baby);
         }
 
-        public void StartBabyAction(HeroData T)
+        public void StartBabyAction(HeroData baby)
         {
             Loading.Ins.StartLoading();
-            RequestApi.ActivateTroop(T);
+            RequestApi.ActivateTroop(baby);
         }
 
         public int RequestBabyUpgrade(HeroData baby, int teamId, int pos)

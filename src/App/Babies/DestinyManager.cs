@@ -369,13 +369,13 @@ namespace App.Babies
 		}
 		
 		
-		/// <param name="is_ok">Is ok.</param>
+		/// <param name="code">Result code, 0 on success.</param>
 		/// <param name="data">Data.</param>
-		public void OnSetPartnerResult( int is_ok, IDictionary data, ServerRequest jobData)
+		public void OnSetPartnerResult( int code, IDictionary data, ServerRequest jobData)
 		{
 			Loading.Ins.StopLoading();
 			
-			switch (is_ok) 
+			switch (code) 
 			{
 				case 0:
 				{
@@ -396,17 +396,17 @@ namespace App.Babies
 					break;
 				default:
 				{
-					UnityEngine.Debug.LogError( "设置小伙伴错误：   " + is_ok);
+					UnityEngine.Debug.LogError( "设置小伙伴错误：   " + code);
 				}
 					break;
 			}
 		}
 
-		/// <param name="is_ok">Is ok.</param>
+		/// <param name="code">Result code, 0 on success.</param>
 		/// <param name="data">Data.</param>
-		public static void HandleSetPartnerResult( int is_ok, IDictionary data, ServerRequest jobData)
+		public static void HandleSetPartnerResult( int code, IDictionary data, ServerRequest jobData)
 		{
-			DestinyManager.Instance.OnSetPartnerResult( is_ok, data, jobData);
+			DestinyManager.Instance.OnSetPartnerResult( code, data, jobData);
 		}
 	}
 	#endregion

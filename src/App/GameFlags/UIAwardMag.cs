@@ -41,11 +41,11 @@ namespace App.GameFlags
 			UITaskMag.UpdateItems(this, "Award", MainlineCallbacks.Ins.list_mainline, id => RewardDatabase.Ins.dic_mainline[id], list_item, "OnAward");
 		}
 
-		void OnAward(int[] id)
+		void OnAward(int[] info)
 		{
-			if (id[1] == 1)
+			if (info[1] == 1)
 			{
-				RequestApi.ReceiveMainlineReward(id[0], RewardDatabase.Ins.dic_mainline[id[0]].type, MainlineCallbacks.d);
+				RequestApi.ReceiveMainlineReward(info[0], RewardDatabase.Ins.dic_mainline[info[0]].type, MainlineCallbacks.d);
 			}
 		}
 	}

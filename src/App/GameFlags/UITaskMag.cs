@@ -83,14 +83,14 @@ namespace App.GameFlags
 			mag.transform.Find("Grid").GetComponent<UIGrid>().repositionNow = true;
 		}
 
-		void OnTask(int[] id)
+		void OnTask(int[] info)
 		{
-			dayReward r = RewardDatabase.Ins.dic_daily[id[0]];
-			if (id[1] == 1)
+			dayReward r = RewardDatabase.Ins.dic_daily[info[0]];
+			if (info[1] == 1)
 			{
 				RequestApi.ReceiveDailyReward(r.id, r.type, MainlineCallbacks.d);
 			}
-			else if (id[1] == 0 && r.finish_need > 0)
+			else if (info[1] == 0 && r.finish_need > 0)
 			{
 				RequestApi.FinishRewardImmediately(r.id, r.type, MainlineCallbacks.E);
 			}

@@ -61,9 +61,9 @@ namespace App.GameFlags
 			DataLoader.Ins.ShowNewCount();
 		}
 
-		void OnReceive(int[] id)
+		void OnReceive(int[] info)
 		{
-			RequestApi.ReceiveMailReward(id[0]);
+			RequestApi.ReceiveMailReward(info[0]);
 		}
 
 		void OnSend(GameObject bt)

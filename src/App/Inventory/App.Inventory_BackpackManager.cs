@@ -800,9 +800,9 @@ namespace App.Inventory
 		}
 
 		// 请求使用道具
-		public void RequestEquip (string sills)
+		public void RequestEquip (string uuid)
 		{
-			RequestApi.SellHallow (sills);
+			RequestApi.SellHallow (uuid);
 		}
 
 		// 请求出售道具、装备

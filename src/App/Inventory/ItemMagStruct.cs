@@ -157,13 +157,13 @@ namespace App.Inventory
             return 0;
         }
 
-        public ItemTemplate GetItem(int temp)
+        public ItemTemplate GetItem(int id)
         {
             ItemTemplate tempItem = null;
-            dic_items.TryGetValue(temp, out tempItem);
+            dic_items.TryGetValue(id, out tempItem);
             if (tempItem == null)
             {
-                Debug.LogError("查询道具出现错误..." + temp);
+                Debug.LogError("查询道具出现错误..." + id);
             }
             return tempItem;
         }
@@ -179,13 +179,13 @@ namespace App.Inventory
             return 0;
         }
 
-        public RuneConfig GetResource(int temp)
+        public RuneConfig GetResource(int id)
         {
             RuneConfig tempItem = null;
-            dic_atlas.TryGetValue(temp, out tempItem);
+            dic_atlas.TryGetValue(id, out tempItem);
             if (tempItem == null)
             {
-                Debug.LogError("查询道具资源出现错误...ID:  " + temp);
+                Debug.LogError("查询道具资源出现错误...ID:  " + id);
             }
             return tempItem;
         }
