@@ -135,14 +135,12 @@ namespace App.Inventory
 
 		public int GetPlayerStat(int id)
 		{
-			int value = PlayerManager.Ins.theMe.GetResource (id);
-			return value;
+			return PlayerManager.Ins.theMe.GetResource (id);
 		}
 
 		public int GetPlayerValue(int id)
 		{
-			int value = PlayerManager.Ins.theMe.GetResourceValue (id);
-			return value;
+			return PlayerManager.Ins.theMe.GetResourceValue (id);
 		}
 
 		public int GetDefaultPageNumber()
@@ -279,9 +277,7 @@ namespace App.Inventory
 
 		public ItemSlot<Equipment.EquipUpgradeInfo> FindCardSlot(int id)
 		{
-			ItemSlot<Equipment.EquipUpgradeInfo> result = null;
-
-			return result;
+			return null;
 		}
 
 		public ItemSlot<ItemEntry> FindItemByUuid(int uuid)
@@ -702,7 +698,7 @@ namespace App.Inventory
 		public List<EquipData> GetEquipsByParts(AiOrders.Heraldry building)
 		{
 			List<EquipData> rwdList = new List<EquipData>();
-			Equipment.HeraldrySet res = (Equipment.HeraldrySet)building.refData;
+			Equipment.HeraldrySet res = building.refData;
 			List<int> cailiaoList = res.list_parts;
 
 			for (int i = 0, imax = list_items.Count; i < imax; ++i)
@@ -716,7 +712,7 @@ namespace App.Inventory
 
 				for (int k = 0, kmax = cailiaoList.Count; k < kmax; ++k)
 				{
-					int needCailiao = (int)cailiaoList[k];
+					int needCailiao = cailiaoList[k];
 					if (needCailiao == cx.dataRef.real_id)
 					{
 						rwdList.Add(cx);
@@ -804,9 +800,9 @@ namespace App.Inventory
 		}
 
 		// 请求使用道具
-		public void RequestEquip (string sills)
+		public void RequestEquip (string uuid)
 		{
-			RequestApi.SellHallow (sills);
+			RequestApi.SellHallow (uuid);
 		}
 
 		// 请求出售道具、装备
