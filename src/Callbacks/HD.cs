@@ -58,7 +58,7 @@ public delegate void UpdateHandler();
 namespace Events {
 public delegate	void	ProgressCallback(float lastTime,int what,int way);
 public delegate	void	CompleteCallback();
-public delegate	void	NotifyCallback(string diff, int nSinger, string pvpStr);
+public delegate	void	NotifyCallback(string text, int status, string url);
 public delegate	void	PayloadCallback(State handle);
 public delegate	void	PayloadEvent(State handle);
 public delegate	void	TickCallback();
