@@ -138,8 +138,7 @@ namespace AiOrders
 
         FriendInfo FindFriend(int worldId)
         {
-            KeyValuePair<int, FriendInfo> kv = dic_friends.Find(x => x.Key == worldId);
-            return kv.Value;
+            return dic_friends.Find(x => x.Key == worldId).Value;
         }
 
         static FriendInfo ParseFriend(object data)

@@ -110,8 +110,7 @@ namespace Attributes
 
 		public int GetSoulValue(int soulId)
 		{
-			int result = this.dic_fight_soul[soulId];
-			return result;
+			return this.dic_fight_soul[soulId];
 		}
 
 		public List<int> GetItemIdsByType(ItemTypes.ItemCategory category)

@@ -578,8 +578,7 @@ namespace Attributes
 				}
 				else
 				{
-					int result = -2;
-					return result;
+					return -2;
 				}
 			}
 			return 0;
@@ -605,8 +604,7 @@ namespace Attributes
 				}
 				else
 				{
-					int result = -2;
-					return result;
+					return -2;
 				}
 			}
 			return 0;
