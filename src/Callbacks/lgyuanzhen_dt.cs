@@ -135,14 +135,14 @@ namespace Callbacks
 			if(indexs==0)
 			{
 				App.GameFlags.PlayerManager.Ins.ComeFrom = 2;
-				App.GameFlags.PlayerManager.Ins.From2Menu = 8;
+				App.GameFlags.PlayerManager.Ins.From2Menu = (int)App.Inventory.DungeonCategory.Yuanzheng;
                 App.GameFlags.PlayerManager.Ins.mainState.TryChangeState("fightState");
 				BattleModel.BattleInfo thistable= BattleModel.BattleMapDb.Ins.GetBattleInfo(Battle.ArenaCallbacks.Ins.YzmapID);
 				GameObject mgobj=GameObject.Find("MainGameLogic");
 				if(mgobj)
 				{
 					PkOpponent thishb= GetPkOpponent(MySYZInfo.NowProgress);
-					mgobj.SendMessage("SetDuType", 9, SendMessageOptions.DontRequireReceiver);
+					mgobj.SendMessage("SetDuType", (int)Battle2.BattleModeKind.Yuanzheng, SendMessageOptions.DontRequireReceiver);
 					mgobj.SendMessage("SetPKRole", thishb.thispkPlayer, SendMessageOptions.DontRequireReceiver);
 					mgobj.SendMessage("loadBattleScene", thistable,SendMessageOptions.DontRequireReceiver);
 				}

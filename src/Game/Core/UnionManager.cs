@@ -379,7 +379,7 @@ namespace Game.Core{
  
 		 		if (logic != null) 
  				{ 
-					logic.SendMessage("SetDuType", 8, SendMessageOptions.DontRequireReceiver);
+					logic.SendMessage("SetDuType", (int)Battle2.BattleModeKind.GuildDu, SendMessageOptions.DontRequireReceiver);
 					logic.SendMessage("SetBossLav", theUinion.Dungeon.boss_lvl, SendMessageOptions.DontRequireReceiver);
 					logic.SendMessage("loadBattleScene", stage, SendMessageOptions.DontRequireReceiver);
 				}
