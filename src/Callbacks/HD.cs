@@ -63,7 +63,7 @@ public delegate	void	PayloadCallback(State handle);
 public delegate	void	PayloadEvent(State handle);
 public delegate	void	TickCallback();
 public delegate	void	PointerCallback(Vector2 pos);
-public delegate	void	DataCallback(int sId, IDictionary dic, ServerRequest buffer);
+public delegate	void	DataCallback(int r, IDictionary data, ServerRequest req);
 public delegate	void	PayloadNotice(State handle);
 public delegate	void	PayloadSignal(State handle);
 }
