@@ -130,9 +130,9 @@ namespace Callbacks
 		{
 			Battle.ArenaCallbacks.Ins.SendBattleHps(MySYZInfo.NowProgress,My_Hps,Pk_Hps,My_PowerOne,My_PowerTwo);
 		}
-		public void CB_tiaozhan(int indexs,IDictionary resp,BattleModel.ServerRequest tes)
+		public void CB_tiaozhan(int r,IDictionary resp,BattleModel.ServerRequest req)
 		{
-			if(indexs==0)
+			if(r==0)
 			{
 				App.GameFlags.PlayerManager.Ins.ComeFrom = 2;
 				App.GameFlags.PlayerManager.Ins.From2Menu = (int)App.Inventory.DungeonCategory.Yuanzheng;
@@ -148,7 +148,7 @@ namespace Callbacks
 				}
 			}
 		}
-		public void CB_SendHps(int index,IDictionary resp,BattleModel.ServerRequest tes){}
+		public void CB_SendHps(int r,IDictionary resp,BattleModel.ServerRequest req){}
 		public void RequestProgressWithCallback(int NowProgress_in,GameObject backfuntiongo,string backfuntion)
 		{
 			dorange=backfuntiongo;
@@ -156,11 +156,11 @@ namespace Callbacks
 			b_UpdataJindu=false;
 			Battle.ArenaCallbacks.Ins.RefreshYuanzhenProgress(NowProgress_in);
 		}
-		public void NotifyCallback(int index,IDictionary resp,BattleModel.ServerRequest tes)
+		public void NotifyCallback(int r,IDictionary resp,BattleModel.ServerRequest req)
 		{
 			if(App.GameFlags.PlayerManager.Ins.mainState.GetCurrentState().stateName=="mainScene"&&dorange!=null&&dofuntion!=string.Empty)
 			{
-				dorange.SendMessage(dofuntion, index, SendMessageOptions.DontRequireReceiver);
+				dorange.SendMessage(dofuntion, r, SendMessageOptions.DontRequireReceiver);
 				dorange=null;
 				dofuntion=string.Empty;
 			}
@@ -174,12 +174,12 @@ namespace Callbacks
 			b_UpdataJindu=false;
 			BattleModel.RequestApi.RefreshExpedition();
 		}
-		public void CB_s_shuaxin(int index,IDictionary resp,BattleModel.ServerRequest tes)
+		public void CB_s_shuaxin(int r,IDictionary resp,BattleModel.ServerRequest req)
 		{		
 			if(App.GameFlags.PlayerManager.Ins.mainState.GetCurrentState().stateName=="mainScene"&&dorange!=null&&dofuntion!=string.Empty)
 			{
 
-				dorange.SendMessage(dofuntion, index, SendMessageOptions.DontRequireReceiver);
+				dorange.SendMessage(dofuntion, r, SendMessageOptions.DontRequireReceiver);
 				dorange=null;
 				dofuntion=string.Empty;
 			}
@@ -202,9 +202,9 @@ namespace Callbacks
 
 		public static YuanzhenManager Instance { get { return Ins; } }
 		// 远征结束(上报血量)的回调
-		public void A(int index,IDictionary resp,BattleModel.ServerRequest tes)
+		public void A(int r,IDictionary resp,BattleModel.ServerRequest req)
 		{
-			CB_SendHps(index,resp,tes);
+			CB_SendHps(r,resp,req);
 		}
 	}
 	public class SyzInfo
