@@ -457,75 +457,75 @@ namespace Battle
         }
         #region Cs接口回调
 
-        public void OnBattleInit(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnBattleInit(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
+            if (r == 0) {
                 enemyModify = System.Convert.ToSingle(datas["enemyModify"]);
                 ParseBattleData(datas);
                 ParseContinueState(datas);
                 battleInfo.dengjiList = LevelConfigRegistry.Instance.list_cfg;
             } else {
-                Debug.LogError("战场初始化失败.....: " + xp + "");
+                Debug.LogError("战场初始化失败.....: " + r + "");
             }
-            is_init = xp == 0;
-            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_INIT, xp);
+            is_init = r == 0;
+            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_INIT, r);
         }
 
-        public void OnBattleEmpty(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnBattleEmpty(int r, System.Collections.IDictionary datas, ServerRequest req) {
         }
 
-        public void OnNextBattle(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnNextBattle(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
+            if (r == 0) {
                 continueBattle = 1;
                 battleInfo.jixuzhanchang = true;
-                EventDispatcher<int>.Dispatch(GameEvents.BATTLE_SO_NEXT, xp);
+                EventDispatcher<int>.Dispatch(GameEvents.BATTLE_SO_NEXT, r);
             }
         }
 
-        public void OnNextBattleTwo(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnNextBattleTwo(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
+            if (r == 0) {
                 continueBattle = 1;
                 battleInfo.jixuzhanchang = true;
-                EventDispatcher<int>.Dispatch(GameEvents.BATTLE_SO_NEXT_2, xp);
+                EventDispatcher<int>.Dispatch(GameEvents.BATTLE_SO_NEXT_2, r);
             }
         }
 
-        public void OnBattleStart(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnBattleStart(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
-                string sCfg = cSingle.P;
+            if (r == 0) {
+                string sCfg = req.P;
                 string[] fCfg = sCfg.Split(new char[] { ',' });
                 int full_fight = System.Int32.Parse(fCfg[1]);
                 PrepareFight(full_fight);
             }
-            else if (xp == 1) {
+            else if (r == 1) {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("DT138", 0);
             }
-            else if (xp == 2) {
+            else if (r == 2) {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("DT139", 0);
             }
-            else if (xp == 3) {
+            else if (r == 3) {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("AC8", 0);
             }
-            else if (xp == 5) {
+            else if (r == 5) {
                 NoticeMsg.Ins.CallNoticeMsg1Prefab("DT140", 0);
             }
-            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_START, xp);
+            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_START, r);
         }
 
-        public void OnBattleOver(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnBattleOver(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
             RestoreEquips();
-            if (xp == 0) {
+            if (r == 0) {
                 ParseBattleData(datas);
                 ParseFightReward(datas);
 
                 js_map_over liQ;
                 liQ = new js_map_over();
-                liQ.r = xp;
-                ServerSyncHandlers.FillMapOverFromMap(ref liQ, fightResult.curReward, xp);
+                liQ.r = r;
+                ServerSyncHandlers.FillMapOverFromMap(ref liQ, fightResult.curReward, r);
 
                 battleInfo.jixuzhanchang = false;
 
@@ -533,98 +533,98 @@ namespace Battle
                     QS_PK_OBJ.SendMessage(PkCallback, liQ);
                 }
             } else {
-                Debug.LogError("战场结束战斗失败：   " + xp);
-                if (xp == 1) {
+                Debug.LogError("战场结束战斗失败：   " + r);
+                if (r == 1) {
                     Debug.LogError("玩家等级不足：   ");
-                } else if (xp == 2) {
+                } else if (r == 2) {
                     Debug.LogError("找不到玩家开始战场记录：   ");
-                } else if (xp == 3) {
+                } else if (r == 3) {
                     Debug.LogError("未找到对手：   ");
                 }
                 js_map_over liQ;
                 liQ = new js_map_over();
-                liQ.r = xp;
+                liQ.r = r;
                 if (QS_PK_OBJ != null && PkCallback != string.Empty) {
                     QS_PK_OBJ.SendMessage(PkCallback, liQ);
                 }
             }
-            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_OVER, xp);
+            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_OVER, r);
         }
 
 
-        public void OnBattleRefresh(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnBattleRefresh(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
+            if (r == 0) {
                 ParseBattleData(datas);
                 battleInfo.dengjiList = LevelConfigRegistry.Instance.list_cfg;
             } else {
-                Debug.LogError("战场刷新失败.....: " + xp + "");
+                Debug.LogError("战场刷新失败.....: " + r + "");
             }
-            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_REFLASH, xp);
+            EventDispatcher<int>.Dispatch(GameEvents.BATTLE_REFLASH, r);
         }
 
-        public void OnSkipResult(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public void OnSkipResult(int r, System.Collections.IDictionary datas, ServerRequest req) {
             Loading.Ins.StopLoading();
-            if (xp == 0) {
+            if (r == 0) {
                 SkipRwds = ParseSkipRewards(datas);
                 if (SkipObject != null && Fun_String != string.Empty) {
                     SkipObject.SendMessage(Fun_String);
                 }
             } else {
-                Debug.LogError("战场跳过失败.....: " + xp + "");
+                Debug.LogError("战场跳过失败.....: " + r + "");
             }
         }
 
         #endregion
         #region CS 接口转调
 
-        public static void HandleBattleInit(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public static void HandleBattleInit(int r, System.Collections.IDictionary datas, ServerRequest req) {
 
-            Instance.OnBattleInit(xp, datas, cSingle);
-
-
-        }
-
-        public static void HandleBattleEmpty(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
-
-            Instance.OnBattleEmpty(xp, datas, cSingle);
-
+            Instance.OnBattleInit(r, datas, req);
 
 
         }
 
-        public static void HandleNextBattle(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public static void HandleBattleEmpty(int r, System.Collections.IDictionary datas, ServerRequest req) {
 
-            Instance.OnNextBattle(xp, datas, cSingle);
+            Instance.OnBattleEmpty(r, datas, req);
 
-        }
-
-        public static void HandleNextBattleTwo(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
-            Instance.OnNextBattleTwo(xp, datas, cSingle);
-        }
-
-
-        public static void HandleBattleStart(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
-
-            Instance.OnBattleStart(xp, datas, cSingle);
 
 
         }
 
-        public static void HandleBattleOver(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
-            Instance.OnBattleOver(xp, datas, cSingle);
+        public static void HandleNextBattle(int r, System.Collections.IDictionary datas, ServerRequest req) {
+
+            Instance.OnNextBattle(r, datas, req);
 
         }
 
-        public static void HandleBattleRefresh(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public static void HandleNextBattleTwo(int r, System.Collections.IDictionary datas, ServerRequest req) {
+            Instance.OnNextBattleTwo(r, datas, req);
+        }
 
-            Instance.OnBattleRefresh(xp, datas, cSingle);
+
+        public static void HandleBattleStart(int r, System.Collections.IDictionary datas, ServerRequest req) {
+
+            Instance.OnBattleStart(r, datas, req);
+
 
         }
 
-        public static void HandleSkipResult(int xp, System.Collections.IDictionary datas, ServerRequest cSingle) {
+        public static void HandleBattleOver(int r, System.Collections.IDictionary datas, ServerRequest req) {
+            Instance.OnBattleOver(r, datas, req);
 
-            Instance.OnSkipResult(xp, datas, cSingle);
+        }
+
+        public static void HandleBattleRefresh(int r, System.Collections.IDictionary datas, ServerRequest req) {
+
+            Instance.OnBattleRefresh(r, datas, req);
+
+        }
+
+        public static void HandleSkipResult(int r, System.Collections.IDictionary datas, ServerRequest req) {
+
+            Instance.OnSkipResult(r, datas, req);
 
         }
 
