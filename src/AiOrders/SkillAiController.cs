@@ -282,10 +282,10 @@ namespace AiOrders
 			return bRet;
 		}
 		
-		private string GetRoleSkillAi(int skillid,RoleAiConfig prop_id)
+		private string GetRoleSkillAi(int skillid,RoleAiConfig config)
 		{
-			int[] skillids=new int[4]{prop_id.skill_id1 ,prop_id.skill_id2 ,prop_id.skill_id3 , prop_id.skill_id4};
-			string[] ais =new string[4]{prop_id.ai_param1,prop_id.ai_param2,prop_id.ai_param3,prop_id.ai_param4};
+			int[] skillids=new int[4]{config.skill_id1 ,config.skill_id2 ,config.skill_id3 , config.skill_id4};
+			string[] ais =new string[4]{config.ai_param1,config.ai_param2,config.ai_param3,config.ai_param4};
 			int i=0;
 			for(;i<skillids.Length;i++)
 			{

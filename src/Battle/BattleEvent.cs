@@ -78,11 +78,11 @@ namespace Battle
             return 0;
         }
 
-        public void SetEvent(int type, int ga, int styl, int qtt)
+        public void SetEvent(int type, int ga, int itemId, int qtt)
         {
             eventType = type;
             gettype = ga;
-            item_id = styl;
+            item_id = itemId;
             this.Quantity = qtt;
         }
 

@@ -224,9 +224,9 @@ namespace Battle
             }
         }
 
-        public WorldPlayer ParseOpponent(object th_me) {
-            IDictionary obj = th_me as IDictionary;
-            WorldPlayer th_opponent = ServerSyncHandlers.ParseWorldPlayer(th_me);
+        public WorldPlayer ParseOpponent(object data) {
+            IDictionary obj = data as IDictionary;
+            WorldPlayer th_opponent = ServerSyncHandlers.ParseWorldPlayer(data);
             List<object> obj2 = obj["hero"] as List<object>;
             th_opponent.A(obj2);
 
@@ -239,11 +239,11 @@ namespace Battle
             return th_opponent;
         }
 
-        public void ParseRankList(object unknow) {
+        public void ParseRankList(object data) {
             list_rank.Clear();
-            List<object> r_unknow = unknow as List<object>;
-            for (int i = r_unknow.Count, j = 0; j < i; j++) {
-                IDictionary obj_rd = r_unknow[j] as IDictionary;
+            List<object> areas = data as List<object>;
+            for (int i = areas.Count, j = 0; j < i; j++) {
+                IDictionary obj_rd = areas[j] as IDictionary;
                 int area = System.Convert.ToInt16(obj_rd["area"]);
                 List<object> obj_ranks = obj_rd["ranks"] as List<object>;
                 int BattleRankCount = obj_ranks.Count;

@@ -591,18 +591,18 @@ namespace Equipment
         /// <summary>
         /// 插入纹章资源
         /// </summary>
-        /// <param name="artifacts"></param>
+        /// <param name="heraldry"></param>
         /// <returns></returns>
 
-        public int AddHeraldry(HeraldrySet artifacts)
+        public int AddHeraldry(HeraldrySet heraldry)
         {
-            if (dic_heraldrys.ContainsKey(artifacts.id))
+            if (dic_heraldrys.ContainsKey(heraldry.id))
             {
-                Debug.LogError("重复纹章资源 ：" + artifacts.id);
+                Debug.LogError("重复纹章资源 ：" + heraldry.id);
                 return -1;
             }
-            artifacts.init();
-            dic_heraldrys.Add(artifacts.id, artifacts);
+            heraldry.init();
+            dic_heraldrys.Add(heraldry.id, heraldry);
             return 0;
         }
         /// <summary>
