@@ -58,12 +58,12 @@ public delegate void UpdateHandler();
 namespace Events {
 public delegate	void	ProgressCallback(float lastTime,int what,int way);
 public delegate	void	CompleteCallback();
-public delegate	void	NotifyCallback(string diff, int nSinger, string pvpStr);
+public delegate	void	NotifyCallback(string text, int status, string url);
 public delegate	void	PayloadCallback(State handle);
 public delegate	void	PayloadEvent(State handle);
 public delegate	void	TickCallback();
 public delegate	void	PointerCallback(Vector2 pos);
-public delegate	void	DataCallback(int sId, IDictionary dic, ServerRequest buffer);
+public delegate	void	DataCallback(int r, IDictionary data, ServerRequest req);
 public delegate	void	PayloadNotice(State handle);
 public delegate	void	PayloadSignal(State handle);
 }
