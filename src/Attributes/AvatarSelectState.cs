@@ -7,9 +7,9 @@ namespace Attributes
 	//选择角色状态
 	public class AvatarSelectState : State
 	{
-		public AvatarSelectState (string ci) : base()
+		public AvatarSelectState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 		public override void OnEnter ()
 		{

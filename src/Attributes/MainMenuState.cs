@@ -14,9 +14,9 @@ namespace Attributes
 	public class MainMenuState : State
 	{
 		bool have_enter_b ;
-		public MainMenuState (string ci) : base()
+		public MainMenuState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 		public override void OnEnter ()
 		{

@@ -7,9 +7,9 @@ namespace Attributes
 	// 平台登入
 	public class PlatformLoginState : State
 	{
-		public PlatformLoginState (string ci) : base()
+		public PlatformLoginState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 		public override void OnEnter ()
 		{

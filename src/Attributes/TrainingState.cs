@@ -7,9 +7,9 @@ namespace Attributes
 	//游戏教学状态
 	public class TrainingState : State
 	{
-		public TrainingState (string ci) : base()
+		public TrainingState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 		public override void OnEnter ()
 		{

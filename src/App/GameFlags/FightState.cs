@@ -5,9 +5,9 @@ namespace App.GameFlags
 	// 战斗状态: 战斗场景由 MainGameLogic 的 loadBattleScene 载入
 	public class FightState : State
 	{
-		public FightState(string ci) : base()
+		public FightState(string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		// 主界面在战斗中隐藏, 回到主状态时 (onIndex) 再显示

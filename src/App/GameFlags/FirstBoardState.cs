@@ -7,9 +7,9 @@ namespace App.GameFlags
 	// 配置校验完成后的第一个状态: 转入登录
 	public class FirstBoardState : State
 	{
-		public FirstBoardState(string ci) : base()
+		public FirstBoardState(string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		bool mustUpdate;

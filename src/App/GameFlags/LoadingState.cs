@@ -6,9 +6,9 @@ namespace App.GameFlags
 	// 启动状态: OnStart 进入, 第一帧 mainFrameUpdate 切到 verifyConfigState
 	public class LoadingState : State
 	{
-		public LoadingState(string ci) : base()
+		public LoadingState(string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		public override void OnEnter()

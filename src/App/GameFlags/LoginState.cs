@@ -7,9 +7,9 @@ namespace App.GameFlags
 	{
 		bool notice_shown;
 
-		public LoginState(string ci) : base()
+		public LoginState(string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		public override void OnEnter()

@@ -8,9 +8,9 @@ namespace App.GameFlags
 		// 状态未处理的事件 (GameEvents 名)
 		public List<string> list_sleep_event = new List<string>();
 
-		public SoState(string ci) : base()
+		public SoState(string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		public override void OnExit()

@@ -4,9 +4,9 @@ namespace Game.Core
 {
 	public class IdleState : State
 	{
-		public IdleState (string ci) : base()
+		public IdleState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 		public override void OnEnter ()
 		{

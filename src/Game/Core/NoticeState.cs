@@ -6,9 +6,9 @@ namespace Game.Core
 	//远程通知view状态
 	public class NoticeState : State
 	{
-		public NoticeState (string ci) : base()
+		public NoticeState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		// 远程更新Url

@@ -15,9 +15,9 @@ namespace Game.Core
 		//该状态存活时间
 		public float liveTime;
 
-		public State(string ci)
+		public State(string name)
 		{
-			stateName = ci;
+			stateName = name;
 		}
 
 		public virtual void OnEnter()

@@ -24,11 +24,11 @@ namespace Game.Core
 		{
 			return thisState;
 		}
-		public State GetState( string ci )
+		public State GetState( string name )
 		{
 			foreach( State item in state_List )
 			{
-				if( item.stateName == ci )
+				if( item.stateName == name )
 				{
 					return item;
 				}

@@ -6,9 +6,9 @@ namespace Game.Core
 {
 	public class VerifyBoardState : State
 	{
-		public VerifyBoardState (string ci) : base()
+		public VerifyBoardState (string name) : base()
 		{
-			this.stateName = ci;
+			this.stateName = name;
 		}
 
 		public override void OnEnter ()
