@@ -43,7 +43,7 @@ public delegate void UpdateHandler();
 	public delegate void TripleValueHandler<T1,T2,T3>(T1 p1,T2 p2,T3 p3);
 	public delegate void EnableHandler(bool argbool);
 	public delegate void RatioHandler(float argfloat);
-	public delegate int FilteredHandler(int id, ItemEntry env, int relationCount);
+	public delegate int FilteredHandler(int id, ItemEntry item, int count);
 	public delegate void ValueChangedHandler(int value);
 	public delegate void MessageFlagHandler(bool isFail,string failMsg);
 	public delegate void SourceHandler(HeroData hero,int click,bool show);

@@ -29,7 +29,7 @@ namespace Game.Core
 		public void VerifyDatabase()
 		{
 			string url = ServerConfig2.Ins.DB_URL;
-			string callback = "firstBoardState";
+			string nextState = "firstBoardState";
 			
 			GameObject gameObj = GameObject.Find("MainGameLogic");
 			if ( gameObj != null )
@@ -39,7 +39,7 @@ namespace Game.Core
 				{
 					verifyDB = gameObj.AddComponent<lgVerifyDB>();
 				}
-				verifyDB.StartVerifyDB( url, callback );
+				verifyDB.StartVerifyDB( url, nextState );
 			}
 		}
 		//从该状态退出

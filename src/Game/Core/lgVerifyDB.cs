@@ -13,10 +13,10 @@ namespace Game.Core
 		string db_url;
 		string next_state;
 
-		public void StartVerifyDB(string url, string callback)
+		public void StartVerifyDB(string url, string nextState)
 		{
 			db_url = url;
-			next_state = callback;
+			next_state = nextState;
 			StartCoroutine(VerifyDB());
 		}
 
