@@ -19,6 +19,8 @@ namespace App.GameFlags
 			{
 				IDictionary root = (IDictionary)ConfigReader.Deserialize(response);
 				string result = root["r"].ToString();
+				IDictionary config = root["config"] as IDictionary;
+				FeatureFlags.Ins.LoadConfig(config);
 				if (result == "0")
 				{
 					IDictionary data = (IDictionary)root["d"];
@@ -43,8 +45,6 @@ namespace App.GameFlags
 					PlayerManager.Ins.AccInfo.player_id = data["player_id"].ToString();
 					PlayerManager.Ins.mainState.TryChangeState("selAvatar");
 				}
-				IDictionary config = root["config"] as IDictionary;
-				FeatureFlags.Ins.LoadConfig(config);
 				FlowState.OnEnterGameServer(Convert.ToInt32(result), response);
 			}
 			else if (status == NetResult.NM_TIMEOUT)
