@@ -87,7 +87,7 @@ namespace Equipment
                 return null;
             }
             HeroData2 prop = config;
-            ApplyLevelStats(prop, qualityLvl, level);
+            ApplyLevelStats(ref prop, qualityLvl, level);
             HeroData unit = new HeroData();
             unit.prop = prop;
             unit.lvl = level;
@@ -113,7 +113,7 @@ namespace Equipment
                 return null;
             }
             HeroData2 prop = config;
-            ApplyLevelStats(prop, qualityLvl, level);
+            ApplyLevelStats(ref prop, qualityLvl, level);
             HeroData unit = new HeroData();
             unit.prop = prop;
             unit.lvl = level;
@@ -133,7 +133,7 @@ namespace Equipment
                 return null;
             }
             HeroData2 prop = config;
-            ApplyLevelStats(prop, quality, level);
+            ApplyLevelStats(ref prop, quality, level);
             HeroData monster = new HeroData();
             monster.prop = prop;
             monster.lvl = level;
@@ -169,7 +169,7 @@ namespace Equipment
                 return null;
             }
             HeroData2 prop = roleConfig;
-            ApplyLevelStats(prop, 1, config.Level);
+            ApplyLevelStats(ref prop, 1, config.Level);
             HeroData pet = new HeroData();
             pet.prop = prop;
             pet.lvl = config.Level;
@@ -240,7 +240,7 @@ namespace Equipment
             return monster;
         }
 
-        public static void ApplyLevelStats(HeroData2 prop, int quality, int level)
+        public static void ApplyLevelStats(ref HeroData2 prop, int quality, int level)
         {
             float stamina = prop.fStamina;
             float strength = prop.fStrength;

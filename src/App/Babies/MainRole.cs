@@ -256,7 +256,7 @@ namespace App.Babies
             int q_id = ServerSyncHandlers.ResolveQualityId(_job, _quality);
 
             prop = RoleConfigStore.Instance.GetRole(q_id);
-            ServerSyncHandlers.ApplyLevelStats(prop, 1, lvl);
+            ServerSyncHandlers.ApplyLevelStats(ref prop, 1, lvl);
 
             nickName = _name;
             exp = _exp;

@@ -723,7 +723,7 @@ namespace App.GameFlags
                 {
                     Debug.LogError("sdfsdfsdf");
                 }
-                ServerSyncHandlers.ApplyLevelStats(theMe.prop, 1, theMe.lvl);
+                ServerSyncHandlers.ApplyLevelStats(ref theMe.prop, 1, theMe.lvl);
                 ssFushi = true;
             }
             if (theMe.qualityLvl != data.quaLvl)
