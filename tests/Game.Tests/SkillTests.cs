@@ -62,6 +62,12 @@ public class SkillTests
         Assert.Equal(2, sk.skTpl.lvl);
         Assert.Equal(2 + 2 * 2 + 1 * 1, sk.spell1EffList[0].Template.lvlEffectValue);
         Assert.True(Cast(sk) > 0);
+        // a point spent at 23:58 and counted again at 00:02: the next one comes the refresh time after the spend
+        int spent = (int)new System.DateTimeOffset(new System.DateTime(2026, 12, 17, 23, 58, 0, System.DateTimeKind.Local)).ToUnixTimeSeconds();
+        Attributes.PlayerStats.Ins.sp_update_time = spent;
+        FeatureFlags.Ins.WorldTime = spent + 240;
+        PlayerManager.Ins.getCdTime();
+        Assert.Equal(Attributes.PlayerStats.Ins.sp_reflash_time - 240, PlayerManager.Ins.nColdSkillUpTime);
     }
 
     [Fact]

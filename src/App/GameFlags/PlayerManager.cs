@@ -616,7 +616,7 @@ namespace App.GameFlags
             long lTime1 = long.Parse(bb + "0000000");
             TimeSpan toNow1 = new TimeSpan(lTime1);
             DateTime sp_nowTime = sp_nowTime1.Add(toNow1);
-            SkillReflashTimeNow = sp_nowTime.Hour * 3600 + sp_nowTime.Minute * 60 + sp_nowTime.Second;
+            SkillReflashTimeNow = (int)(sp_nowTime - sp_update_time.Date).TotalSeconds;
             SkillReflashTime = SkillTime - SkillReflashTimeNow;
             nColdSkillUpTime = SkillReflashTime;
         }
