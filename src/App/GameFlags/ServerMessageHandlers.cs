@@ -135,6 +135,16 @@ namespace App.GameFlags
 					progress.area_id = Convert.ToInt32(last["area_id"]);
 					progress.map_type = Convert.ToInt32(last["map_type"]);
 					progress.map_pos = Convert.ToInt32(last["map_pos"]);
+					if (progress.map_type == (int)MapDefs.MapVariant.map_elite)
+					{
+						LevelManager.Ins.curepicAreaID = progress.area_id;
+						LevelManager.Ins.curepicLevelID = progress.map_pos;
+					}
+					else
+					{
+						LevelManager.Ins.curAreaID = progress.area_id;
+						LevelManager.Ins.curNormalLevelID = progress.map_pos;
+					}
 				}
 				else
 				{
