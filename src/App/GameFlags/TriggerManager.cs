@@ -108,11 +108,11 @@ namespace App.GameFlags
 			}
 			else if(oc == 3)
 			{
-				leType =EventTriggerId.eti_me_baby_3_open;
+				leType =EventTriggerId.eti_me_skill_3_open;
 			}
 			else if(oc == 4)
 			{
-				leType =EventTriggerId.eti_me_baby_4_open;
+				leType =EventTriggerId.eti_me_skill_4_open;
 			}
 			new TriggerDefinition((int)leType,0,level,0,0);
 
