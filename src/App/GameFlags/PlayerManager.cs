@@ -194,7 +194,7 @@ namespace App.GameFlags
                 return;
             }
             float time_now = Time.realtimeSinceStartup;
-            if (log_out_time - time_now >= log_out_time)
+            if (time_now - login_time >= log_out_time)
             {
 
                 if (NoticeMsg.Ins != null)
