@@ -20,7 +20,7 @@ namespace BattleModel
     {
 
         #region //Common
-        public static string GAME_IP = "http://203.0.113.20/dota/3/";
+        public static string GAME_IP = "https://203.0.113.20/dota/3/";
 
         public static string gameUrl = GAME_IP + "game/index.php/Request/unpack/";
         public static string gameUrl_player = GAME_IP + "game/index.php/Player/";
